@@ -1,0 +1,12 @@
+namespace com.renvonix.database
+{
+	/// <summary>
+	/// Indexed and named lookup of ADO properties.
+	/// </summary>
+	public interface IADOProperties
+	{
+		int Count { get;}
+		IADOProperty getItem(int index);
+		IADOProperty getItem(string index);
+	}
+}

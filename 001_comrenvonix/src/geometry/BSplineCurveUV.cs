@@ -1,0 +1,2448 @@
+using System;
+using System.Runtime.CompilerServices;
+using com.renvonix.geometry;
+using com.renvonix.gpud;
+using com.renvonix.naming;
+using com.renvonix.utils;
+using com.objectspace.jgl;
+using com.objectspace.jgl.algorithms;
+using Array = com.objectspace.jgl.Array;
+
+namespace com.renvonix.geometry
+{
+	/// <summary>
+	/// A two-dimensional B-spline curve in the UV plane. Control points are stored flat as u,v
+	/// pairs, so point i sits at indices 2*i and 2*i+1. Weights are kept only when there is exactly
+	/// one per control point. The knot vector has numControlPoints + degree + 1 entries.
+	/// </summary>
+	public class BSplineCurveUV : SimpleFigureUV, IDataAlongPathUV
+	{
+		internal int degree;
+
+		internal bool periodic;
+
+		internal bool closed;
+
+		private int numControlPoints;
+
+		internal bool rational;
+
+		internal double[] controlPoints;
+
+		internal double[] weights;
+
+		internal double[] knotVector;
+
+		private float[] lengthData = null;
+
+		private double totalMeshLength = 0.0;
+
+		public BSplineCurveUV()
+		{
+		}
+
+		public BSplineCurveUV(int degree, bool closed, int numControlPoints, double[] controlPoints, double[] weights) : this(degree, false, closed, numControlPoints, controlPoints, weights, null)
+		{
+		}
+
+		/// <summary>
+		/// The arrays are stored as given, not copied, so later changes by the caller change this
+		/// curve. A null knotVector is replaced by a clamped uniform one. Weights whose count
+		/// differs from numControlPoints are ignored and the curve becomes non-rational.
+		/// </summary>
+		public BSplineCurveUV(int degree, bool periodic, bool closed, int numControlPoints, double[] controlPoints, double[] weights, double[] knotVector)
+		{
+			this.degree = degree;
+			this.periodic = periodic;
+			this.closed = closed;
+			this.numControlPoints = numControlPoints;
+			this.controlPoints = controlPoints;
+			if (knotVector == null)
+				this.knotVector = computeKnotVector(degree, numControlPoints, controlPoints, weights);
+			else
+				this.knotVector = knotVector;
+			if (weights == null || (int)weights.Length != numControlPoints)
+			{
+				this.rational = false;
+			}
+			else
+			{
+				this.rational = true;
+				this.weights = weights;
+			}
+		}
+
+		/// <summary>
+		/// Copy constructor: unlike the constructor above, this one clones every array, so the copy
+		/// shares no storage with spline.
+		/// </summary>
+		public BSplineCurveUV(BSplineCurveUV spline)
+		{
+			this.degree = spline.degree;
+			this.periodic = spline.periodic;
+			this.closed = spline.closed;
+			this.numControlPoints = spline.numControlPoints;
+			this.controlPoints = (double[])spline.controlPoints.Clone();
+			if (spline.knotVector == null)
+				this.knotVector = computeKnotVector(spline.degree, spline.numControlPoints, spline.controlPoints, spline.weights);
+			else
+				this.knotVector = (double[])spline.knotVector.Clone();
+			if (spline.weights == null || (int)spline.weights.Length != spline.numControlPoints)
+			{
+				this.rational = false;
+			}
+			else
+			{
+				this.rational = true;
+				this.weights = (double[])spline.weights.Clone();
+			}
+		}
+
+		/// <summary>
+		/// The source's getters return clones, so this curve does not share arrays with value. The
+		/// periodic flag is not taken from value.
+		/// </summary>
+		public virtual BSplineCurveUV Definition
+		{
+			set
+			{
+				this.degree = value.Degree;
+				this.controlPoints = value.ControlPoints;
+				this.numControlPoints = value.NumControlPoints;
+				this.closed = value.isClosed();
+				this.knotVector = value.KnotVector;
+				this.weights = value.Weights;
+				if (this.weights == null || (int)this.weights.Length != this.numControlPoints)
+				{
+					this.rational = false;
+				}
+				else
+				{
+					this.rational = true;
+				}
+				this.resetCachedData();
+			}
+		}
+
+		public virtual int Dimension => 2;
+
+		public virtual int KnotVectorSize => this.numControlPoints + this.degree + 1;
+
+		public virtual int NumControlPoints => this.numControlPoints;
+
+		public virtual bool Rational => this.rational;
+
+		/// <summary>
+		/// Returns null instead of throwing when the polygon centroid cannot be computed.
+		/// </summary>
+		public override PointUV Centroid
+		{
+			get
+			{
+				try
+				{
+					return this.PolygonCentroid;
+				}
+				catch (Exception exception)
+				{
+					return null;
+				}
+			}
+		}
+
+		public override Sequence ClosedFigures
+		{
+			get
+			{
+				Sequence arrays = new Array();
+				if (this.closed)
+				{
+					arrays.add(this);
+				}
+				return arrays;
+			}
+		}
+
+		public override Sequence OpenFigures
+		{
+			get
+			{
+				Sequence arrays = new Array();
+				if (!this.closed)
+				{
+					arrays.add(this);
+				}
+				return arrays;
+			}
+		}
+
+		/// <summary>
+		/// From the first knot to knotVector[numControlPoints + degree], which is the last knot.
+		/// </summary>
+		public override double[] ParametricRange => new double[] { this.knotVector[0], this.knotVector[this.numControlPoints + this.degree] };
+
+		/// <summary>
+		/// Self-intersections: the curve is split at its first interior knot whose multiplicity is
+		/// below degree. Crossings and overlaps between the two halves are collected, except at the
+		/// halves' ends, which meet at the split point. The scan then recurses into the right half.
+		/// </summary>
+		public override Sequence SelfIntersections
+		{
+			get
+			{
+				Sequence arrays = new Array();
+				double firstSplitKnot = this.getFirstSplitKnot();
+				// With no such interior knot, a curve of degree below 3 is taken to have no
+				// self-intersections. Higher degrees fall back to splitting at each tenth of the
+				// parametric range.
+				if (firstSplitKnot == this.knotVector[0] || firstSplitKnot == this.knotVector[this.KnotVectorSize - 1])
+				{
+					if (this.degree >= 3)
+					{
+						return this.getSimpleSelfIntersections();
+					}
+					return arrays;
+				}
+				BSplineCurveUV bSplineCurveUV = this.splitLeftOfKnot(firstSplitKnot);
+				BSplineCurveUV bSplineCurveUV1 = this.splitRightOfKnot(firstSplitKnot);
+				arrays = this.getIntersectionsWithoutEndpoints(bSplineCurveUV, bSplineCurveUV1);
+				foreach (object obj in this.getOverlapsWithoutEndpoints(bSplineCurveUV, bSplineCurveUV1))
+				{
+					if (arrays.contains(obj))
+					{
+						continue;
+					}
+					arrays.add(obj);
+				}
+				foreach (object selfIntersection in bSplineCurveUV1.SelfIntersections)
+				{
+					if (arrays.contains(selfIntersection))
+					{
+						continue;
+					}
+					arrays.add(selfIntersection);
+				}
+				return arrays;
+			}
+		}
+
+		private Sequence getSimpleSelfIntersections()
+		{
+			Array arrays = new Array();
+			double item = (this.knotVector[this.KnotVectorSize - 1] - this.knotVector[0]) / 10;
+			double knotVector = this.knotVector[0] + item;
+			while (knotVector < this.knotVector[this.KnotVectorSize - 1])
+			{
+				BSplineCurveUV bSplineCurveUV = this.splitLeftOfKnot(knotVector);
+				BSplineCurveUV bSplineCurveUV1 = this.splitRightOfKnot(knotVector);
+				foreach (object intersectionsWithoutEndpoint in this.getIntersectionsWithoutEndpoints(bSplineCurveUV, bSplineCurveUV1))
+				{
+					if (arrays.contains(intersectionsWithoutEndpoint))
+					{
+						continue;
+					}
+					arrays.add(intersectionsWithoutEndpoint);
+				}
+				foreach (object overlapsWithoutEndpoint in this.getOverlapsWithoutEndpoints(bSplineCurveUV, bSplineCurveUV1))
+				{
+					if (arrays.contains(overlapsWithoutEndpoint))
+					{
+						continue;
+					}
+					arrays.add(overlapsWithoutEndpoint);
+				}
+				knotVector = knotVector + item;
+			}
+			return arrays;
+		}
+
+		/// <summary>
+		/// Points within a relative tolerance of any of the four piece ends are dropped, because
+		/// adjoining pieces always touch there.
+		/// </summary>
+		private Sequence getIntersectionsWithoutEndpoints(BSplineCurveUV left, BSplineCurveUV right)
+		{
+			double epsilonForIntersectionTest = BSplineCurveUV.getEpsilonForIntersectionTest(left.Start, left.End);
+			epsilonForIntersectionTest = Math.Max(epsilonForIntersectionTest, BSplineCurveUV.getEpsilonForIntersectionTest(right.Start, right.End));
+			Array arrays = new Array();
+			foreach (object intersection in left.getIntersections(right))
+			{
+				if (left.Start.equals((PointUV)intersection, epsilonForIntersectionTest) || left.End.equals((PointUV)intersection, epsilonForIntersectionTest) || right.Start.equals((PointUV)intersection, epsilonForIntersectionTest) || right.End.equals((PointUV)intersection, epsilonForIntersectionTest) || arrays.contains(intersection))
+				{
+					continue;
+				}
+				arrays.add(intersection);
+			}
+			return arrays;
+		}
+
+		private Sequence getOverlapsWithoutEndpoints(BSplineCurveUV left, BSplineCurveUV right)
+		{
+			double epsilonForIntersectionTest = BSplineCurveUV.getEpsilonForIntersectionTest(left.Start, left.End);
+			epsilonForIntersectionTest = Math.Max(epsilonForIntersectionTest, BSplineCurveUV.getEpsilonForIntersectionTest(right.Start, right.End));
+			Array arrays = new Array();
+			foreach (object overlap in left.getOverlaps((FigureUV)right))
+			{
+				if (left.Start.equals((PointUV)overlap, epsilonForIntersectionTest) || left.End.equals((PointUV)overlap, epsilonForIntersectionTest) || right.Start.equals((PointUV)overlap, epsilonForIntersectionTest) || right.End.equals((PointUV)overlap, epsilonForIntersectionTest) || arrays.contains(overlap))
+				{
+					continue;
+				}
+				arrays.add(overlap);
+			}
+			return arrays;
+		}
+
+		private BSplineCurveUV splitRightOfKnot(double splitAtKnot)
+		{
+			BSplineCurveUV uV = (BSplineCurveUV)this.copy();
+			uV.split(splitAtKnot, false);
+			return uV;
+		}
+
+		private BSplineCurveUV splitLeftOfKnot(double splitAtKnot)
+		{
+			BSplineCurveUV uV = (BSplineCurveUV)this.copy();
+			uV.split(splitAtKnot, true);
+			return uV;
+		}
+
+		/// <summary>
+		/// Returns the first knot that differs from the first knot and has multiplicity below
+		/// degree. When there is none, the last knot is returned, which the caller treats as
+		/// meaning no split point.
+		/// </summary>
+		private double getFirstSplitKnot()
+		{
+			double num = this.knotVector[0];
+			for (int i = 0; i < this.KnotVectorSize; i++)
+			{
+				num = this.knotVector[i];
+				if (num != this.knotVector[0] && this.findMultiplicity(num) < this.degree)
+				{
+					break;
+				}
+			}
+			return num;
+		}
+
+		public override PointUV Start => new PointUV(this.controlPoints[0], this.controlPoints[1]);
+
+		public override PointUV End
+		{
+			get
+			{
+				// A closed curve reports Start as its End, whatever its last control point is.
+				if (this.closed)
+				{
+					return this.Start;
+				}
+				return new PointUV(this.controlPoints[2 * (this.numControlPoints - 1)], this.controlPoints[2 * (this.numControlPoints - 1) + 1]);
+			}
+		}
+
+		public override Sequence EndPoints
+		{
+			get
+			{
+				Array arrays = new Array();
+				arrays.add(this.Start);
+				arrays.add(this.End);
+				return arrays;
+			}
+		}
+
+		public virtual int ControlPolygonSize => this.numControlPoints;
+
+		public virtual int Degree
+		{
+			get
+			{
+				return this.degree;
+			}
+			set
+			{
+				if (this.degree != value)
+				{
+					this.degree = value;
+					this.resetCachedData();
+				}
+			}
+		}
+
+		public virtual bool Periodic
+		{
+			get
+			{
+				return this.periodic;
+			}
+			set
+			{
+				if (this.periodic != value)
+				{
+					this.periodic = value;
+					this.resetCachedData();
+				}
+			}
+		}
+
+		public override PointUV ReferencePoint => (PointUV)this.ControlPointUVs.front();
+
+		public virtual double[] ControlPoints
+		{
+			get
+			{
+				return (double[])this.controlPoints.Clone();
+			}
+			// The closed flag is derived from whether the first and last control points are equal.
+			// A non-null array must hold at least one u,v pair.
+			set
+			{
+				this.controlPoints = value;
+				if (value == null)
+				{
+					this.numControlPoints = 0;
+				}
+				else
+				{
+					this.numControlPoints = (int)value.Length / 2;
+					PointUV pointUV = new PointUV(value[0], value[1]);
+					PointUV pointUV1 = new PointUV(value[(this.numControlPoints - 1) * 2], value[(this.numControlPoints - 1) * 2 + 1]);
+					this.closed = (bool)(pointUV.Equals(pointUV1) ? true : false);
+				}
+				this.resetCachedData();
+			}
+		}
+
+		public virtual Sequence ControlPointUVs
+		{
+			get
+			{
+				Array arrays = new Array();
+				for (int i = 0; i < this.numControlPoints; i++)
+				{
+					arrays.add(new PointUV(this.controlPoints[i * 2], this.controlPoints[i * 2 + 1]));
+				}
+				return arrays;
+			}
+		}
+
+		/// <summary>
+		/// Returns one node per control point: the average of the degree knots that follow it. With
+		/// knots [0,0,0,1,2,3,3,3] and degree 2, node 1 is (0+1)/2 = 0.5. The method divides by
+		/// degree, so degree must not be zero.
+		/// </summary>
+		public virtual double[] Nodes
+		{
+			get
+			{
+				double[] numArray = new double[this.numControlPoints];
+				for (int i = 0; i < this.numControlPoints; i++)
+				{
+					numArray[i] = 0;
+					for (int j = 1; j <= this.degree; j++)
+					{
+						numArray[i] = numArray[i] + this.knotVector[i + j];
+					}
+					numArray[i] = numArray[i] / (double)this.degree;
+				}
+				return numArray;
+			}
+		}
+
+		public virtual double[] KnotVector
+		{
+			get
+			{
+				return (double[])this.knotVector.Clone();
+			}
+			set
+			{
+				this.knotVector = value;
+				if (value == null)
+				{
+					this.knotVector = this.computeKnotVector(this.degree, this.numControlPoints, this.controlPoints, this.weights);
+				}
+				this.resetCachedData();
+			}
+		}
+
+		public virtual double[] Weights
+		{
+			get
+			{
+				if (this.rational)
+				{
+					return (double[])this.weights.Clone();
+				}
+				return null;
+			}
+			set
+			{
+				this.weights = value;
+				if (value == null || (int)value.Length != this.numControlPoints)
+				{
+					this.rational = false;
+				}
+				else
+				{
+					this.rational = true;
+				}
+				this.resetCachedData();
+			}
+		}
+
+		/// <summary>
+		/// For a non-rational curve, the bounding box of the control points contains the curve, so
+		/// no evaluation is needed. Weights can move a rational curve outside that box, so the mesh
+		/// extents are used instead.
+		/// </summary>
+		public override ExtentUV ExtentsFromAnalyticalData
+		{
+			get
+			{
+				if (this.rational)
+				{
+					return this.Extents;
+				}
+				double num = this.controlPoints[0];
+				double num1 = this.controlPoints[1];
+				double num2 = this.controlPoints[0];
+				double num3 = this.controlPoints[1];
+				for (int i = 1; i < this.numControlPoints; i++)
+				{
+					double num4 = this.controlPoints[i * 2];
+					double num5 = this.controlPoints[i * 2 + 1];
+					if (num4 < num)
+					{
+						num = num4;
+					}
+					if (num5 < num1)
+					{
+						num1 = num5;
+					}
+					if (num4 > num2)
+					{
+						num2 = num4;
+					}
+					if (num5 > num3)
+					{
+						num3 = num5;
+					}
+				}
+				return new ExtentUV(num, num1, num2, num3);
+			}
+		}
+
+		public override bool Degenerate => false;
+
+		/// <summary>
+		/// Returns the degree + 1 basis functions that are nonzero at param, for the span from
+		/// findSpan. Entry j belongs to control point span - degree + j. The values add up to 1.
+		/// </summary>
+		public virtual double[] allBasisFunctionsAtParam(double param)
+		{
+			int num = this.findSpan(param);
+			double[] numArray = new double[this.degree + 1];
+			double[] numArray1 = new double[this.degree + 1];
+			double[] numArray2 = new double[this.degree + 1];
+			numArray[0] = 1;
+			for (int i = 1; i <= this.degree; i++)
+			{
+				numArray1[i] = param - this.knotVector[num + 1 - i];
+				numArray2[i] = this.knotVector[num + i] - param;
+				double num1 = 0;
+				for (int j = 0; j < i; j++)
+				{
+					double num2 = numArray[j] / (numArray2[j + 1] + numArray1[i - j]);
+					numArray[j] = num1 + numArray2[j + 1] * num2;
+					num1 = numArray1[i - j] * num2;
+				}
+				numArray[i] = num1;
+			}
+			return numArray;
+		}
+
+		/// <summary>
+		/// Transforms the control points and also transforms any existing mesh in place, instead of
+		/// building the mesh again from the curve.
+		/// </summary>
+		public override void applyTransform(TransformUV transform)
+		{
+			PointUV[] pointUVArray = new PointUV[this.numControlPoints];
+			for (int i = 0; i < this.numControlPoints; i++)
+			{
+				pointUVArray[i] = new PointUV(this.controlPoints[2 * i], this.controlPoints[2 * i + 1]);
+			}
+			pointUVArray = transform.transform(pointUVArray);
+			for (int j = 0; j < this.numControlPoints; j++)
+			{
+				this.controlPoints[2 * j] = pointUVArray[j].u;
+				this.controlPoints[2 * j + 1] = pointUVArray[j].v;
+			}
+			pointUVArray = null;
+			if (this.MeshReady)
+			{
+				// The mesh arrays are read before resetCachedData clears them, then stored again
+				// after transforming. Vertices are u, v, z triples, and z is skipped unchanged.
+				int[] faceData = this.FaceData.get();
+				float[] vertexData = this.VertexData.get();
+				this.resetCachedData();
+				PointUV[] pointUVArray1 = new PointUV[this.VertexCount];
+				int num = 0;
+				int num1 = 0;
+				for (; num < this.VertexCount; num++)
+				{
+					pointUVArray1[num] = new PointUV((double)vertexData[num1++], (double)vertexData[num1++]);
+					num1++;
+				}
+				pointUVArray1 = transform.transform(pointUVArray1);
+				int num2 = 0;
+				int num3 = 0;
+				while (num2 < this.VertexCount)
+				{
+					vertexData[num3++] = (float)pointUVArray1[num2].u;
+					vertexData[num3++] = (float)pointUVArray1[num2].v;
+					num2++;
+					num3++;
+				}
+				this.setMeshData(vertexData, faceData);
+			}
+		}
+
+		/// <summary>
+		/// Single basis function N(index, degree) at param. The first function is 1 at the first
+		/// knot and the last function is 1 at the last knot. Without these cases the half-open span
+		/// test would give 0 at the clamped ends.
+		/// </summary>
+		public virtual double basisFunctionAtParam(int index, double param)
+		{
+			if (index == 0 && param == this.knotVector[0] || index == this.numControlPoints + this.degree - this.degree - 1 && param == this.knotVector[this.numControlPoints + this.degree])
+			{
+				return 1;
+			}
+			if (param < this.knotVector[index] || param >= this.knotVector[index + this.degree + 1])
+			{
+				return 0;
+			}
+			double[] numArray = new double[this.degree + 1];
+			for (int i = 0; i <= this.degree; i++)
+			{
+				if (param < this.knotVector[index + i] || param >= this.knotVector[index + i + 1])
+				{
+					numArray[i] = 0;
+				}
+				else
+				{
+					numArray[i] = 1;
+				}
+			}
+			double item = 0;
+			for (int j = 1; j <= this.degree; j++)
+			{
+				if (numArray[0] == 0)
+				{
+					item = 0;
+				}
+				else
+				{
+					item = (param - this.knotVector[index]) * numArray[0] / (this.knotVector[index + j] - this.knotVector[index]);
+				}
+				for (int k = 0; k < this.degree - j + 1; k++)
+				{
+					double item1 = this.knotVector[index + k + 1];
+					double item2 = this.knotVector[index + k + j + 1];
+					if (numArray[k + 1] == 0)
+					{
+						numArray[k] = item;
+						item = 0;
+					}
+					else
+					{
+						double item3 = numArray[k + 1] / (item2 - item1);
+						numArray[k] = item + (item2 - param) * item3;
+						item = (param - item1) * item3;
+					}
+				}
+			}
+			return numArray[0];
+		}
+
+		/// <summary>
+		/// A deep copy, with every array cloned.
+		/// </summary>
+		public override FigureUV copy()
+		{
+			double[] numArray = (double[])this.controlPoints.Clone();
+			double[] numArray1 = (double[])this.knotVector.Clone();
+			double[] numArray2 = (this.rational ? (double[])this.weights.Clone() : null);
+			return new BSplineCurveUV(this.degree, this.periodic, this.closed, this.numControlPoints, numArray, numArray2, numArray1);
+		}
+
+		/// <summary>
+		/// Returns a new scaled curve. This curve is unchanged.
+		/// </summary>
+		public BSplineCurveUV scaleAbout(PointUV center, double scaleFactor)
+		{
+			double[] item;
+			double[] weights;
+			Sequence controlPointUVs = this.ControlPointUVs;
+			double[] u = new double[controlPointUVs.size() * 2];
+			int num = 0;
+			ForwardIterator forwardIterator = controlPointUVs.start();
+			while (forwardIterator.hasMoreElements())
+			{
+				PointUV pointUV = (forwardIterator.get() as PointUV).scaleAbout(center, scaleFactor);
+				u[num] = pointUV.u;
+				num++;
+				u[num] = pointUV.v;
+				num++;
+				forwardIterator.advance();
+			}
+			item = (double[])this.knotVector.Clone();
+			weights = (this.rational ? (double[])this.weights.Clone() : null);
+			return new BSplineCurveUV(this.degree, this.periodic, this.closed, this.numControlPoints, u, weights, item);
+		}
+
+		public override object Clone()
+		{
+			return this.copy();
+		}
+
+		public override void debugDump(string prefix)
+		{
+			if (prefix == null)
+			{
+				prefix = "";
+			}
+			Console.WriteLine(string.Concat(prefix, "BSplineCurveUV.debugDump(", ApplicationContext.getShortClassNameAndHash(this), ")"));
+			prefix = string.Concat(prefix, "   ");
+			Console.Out.WriteLine(string.Concat(prefix, "Degree\t\t", this.degree.ToString()));
+			Console.Out.WriteLine(string.Concat(prefix, "Periodic\t", this.periodic.ToString()));
+			Console.Out.WriteLine(string.Concat(prefix, "Rational\t", this.rational.ToString()));
+			Console.Out.WriteLine(string.Concat(prefix, "Closed\t\t", this.closed.ToString()));
+			int num = (this.controlPoints == null ? 0 : (int)this.controlPoints.Length / 2);
+			Console.Out.WriteLine(string.Concat(prefix, "CtrlPts Sz\t", num.ToString()));
+			int num1 = (this.knotVector == null ? 0 : (int)this.knotVector.Length);
+			Console.Out.WriteLine(string.Concat(prefix, "KnotVector Sz\t", num1.ToString()));
+			int num2 = (this.weights == null ? 0 : (int)this.weights.Length);
+			Console.Out.WriteLine(string.Concat(prefix, "Weights Sz\t", num2.ToString()));
+			if (num > 0)
+			{
+				Console.Out.Write(string.Concat(prefix, "CtrlPts :\t"));
+				for (int i = 0; i < num; i++)
+				{
+					Console.Out.Write(string.Concat("(", this.controlPoints[2 * i].ToString(), " , ", this.controlPoints[2 * i + 1].ToString(), ")  "));
+				}
+			}
+			if (num1 > 0)
+			{
+				Console.Out.Write(string.Concat(new string[] { "\n", prefix, "KnotVector\t :\t(" }));
+				for (int j = 0; j < num1; j++)
+				{
+					Console.Out.Write(string.Concat(this.knotVector[j].ToString(), ","));
+				}
+				Console.Out.Write(")");
+			}
+			if (num2 > 0)
+			{
+				Console.Out.Write(string.Concat(new string[] { "\n", prefix, "Weights\t :\t(" }));
+				for (int k = 0; k < num2; k++)
+				{
+					Console.Out.Write(string.Concat(this.weights[k].ToString(), ","));
+				}
+				Console.Out.Write(")");
+			}
+			Console.Out.WriteLine("\n");
+		}
+
+		/// <summary>
+		/// Writes the point and then each derivative as u,v pairs, so results needs 2 *
+		/// (numDerivatives + 1) slots. Returns false and logs the error if evaluation throws.
+		/// evaluateAtUpperSide is not used.
+		/// </summary>
+		public virtual bool evaluate(double parameter, int numDerivatives, bool evaluateAtUpperSide, double[] results)
+		{
+			try
+			{
+				double[][] numArray;
+				if (!this.rational)
+				{
+					numArray = BSplineHelper.evalNonRationalBsplineAtPar(parameter, numDerivatives, 2, this.numControlPoints, this.controlPoints, this.degree, this.knotVector);
+				}
+				else
+				{
+					numArray = BSplineHelper.evalRationalBsplineAtPar(parameter, numDerivatives, 2, this.numControlPoints, this.controlPoints, this.degree, this.knotVector, this.weights);
+				}
+				for (int i = 0; i <= numDerivatives; i++)
+				{
+					results[2 * i] = numArray[i][0];
+					results[2 * i + 1] = numArray[i][1];
+				}
+				return true;
+			}
+			catch (Exception exception)
+			{
+				ApplicationContext.log("BSplineCurveUV.evaluate: Caught exception");
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// The mesh length is computed on first use and cached together with lengthData. Anything
+		/// that clears lengthData forces a recomputation.
+		/// </summary>
+		public double TotalLength
+		{
+			get
+			{
+				if (this.lengthData != null)
+				{
+					return this.totalMeshLength;
+				}
+				this.getLengthData(out this.totalMeshLength, out this.lengthData);
+				return this.totalMeshLength;
+			}
+		}
+
+		/// <summary>
+		/// Clamps percentAlong to 0–100 and finds the point at that share of the mesh length.
+		/// Linear interpolation inside one mesh segment gives a point, which is projected back onto
+		/// the curve. It returns false only when no segment was found.
+		/// </summary>
+		public bool evaluateAtPercentAlong(double percentAlong, out double paramAt, out PointUV pointAt, out VectorUV tangentAt, out bool? bIsAtTerminalPoint)
+		{
+			bIsAtTerminalPoint = false;
+			if (percentAlong > 100)
+			{
+				percentAlong = 100;
+			}
+			if (percentAlong < 0)
+			{
+				percentAlong = 0;
+			}
+			double item = -1;
+			if (percentAlong == 0)
+			{
+				item = this.ParametricRange[0];
+				bIsAtTerminalPoint = true;
+			}
+			else if (percentAlong == 100)
+			{
+				item = this.ParametricRange[1];
+				bIsAtTerminalPoint = true;
+			}
+			else
+			{
+				double totalLength = this.TotalLength;
+				double item1 = 0;
+				double item2 = percentAlong / 100 * totalLength;
+				for (int i = 0; i < (int)this.lengthData.Length; i++)
+				{
+					double single = item1;
+					item1 = item1 + this.lengthData[i];
+					if (!(item2 > item1))
+					{
+						double item3 = (item2 - single) / this.lengthData[i];
+						float[] vertexDataInternal = this.VertexDataInternal;
+						// lengthData[i] is the length of mesh segment i, from vertex i to vertex i
+						// + 1. Vertices use a stride of 3, so the next vertex starts at i * 3 + 3.
+						int num = i * 3;
+						int num1 = num + 1;
+						int num2 = num + 3;
+						int item4 = num1 + 3;
+						PointUV pointUV = new PointUV((1 - item3) * vertexDataInternal[num] + item3 * vertexDataInternal[num2], (1 - item3) * vertexDataInternal[num1] + item3 * vertexDataInternal[item4]);
+						item = this.parameterNearPoint(pointUV);
+						break;
+					}
+				}
+			}
+			if (item == -1)
+			{
+				paramAt = 0;
+				pointAt = null;
+				tangentAt = null;
+				bIsAtTerminalPoint = null;
+				return false;
+			}
+			double[] numArray = new double[4];
+			this.evaluate(item, 1, false, numArray);
+			paramAt = item;
+			pointAt = new PointUV(numArray[0], numArray[1]);
+			tangentAt = (new VectorUV(numArray[2], numArray[3])).normalize();
+			bool? nullable = bIsAtTerminalPoint;
+			bool flag = true;
+			if ((!nullable.GetValueOrDefault() ? false : nullable.HasValue == flag))
+			{
+				return true;
+			}
+			double[] parametricRange = this.ParametricRange;
+			// A result within 1e-6 of an end is snapped to that end's exact parameter, so callers
+			// can use bIsAtTerminalPoint. Results in the first half are tested against Start, and
+			// the rest against End.
+			if (percentAlong < 50)
+			{
+				if (pointAt.distance(this.Start) < 0.000001)
+				{
+					bIsAtTerminalPoint = true;
+					item = parametricRange[0];
+					this.evaluate(item, 1, false, numArray);
+					pointAt = new PointUV(numArray[0], numArray[1]);
+					tangentAt = (new VectorUV(numArray[2], numArray[3])).normalize();
+				}
+			}
+			else if (pointAt.distance(this.End) < 0.000001)
+			{
+				bIsAtTerminalPoint = true;
+				item = parametricRange[1];
+				this.evaluate(item, 1, false, numArray);
+				pointAt = new PointUV(numArray[0], numArray[1]);
+				tangentAt = (new VectorUV(numArray[2], numArray[3])).normalize();
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// paramAt first holds the fraction of total length. On a closed curve it wraps modulo 1.
+		/// On an open curve, distances outside 0..TotalLength are extrapolated along the end
+		/// tangent. For example, with length 10, a distance of 15 gives End plus 5 along the end
+		/// tangent, and a distance of -2 gives Start moved 2 against the start tangent.
+		/// </summary>
+		public bool evaluateAtDistanceAlong(double distanceAlong, out double paramAt, out PointUV pointAt, out VectorUV tangentAt, out bool? bIsAtTerminalPoint, out bool? bIsBeyondTerminalPoints)
+		{
+			paramAt = 0;
+			pointAt = null;
+			tangentAt = null;
+			bIsAtTerminalPoint = false;
+			bIsBeyondTerminalPoints = false;
+			double totalLength = this.TotalLength;
+			paramAt = distanceAlong / this.TotalLength;
+			if (this.isClosed())
+			{
+				paramAt = paramAt % 1;
+			}
+			if (paramAt >= 0 && paramAt <= 1)
+			{
+				if (paramAt == 0)
+				{
+					paramAt = this.ParametricRange[0];
+					bIsAtTerminalPoint = true;
+				}
+				else if (paramAt == 1)
+				{
+					paramAt = this.ParametricRange[1];
+					bIsAtTerminalPoint = true;
+				}
+				else if (paramAt > 0 && paramAt < 1)
+				{
+					double item = 0;
+					double item1 = distanceAlong;
+					for (int i = 0; i < (int)this.lengthData.Length; i++)
+					{
+						double single = item;
+						item = item + this.lengthData[i];
+						if (!(item1 > item))
+						{
+							double item2 = (item1 - single) / this.lengthData[i];
+							float[] vertexDataInternal = this.VertexDataInternal;
+							int num = i * 3;
+							int num1 = num + 1;
+							int num2 = num + 3;
+							int item3 = num1 + 3;
+							PointUV pointUV = new PointUV((1 - item2) * vertexDataInternal[num] + item2 * vertexDataInternal[num2], (1 - item2) * vertexDataInternal[num1] + item2 * vertexDataInternal[item3]);
+							paramAt = this.parameterNearPoint(pointUV);
+							break;
+						}
+					}
+				}
+				double[] numArray = new double[4];
+				this.evaluate(paramAt, 1, false, numArray);
+				pointAt = new PointUV(numArray[0], numArray[1]);
+				tangentAt = (new VectorUV(numArray[2], numArray[3])).normalize();
+			}
+			else if (paramAt < 0)
+			{
+				paramAt = this.ParametricRange[0];
+				double[] item4 = new double[4];
+				this.evaluate(paramAt, 1, false, item4);
+				pointAt = new PointUV(item4[0], item4[1]);
+				tangentAt = (new VectorUV(item4[2], item4[3])).normalize();
+				double item5 = distanceAlong;
+				pointAt = this.Start.asVector().add(tangentAt.scale(item5)).asPoint();
+				bIsBeyondTerminalPoints = true;
+			}
+			else
+			{
+				paramAt = this.ParametricRange[1];
+				double[] numArray1 = new double[4];
+				this.evaluate(paramAt, 1, false, numArray1);
+				pointAt = new PointUV(numArray1[0], numArray1[1]);
+				tangentAt = (new VectorUV(numArray1[2], numArray1[3])).normalize();
+				double totalLength1 = distanceAlong - this.TotalLength;
+				pointAt = this.End.asVector().add(tangentAt.scale(totalLength1)).asPoint();
+				bIsBeyondTerminalPoints = true;
+			}
+			bool? nullable = bIsAtTerminalPoint;
+			bool flag = true;
+			if ((!nullable.GetValueOrDefault() ? false : nullable.HasValue == flag))
+			{
+				return true;
+			}
+			double[] parametricRange = this.ParametricRange;
+			// By this point paramAt is a curve parameter, not a fraction. The 0.5 split between
+			// Start and End is compared in parameter units.
+			if (paramAt < 0.5)
+			{
+				if (pointAt.distance(this.Start) < 0.000001)
+				{
+					bIsBeyondTerminalPoints = false;
+					bIsAtTerminalPoint = true;
+					paramAt = parametricRange[0];
+					double[] numArray2 = new double[4];
+					this.evaluate(paramAt, 1, false, numArray2);
+					pointAt = new PointUV(numArray2[0], numArray2[1]);
+					tangentAt = (new VectorUV(numArray2[2], numArray2[3])).normalize();
+				}
+			}
+			else if (pointAt.distance(this.End) < 0.000001)
+			{
+				bIsBeyondTerminalPoints = false;
+				bIsAtTerminalPoint = true;
+				paramAt = parametricRange[1];
+				double[] numArray3 = new double[4];
+				this.evaluate(paramAt, 1, false, numArray3);
+				pointAt = new PointUV(numArray3[0], numArray3[1]);
+				tangentAt = (new VectorUV(numArray3[2], numArray3[3])).normalize();
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Returns the span index and the number of knots equal to param. Counting goes down from
+		/// the span and then up past it. When param equals a knot, the span index advances past the
+		/// equal knots, but never beyond numControlPoints - 1.
+		/// </summary>
+		public virtual int[] findSpanAndMultiplicity(double param)
+		{
+			int[] numArray = new int[2];
+			int num = this.findSpan(param);
+			int num1 = 0;
+			for (int i = num; i >= 0 && this.knotVector[i] == param; i--)
+			{
+				num1++;
+			}
+			for (int j = num + 1; j <= this.numControlPoints + this.degree && this.knotVector[j] == param; j++)
+			{
+				num1++;
+				if (num < this.numControlPoints - 1)
+				{
+					num++;
+				}
+			}
+			numArray[0] = num;
+			numArray[1] = num1;
+			return numArray;
+		}
+
+		public virtual int findMultiplicity(double param)
+		{
+			return this.findSpanAndMultiplicity(param)[1];
+		}
+
+		/// <summary>
+		/// Binary search for the span index i with knotVector[i] &lt;= param &lt; knotVector[i +
+		/// 1], searching between degree and numControlPoints. A param equal to the end knot returns
+		/// the last span, numControlPoints - 1, so the end of the range can be evaluated.
+		/// </summary>
+		public virtual int findSpan(double param)
+		{
+			if (param == this.knotVector[this.numControlPoints])
+			{
+				return this.numControlPoints - 1;
+			}
+			int num = this.degree;
+			int num1 = this.numControlPoints;
+			int num2 = (num + num1) / 2;
+			while (param < this.knotVector[num2] || param >= this.knotVector[num2 + 1])
+			{
+				if (param < this.knotVector[num2])
+				{
+					num1 = num2;
+				}
+				else
+				{
+					num = num2;
+				}
+				int num3 = (num + num1) / 2;
+				if (num2 == num3)
+				{
+					break;
+				}
+				num2 = num3;
+			}
+			return num2;
+		}
+
+		public override double getLength()
+		{
+			return (double)0;
+		}
+
+		public override Sequence getIntersections(FigureUV that)
+		{
+			return this.getIntersections(that, new Array(), new Array());
+		}
+
+		/// <summary>
+		/// Refines each rough intersection from the base class by repeatedly refining the control
+		/// polygons of both curves around the point and intersecting them. thisParams and
+		/// thatParams receive one parameter for each returned point, in the same order.
+		/// </summary>
+		public virtual Sequence getIntersections(FigureUV that, Sequence thisParams, Sequence thatParams)
+		{
+			Sequence arrays = new Array();
+			Sequence intersections = base.getIntersections(that);
+			BSplineCurveUV bSplineCurveUV = BSplineCurveUV.convertToBSpline(that);
+			if (bSplineCurveUV == null)
+			{
+				return intersections;
+			}
+			PointUV[] start = new PointUV[2];
+			PointUV[] end = new PointUV[2];
+			bool[] flag = new bool[2];
+			bool[] flag1 = new bool[2];
+			double[] item = new double[2];
+			double[] item1 = new double[2];
+			double[] item2 = new double[2];
+			double[] item3 = new double[2];
+			// Endpoint hits are found separately, because the refinement loop below converges
+			// poorly at curve ends. Matching rough points are removed so they are not reported
+			// twice.
+			if (that is LineUV || that is CircularArcUV || that is EllipticalArcUV || that is BSplineCurveUV && !bSplineCurveUV.isClosed())
+			{
+				BSplineCurveUV.processEndIntersections(intersections, that, this, true, start, flag, item, item1);
+			}
+			if (!this.isClosed())
+			{
+				BSplineCurveUV.processEndIntersections(intersections, bSplineCurveUV, this, false, end, flag1, item2, item3);
+			}
+			ForwardIterator forwardIterator = intersections.start();
+			while (!forwardIterator.atEnd())
+			{
+				PointUV pointUV = (PointUV)forwardIterator.nextElement();
+				BSplineCurveUV bSplineCurveUV1 = new BSplineCurveUV(this);
+				BSplineCurveUV bSplineCurveUV2 = new BSplineCurveUV(bSplineCurveUV);
+				try
+				{
+					// The polygons start with 48 subdivisions per span. When no polygon crossing
+					// is found, 16 more are added, up to 10 retries. The point is then accepted
+					// only if both curves' parameters moved by no more than 0.001.
+					int num = 48;
+					int num1 = 0;
+					bool flag2 = false;
+					double single = bSplineCurveUV1.parameterNearPoint(pointUV);
+					double single1 = bSplineCurveUV2.parameterNearPoint(pointUV);
+					while (!flag2)
+					{
+						PolyLineUV polyLineAtIntersection = bSplineCurveUV1.getPolyLineAtIntersection(pointUV, num);
+						PolyLineUV polyLineAtIntersection1 = bSplineCurveUV2.getPolyLineAtIntersection(pointUV, num);
+						Sequence intersections1 = polyLineAtIntersection.getIntersections(polyLineAtIntersection1);
+						// More crossings than half the subdivision count means the curves overlap
+						// along a stretch rather than cross. Such a point is dropped here and left
+						// to getOverlaps.
+						if (intersections1.size() > num / 2)
+						{
+							flag2 = true;
+						}
+						else
+						{
+							PointUV closestPoint = BSplineCurveUV.getClosestPoint(pointUV, intersections1);
+							if (closestPoint != null)
+							{
+								// Convergence is reached when the new crossing is within a squared
+								// distance of 1e-12 (a distance of 1e-6) of the previous estimate.
+								// Otherwise the crossing becomes the next estimate.
+								if ((pointUV.u - closestPoint.u) * (pointUV.u - closestPoint.u) + (pointUV.v - closestPoint.v) * (pointUV.v - closestPoint.v) < 0.000000000001)
+								{
+									arrays.add(closestPoint);
+									thisParams.add(this.parameterNearPoint(closestPoint));
+									thatParams.add(bSplineCurveUV.parameterNearPoint(closestPoint));
+									flag2 = true;
+								}
+								else
+								{
+									pointUV = closestPoint;
+								}
+							}
+							else
+							{
+								bSplineCurveUV1 = new BSplineCurveUV(this);
+								bSplineCurveUV2 = new BSplineCurveUV(bSplineCurveUV);
+								double single2 = bSplineCurveUV1.parameterNearPoint(pointUV);
+								double single3 = bSplineCurveUV2.parameterNearPoint(pointUV);
+								if (num1 >= 10)
+								{
+									if (Math.Abs(single - single2) > 0.001 || Math.Abs(single1 - single3) > 0.001)
+									{
+										Console.Out.WriteLine("getIntersections:failure in converging to solution");
+									}
+									else
+									{
+										arrays.add(pointUV);
+										thisParams.add(single2);
+										thatParams.add(single3);
+									}
+									flag2 = true;
+								}
+								else
+								{
+									single = single2;
+									single1 = single3;
+									num = num + 16;
+									num1++;
+								}
+							}
+						}
+					}
+				}
+				catch (Exception exception)
+				{
+					Console.Out.WriteLine(string.Concat("failure during computing an intersection on bspline cv. ", exception.Message));
+				}
+			}
+			// Endpoint intersections are appended after the refined ones, in the order:
+			// that-start, that-end, this-start, this-end.
+			if (flag[0])
+			{
+				arrays.add(start[0]);
+				thisParams.add(item[0]);
+				thatParams.add(item[1]);
+			}
+			if (flag[1])
+			{
+				arrays.add(start[1]);
+				thisParams.add(item1[0]);
+				thatParams.add(item1[1]);
+			}
+			if (flag1[0])
+			{
+				arrays.add(end[0]);
+				thisParams.add(item2[0]);
+				thatParams.add(item2[1]);
+			}
+			if (flag1[1])
+			{
+				arrays.add(end[1]);
+				thisParams.add(item3[0]);
+				thatParams.add(item3[1]);
+			}
+			return arrays;
+		}
+
+		public virtual Sequence getOverlaps(FigureUV that)
+		{
+			Sequence arrays = new Array();
+			foreach (object slopingOverlapPoint in this.getSlopingOverlapPoints(that))
+			{
+				if (arrays.contains(slopingOverlapPoint))
+				{
+					continue;
+				}
+				arrays.add(slopingOverlapPoint);
+			}
+			foreach (object perpendicularOverlapPoint in this.getPerpendicularOverlapPoints(that))
+			{
+				if (arrays.contains(perpendicularOverlapPoint))
+				{
+					continue;
+				}
+				arrays.add(perpendicularOverlapPoint);
+			}
+			return arrays;
+		}
+
+		private Sequence getSlopingOverlapPoints(FigureUV that)
+		{
+			Sequence arrays = new Array();
+			Sequence intersections = base.getIntersections(that);
+			BSplineCurveUV bSplineCurveUV = BSplineCurveUV.convertToBSpline(that);
+			if (bSplineCurveUV == null)
+			{
+				return arrays;
+			}
+			ForwardIterator forwardIterator = intersections.start();
+			while (!forwardIterator.atEnd())
+			{
+				PointUV pointUV = (PointUV)forwardIterator.nextElement();
+				BSplineCurveUV bSplineCurveUV1 = new BSplineCurveUV(this);
+				BSplineCurveUV bSplineCurveUV2 = new BSplineCurveUV(bSplineCurveUV);
+				try
+				{
+					int num = 48;
+					bool flag = false;
+					bSplineCurveUV1.parameterNearPoint(pointUV);
+					bSplineCurveUV2.parameterNearPoint(pointUV);
+					while (!flag)
+					{
+						PolyLineUV polyLineAtIntersection = bSplineCurveUV1.getPolyLineAtIntersection(pointUV, num);
+						PolyLineUV polyLineAtIntersection1 = bSplineCurveUV2.getPolyLineAtIntersection(pointUV, num);
+						Sequence intersections1 = polyLineAtIntersection.getIntersections(polyLineAtIntersection1);
+						if (intersections1.size() > num / 2)
+						{
+							// For an overlap, the middle crossing of the refined polygons is
+							// reported as one point that stands for the whole overlap.
+							arrays.add(intersections1.at(intersections1.size() / 2));
+							flag = true;
+						}
+						else
+						{
+							PointUV closestPoint = BSplineCurveUV.getClosestPoint(pointUV, intersections1);
+							if (closestPoint != null)
+							{
+								if ((pointUV.u - closestPoint.u) * (pointUV.u - closestPoint.u) + (pointUV.v - closestPoint.v) * (pointUV.v - closestPoint.v) < 0.000000000001)
+								{
+									arrays.add(closestPoint);
+									flag = true;
+								}
+								else
+								{
+									pointUV = closestPoint;
+								}
+							}
+							else
+							{
+								flag = true;
+							}
+						}
+					}
+				}
+				catch (Exception exception)
+				{
+					Console.Out.WriteLine(string.Concat("failure during computing an intersection on bspline cv. ", exception.Message));
+				}
+			}
+			return arrays;
+		}
+
+		private Sequence getPerpendicularOverlapPoints(FigureUV that)
+		{
+			Sequence arrays = new Array();
+			BSplineCurveUV bSplineCurveUV = BSplineCurveUV.convertToBSpline(that);
+			if (bSplineCurveUV == null)
+			{
+				return arrays;
+			}
+			ForwardIterator forwardIterator = BSplineCurveUV.getOverlaps(this, bSplineCurveUV).start();
+			while (!forwardIterator.atEnd())
+			{
+				PointUV pointUV = (PointUV)forwardIterator.nextElement();
+				BSplineCurveUV bSplineCurveUV1 = new BSplineCurveUV(this);
+				BSplineCurveUV bSplineCurveUV2 = new BSplineCurveUV(bSplineCurveUV);
+				try
+				{
+					int num = 48;
+					bool flag = false;
+					bSplineCurveUV1.parameterNearPoint(pointUV);
+					bSplineCurveUV2.parameterNearPoint(pointUV);
+					while (!flag)
+					{
+						PolyLineUV polyLineAtIntersection = bSplineCurveUV1.getPolyLineAtIntersection(pointUV, num);
+						PolyLineUV polyLineAtIntersection1 = bSplineCurveUV2.getPolyLineAtIntersection(pointUV, num);
+						Sequence overlaps = BSplineCurveUV.getOverlaps(polyLineAtIntersection, polyLineAtIntersection1);
+						PointUV closestPoint = BSplineCurveUV.getClosestPoint(pointUV, overlaps);
+						if (closestPoint != null)
+						{
+							if ((pointUV.u - closestPoint.u) * (pointUV.u - closestPoint.u) + (pointUV.v - closestPoint.v) * (pointUV.v - closestPoint.v) < 0.000000000001)
+							{
+								arrays.add(closestPoint);
+								flag = true;
+							}
+							else
+							{
+								pointUV = closestPoint;
+							}
+						}
+						else
+						{
+							flag = true;
+						}
+					}
+				}
+				catch (Exception exception)
+				{
+					Console.Out.WriteLine(string.Concat("failure during computing an intersection on bspline cv. ", exception.Message));
+				}
+			}
+			return arrays;
+		}
+
+		private static Sequence getOverlaps(BSplineCurveUV left, BSplineCurveUV right)
+		{
+			Sequence arrays = new Array();
+			Sequence arrays1 = new Array();
+			BSplineCurveUV.analyzeIntersections(left, right, new Array(), arrays1);
+			ForwardIterator forwardIterator = arrays1.start();
+			while (!forwardIterator.atEnd())
+			{
+				Copying.copy(((PointCollectionUV)forwardIterator.nextElement()).Points, arrays);
+			}
+			return arrays;
+		}
+
+		private static Sequence getOverlaps(PolyLineUV thisPolyLine, PolyLineUV thatPolyLine)
+		{
+			Sequence arrays = new Array();
+			Sequence arrays1 = new Array();
+			BSplineCurveUV.analyzeIntersections(thisPolyLine, thatPolyLine, new Array(), arrays1);
+			ForwardIterator forwardIterator = arrays1.start();
+			while (!forwardIterator.atEnd())
+			{
+				Copying.copy(((PointCollectionUV)forwardIterator.nextElement()).Points, arrays);
+			}
+			return arrays;
+		}
+
+		/// <summary>
+		/// Returns the candidate nearest to point, or null when points is empty.
+		/// </summary>
+		private static PointUV getClosestPoint(PointUV point, Sequence points)
+		{
+			double minDistance = 1.7976931348623157E+308;
+			PointUV pointUV = null;
+			foreach (PointUV candidate in points)
+			{
+				VectorUV vectorUV = new VectorUV(candidate, point);
+				double lengthSquared = vectorUV.LengthSquared;
+				if (lengthSquared >= minDistance)
+				{
+					continue;
+				}
+				minDistance = lengthSquared;
+				pointUV = candidate;
+			}
+			return pointUV;
+		}
+
+		/// <summary>
+		/// Refines the control polygon by splitting the span that holds the point, and the spans
+		/// next to it when present, into numSplits pieces. It returns the local refined polygon,
+		/// which lies close to the curve there. This mutates the curve, so callers pass a copy.
+		/// </summary>
+		private PolyLineUV getPolyLineAtIntersection(PointUV intersectionPoint, int numSplits)
+		{
+			double num = this.parameterNearPoint(intersectionPoint);
+			int num1 = this.findSpanAndMultiplicity(num)[0];
+			int controlPolygonSize = num1;
+			int controlPolygonSize1 = num1;
+			double item = (double)this.ControlPolygonSize;
+			double item1 = (double)this.Degree;
+			double controlPolygonSize2 = item + item1 - 1;
+			if ((double)num1 > item1)
+			{
+				controlPolygonSize = num1 - 1;
+			}
+			if ((double)num1 < controlPolygonSize2 - item1)
+			{
+				controlPolygonSize1 = num1 + 1;
+			}
+			int num2 = controlPolygonSize1 - controlPolygonSize + 1;
+			double[] numArray = new double[numSplits * num2];
+			int num3 = 0;
+			double[] knotVector = this.KnotVector;
+			for (int i = controlPolygonSize; i <= controlPolygonSize1; i++)
+			{
+				double item2 = (knotVector[i + 1] - knotVector[i]) / (double)numSplits;
+				// Spans shorter than 1e-10 in parameter, such as repeated knots, get no new knots.
+				if (item2 > 0.0000000001)
+				{
+					for (int j = 1; j < numSplits; j++)
+					{
+						double item3 = knotVector[i];
+						numArray[num3++] = item3 + (double)j * item2;
+					}
+				}
+			}
+			if (num3 > 0)
+			{
+				this.insertKnots(num3, numArray);
+			}
+			double[] controlPoints = this.ControlPoints;
+			PolyLineUV polyLineUV = new PolyLineUV();
+			Sequence arrays = new Array();
+			for (int k = controlPolygonSize - (int)item1; k <= controlPolygonSize + num2 - 1 + num3; k++)
+			{
+				arrays.add(new PointUV(controlPoints[2 * k], controlPoints[2 * k + 1]));
+			}
+			polyLineUV.addPoints(arrays);
+			return polyLineUV;
+		}
+
+		/// <summary>
+		/// Returns null for figure types that have no B-spline conversion. Callers treat null as
+		/// nothing more to refine.
+		/// </summary>
+		private static BSplineCurveUV convertToBSpline(FigureUV that)
+		{
+			BSplineCurveUV lineUV = null;
+			if (that is LineUV)
+			{
+				lineUV = FigureBSplineTransformer.convertToBSpline((LineUV)that);
+			}
+			else if (that is CircularFigureUV)
+			{
+				lineUV = FigureBSplineTransformer.convertToBSpline((CircularFigureUV)that);
+			}
+			else if (that is EllipticalFigureUV)
+			{
+				lineUV = FigureBSplineTransformer.convertToBSpline((EllipticalFigureUV)that);
+			}
+			else if (that is BSplineCurveUV)
+			{
+				lineUV = (BSplineCurveUV)that;
+			}
+			return lineUV;
+		}
+
+		/// <summary>
+		/// Returns null for a param outside the knot range or when evaluation fails.
+		/// </summary>
+		public override PointUV getParametricPoint(double param)
+		{
+			double item = this.knotVector[0];
+			double single = this.knotVector[this.numControlPoints + this.degree];
+			if (param >= item && param <= single)
+			{
+				double[] numArray = new double[2];
+				if (this.evaluate(param, 0, false, numArray))
+				{
+					return new PointUV(numArray[0], numArray[1]);
+				}
+			}
+			return null;
+		}
+
+		public virtual bool getClosed()
+		{
+			return this.closed;
+		}
+
+		public override bool isClosed()
+		{
+			return this.getClosed();
+		}
+
+		/// <summary>
+		/// Inserts numKnots new knots and rebuilds the control polygon so the curve keeps the same
+		/// shape. The knots must be in ascending order and lie inside the parametric range, and
+		/// numKnots must be at least 1, because knots[0] and knots[numKnots - 1] are both read. For
+		/// example, degree 3 with 5 control points has 9 knots; inserting 2 knots gives 7 control
+		/// points and 11 knots. Cached mesh and length data are not reset here, so callers that
+		/// change a curve in place must reset them.
+		/// </summary>
+		public virtual void insertKnots(int numKnots, double[] knots)
+		{
+			int num = 0;
+			int num1 = 0;
+			int num2 = 0;
+			int num3 = 0;
+			int num4 = this.numControlPoints + this.degree;
+			double[] numArray = new double[num4 + 1 + numKnots];
+			double[] numArray1 = new double[2 * (this.numControlPoints + numKnots)];
+			double[] numArray2 = (this.rational ? new double[this.numControlPoints + numKnots] : null);
+			// The spans of the first and last new knot bound the range of control points that
+			// change. Control points below that range are copied unchanged, and so are the ones
+			// above it, shifted up by numKnots.
+			int num5 = this.findSpan(knots[0]);
+			int num6 = this.findSpan(knots[numKnots - 1]);
+			num6++;
+			for (int i = 0; i <= num5 - this.degree; i++)
+			{
+				numArray1[2 * i] = this.controlPoints[2 * i];
+				numArray1[2 * i + 1] = this.controlPoints[2 * i + 1];
+				if (this.rational)
+				{
+					numArray2[i] = this.weights[i];
+				}
+			}
+			for (int j = num6 - 1; j <= this.numControlPoints - 1; j++)
+			{
+				num = j + numKnots;
+				num2 = 2 * num;
+				num3 = 2 * j;
+				numArray1[num2] = this.controlPoints[num3];
+				numArray1[num2 + 1] = this.controlPoints[num3 + 1];
+				if (this.rational)
+				{
+					numArray2[num] = this.weights[j];
+				}
+			}
+			for (int k = 0; k <= num5; k++)
+			{
+				numArray[k] = this.knotVector[k];
+			}
+			for (int l = num6 + this.degree; l <= num4; l++)
+			{
+				numArray[l + numKnots] = this.knotVector[l];
+			}
+			int oldKnotIndex = num6 + this.degree - 1;
+			int num7 = num6 + this.degree + numKnots - 1;
+			// The new knots are merged from the highest down to the lowest. This lets each new
+			// point be written into a slot whose previous contents have already been read.
+			for (int num8 = numKnots - 1; num8 >= 0; num8--)
+			{
+				while (knots[num8] <= this.knotVector[oldKnotIndex] && oldKnotIndex > num5)
+				{
+					num = num7 - this.degree - 1;
+					num1 = oldKnotIndex - this.degree - 1;
+					num2 = 2 * num;
+					num3 = 2 * num1;
+					numArray1[num2] = this.controlPoints[num3];
+					numArray1[num2 + 1] = this.controlPoints[num3 + 1];
+					if (this.rational)
+					{
+						numArray2[num] = this.weights[num1];
+					}
+					numArray[num7] = this.knotVector[oldKnotIndex];
+					num7--;
+					oldKnotIndex--;
+				}
+				num = num7 - this.degree - 1;
+				num1 = num7 - this.degree;
+				num2 = 2 * num;
+				num3 = 2 * num1;
+				numArray1[num2] = numArray1[num3];
+				numArray1[num2 + 1] = numArray1[num3 + 1];
+				if (this.rational)
+				{
+					numArray2[num] = numArray2[num1];
+				}
+				for (int m = 1; m <= this.degree; m++)
+				{
+					num = num7 - this.degree + m;
+					double item = numArray[num7 + m] - knots[num8];
+					// A zero numerator means the new knot equals an existing knot. The
+					// neighbouring point is copied, so the division below never has a zero
+					// denominator.
+					if (item == 0)
+					{
+						num2 = 2 * (num - 1);
+						num3 = 2 * num;
+						numArray1[num2] = numArray1[num3];
+						numArray1[num2 + 1] = numArray1[num3 + 1];
+						if (this.rational)
+						{
+							numArray2[num - 1] = numArray2[num];
+						}
+					}
+					else
+					{
+						// For a rational curve the blending is done on weight-multiplied points,
+						// then the result is divided by the new weight, so stored control points
+						// stay unweighted.
+						double single = (this.rational ? numArray2[num - 1] : 1);
+						double single1 = (this.rational ? numArray2[num] : 1);
+						item = item / (numArray[num7 + m] - this.knotVector[oldKnotIndex - this.degree + m]);
+						num2 = 2 * (num - 1);
+						num3 = 2 * num;
+						numArray1[num2] = item * numArray1[num2] * single + (1 - item) * numArray1[num3] * single1;
+						numArray1[num2 + 1] = item * numArray1[num2 + 1] * single + (1 - item) * numArray1[num3 + 1] * single1;
+						if (this.rational)
+						{
+							numArray2[num - 1] = item * numArray2[num - 1] + (1 - item) * numArray2[num];
+							int single2 = 2 * (num - 1);
+							numArray1[single2] = numArray1[single2] / numArray2[num - 1];
+							numArray1[single2 + 1] = numArray1[single2 + 1] / numArray2[num - 1];
+						}
+					}
+				}
+				numArray[num7] = knots[num8];
+				num7--;
+			}
+			this.numControlPoints += numKnots;
+			this.controlPoints = numArray1;
+			this.knotVector = numArray;
+			if (this.rational)
+			{
+				this.weights = numArray2;
+			}
+		}
+
+		/// <summary>
+		/// Two curves are equivalent when they have the same control points in the same order or in
+		/// reverse order. Knots, weights and degree are not compared.
+		/// </summary>
+		public override bool isEquivalent(FigureUV figure)
+		{
+			if (!(figure is BSplineCurveUV))
+			{
+				return false;
+			}
+			BSplineCurveUV bSplineCurveUV = (BSplineCurveUV)figure;
+			if (this.numControlPoints != bSplineCurveUV.numControlPoints)
+			{
+				return false;
+			}
+			Sequence controlPointUVs = this.ControlPointUVs;
+			Sequence sequence = bSplineCurveUV.ControlPointUVs;
+			int num = controlPointUVs.size();
+			int num1 = 0;
+			int num2 = num - 1;
+			bool flag = true;
+			bool flag1 = true;
+			while (num1 < num)
+			{
+				PointUV item = (PointUV)controlPointUVs.at(num1);
+				PointUV pointUV = (PointUV)sequence.at(num1);
+				PointUV item1 = (PointUV)sequence.at(num2);
+				if (!item.Equals(pointUV))
+				{
+					flag = false;
+				}
+				if (!item.Equals(item1))
+				{
+					flag1 = false;
+				}
+				num1++;
+				num2--;
+			}
+			return flag | flag1;
+		}
+
+		public override FigureXYZ mapToFigureXYZ(PlaneXYZ figurePlane)
+		{
+			return new BSplineCurveXYZ(this, figurePlane);
+		}
+
+		public virtual void modifyBSplineCurve(int degree, bool periodic, bool closed, int numControlPoints, double[] controlPoints, double[] weights, double[] knotVector)
+		{
+			this.degree = degree;
+			this.periodic = periodic;
+			this.closed = closed;
+			this.numControlPoints = numControlPoints;
+			this.controlPoints = controlPoints;
+			this.knotVector = knotVector;
+			if (weights == null || (int)weights.Length != numControlPoints)
+			{
+				this.rational = false;
+				weights = null;
+			}
+			else
+			{
+				this.rational = true;
+				this.weights = weights;
+			}
+			this.resetCachedData();
+		}
+
+		/// <summary>
+		/// Moves the curve rigidly so its first control point lands on referencePoint.
+		/// </summary>
+		public override void modifyFigure(PointUV referencePoint)
+		{
+			Sequence arrays = new Array();
+			Sequence controlPointUVs = this.ControlPointUVs;
+			for (int i = 0; i < this.numControlPoints; i++)
+			{
+				PointUV pointUV = (PointUV)controlPointUVs.at(i);
+				VectorUV vectorUV = new VectorUV((PointUV)controlPointUVs.front(), pointUV);
+				arrays.add(referencePoint.offset(vectorUV));
+			}
+			double[] item = new double[2 * this.numControlPoints];
+			for (int j = 0; j < this.numControlPoints; j++)
+			{
+				item[2 * j] = ((PointUV)arrays.at(j)).u;
+				item[2 * j + 1] = ((PointUV)arrays.at(j)).v;
+			}
+			this.modifyBSplineCurve(this.degree, this.periodic, this.closed, this.numControlPoints, item, this.weights, this.knotVector);
+		}
+
+		/// <summary>
+		/// Moves the curve at param by a distance toward toPt. The control point whose node is
+		/// nearest param is moved by that distance divided by its basis value, so the curve point
+		/// moves roughly the full distance. For example, a distance of 0.5 with a basis value of
+		/// 0.25 moves the control point by 2. A move of 1e-6 or less is ignored.
+		/// </summary>
+		public virtual void movePoint(double param, PointUV toPt)
+		{
+			double[] numArray = new double[2];
+			this.evaluate(param, 0, false, numArray);
+			VectorUV vectorUV = new VectorUV(new PointUV(numArray[0], numArray[1]), toPt);
+			double length = vectorUV.Length;
+			if (length <= 0.000001)
+			{
+				return;
+			}
+			vectorUV = vectorUV.normalize();
+			double[] nodes = this.Nodes;
+			double item = Math.Abs(param - nodes[0]);
+			int num = 0;
+			for (int i = 1; i < this.numControlPoints; i++)
+			{
+				double item1 = Math.Abs(param - nodes[i]);
+				if (item1 < item)
+				{
+					item = item1;
+					num = i;
+				}
+			}
+			double item2 = length / this.basisFunctionAtParam(num, param);
+			double item3 = 1;
+			if (this.rational)
+			{
+				item3 = this.weights[num];
+				this.weights[num] = item3 + item2;
+			}
+			int single = 2 * num;
+			this.controlPoints[single] = this.controlPoints[single] * item3 + item2 * vectorUV.u;
+			if (this.rational)
+			{
+				item3 = this.weights[num + 1];
+				this.weights[num + 1] = item3 + item2;
+			}
+			int single1 = 2 * num + 1;
+			this.controlPoints[single1] = this.controlPoints[single1] * item3 + item2 * vectorUV.v;
+			this.resetCachedData();
+		}
+
+		public override double getParameterAtPoint(PointUV point)
+		{
+			try
+			{
+				return this.parameterNearPoint(point);
+			}
+			catch (Exception)
+			{
+				return 0;
+			}
+		}
+
+		/// <summary>
+		/// Finds the parameter of the point on the curve nearest to the given point. It first
+		/// samples each nonzero span at 11 evenly spaced parameters, then runs Newton iterations
+		/// from the best sample. It throws when an evaluation fails or when there is no convergence
+		/// within 101 steps.
+		/// </summary>
+		public virtual double parameterNearPoint(PointUV point)
+		{
+			// A point within a squared distance of 1e-12 of Start (a distance of 1e-6) returns the
+			// first knot directly. This skips the Newton iteration, which can stall at an end.
+			if ((new VectorUV(this.Start, point)).LengthSquared <= 0.000000000001)
+			{
+				return this.knotVector[0];
+			}
+			if (!this.closed && (new VectorUV(this.End, point)).LengthSquared <= 0.000000000001)
+			{
+				return this.knotVector[this.numControlPoints + this.degree];
+			}
+			double item = this.knotVector[this.degree];
+			double item1 = 1.7976931348623157E+308;
+			double[] numArray = new double[2];
+			for (int i = this.degree; i <= this.numControlPoints - 1; i++)
+			{
+				double item2 = (this.knotVector[i + 1] - this.knotVector[i]) / 10;
+				// Every span after the first starts at j = 1, because its j = 0 sample is the
+				// previous span's j = 10 sample.
+				for (int j = (i == this.degree ? 0 : 1); j <= 10; j++)
+				{
+					double item3 = this.knotVector[i] + (double)j * item2;
+					if (this.evaluate(item3, 0, false, numArray))
+					{
+						double single = (point.u - numArray[0]) * (point.u - numArray[0]) + (point.v - numArray[1]) * (point.v - numArray[1]);
+						if (single < item1)
+						{
+							item = item3;
+							item1 = single;
+						}
+					}
+				}
+			}
+			int num = 0;
+			double[] numArray1 = new double[6];
+			double[] numArray2 = new double[2];
+			// Newton needs the second derivative. For degree 1 it is zero, so only the first
+			// derivative is evaluated, and slots 4 and 5 are cleared below.
+			if (!this.evaluate(item, (this.degree >= 2 ? 2 : 1), false, numArray1))
+			{
+				string str = "Failed to evaluate bspline at parameter = ";
+				object[] objArray = new object[] { item };
+				throw new Exception(string.Concat(str, string.Concat(objArray)));
+			}
+			if (this.degree < 2)
+			{
+				numArray1[4] = 0;
+				numArray1[5] = 0;
+			}
+			do
+			{
+				numArray2[0] = numArray1[0] - point.u;
+				numArray2[1] = numArray1[1] - point.v;
+				double single1 = Math.Sqrt(numArray2[0] * numArray2[0] + numArray2[1] * numArray2[1]);
+				if (single1 <= 0.000001)
+				{
+					return item;
+				}
+				double single2 = Math.Sqrt(numArray1[2] * numArray1[2] + numArray1[3] * numArray1[3]);
+				double single3 = numArray1[2] * numArray2[0] + numArray1[3] * numArray2[1];
+				if (Math.Abs(single3) / (single2 * single1) < -1.7976931348623157E+308)
+				{
+					return item;
+				}
+				// Newton step on f(t) = C'(t)·(C(t) - P), with f'(t) = C''(t)·(C(t) - P) +
+				// |C'(t)|^2.
+				double item4 = numArray1[4] * numArray2[0] + numArray1[5] * numArray2[1] + single2 * single2;
+				double item5 = item - single3 / item4;
+				// On a closed curve a step past either end wraps to the other end by the
+				// overshoot. On an open curve the step is clamped to the range.
+				if (this.closed)
+				{
+					if (item5 >= this.knotVector[0])
+					{
+						if (item5 > this.knotVector[this.numControlPoints + this.degree])
+						{
+							item5 = this.knotVector[0] + (item5 - this.knotVector[this.numControlPoints + this.degree]);
+						}
+					}
+					else
+					{
+						item5 = this.knotVector[this.numControlPoints + this.degree] - (this.knotVector[0] - item5);
+					}
+				}
+				else if (item5 < this.knotVector[0])
+				{
+					item5 = this.knotVector[0];
+				}
+				else if (item5 > this.knotVector[this.numControlPoints + this.degree])
+				{
+					item5 = this.knotVector[this.numControlPoints + this.degree];
+				}
+				// The step size is measured as a distance along the curve (parameter change times
+				// speed), with the same 1e-6 tolerance as the point distance.
+				if (Math.Abs(item5 - item) * single2 <= 0.000001)
+				{
+					return item;
+				}
+				item = item5;
+				if (!this.evaluate(item, (this.degree >= 2 ? 2 : 1), false, numArray1))
+				{
+					string str1 = "Failed to evaluate bspline at parameter = ";
+					object[] objArray1 = new object[] { item };
+					throw new Exception(string.Concat(str1, string.Concat(objArray1)));
+				}
+				num++;
+			}
+			while (num <= 100);
+			throw new Exception("Solution failed to converge");
+		}
+
+		/// <summary>
+		/// Tries to remove up to numRemovals copies of the knot knotParam. A copy is removed only
+		/// if the curve stays within 1e-6, measured in weighted (homogeneous) space. The method
+		/// returns how many copies were removed. The first and last knots are never removed, and a
+		/// value that is not a knot returns 0.
+		/// </summary>
+		public virtual int removeKnots(double knotParam, int numRemovals)
+		{
+			if (knotParam == this.knotVector[0] || knotParam == this.knotVector[this.KnotVectorSize - 1])
+			{
+				return 0;
+			}
+			int[] numArray = this.findSpanAndMultiplicity(knotParam);
+			int num = numArray[1];
+			if (num == 0)
+			{
+				return 0;
+			}
+			int num1 = numArray[0];
+			double single = 1E-06;
+			int numControlPoints = this.numControlPoints + this.degree;
+			int num2 = this.degree + 1;
+			double[] numArray1 = new double[2 * (numRemovals + num2)];
+			double[] numArray2 = (this.rational ? new double[numRemovals + num2] : null);
+			int num3 = (2 * num1 - num - this.degree) / 2;
+			int num4 = num1 - num;
+			int num5 = num1 - this.degree;
+			int num6 = 0;
+			while (num6 < numRemovals)
+			{
+				int num7 = num5 - 1;
+				numArray1[0] = this.controlPoints[2 * num7];
+				numArray1[1] = this.controlPoints[2 * num7 + 1];
+				numArray1[2 * (num4 + 1 - num7)] = this.controlPoints[2 * (num4 + 1)];
+				numArray1[2 * (num4 + 1 - num7) + 1] = this.controlPoints[2 * (num4 + 1) + 1];
+				if (this.rational)
+				{
+					numArray2[0] = this.weights[num7];
+					numArray2[num4 + 1 - num7] = this.weights[num4 + 1];
+				}
+				int num8 = num5;
+				int num9 = num4;
+				int num10 = 1;
+				int num11 = num4 - num7;
+				bool flag = false;
+				// New control points are solved for from both ends of the affected range at once,
+				// meeting in the middle. The check below then compares the two solutions where
+				// they meet.
+				while (num9 - num8 > num6)
+				{
+					double knotParam1 = (knotParam - this.knotVector[num8]) / (this.knotVector[num8 + num2 + num6] - this.knotVector[num8]);
+					double item = (knotParam - this.knotVector[num9 - num6]) / (this.knotVector[num9 + num2] - this.knotVector[num9 - num6]);
+					double item1 = (this.rational ? this.weights[num8] : 1);
+					double item2 = (this.rational ? numArray2[num10 - 1] : 1);
+					numArray1[2 * num10] = (item1 * this.controlPoints[2 * num8] - (1 - knotParam1) * item2 * numArray1[2 * (num10 - 1)]) / knotParam1;
+					numArray1[2 * num10 + 1] = (item1 * this.controlPoints[2 * num8 + 1] - (1 - knotParam1) * item2 * numArray1[2 * (num10 - 1) + 1]) / knotParam1;
+					if (this.rational)
+					{
+						numArray2[num10] = (item1 - (1 - knotParam1) * item2) / knotParam1;
+						numArray1[2 * num10] = numArray1[2 * num10] / numArray2[num10];
+						numArray1[2 * num10 + 1] = numArray1[2 * num10 + 1] / numArray2[num10];
+					}
+					item1 = (this.rational ? this.weights[num9] : 1);
+					item2 = (this.rational ? numArray2[num11 + 1] : 1);
+					numArray1[2 * num11] = (item1 * this.controlPoints[2 * num9] - item * item2 * numArray1[2 * (num11 + 1)]) / (1 - item);
+					numArray1[2 * num11 + 1] = (item1 * this.controlPoints[2 * num9 + 1] - item * item2 * numArray1[2 * (num11 + 1) + 1]) / (1 - item);
+					if (this.rational)
+					{
+						numArray2[num11] = (item1 - item * item2) / (1 - item);
+						numArray1[2 * num11] = numArray1[2 * num11] / numArray2[num11];
+						numArray1[2 * num11 + 1] = numArray1[2 * num11 + 1] / numArray2[num11];
+					}
+					num8++;
+					num10++;
+					num9--;
+					num11--;
+				}
+				if (num9 - num8 >= num6)
+				{
+					double item3 = (knotParam - this.knotVector[num8]) / (this.knotVector[num8 + num2 + num6] - this.knotVector[num8]);
+					double item4 = (this.rational ? numArray2[num10 + num6 + 1] : 1);
+					double item5 = (this.rational ? numArray2[num10 - 1] : 1);
+					double single1 = item3 * item4 * numArray1[2 * (num10 + num6 + 1)] + (1 - item3) * item5 * numArray1[2 * (num10 - 1)];
+					double single2 = item3 * item4 * numArray1[2 * (num10 + num6 + 1) + 1] + (1 - item3) * item5 * numArray1[2 * (num10 - 1) + 1];
+					double item6 = (this.rational ? item3 * item4 + (1 - item3) * item5 : 1);
+					if (this.rational)
+					{
+						single1 = single1 / item6;
+						single2 = single2 / item6;
+					}
+					if (BSplineCurveUV.weightedDistanceSquare(this.controlPoints[2 * num8], this.controlPoints[2 * num8 + 1], (this.rational ? this.weights[num8] : 1), single1, single2, item6) <= single * single)
+					{
+						flag = true;
+					}
+				}
+				else if (BSplineCurveUV.weightedDistanceSquare(numArray1[2 * (num10 - 1)], numArray1[2 * (num10 - 1) + 1], (this.rational ? numArray2[num10 - 1] : 1), numArray1[2 * (num11 + 1)], numArray1[2 * (num11 + 1) + 1], (this.rational ? numArray2[num11 + 1] : 1)) <= single * single)
+				{
+					flag = true;
+				}
+				// The first copy that cannot be removed within tolerance stops the loop. Copies
+				// already removed stay removed.
+				if (!flag)
+				{
+					break;
+				}
+				num8 = num5;
+				num9 = num4;
+				for (; num9 - num8 > num6; num8++)
+				{
+					this.controlPoints[2 * num8] = numArray1[2 * (num8 - num7)];
+					this.controlPoints[2 * num8 + 1] = numArray1[2 * (num8 - num7) + 1];
+					this.controlPoints[2 * num9] = numArray1[2 * (num9 - num7)];
+					this.controlPoints[2 * num9 + 1] = numArray1[2 * (num9 - num7) + 1];
+					if (this.rational)
+					{
+						this.weights[num8] = numArray2[num8 - num7];
+						this.weights[num9] = numArray2[num9 - num7];
+					}
+					num9--;
+				}
+				num5--;
+				num4++;
+				num6++;
+			}
+			if (num6 == 0)
+			{
+				return num6;
+			}
+			// The knot vector keeps its length. Only the first KnotVectorSize entries are
+			// meaningful after the numControlPoints update below.
+			for (int i = num1 + 1; i <= numControlPoints; i++)
+			{
+				this.knotVector[i - num6] = this.knotVector[i];
+			}
+			int num12 = num3;
+			int num13 = num12;
+			for (int j = 1; j < num6; j++)
+			{
+				if (j % 2 != 1)
+				{
+					num12--;
+				}
+				else
+				{
+					num13++;
+				}
+			}
+			for (int k = num13 + 1; k < this.numControlPoints; k++)
+			{
+				this.controlPoints[2 * num12] = this.controlPoints[2 * k];
+				this.controlPoints[2 * num12 + 1] = this.controlPoints[2 * k + 1];
+				if (this.rational)
+				{
+					this.weights[num12] = this.weights[k];
+				}
+				num12++;
+			}
+			// The control point array is reallocated to its new size so that ControlPoints.Length
+			// / 2 still matches numControlPoints. The weights array keeps its old length.
+			this.numControlPoints -= num6;
+			if (num6 > 0)
+			{
+				double[] controlPoints = (double[])this.controlPoints.Clone();
+				this.controlPoints = new double[2 * this.numControlPoints];
+				for (int l = 0; l < this.numControlPoints; l++)
+				{
+					this.controlPoints[2 * l] = controlPoints[2 * l];
+					this.controlPoints[2 * l + 1] = controlPoints[2 * l + 1];
+				}
+			}
+			this.resetCachedData();
+			return num6;
+		}
+
+		/// <summary>
+		/// Removes every knot copy that can be removed without changing the shape. After each
+		/// successful removal the scan restarts from the first knot, because removal shifts the
+		/// knot vector and can make earlier knots removable.
+		/// </summary>
+		public virtual int removeRedundantKnots()
+		{
+			int num;
+			int num1 = 0;
+			double knotVector = this.knotVector[0];
+			int num2 = 1;
+			for (int i = 1; i < this.KnotVectorSize; i = num + 1)
+			{
+				double item = this.knotVector[i];
+				if (knotVector != item)
+				{
+					int num3 = this.removeKnots(knotVector, num2);
+					if (num3 <= 0)
+					{
+						knotVector = item;
+						num2 = 1;
+					}
+					else
+					{
+						num1 += num3;
+						i = 1;
+						knotVector = this.knotVector[0];
+						num2 = 1;
+					}
+				}
+				else
+				{
+					num2++;
+				}
+				num = i;
+			}
+			return num1;
+		}
+
+		/// <summary>
+		/// Reverses the direction of the curve. Control points and weights are reversed, and each
+		/// knot becomes (last - first) - knot, taken in reverse order. For example, [0,0,1,3,3]
+		/// becomes [0,0,2,3,3]. When the first knot is not zero, the range shifts by that first
+		/// knot.
+		/// </summary>
+		public override void reverse()
+		{
+			double[] numArray = new double[2 * this.numControlPoints];
+			double[] numArray1 = (this.rational ? new double[this.numControlPoints] : null);
+			double[] numArray2 = new double[this.numControlPoints + this.degree + 1];
+			double item = this.knotVector[this.numControlPoints + this.degree] - this.knotVector[0];
+			int num = this.numControlPoints - 1;
+			for (int i = 0; i < this.numControlPoints; i++)
+			{
+				numArray[2 * i] = this.controlPoints[2 * num];
+				numArray[2 * i + 1] = this.controlPoints[2 * num + 1];
+				if (this.rational)
+				{
+					numArray1[i] = this.weights[num];
+				}
+				num--;
+			}
+			num = this.numControlPoints + this.degree;
+			for (int j = 0; j <= this.numControlPoints + this.degree; j++)
+			{
+				numArray2[j] = item - this.knotVector[num];
+				num--;
+			}
+			this.knotVector = numArray2;
+			this.controlPoints = numArray;
+			this.weights = numArray1;
+			this.resetCachedData();
+			this.lengthData = null;
+		}
+
+		public virtual void setClosed(bool closed)
+		{
+			if (this.closed != closed)
+			{
+				this.closed = closed;
+				this.resetCachedData();
+			}
+		}
+
+		/// <summary>
+		/// Splits the curve at param and keeps either the left or the right piece. It returns false
+		/// and changes nothing when param already has multiplicity of at least degree. Otherwise
+		/// knots are inserted until the multiplicity equals degree, so the curve passes through a
+		/// control point at param.
+		/// </summary>
+		public virtual bool split(double param, bool keepLeft)
+		{
+			int[] numArray = this.findSpanAndMultiplicity(param);
+			int num = numArray[0];
+			int num1 = numArray[1];
+			if (num1 >= this.degree)
+			{
+				return false;
+			}
+			int num2 = this.degree - num1;
+			double[] numArray1 = new double[num2];
+			for (int i = 0; i < num2; i++)
+			{
+				numArray1[i] = param;
+			}
+			this.insertKnots(num2, numArray1);
+			// After insertion, num indexes the control point lying at param, which becomes the
+			// last point of the left piece and the first point of the right piece.
+			num = num - num1;
+			int num3 = 0;
+			if (keepLeft)
+			{
+				int num4 = 0;
+				double[] controlPoints = new double[2 * (num + 1)];
+				double[] numArray2 = (this.rational ? new double[num + 1] : null);
+				double[] numArray3 = new double[num + 1 + this.degree + 1];
+				int num5 = 0;
+				int num6 = 0;
+				while (num5 <= num)
+				{
+					numArray3[num5] = this.knotVector[num5];
+					controlPoints[2 * num4] = this.controlPoints[2 * num5];
+					controlPoints[2 * num4 + 1] = this.controlPoints[2 * num5 + 1];
+					if (this.rational)
+					{
+						numArray2[num4] = this.weights[num5];
+					}
+					num5++;
+					num4++;
+				}
+				this.numControlPoints = num + 1;
+				this.controlPoints = controlPoints;
+				// The left piece ends with degree + 1 copies of param, so it is clamped at its new
+				// end.
+				while (num6 <= this.degree)
+				{
+					numArray3[num + num6 + 1] = param;
+					num6++;
+				}
+				this.knotVector = numArray3;
+				this.weights = numArray2;
+				// A split piece is always open.
+				this.closed = false;
+			}
+			else
+			{
+				int num7 = 0;
+				double[] numArray4 = new double[2 * (this.numControlPoints - num)];
+				double[] numArray5 = (this.rational ? new double[this.numControlPoints - num] : null);
+				double[] numArray6 = new double[this.numControlPoints + this.degree + 1 - (num + 1) + 1];
+				// The right piece starts with degree + 1 copies of param, so it is clamped at its
+				// new start.
+				for (int j = 0; j <= this.degree; j++)
+				{
+					numArray6[j] = param;
+				}
+				while (num3 < this.numControlPoints - num)
+				{
+					numArray4[2 * num3] = this.controlPoints[2 * (num3 + num)];
+					numArray4[2 * num3 + 1] = this.controlPoints[2 * (num3 + num) + 1];
+					if (this.rational)
+					{
+						numArray5[num3] = this.weights[num3 + num];
+					}
+					numArray6[this.degree + 1 + num3] = this.knotVector[num3 + num + this.degree + 1];
+					num3++;
+					num7++;
+				}
+				this.numControlPoints -= num;
+				this.controlPoints = numArray4;
+				this.knotVector = numArray6;
+				this.weights = numArray5;
+				this.closed = false;
+			}
+			this.resetCachedData();
+			return true;
+		}
+
+		/// <summary>
+		/// Builds the display mesh from the control polygon after getSegmentCount() - 1 knots are
+		/// inserted into each nonzero span. The refined polygon approximates the curve closely. A
+		/// copy is refined, so this curve is unchanged. Vertices are stored as u, v, 0 triples.
+		/// </summary>
+		public override void generateMeshData()
+		{
+			BSplineCurveUV bSplineCurveUV = (BSplineCurveUV)this.copy();
+			int controlPolygonSize = this.numControlPoints - this.degree;
+			// Sized for getSegmentCount() knots per span, one more than are inserted.
+			double[] numArray = new double[this.getSegmentCount() * controlPolygonSize];
+			int num = 0;
+			for (int i = this.degree; i <= this.numControlPoints - 1; i++)
+			{
+				double item = this.knotVector[i + 1] - this.knotVector[i];
+				int segmentCount = this.getSegmentCount();
+				double single = item / (double)segmentCount;
+				for (int j = 1; j < segmentCount; j++)
+				{
+					numArray[num++] = this.knotVector[i] + (double)j * single;
+				}
+			}
+			bSplineCurveUV.insertKnots(num, numArray);
+			int controlPolygonSize1 = bSplineCurveUV.ControlPolygonSize;
+			double[] controlPoints = bSplineCurveUV.ControlPoints;
+			float[] single1 = new float[controlPolygonSize1 * 3];
+			int num1 = 0;
+			int num2 = 0;
+			while (num1 < controlPolygonSize1)
+			{
+				single1[num2++] = (float)controlPoints[2 * num1];
+				single1[num2++] = (float)controlPoints[2 * num1 + 1];
+				single1[num2++] = 0;
+				num1++;
+			}
+			this.buildSingleFaceMesh(single1);
+			bSplineCurveUV = null;
+			controlPoints = null;
+		}
+
+		/// <summary>
+		/// Builds a clamped uniform knot vector, with degree + 1 zeros, then steps of 1, then
+		/// degree + 1 copies of numControlPoints - degree. For example, degree 2 with 5 points
+		/// gives [0,0,0,1,2,3,3,3]. The control points and weights are not used.
+		/// </summary>
+		private double[] computeKnotVector(int degree, int numControlPoints, double[] controlPoints, double[] weights)
+		{
+			double[] numArray = new double[numControlPoints + degree + 1];
+			for (int i = 0; i <= degree; i++)
+			{
+				numArray[i] = 0;
+			}
+			for (int j = degree + 1; j < numControlPoints; j++)
+			{
+				numArray[j] = numArray[j - 1] + 1;
+			}
+			for (int k = numControlPoints; k <= numControlPoints + degree; k++)
+			{
+				numArray[k] = (double)(numControlPoints - degree);
+			}
+			return numArray;
+		}
+
+		protected internal override PointUV getNearestPointOnFigure(PointUV dstPoint, bool isClosed, ExtentUV extents)
+		{
+			double num = this.parameterNearPoint(dstPoint);
+			return this.getParametricPoint(num);
+		}
+
+		/// <summary>
+		/// Tests the two ends of one figure against the B-spline. An end within a squared distance
+		/// of 1e-10 of the curve counts as an exact intersection. The first rough point within a
+		/// squared distance of 1e-6 of that end is removed. startParams and endParams receive the
+		/// parameters on figure2, then on figure1.
+		/// </summary>
+		private static void processEndIntersections(Sequence approxIntersections, FigureUV figure1, BSplineCurveUV figure2, bool checkFigure1Ends, PointUV[] endPoints, bool[] addEnds, double[] startParams, double[] endParams)
+		{
+			double item = 0.0000000000999;
+			double item1 = 0.000001;
+			addEnds[0] = addEnds[1] = false;
+			BSplineCurveUV uV = null;
+			if (checkFigure1Ends)
+			{
+				endPoints[0] = figure1.Start;
+				endPoints[1] = figure1.End;
+				uV = figure2;
+			}
+			else
+			{
+				endPoints[0] = figure2.Start;
+				endPoints[1] = figure2.End;
+				uV = (BSplineCurveUV)figure1;
+			}
+			for (int i = 0; i < 2; i++)
+			{
+				double single = (double)0;
+				try
+				{
+					single = uV.parameterNearPoint(endPoints[i]);
+				}
+				catch (Exception exception)
+				{
+					continue;
+				}
+				double[] numArray = new double[2];
+				uV.evaluate(single, 0, false, numArray);
+				VectorUV vectorUV = new VectorUV(endPoints[i].u - numArray[0], endPoints[i].v - numArray[1]);
+				if (vectorUV.LengthSquared > item)
+				{
+					continue;
+				}
+				foreach (PointUV approxIntersection in approxIntersections)
+				{
+					VectorUV vectorUV1 = new VectorUV(endPoints[i], approxIntersection);
+					if (vectorUV1.LengthSquared > item1)
+					{
+						continue;
+					}
+					approxIntersections.remove(approxIntersection);
+					break;
+				}
+				if (i == 0)
+				{
+					addEnds[0] = true;
+					startParams[0] = (checkFigure1Ends ? single : (double)figure2.ParametricRange[0]);
+					startParams[1] = (checkFigure1Ends ? (double)figure1.ParametricRange[0] : single);
+				}
+				else
+				{
+					addEnds[1] = true;
+					endParams[0] = (checkFigure1Ends ? single : (double)figure2.ParametricRange[1]);
+					endParams[1] = (checkFigure1Ends ? (double)figure1.ParametricRange[1] : single);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Squared distance between two points in homogeneous form (u*w, v*w, w). Weight
+		/// differences therefore count as well as position differences.
+		/// </summary>
+		private static double weightedDistanceSquare(double x1, double y1, double w1, double x2, double y2, double w2)
+		{
+			x1 = x1 * w1;
+			y1 = y1 * w1;
+			x2 = x2 * w2;
+			y2 = y2 * w2;
+			return (x2 - x1) * (x2 - x1) + (y2 - y1) * (y2 - y1) + (w2 - w1) * (w2 - w1);
+		}
+
+		/// <summary>
+		/// Returns a tolerance of 1e-6 times the largest absolute coordinate of the two points. For
+		/// example, if the largest coordinate is 500, the tolerance is 5e-4. The tolerance
+		/// therefore scales with the drawing size, and it is zero when both points are at the
+		/// origin.
+		/// </summary>
+		private static double getEpsilonForIntersectionTest(PointUV p1, PointUV p2)
+		{
+			return Math.Max(Math.Max(Math.Max(Math.Abs(p1.u), Math.Abs(p1.v)), Math.Abs(p2.u)), Math.Abs(p2.v)) * 0.000001;
+		}
+	}
+}

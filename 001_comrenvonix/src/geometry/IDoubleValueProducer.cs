@@ -1,0 +1,7 @@
+namespace com.renvonix.geometry
+{
+    public interface IDoubleValueProducer
+	{
+		double getValue();
+	}
+}

@@ -1,0 +1,13 @@
+namespace com.renvonix.geometry
+{
+	using com.renvonix.executive.util;
+
+	/// <summary>
+	/// Winding direction codes.
+	/// </summary>
+	public struct IFigure_Fields
+	{
+		public static readonly int CLOCKWISE = 0;
+		public static readonly int COUNTER_CLOCKWISE = 1;
+	}
+}

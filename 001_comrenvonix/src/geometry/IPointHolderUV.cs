@@ -1,0 +1,10 @@
+namespace com.renvonix.geometry
+{
+    /// <summary>
+    /// UV point producer whose point can be replaced.
+    /// </summary>
+    public interface IPointHolderUV : IPointProducerUV
+	{
+		void setPoint(PointUV point);
+	}
+}

@@ -1,0 +1,10 @@
+namespace com.renvonix.geometry
+{
+    /// <summary>
+    /// Produces an XYZ point.
+    /// </summary>
+    public interface IPointProducerXYZ
+	{
+		PointXYZ getPoint();
+	}
+}

@@ -1,0 +1,28 @@
+using System;
+using IHostnameUrl = com.renvonix.net.IHostnameUrl;
+using com.objectspace.jgl;
+using Dictionary = com.renvonix.utils.Dictionary;
+using ObsoleteException = com.renvonix.utils.ObsoleteException;
+
+namespace com.renvonix.net
+{
+	
+	/// <summary> Class for holding information about the grid (ORB).
+	/// 
+	/// </summary>
+	[Serializable]
+	public class PeerOrbInfo
+	{
+        /// <summary>
+        /// Marked Serializable, so every field, serviceEvents included, has to be serializable.
+        /// </summary>
+        internal int flags;
+		internal System.String hostnameUrl;
+        internal Sequence serviceEvents;
+		
+		internal PeerOrbInfo(int flags, System.String hostnameUrl, Sequence serviceEvents)
+		{
+            throw new ObsoleteException();
+		}
+	}
+}

@@ -1,0 +1,147 @@
+using com.renvonix.utils.windows;
+using System;
+using System.Runtime.InteropServices;
+namespace com.renvonix.os
+	{
+	/// <summary>
+	/// Snapshot of one entry from the Windows credential store; changing its properties does not
+	/// write back to the store.
+	/// </summary>
+	public class Credential
+		{
+		private bool promptNow;
+		private bool userNameTarget;
+		private string targetName;
+		private string comment;
+		private DateTime dateLastWritten;
+		private int persistence;
+		private CredentialAttribute[] attributes;
+		private string targetAlias;
+		private string userName;
+		private int type;
+		public virtual string TargetName
+			{
+			get
+				{
+				return targetName;
+				}
+			}
+		public virtual int Type
+			{
+			get
+				{
+				return type;
+				}
+			}
+		public virtual string Comment
+			{
+			get
+				{
+				return comment;
+				}
+			set
+				{
+				comment = value;
+				}
+			}
+		public virtual DateTime DateLastWritten
+			{
+			get
+				{
+				return dateLastWritten;
+				}
+			}
+		public virtual int Persistence
+			{
+			get
+				{
+				return persistence;
+				}
+			}
+		public virtual CredentialAttribute[] Attributes
+			{
+			get
+				{
+				return attributes;
+				}
+			}
+		public virtual string UserName
+			{
+			get
+				{
+				return userName;
+				}
+			set
+				{
+				userName = value;
+				}
+			}
+		/// <summary>
+		/// Reads a raw credential block at fixed 32-bit offsets: flags 0, type 4, target name 8,
+		/// comment 12, last-written 16, blob size 24. Pointers are read as 4 bytes, so this layout
+		/// assumes a 32-bit process.
+		/// </summary>
+		public Credential(int handle)
+			{
+			int num = Marshal.ReadInt32((IntPtr)handle, 0);
+			Console.Out.WriteLine("flags = " + num);
+			userNameTarget = (num & CredentialManager.CRED_FLAGS_USERNAME_TARGET) != 0;
+			promptNow = (num & CredentialManager.CRED_FLAGS_PROMPT_NOW) != 0;
+			// The type value read here is only printed and never assigned to the type field.
+			int num2 = Marshal.ReadInt32((IntPtr)handle, 4);
+			Console.Out.WriteLine("type = " + num2);
+			int ptr = Marshal.ReadInt32((IntPtr)handle, 8);
+			targetName = Marshal.PtrToStringAuto((IntPtr)ptr);
+			ptr = Marshal.ReadInt32((IntPtr)handle, 12);
+			comment = Marshal.PtrToStringAuto((IntPtr)ptr);
+			long num3 = Marshal.ReadInt64((IntPtr)handle, 16);
+			// The 64-bit value is used directly as DateTime ticks, with no file-time conversion
+			// applied.
+			dateLastWritten = new DateTime(num3);
+			int num4 = Marshal.ReadInt32((IntPtr)handle, 24);
+			Console.Out.WriteLine("credBlobSize = " + num4);
+			int num5 = 28;
+			Marshal.ReadInt32((IntPtr)handle, num5);
+			int num6 = Marshal.ReadInt32((IntPtr)handle, num5 + 4);
+			Console.Out.WriteLine("attributeCount = " + num6);
+			int num7 = num5 + 4;
+			ptr = Marshal.ReadInt32((IntPtr)handle, num7);
+			targetAlias = Marshal.PtrToStringAuto((IntPtr)ptr);
+			ptr = Marshal.ReadInt32((IntPtr)handle, num7 + 4);
+			userName = Marshal.PtrToStringAuto((IntPtr)ptr);
+			}
+		/// <summary>
+		/// Preferred path, taking an already marshalled structure. The Win32 file time is turned
+		/// into calendar fields before building the DateTime; the result has
+		/// DateTimeKind.Unspecified.
+		/// </summary>
+		public Credential(_CREDENTIAL credential)
+			{
+			targetName = credential.TargetName;
+			type = credential.Type;
+			targetAlias = credential.TargetAlias;
+			persistence = credential.Persist;
+			comment = credential.Comment;
+			SYSTEMTIME sYSTEMTIME = default(SYSTEMTIME);
+			Kernel32.FileTimeToSystemTime(ref credential.LastWritten, ref sYSTEMTIME);
+			DateTime dateTime = new DateTime((int)sYSTEMTIME.Year, (int)sYSTEMTIME.Month, (int)sYSTEMTIME.Day, (int)sYSTEMTIME.Hour, (int)sYSTEMTIME.Minute, (int)sYSTEMTIME.Second, (int)sYSTEMTIME.Milliseconds);
+			dateLastWritten = dateTime;
+			userNameTarget = (credential.Flags & CredentialManager.CRED_FLAGS_USERNAME_TARGET) != 0;
+			promptNow = (credential.Flags & CredentialManager.CRED_FLAGS_PROMPT_NOW) != 0;
+			userName = credential.UserName;
+			}
+		public virtual string getTargetAlias()
+			{
+			return targetAlias;
+			}
+		public virtual void setTargetAlias()
+			{
+			targetAlias = targetAlias;
+			}
+		public override string ToString()
+			{
+			// Multi-line dump for the command-line listing; date uses the RFC1123 "r" format.
+			return "Target Name:     " + targetName + "\r\nUserName:        " + userName + "\r\nType:            " + type + "\r\nComment:         " + comment + "\r\nDateLastWritten: " + dateLastWritten.ToString("r") + "\r\nTargetAlias:     " + targetAlias + "\r\nPromptNow:       " + promptNow + "\r\nUserNameTarget:  " + userNameTarget;
+			}
+		}
+	}

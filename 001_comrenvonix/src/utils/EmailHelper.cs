@@ -1,0 +1,33 @@
+using System;
+
+namespace com.renvonix.utils
+{
+	public class EmailHelper
+	{
+		private EmailHelper()
+		{
+		}
+		public static void validateEmailAddress(string emailAddress)
+		{
+			if (emailAddress == null) {
+				throw new InvalidEmailAddressException(1);
+			}
+			string address = emailAddress.Trim();
+			if (address.Length <= 0) {
+				throw new InvalidEmailAddressException(1);
+			}
+			int index = address.IndexOf('@');
+			if (index < 0) {
+				throw new InvalidEmailAddressException(2);
+			}
+			string addressComponent1 = address.Substring(0, index);
+			if (addressComponent1 == null || addressComponent1.Length <= 0) {
+				throw new InvalidEmailAddressException(3);
+			}
+			string addressComponent2 = address.Substring(index + 1, address.Length - (index + 1));
+			if (addressComponent2 == null || addressComponent2.Length <= 0) {
+				throw new InvalidEmailAddressException(4);
+			}
+		}
+	}
+}

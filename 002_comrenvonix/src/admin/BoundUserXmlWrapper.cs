@@ -1,0 +1,59 @@
+using com.renvonix.xml;
+
+namespace com.renvonix.admin
+{
+	public class BoundUserXmlWrapper:XmlWrapperBase
+	{
+		virtual public string ServerAlias
+		{
+			get
+			{
+				return serverAlias;
+			}
+			
+			set
+			{
+				serverAlias = value;
+			}
+			
+		}
+		virtual public string UserName
+		{
+			get
+			{
+				return userName;
+			}
+			
+			set
+			{
+				userName = value;
+			}
+			
+		}
+        private string userName;
+
+		private string serverAlias;
+		
+		/// <summary>
+		/// UserName here is the display name, so for the default user the localized text is stored,
+		/// not DEFAULT_USER_TOKEN.
+		/// </summary>
+		public BoundUserXmlWrapper(BoundUser boundUser)
+		{
+			userName = boundUser.UserName;
+			serverAlias = boundUser.serverAlias;
+		}
+		
+		public BoundUserXmlWrapper()
+		{
+		}
+		
+		/// <summary>
+		/// The alias is lower-cased again. A null alias throws.
+		/// </summary>
+		public virtual BoundUser toWrappedObject()
+		{
+			return new BoundUser(userName, serverAlias);
+		}
+	}
+}

@@ -1,0 +1,44 @@
+using com.renvonix.topology;
+using com.renvonix.utils;
+using com.renvonix.executive.locale;
+
+namespace com.renvonix.design
+{
+    /// <summary>
+    /// Selection state for a point at a ratio along a straight edge, with the coordinate option
+    /// hidden.
+    /// </summary>
+    public class AtEdgeParameterPointInfoHolder : RatioInfoHolder
+    {
+        private IMember edgeMember;
+        private IEdge edge;
+        public AtEdgeParameterPointInfoHolder(IMember edgeMember, IEdge edge, double ratio): base(ratio)
+        {
+            this.edgeMember = edgeMember;
+            this.edge = edge;
+        }
+
+        public override bool canCommit()
+        {
+            // When there is a member but no edge, reading edge.Straight throws.
+            if (edge == null && edgeMember == null)
+            {
+                return false;
+            }
+            return edge.Straight;
+        }
+        public virtual IEdge Edge
+        {   get{return edge;}   }
+        public virtual IMember EdgeMember
+        {  get{return edgeMember;}  }
+
+
+        #region Abstract Methods Implementation
+
+        public override bool CoordinateOptionVisible
+        {
+            get{return false;}
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,11 @@
+namespace com.renvonix.design
+{
+	public interface IDesignEvent
+	{
+		com.renvonix.utils.ObservationSummary Observations
+		{
+			get;
+			
+		}
+	}
+}

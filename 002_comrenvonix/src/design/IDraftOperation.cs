@@ -1,0 +1,13 @@
+using com.renvonix.parametrics;
+using com.renvonix.geometry.stepconstraints;
+
+namespace com.renvonix.design
+{
+    /// <summary>
+    /// A draft whose angle is set by a parameter.
+    /// </summary>
+    public interface IDraftOperation : ITopologyOperation
+    {
+        IAngleParameter AngleParameter { get; }
+    }
+}

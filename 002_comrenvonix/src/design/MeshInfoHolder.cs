@@ -1,0 +1,9 @@
+namespace com.renvonix.design
+{
+	public abstract class MeshInfoHolder : GeometryInfoHolder
+	{
+		protected MeshInfoHolder()
+		{
+		}
+	}
+}

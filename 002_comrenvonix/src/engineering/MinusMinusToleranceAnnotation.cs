@@ -1,0 +1,15 @@
+using com.renvonix.geometry;
+using java = System;
+namespace com.renvonix.engineering
+{
+	public class MinusMinusToleranceAnnotation:DeviationToleranceAnnotation
+	{
+		
+		/// <summary>
+		/// Private constructor, so it can't be created from outside this class.
+		/// </summary>
+		private MinusMinusToleranceAnnotation()
+		{
+		}
+	}
+}

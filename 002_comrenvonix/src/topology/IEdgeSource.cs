@@ -1,0 +1,12 @@
+namespace com.renvonix.topology
+{
+	using com.objectspace.jgl;
+
+	/// <summary>
+	/// Anything that can list its edges.
+	/// </summary>
+	public interface IEdgeSource
+	{
+		Sequence getEdges();
+	}
+}

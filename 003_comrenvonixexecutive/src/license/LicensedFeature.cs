@@ -1,0 +1,52 @@
+namespace com.renvonix.executive.license
+{
+	/// <summary>
+	/// Summary description for LicensedFeature.
+	/// </summary>
+	public enum LicensedFeature
+	{
+		/// <summary>
+		/// Each member has an explicit value, so renumbering changes any stored or exchanged
+		/// feature number.
+		/// </summary>
+		PhotoRender_Foundation = 0,
+		PhotoRender_Industrial = 1,
+		Drawings = 2,
+		SheetMetal = 3,
+		RepositoryView = 4,
+		RepositoryCreate = 5,
+		RenvonixElements = 6,
+		PartLibrary_CADalog = 7,
+		ALGORDesignCheck = 8,
+		FreeMill = 9,
+		SprutCAM = 10,
+		VNMotion = 11,
+		ModelPressPublisher = 12,
+		RenvonixMotion = 13,
+		AdvDrawings = 14,
+		AdvPartModeling = 15,
+		RenvonixDesignServer = 16,
+		AllowWorkingOffline = 17,
+		AdvImportExport = 18,
+		NoAds = 19,
+		DesignConfigs = 20,
+		FullPublishing = 21,
+		DataKitReader = 22,
+		RenvonixCAM = 23,
+		DirectEdit = 24,
+		RenvonixVault = 25,
+		RenvonixTranslate = 26,
+		AdvancedSheetMetal1 = 27,
+		AdvancedSheetMetal2 = 28,
+		Native64Bit = 29,
+		SurfacingBasic = 30,
+		SurfacingAdvanced = 31,
+		RenvonixDynamics = 32,
+		AssemblyFeature = 33,
+		GlobalParameters = 34,
+		/// <summary>
+		/// Value 35 is not assigned; a new member must not reuse an existing number.
+		/// </summary>
+		ZensaNor = 36
+	}
+}
