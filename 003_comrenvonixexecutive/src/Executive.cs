@@ -14,11 +14,10 @@ using System.Windows.Forms;
 using com.renvonix.utils.windows;
 using com.renvonix.utils;
 using com.renvonix.executive.license;
-using Renvonix.AppBridge_Server;
 using com.renvonix.executive.locale;
 using System.Management;
 using Microsoft.Win32;
-using com.renvonix.sysutils;
+using com.renvonix.util;
 using System.Text;
 
 namespace com.renvonix.executive

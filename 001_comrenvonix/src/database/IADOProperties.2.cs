@@ -3,7 +3,7 @@ namespace com.renvonix.database
 	/// <summary>
 	/// Indexed and named lookup of ADO properties.
 	/// </summary>
-	public interface IADOProperties
+	public partial interface IADOProperties
 	{
 		int Count { get;}
 		IADOProperty getItem(int index);

@@ -6,7 +6,7 @@ namespace com.renvonix.database
 	/// </summary>
 	/// <version>  4/13/2010
 	/// </version>
-	public interface IADOProperties
+	public partial interface IADOProperties
 	{
 		/// <summary>
 		/// The indexer takes an Object, so callers can pass either a name or some other key.

@@ -1,5 +1,4 @@
 using System;
-using com.renvonix.persistence;
 
 namespace com.renvonix.geometry
 {

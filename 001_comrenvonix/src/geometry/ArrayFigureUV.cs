@@ -1,5 +1,4 @@
 using System;
-using com.renvonix.speckle.core;
 
 namespace com.renvonix.geometry
 {

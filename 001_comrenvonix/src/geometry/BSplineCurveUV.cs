@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using com.renvonix.geometry;
-using com.renvonix.gpud;
-using com.renvonix.naming;
 using com.renvonix.utils;
 using com.objectspace.jgl;
 using com.objectspace.jgl.algorithms;
@@ -1084,7 +1082,7 @@ namespace com.renvonix.geometry
 
 		public override double getLength()
 		{
-			return (double)0;
+			return this.TotalLength;
 		}
 
 		public override Sequence getIntersections(FigureUV that)

@@ -106,8 +106,8 @@ namespace com.renvonix.geometry
 			LineUV line = point.getClosestLine(lineSeq, false);
 			// The nearest line is classified by lying on the clipped horizontal axis within 1e-6,
 			// then replaced by the full unclipped arm.
-			bool isHorizontalLine = isHorizontalLine(line, clipperSet);
-			return getConstituentLine(isHorizontalLine);
+			bool isHorizontal = isHorizontalLine(line, clipperSet);
+			return getConstituentLine(isHorizontal);
 		}
 		
 		public  virtual bool isHorizontalLine(LineUV line, Sequence clipperSet = null)

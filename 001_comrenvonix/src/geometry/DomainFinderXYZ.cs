@@ -1,7 +1,6 @@
 using System;
 
 using com.renvonix.utils;
-using com.renvonix.implementation.ocl;
 
 namespace com.renvonix.geometry
 {

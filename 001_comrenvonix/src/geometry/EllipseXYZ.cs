@@ -1,6 +1,5 @@
 using System;
 
-using com.renvonix.implementation.ocl;
 
 
 namespace com.renvonix.geometry

@@ -1,6 +1,5 @@
 using System.Collections;
 
-using com.renvonix.implementation.ocl;
 using com.objectspace.jgl;
 
 

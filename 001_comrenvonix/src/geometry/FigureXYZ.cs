@@ -2,7 +2,6 @@ namespace com.renvonix.geometry
 {
 	using System;
 	using IDataMeshProducer = com.renvonix.utils.IDataMeshProducer;
-	using ISerializableClone = com.renvonix.executive.util.ISerializableClone;
 	using LRuntimeException = com.renvonix.executive.locale.LRuntimeException;
 	using Array = com.objectspace.jgl.Array;
 	using RandomAccess = com.objectspace.jgl.RandomAccess;

@@ -95,7 +95,7 @@ namespace com.renvonix.geometry
 			{
 				if (meshExtents == null)
 				{
-					meshExtents = new ExtentUV(origin.subtract(new PointUV(- (width / 2), - (height / 2))), origin.add(new PointUV(width / 2, height / 2)));
+					meshExtents = new ExtentUV(origin.subtract(new PointUV(width / 2, height / 2)), origin.add(new PointUV(width / 2, height / 2)));
 				}
 				return meshExtents;
 			}
@@ -418,8 +418,8 @@ namespace com.renvonix.geometry
 		private void generateMeshData()
 		{
 			// for now - grid covers the shaded display extents only.
-			double extentWidth = meshExtents.Width;
-			double extentHeight = meshExtents.Height;
+			double extentWidth = MeshExtents.Width;
+			double extentHeight = MeshExtents.Height;
 			int widthMul = 1;
 			int heightMul = 1;
 			double tempUSpacing = AdjustedDisplayedUSpacing;

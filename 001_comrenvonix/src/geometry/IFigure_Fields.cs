@@ -1,6 +1,5 @@
 namespace com.renvonix.geometry
 {
-	using com.renvonix.executive.util;
 
 	/// <summary>
 	/// Winding direction codes.

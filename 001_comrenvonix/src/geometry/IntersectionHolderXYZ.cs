@@ -1,7 +1,6 @@
 namespace com.renvonix.geometry
 {
 	using System;
-	using ISerializableClone = com.renvonix.executive.util.ISerializableClone;
 	using Array = com.objectspace.jgl.Array;
 	using ForwardIterator = com.objectspace.jgl.ForwardIterator;
 	using Sequence = com.objectspace.jgl.Sequence;

@@ -4,10 +4,6 @@ namespace com.renvonix.geometry
 {
 	using System;
 	
-	using IPointHolderUV = com.renvonix.geometry.IPointHolderUV;
-	using IPointProducerUV = com.renvonix.geometry.IPointProducerUV;
-	using OwnedPointHolderUV = com.renvonix.geometry.OwnedPointHolderUV;
-	using TransformUV = com.renvonix.geometry.TransformUV;
 	using Array = com.objectspace.jgl.Array;
 	using Sequence = com.objectspace.jgl.Sequence;
 	

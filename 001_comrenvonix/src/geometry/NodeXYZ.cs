@@ -4,10 +4,6 @@ namespace com.renvonix.geometry
 {
 	using System;
 	
-	using IPointHolderXYZ = com.renvonix.geometry.IPointHolderXYZ;
-	using IPointProducerXYZ = com.renvonix.geometry.IPointProducerXYZ;
-	using OwnedPointHolderXYZ = com.renvonix.geometry.OwnedPointHolderXYZ;
-	using TransformXYZ = com.renvonix.geometry.TransformXYZ;
 	using Array = com.objectspace.jgl.Array;
 	using Sequence = com.objectspace.jgl.Sequence;
 	

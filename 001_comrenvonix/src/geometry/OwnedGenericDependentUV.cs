@@ -1,4 +1,3 @@
-using com.renvonix.identity;
 
 namespace com.renvonix.geometry
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using com.objectspace.jgl;
-using com.renvonix.graphicsMember;
-using com.renvonix.gdiputils;
-using com.renvonix.debugger;
 
 namespace com.renvonix.geometry
 {

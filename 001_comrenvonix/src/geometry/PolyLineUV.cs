@@ -69,7 +69,11 @@ namespace com.renvonix.geometry
 
         public override double getLength()
         {
-          return 0;
+          double length = 0;
+          Sequence pointHolders = getPointHolders();
+          for (int i = 1; i < pointHolders.size(); i++)
+            length += ((OwnedPointHolderUV)pointHolders.at(i - 1)).getPoint().distance(((OwnedPointHolderUV)pointHolders.at(i)).getPoint());
+          return length;
         }
 
         public override PointUV ReferencePoint

@@ -1,6 +1,5 @@
 using com.objectspace.jgl;
 using System.Collections.Generic;
-using com.renvonix.graphicsMember;
 
 namespace com.renvonix.geometry
 {

@@ -1,10 +1,10 @@
-using com.renvonix.brep;
 using com.renvonix.utils;
 using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 using com.objectspace.jgl;
+using Array = com.objectspace.jgl.Array;
 
 namespace com.renvonix.geometry
 {

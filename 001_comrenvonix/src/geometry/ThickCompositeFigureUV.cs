@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using com.objectspace.jgl;
-using com.renvonix.persistence;
 
 namespace com.renvonix.geometry
 {

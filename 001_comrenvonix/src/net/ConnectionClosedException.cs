@@ -1,7 +1,6 @@
 using System;
 using com.renvonix.net;
 using LException = com.renvonix.executive.locale.LException;
-using JavaRuntimeException = com.renvonix.utils.JavaRuntimeException;
 using ObsoleteException = com.renvonix.utils.ObsoleteException;
 
 namespace com.renvonix.net

@@ -2,7 +2,6 @@ using System;
 using NetException = com.renvonix.net.NetException;
 using LException = com.renvonix.executive.locale.LException;
 using com.renvonix.net;
-using JavaRuntimeException = com.renvonix.utils.JavaRuntimeException;
 using ObsoleteException = com.renvonix.utils.ObsoleteException;
 
 namespace com.renvonix.net

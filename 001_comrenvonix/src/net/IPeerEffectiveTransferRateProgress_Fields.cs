@@ -1,5 +1,3 @@
-using UiHostedObject = com.renvonix.ui.core.UiHostedObject;
-using IPeer = com.renvonix.net.IPeer;
 
 namespace com.renvonix.net
 {

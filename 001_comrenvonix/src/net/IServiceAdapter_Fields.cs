@@ -1,9 +1,5 @@
 using System;
 using HashMap = com.objectspace.jgl.HashMap;
-using Dictionary = com.renvonix.utils.Dictionary;
-using RegisteredService = com.renvonix.net.RegisteredService;
-using IServicePerson = com.renvonix.net.IServicePerson;
-using IApplicationXmlManipulator = com.renvonix.mim.ui.IApplicationXmlManipulator;
 using Vector = System.Collections.ArrayList;
 
 namespace com.renvonix.net

@@ -1,7 +1,5 @@
 using System;
-using JavaLogicException = com.renvonix.utils.JavaLogicException;
 using com.renvonix.net.core;
-using Strings = com.renvonix.utils.resource.Strings;
 using ObsoleteException = com.renvonix.utils.ObsoleteException;
 using System.Net;
 

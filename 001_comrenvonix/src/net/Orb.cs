@@ -5,13 +5,7 @@ using System.Runtime.CompilerServices;
 using com.renvonix.utils;
 namespace com.renvonix.net
 {
-	using DistributedManager = com.renvonix.net.dom.DistributedManager;
 	using Proxy = com.renvonix.net.dom.Proxy;
-	using RenvonixDesignDocument = com.renvonix.doc.RenvonixDesignDocument;
-	using PublicKey = com.renvonix.security.PublicKey;
-	using AbstractBusyBodyContextObject = com.renvonix.utils.AbstractBusyBodyContextObject;
-	using AbstractExecutive = com.renvonix.utils.AbstractExecutive;
-	using Application = com.renvonix.utils.Application;
 	using ApplicationContext = com.renvonix.utils.ApplicationContext;
 	using ErrorHandling = com.renvonix.utils.ErrorHandling;
 	using Auditor = com.renvonix.utils.Auditor;
@@ -22,7 +16,6 @@ namespace com.renvonix.net
 	using ExtendedObservable = com.renvonix.utils.ExtendedObservable;
 	using IExtendedObserver = com.renvonix.utils.IExtendedObserver;
 	using ObsoleteException = com.renvonix.utils.ObsoleteException;
-	using OperatingSystem = com.renvonix.utils.OperatingSystem;
 	using ProblemReporter = com.renvonix.utils.ProblemReporter;
 	using Observable = com.objectspace.jgl.Observable;
 	using Observer = com.objectspace.jgl.Observer;

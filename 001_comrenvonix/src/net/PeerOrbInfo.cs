@@ -1,7 +1,5 @@
 using System;
-using IHostnameUrl = com.renvonix.net.IHostnameUrl;
 using com.objectspace.jgl;
-using Dictionary = com.renvonix.utils.Dictionary;
 using ObsoleteException = com.renvonix.utils.ObsoleteException;
 
 namespace com.renvonix.net

@@ -2,7 +2,6 @@ namespace com.renvonix.net
 {
 	using System;
 	using System.Text;
-	using IpAddress = com.renvonix.net.core.IpAddress;
 	using NetDataInputStream = com.renvonix.net.core.NetDataInputStream;
 	using NetDataOutputStream = com.renvonix.net.core.NetDataOutputStream;
 	

@@ -1,5 +1,5 @@
 using System;
-using IRemote = com.renvonix.net.core.IRemote;
+using IRemote = com.renvonix.net.IRemote;
 using ExtendedObservable = com.renvonix.utils.ExtendedObservable;
 using ApplicationContext = com.renvonix.utils.ApplicationContext;
 using IExtendedObserver = com.renvonix.utils.IExtendedObserver;

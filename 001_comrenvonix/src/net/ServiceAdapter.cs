@@ -1,5 +1,5 @@
 using System;
-using IRemote = com.renvonix.net.core.IRemote;
+using IRemote = com.renvonix.net.IRemote;
 using ServicesMonitor = com.renvonix.utils.ServicesMonitor;
 using PropertyTree = com.renvonix.utils.PropertyTree;
 using IBusyBodyContextObject = com.renvonix.utils.IBusyBodyContextObject;

@@ -2,9 +2,6 @@ using System;
 using System.IO;
 using System.Net.Sockets;
 using ObsoleteException = com.renvonix.utils.ObsoleteException;
-using StringCenter = com.renvonix.utils.StringCenter;
-using ReadOnlyPropertyTree = com.renvonix.utils.ReadOnlyPropertyTree;
-using IUrlConnection = com.renvonix.utils.IUrlConnection;
 using ApplicationContext = com.renvonix.utils.ApplicationContext;
 
 namespace com.renvonix.net

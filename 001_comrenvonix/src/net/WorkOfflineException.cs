@@ -1,7 +1,6 @@
 using System;
 using ObsoleteException = com.renvonix.utils.ObsoleteException;
 using LString = com.renvonix.executive.locale.LString;
-using ExtendedException = com.renvonix.utils.ExtendedException;
 
 namespace com.renvonix.net
 {

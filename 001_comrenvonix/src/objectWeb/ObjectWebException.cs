@@ -1,7 +1,6 @@
 using System;
 
 using LException = com.renvonix.executive.locale.LException;
-using JavaRuntimeException = com.renvonix.utils.JavaRuntimeException;
 using ObsoleteException = com.renvonix.utils.ObsoleteException;
 
 namespace com.renvonix.objectWeb

@@ -1,5 +1,4 @@
 using com.renvonix.objectWeb;
-using com.renvonix.utils.core;
 using com.objectspace.jgl;
 using ObsoleteException = com.renvonix.utils.ObsoleteException;
 

@@ -1,6 +1,5 @@
 using System;
 using com.renvonix.objectWeb;
-using com.renvonix.utils.core;
 using com.objectspace.jgl;
 using ObsoleteException = com.renvonix.utils.ObsoleteException;
 

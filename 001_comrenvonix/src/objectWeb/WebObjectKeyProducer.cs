@@ -1,6 +1,5 @@
 using System;
 using com.renvonix.objectWeb;
-using com.renvonix.utils.core;
 using ObsoleteException = com.renvonix.utils.ObsoleteException;
 
 namespace com.renvonix.objectWeb

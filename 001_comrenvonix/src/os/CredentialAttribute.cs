@@ -1,3 +1,4 @@
+using com.renvonix.utils.windows;
 namespace com.renvonix.os
 	{
 	/// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
+using com.renvonix.utils.windows;
 namespace com.renvonix.os
 	{
 	/// <summary>
@@ -88,9 +89,9 @@ namespace com.renvonix.os
 		[DllImport("Advapi32", SetLastError = true, CharSet = CharSet.Unicode)]
 		public static extern bool CredDelete(string name, int type, int flags);
 		[DllImport("Advapi32", SetLastError = true, CharSet = CharSet.Unicode)]
-		public static extern bool CredEnumerate(string Filter, int Flags, int[] Count, int[] Credentials);
+		public static extern bool CredEnumerate(string Filter, int Flags, int[] Count, IntPtr[] Credentials);
 		[DllImport("Advapi32", SetLastError = true, CharSet = CharSet.Unicode)]
-		public static extern void CredFree(int Buffer);
+		public static extern void CredFree(IntPtr Buffer);
 		[DllImport("Advapi32", SetLastError = true, CharSet = CharSet.Unicode)]
 		public static extern bool CredGetSessionTypes(int[] MaximumPersistCount, int[] MaximumPersist);
 		[DllImport("Advapi32", SetLastError = true, CharSet = CharSet.Unicode)]
@@ -109,13 +110,13 @@ namespace com.renvonix.os
 		public static extern bool CredWrite(_CREDENTIAL Credential, int Flags);
 		[DllImport("Advapi32", SetLastError = true, CharSet = CharSet.Unicode)]
 		public static extern bool CredWriteDomainCredentials(_CREDENTIAL_TARGET_INFORMATION TargetInfo, _CREDENTIAL Credential, int Flags);
-		[DllImport("Advapi32", SetLastError = true, CharSet = CharSet.Unicode)]
+		[DllImport("credui", SetLastError = true, CharSet = CharSet.Unicode)]
 		public static extern int CredUIPromptForCredentials(_CREDUI_INFO pUiInfo, string pszTargetName, int Reserved, int dwAuthError, string[] pszUserName, int ulUserNameMaxChars, string[] pszPassword, int ulPasswordMaxChars, bool[] pfSave, int dwFlags);
-		[DllImport("Advapi32", SetLastError = true, CharSet = CharSet.Unicode)]
+		[DllImport("credui", SetLastError = true, CharSet = CharSet.Unicode)]
 		public static extern int CredUIParseUserName(string pszUserName, string[] pszUser, int ulUserMaxChars, string[] pszDomain, int ulDomainMaxChars);
-		[DllImport("Advapi32", SetLastError = true, CharSet = CharSet.Unicode)]
+		[DllImport("credui", SetLastError = true, CharSet = CharSet.Unicode)]
 		public static extern int CredUICmdLinePromptForCredentials(string pszTargetName, int Reserved, int dwAuthError, string[] pszUserName, int ulUserMaxChars, string[] pszPassword, int ulPasswordMaxChars, bool[] pfSave, int dwFlags);
-		[DllImport("Advapi32", SetLastError = true, CharSet = CharSet.Unicode)]
+		[DllImport("credui", SetLastError = true, CharSet = CharSet.Unicode)]
 		public static extern int CredUIConfirmCredentials(string pszTargetName, bool bConfirm);
 		public CredentialManager()
 			{
@@ -130,7 +131,7 @@ namespace com.renvonix.os
 		/// </summary>
 		public virtual Credential[] getCredentials(string filter)
 			{
-			int[] array = new int[1];
+			IntPtr[] array = new IntPtr[1];
 			int[] array2 = new int[1];
 			Credential[] array3 = new Credential[0];
 			try
@@ -149,10 +150,9 @@ namespace com.renvonix.os
 				array3 = new Credential[array2[0]];
 				for (int i = 0; i < array2[0]; i++)
 					{
-					// Entry i of the returned pointer array sits at offset i * 4, again assuming
-					// 4-byte pointers. Each structure is copied to managed memory before the
-					// buffer is freed.
-					_CREDENTIAL credential = (_CREDENTIAL)Marshal.PtrToStructure((IntPtr)Marshal.ReadInt32((IntPtr)array[0], i * 4), typeof(_CREDENTIAL));
+					// Entry i of the returned pointer array sits at offset i * IntPtr.Size. Each
+					// structure is copied to managed memory before the buffer is freed.
+					_CREDENTIAL credential = (_CREDENTIAL)Marshal.PtrToStructure(Marshal.ReadIntPtr(array[0], i * IntPtr.Size), typeof(_CREDENTIAL));
 					array3[i] = new Credential(credential);
 					}
 				}
@@ -160,7 +160,7 @@ namespace com.renvonix.os
 				{
 				// The buffer is freed even if building a Credential throws. No entry may be read
 				// after CredFree.
-				if (array[0] != 0)
+				if (array[0] != IntPtr.Zero)
 					{
 					CredFree(array[0]);
 					}
@@ -249,7 +249,7 @@ namespace com.renvonix.os
 						}
 					catch (Exception thr2)
 						{
-						Console.Error.WriteLine("Error retrieving Passport credentials:");
+						Console.Error.WriteLine("Error removing credentials:");
 						SupportClass.WriteStackTrace(thr2, Console.Error);
 						}
 					}

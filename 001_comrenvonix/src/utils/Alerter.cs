@@ -1,6 +1,6 @@
 using com.objectspace.jgl;
 using System;
-using SupportClass;
+using static SupportClass;
 
 namespace com.renvonix.utils
 {

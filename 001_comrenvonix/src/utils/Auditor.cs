@@ -193,7 +193,7 @@ namespace com.renvonix.utils{
 		
 		StreamWriter printWriter = null;
 		UnaryFunction formatter = null;
-		int pBuffer;
+		System.IntPtr pBuffer;
 		int bufferSize = 0;
 		
 		[DllImport("KERNEL32", SetLastError = true, CharSet = CharSet.Auto)]
@@ -209,7 +209,7 @@ namespace com.renvonix.utils{
 		public static extern int GetFileSize(int hFile, int[] lpFileSizeHigh);
 		
 		[DllImport("KERNEL32", SetLastError = true, CharSet = CharSet.Auto)]
-		public static extern bool ReadFile(int hFile, int pBuffer, int nNumberOfBytesToRead, int[] lpNumberOfBytesRead, System.IntPtr lpOverlapped);
+		public static extern bool ReadFile(int hFile, System.IntPtr pBuffer, int nNumberOfBytesToRead, int[] lpNumberOfBytesRead, System.IntPtr lpOverlapped);
 		
 		[DllImport("KERNEL32", SetLastError = true, CharSet = CharSet.Auto)]
 		public static extern bool SetEndOfFile(int hFile);
@@ -218,7 +218,7 @@ namespace com.renvonix.utils{
 		public static extern int SetFilePointer(int hFile, int lDistanceToMove, int[] lpDistanceToMoveHigh, int dwMoveMethod);
 		
 		[DllImport("KERNEL32", SetLastError = true, CharSet = CharSet.Auto)]
-		public static extern bool WriteFile(int hFile, int pBuffer, int nNumberOfBytesToWrite, int[] lpNumberOfBytesWritten, System.IntPtr lpOverlapped);
+		public static extern bool WriteFile(int hFile, System.IntPtr pBuffer, int nNumberOfBytesToWrite, int[] lpNumberOfBytesWritten, System.IntPtr lpOverlapped);
 		
 		public  Auditor()
 		{
@@ -492,7 +492,7 @@ namespace com.renvonix.utils{
 		/// </summary>
 		~Auditor()
 		{
-			if (pBuffer != 0)
+			if (pBuffer != System.IntPtr.Zero)
 				Marshal.FreeHGlobal((System.IntPtr) pBuffer);
 		}
 		
@@ -721,12 +721,12 @@ namespace com.renvonix.utils{
 		/// Grows the single unmanaged buffer only when a larger size is needed, freeing the old
 		/// one; with a constant SIZEOF it is allocated once.
 		/// </summary>
-		private int getBuffer(int size)
+		private System.IntPtr getBuffer(int size)
 		{
 			if (bufferSize < size) {
 				if (bufferSize != 0)
 					Marshal.FreeHGlobal((System.IntPtr) pBuffer);
-				pBuffer = Marshal.AllocHGlobal(size).ToInt32();
+				pBuffer = Marshal.AllocHGlobal(size);
 				bufferSize = size;
 			}
 			return pBuffer;

@@ -115,8 +115,7 @@ namespace com.renvonix.utils
 				System.String coded;
 				System.String data = args[cc];
 				coded = encode(data);
-				decode(coded);
-				System.String test = (new System.Text.StringBuilder(data)).ToString();
+				System.String test = new System.String(SupportClass.ToCharArray(SupportClass.ToByteArray(decode(coded))));
 				if (data.Equals(test))
 					System.Console.Out.Write("SUCCESS: ");
 				else

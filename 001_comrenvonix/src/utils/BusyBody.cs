@@ -260,7 +260,7 @@ namespace com.renvonix.utils
                     long minutesLeft = timeLeft / 60; timeLeft = timeLeft % 60;
 
                     if (hoursLeft > 0)
-                        singleton.setSecondaryTextInternal(LString.getLocalizedString("CORE_EST_TIME_REMAINING_HMS", hoursLeft, minutesLeft, timeLeft, postfixText));
+                        singleton.setSecondaryTextInternal(LString.getLocalizedString("CORE_EST_TIME_REMAINING_HMS", new object[] { hoursLeft, minutesLeft, timeLeft, postfixText }));
                     else if (minutesLeft > 0)
                         singleton.setSecondaryTextInternal(LString.getLocalizedString("CORE_EST_TIME_REMAINING_MS", minutesLeft, (timeLeft), postfixText));
                     else if (timeLeft > 1)

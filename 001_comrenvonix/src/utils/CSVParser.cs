@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Text;
-using generics_NET.collection;
 using com.objectspace.jgl;
 using com.renvonix.utils;
 
@@ -104,15 +103,15 @@ namespace com.renvonix.utils
                             }
                             else
                             {
-                                // Text after a closing quote is skipped up to the next separator.
-                                // If a separator follows directly, the field is added when that
-                                // separator is reached.
+                                // Text after a closing quote is skipped up to the next separator
+                                // or line end. If a separator follows directly, the field is added
+                                // when that separator is reached.
                                 if (nextChar != csvSeparator)
                                 {
                                     rowSequence.add(new string(rowInQuoteStringBuilder.ToString().ToCharArray()));
                                     rowInQuoteStringBuilder = new StringBuilder();
                                     //Seek until the first comma
-                                    while (nextChar != char.MaxValue && nextChar != csvSeparator)
+                                    while (nextChar != char.MaxValue && nextChar != csvSeparator && nextChar != NEWLINE && nextChar != CARRAIGERETURN)
                                     {
                                         currentChar = nextChar;
                                         nextChar = (char)streamReader.Read();

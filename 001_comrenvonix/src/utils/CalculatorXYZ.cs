@@ -1,7 +1,6 @@
 using System;
 using com.objectspace.jgl;
 
-using com.renvonix.interfaces;
 using com.renvonix.geometry;
 using com.renvonix.utils;
 

@@ -1,6 +1,4 @@
 using System;
-using generics_NET.items;
-using generics_NET.doc;
 
 namespace com.renvonix.utils
 {

@@ -1,7 +1,6 @@
 using System;
 using com.renvonix.executive.locale;
 using System.Collections.Specialized;
-using generics_NET.tree;
 using System.Collections;
 
 namespace com.renvonix.utils

@@ -1,5 +1,4 @@
 using com.objectspace.jgl;
-using com.renvonix.interfaces;
 
 namespace com.renvonix.utils
 {

@@ -1,6 +1,4 @@
 using System;
-using com.renvonix.interfaces;
-using com.renvonix.objsys.interfaces;
 
 namespace com.renvonix.utils
 {

@@ -6,13 +6,22 @@ using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
-using com.renvonix.executive.logger;
 using com.objectspace.jgl.serialization;
 
 namespace com.renvonix.utils
 {
 	public sealed class FileHelper
 	{
+        /// <summary>
+        /// Profiles are read and written through ProfileSerializationSurrogate (their map and
+        /// prototype only), so it is registered with the selector the read and write methods use.
+        /// </summary>
+        static FileHelper()
+        {
+            ((SurrogateSelector) SerializationContext.getSingleton().getSerializationSurrogateManager().getSurrogateSelector()).AddSurrogate(
+                typeof(Profile), new StreamingContext(StreamingContextStates.All), new ProfileSerializationSurrogate());
+        }
+
         /// <summary>
         /// Specifies invalid file name characters. 
         /// </summary>
@@ -335,7 +344,7 @@ namespace com.renvonix.utils
 						comStream.Read(binaryBuffer, (
 							remaining < BLOCK_SIZE ?
 							remaining : BLOCK_SIZE), sizePointer);
-						read = (int)Marshal.ReadInt64(sizePointer);
+						read = Marshal.ReadInt32(sizePointer); // pcbRead is a 32-bit ULONG
 						if (read == -1)
 							throw new System.IO.IOException();
 
@@ -382,7 +391,7 @@ namespace com.renvonix.utils
                     comStream.Read(binaryBuffer, (
                         remaining < BLOCK_SIZE ?
                         remaining : BLOCK_SIZE), sizePointer);
-                    read = (int)Marshal.ReadInt64(sizePointer);
+                    read = Marshal.ReadInt32(sizePointer); // pcbRead is a 32-bit ULONG
                     if (read == -1)
                         throw new System.IO.IOException();
 

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using com.renvonix.utils.windows;
-using SupportClass = SupportClass;
 
 namespace com.renvonix.utils
 {
@@ -31,6 +30,11 @@ namespace com.renvonix.utils
 		}
 		public const int ORIENTATION_NORMAL = 1;
 		public const int ORIENTATION_MIRRORED = 2;
+		/// <summary> Weights are FontStyle values (see getFont). </summary>
+		public const int NORMAL = (int) FontStyle.Regular;
+		public const int BOLD = (int) FontStyle.Bold;
+		/// <summary> Units value for a size given in pixels. </summary>
+		public const int SIZE_IN_PIXELS = (int) GraphicsUnit.Pixel;
 		public static FontDescription DEFAULT_GUI;
 		public static FontDescription RENVONIX_SYMBOLS;
 		

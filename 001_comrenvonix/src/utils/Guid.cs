@@ -1,6 +1,5 @@
 using System;
 using com.renvonix.xml;
-using SupportClass = SupportClass;
 
 namespace com.renvonix.utils
 {

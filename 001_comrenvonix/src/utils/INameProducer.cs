@@ -1,4 +1,3 @@
-using com.renvonix.math;
 
 namespace com.renvonix.utils
 {

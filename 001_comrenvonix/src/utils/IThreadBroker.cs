@@ -1,6 +1,3 @@
-using com.renvonix.interprocess;
-using com.renvonix.ACIS;
-using com.renvonix.ACIS.Geometry.wbridge;
 using com.renvonix.utils;
 using com.objectspace.jgl;
 

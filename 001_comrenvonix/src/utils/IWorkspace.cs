@@ -1,9 +1,6 @@
 using System;
 
-using com.renvonix.interprocess;
 using com.renvonix.net;
-using com.renvonix.ACIS.Geometry.wbridge;
-using com.renvonix.ACIS;
 using com.objectspace.jgl;
 
 namespace com.renvonix.utils

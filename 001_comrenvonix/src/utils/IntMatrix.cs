@@ -1,5 +1,4 @@
 using System;
-using SupportClass = SupportClass;
 
 namespace com.renvonix.utils
 {

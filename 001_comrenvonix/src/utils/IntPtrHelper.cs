@@ -1,6 +1,7 @@
 using System.Runtime.InteropServices;
 using com.objectspace.jgl;
 using System;
+using Array = System.Array;
 
 namespace com.renvonix.utils {
     public class IntPtrHelper {

@@ -27,6 +27,27 @@ namespace com.renvonix.utils
 		/// </summary>
 		public static readonly int GENERAL_MASK = DEBUG + ADVISORY + TRACE + STDERR + STDOUT + VERBOSE;
 		public static readonly int EXTENDED_MASK = REPLICATION + REPOSITORY + PROFILING + VISUALIZE;
+
+		/// <summary>
+		/// Log levels are cumulative: each level's mask holds the bits of the levels below it. An
+		/// event passes when all its bits are in the mask, so a message logged with TRACE_MASK
+		/// shows at TRACE, DEBUG and VERBOSE level. The basic mask (always on) lets advisories and
+		/// the redirected standard output and error through.
+		/// </summary>
+		public const int ADVISORY_MASK = ADVISORY;
+		public const int TRACE_MASK = ADVISORY_MASK | TRACE;
+		public const int DEBUG_MASK = TRACE_MASK | DEBUG;
+		public const int VERBOSE_MASK = DEBUG_MASK | VERBOSE;
+		public const int BASIC_MASK = ADVISORY_MASK | STDERR | STDOUT;
+
+		/// <summary> Types of the lines written to the redirected standard output and error. </summary>
+		public const int DEBUG_INFO_TYPE = STDOUT;
+		public const int ERROR_INFO_TYPE = STDERR;
+
+		/// <summary> Extended logging types (see ApplicationContext.ExtendedLogging). </summary>
+		public const int REPLICATION_TYPE = REPLICATION;
+		public const int REPOSITORY_TYPE = REPOSITORY;
+		public const int PROFILING_TYPE = PROFILING;
 		private const long serialVersionUID = 5L;
 		
 		/// <summary> Time this event was loged

@@ -1,5 +1,5 @@
 using com.objectspace.jgl;
-using ObsoleteException = CompatibilityHelper.ObsoleteException;
+using ObsoleteException = com.renvonix.utils.ObsoleteException;
 using SupportClass = global::SupportClass;
 
 namespace com.renvonix.utils

@@ -1,6 +1,5 @@
 using com.objectspace.jgl;
 using com.objectspace.jgl.adapters;
-using SupportClass = global::SupportClass;
 
 namespace com.renvonix.utils
 {

@@ -1,5 +1,4 @@
 using System;
-using SupportClass = global::SupportClass;
 
 namespace com.renvonix.utils
 {

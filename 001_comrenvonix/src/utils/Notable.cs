@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using SupportClass;
+using static SupportClass;
 
 namespace com.renvonix.utils
 {

@@ -10,7 +10,7 @@ namespace com.renvonix.utils
 		/// <summary>
 		/// Stays empty when no transaction ID was asked for.
 		/// </summary>
-		private Guid transactionID = Guid.Empty;
+		private Guid transactionID = Guid.NULL_GUID;
 		
 		public virtual Guid TransactionID
 		{
@@ -23,13 +23,13 @@ namespace com.renvonix.utils
 		public RepositoryChangeItem(bool createTransactionID):base()
 		{
 			if (createTransactionID)
-				transactionID = System.Guid.NewGuid();
+				transactionID = Guid.NewGuid();
 		}
 		
 		public RepositoryChangeItem(System.String undoText, System.String redoText, bool createTransactionID):base(undoText, redoText)
 		{
 			if (createTransactionID)
-				transactionID = System.Guid.NewGuid();
+				transactionID = Guid.NewGuid();
 		}
 		
 		public virtual System.Object performApply()

@@ -35,6 +35,26 @@ namespace com.renvonix.utils
         public const int STRIKEOUT = 5;
         public const int UNDERLINE = 6;
         public const int FONT_SIZE = 7;
+
+        /// <summary>
+        /// Alignment arguments: a HorizontalAlignment value, optionally with TOP, MIDDLE or BOTTOM.
+        /// </summary>
+        public const int CONTROL_LEFT_ALIGNED = (int) HorizontalAlignment.Left;
+        public const int CONTROL_RIGHT_ALIGNED = (int) HorizontalAlignment.Right;
+        public const int CONTROL_CENTER_ALIGNED = (int) HorizontalAlignment.Center;
+        /// <summary> Left aligned, hanging below its point (the text top is on the point). </summary>
+        public const int UNDERLINE_ALIGNMENT = CONTROL_LEFT_ALIGNED | TOP;
+        /// <summary> Left aligned, centred on its point. </summary>
+        public const int HATCH_ALIGNMENT = CONTROL_LEFT_ALIGNED | MIDDLE;
+        /// <summary> Left aligned, standing on its point (the text bottom is on the point). </summary>
+        public const int OVERLINE_ALIGNMENT = CONTROL_LEFT_ALIGNED | BOTTOM;
+
+        /// <summary>
+        /// Decimal separator settings of annotations: the culture's separator, or a forced comma
+        /// (any other value forces a point).
+        /// </summary>
+        public const int CONTROL_SEPARATOR_BASED_ON_CULTURE = 1;
+        public const int CONTROL_COMMA = 3;
 	
         public const string RTF_BOLD_ON = @"\b";
         public const string RTF_BOLD_OFF = @"\b0";

@@ -55,7 +55,7 @@ namespace com.renvonix.utils
             ApplicationContext.addTraceableObject(this);
             RenvonixMemoryStream memoryStream = new RenvonixMemoryStream();
             // The image is saved with a format built from an empty GUID.
-            sourceImage.Save(memoryStream, new ImageFormat(new Guid()));
+            sourceImage.Save(memoryStream, new ImageFormat(new System.Guid()));
             imageSource = SupportClass.ToSByteArray(memoryStream.ToArray());
             image = Image.FromStream(memoryStream);
             memoryStream.Close();

@@ -3,7 +3,6 @@ using System;
 
 namespace com.renvonix.utils
 {
-    using IObject = com.renvonix.net.IObject;
     using LRuntimeException           = com.renvonix.executive.locale.LRuntimeException;
 
     /// <summary>

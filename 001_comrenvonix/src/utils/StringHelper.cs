@@ -397,7 +397,7 @@ namespace com.renvonix.utils
 		/// </summary>
 		/// <param name="resourceID">The resource string to search for localization.</param>
 		/// <returns>The localized value for resourceId clean of specified tokens.</returns>
-		public static string parseResourceString(string resourceID, LStringToken preferred = LStringToken.LONG)
+		public static string parseResourceString(string resourceID, LStringToken preferred = LStringToken.MenuText)
 		{
 			// Each token is tried in turn and the first non-empty result wins; if none is found,
 			// the resource ID itself is returned.
@@ -405,27 +405,27 @@ namespace com.renvonix.utils
 			if (!string.IsNullOrEmpty(initialString))
 				return stripAmpersands(initialString);
 
-			initialString = LString.getLocalizedString(resourceID, LStringToken.LONG);
+			initialString = LString.getLocalizedString(resourceID, LStringToken.MenuText);
 			if (!string.IsNullOrEmpty(initialString))
 				return stripAmpersands(initialString);
 
-			initialString = LString.getLocalizedString(resourceID, LStringToken.ABBREV_LONG);
+			initialString = LString.getLocalizedString(resourceID, LStringToken.PopupMenuText);
 			if (!string.IsNullOrEmpty(initialString))
 				return stripAmpersands(initialString);
 
-			initialString = LString.getLocalizedString(resourceID, LStringToken.MENU);
+			initialString = LString.getLocalizedString(resourceID, LStringToken.ToolbarHint);
 			if (!string.IsNullOrEmpty(initialString))
 				return stripAmpersands(initialString);
 
-			initialString = LString.getLocalizedString(resourceID, LStringToken.ABBREV_MENU);
+			initialString = LString.getLocalizedString(resourceID, LStringToken.StatusBarHint);
 			if (!string.IsNullOrEmpty(initialString))
 				return stripAmpersands(initialString);
 
-			initialString = LString.getLocalizedString(resourceID, LStringToken.ABBREV);
+			initialString = LString.getLocalizedString(resourceID, LStringToken.RibbonButtonText);
 			if (!string.IsNullOrEmpty(initialString))
 				return stripAmpersands(initialString);
 
-			initialString = LString.getLocalizedString(resourceID, LStringToken.NONE);
+			initialString = LString.getLocalizedString(resourceID, LStringToken.RibbonHintCaption);
 			if (!string.IsNullOrEmpty(initialString))
 				return stripAmpersands(initialString);
 

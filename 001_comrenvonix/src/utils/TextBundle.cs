@@ -27,6 +27,8 @@ namespace com.renvonix.utils
         public const int BOTTOM_LEFT = 64;
         public const int BOTTOM_CENTER = 66;
         public const int BOTTOM_RIGHT = 65;
+        /// <summary> The format annotation text takes by default: centred on its point. </summary>
+        public const int CONTROL_AUTO = MIDDLE_CENTER;
 
         private AngleUV angle;
 

@@ -2,7 +2,6 @@ namespace com.renvonix.utils
 {
 	using System;
 	
-	using FontDescription = com.renvonix.utils.windows.FontDescription;
 	
 	/// <summary>
 	/// Font names, sizes and fonts for the UI and for text; both sets currently come from the same

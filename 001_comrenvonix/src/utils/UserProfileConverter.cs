@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using com.renvonix.utils;
-using com.renvonix.utils.io;
 using com.objectspace.jgl;
 
 namespace com.renvonix.utils

@@ -1,8 +1,6 @@
 using System;
 using com.renvonix.automation;
-using com.renvonix.automation.client;
 using com.renvonix.executive.locale;
-using com.renvonix.utils.Nodes;
 
 namespace com.renvonix.utils
 {
@@ -105,7 +103,7 @@ namespace com.renvonix.utils
             setLegacyToolbars();    // Set legacy toolbars 1st, in case profile contains 'old' data
             // The icon size default is SMALL. It is written only when General\Options\Toolbar Icon
             // Size is still empty, so a size the user chose earlier is kept.
-            setValue(GENERAL_OPTIONS_PROFILE_KEY + "\\" + TOOLBAR_ICON_SIZE, LImageSize.SMALL);   // Default value
+            setValue(GENERAL_OPTIONS_PROFILE_KEY + "\\" + TOOLBAR_ICON_SIZE, LImageSize.Small);   // Default value
 
             // This returns the private clone itself, not another copy. If the caller changes it
             // later, this converter's field sees the change too.

@@ -1,5 +1,6 @@
 using System;
 using com.renvonix.net;
+using com.renvonix.geometry;
 using com.renvonix.utils;
 using com.renvonix.topology;
 using com.renvonix.executive.locale;

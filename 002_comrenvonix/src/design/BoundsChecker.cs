@@ -1,11 +1,9 @@
 namespace com.renvonix.design{
 	
-	using NumFormat = com.renvonix.executive.NumFormat;
 	using AngleUV = com.renvonix.geometry.AngleUV;
 	using Angle = com.renvonix.geometry.AngleUV;
 	using ScaleFactor = com.renvonix.geometry.ScaleFactor;
 	using VectorXYZ = com.renvonix.geometry.VectorXYZ;
-	using XMLParserRenvonix = com.renvonix.xml.XMLParserRenvonix;
 	
 	/// <summary>
 	/// Static range checks for entered values; most bounds are exclusive, so a value of exactly

@@ -2,7 +2,6 @@ namespace com.renvonix.design{
 	
 	using AngleUV = com.renvonix.geometry.AngleUV;
 	using PointXYZ = com.renvonix.geometry.PointXYZ;
-	using RectangleXY = com.renvonix.geometry.RectangleXY;
 	using TransformXYZ = com.renvonix.geometry.TransformXYZ;
 	using VectorXYZ = com.renvonix.geometry.VectorXYZ;
 	using ITransformableVisitor = com.renvonix.engineering.ITransformableVisitor;

@@ -3,11 +3,9 @@ namespace com.renvonix.design{
 	using AngleUV = com.renvonix.geometry.AngleUV;
 	using PointXYZ = com.renvonix.geometry.PointXYZ;
 	using RayXYZ = com.renvonix.geometry.RayXYZ;
-	using RectangleXY = com.renvonix.geometry.RectangleXY;
 	using TransformXYZ = com.renvonix.geometry.TransformXYZ;
 	using VectorXYZ = com.renvonix.geometry.VectorXYZ;
 	using ScaleFactor = com.renvonix.geometry.ScaleFactor;
-	using PIntGlobalEvaluator = com.renvonix.interfaces.PIntGlobalEvaluator;
 	using Stack = com.objectspace.jgl.Stack;
 	using HashMap = com.objectspace.jgl.HashMap;
 	using IAngleParameter = com.renvonix.parametrics.IAngleParameter;

@@ -4,7 +4,6 @@ using com.renvonix.topology;
 using com.renvonix.util;
 using com.renvonix.utils;
 using com.renvonix.net;
-using com.renvonix.executive.events;
 using com.renvonix.executive.locale;
 using com.renvonix.executive;
 

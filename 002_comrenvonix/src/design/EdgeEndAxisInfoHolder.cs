@@ -1,4 +1,3 @@
-using com.renvonix.executive.behaviors;
 using com.renvonix.executive.locale;
 using com.renvonix.geometry;
 using com.renvonix.topology;

@@ -1,8 +1,6 @@
-using com.renvonix.executive.behaviors;
 using com.renvonix.executive.locale;
 using com.renvonix.geometry;
 using com.renvonix.net;
-using com.renvonix.net.extensions;
 using com.renvonix.topology;
 
 namespace com.renvonix.design

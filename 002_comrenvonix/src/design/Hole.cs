@@ -593,12 +593,12 @@ namespace com.renvonix.design
 		private void addNumberOfHolesToStructure(com.objectspace.jgl.Sequence structureArray, com.renvonix.engineering.AnnotationOptions annotationOptions)
 		{
 			structureArray.add(7);//HOLE_COUNT_XTIMES
-			// Any format other than FOLLOWS puts the count ahead of the x.
-			if (annotationOptions.eHoleCalloutXFormat == com.renvonix.engineering.AnnotationOptions.eHOLE_CALLOUTX_FORMAT.FOLLOWS)
+			// Lower-case x gives LOWERCASE_X (2013); any other format gives UPPERCASE_X (2012).
+			if (annotationOptions.eHoleCalloutXFormat == com.renvonix.engineering.AnnotationOptions.HoleCalloutXFormat.LowerCaseX)
 			{
 				structureArray.add(2013);//{ __x4__ times
 			}
-			else// Must be AheadOf
+			else// Must be UpperCaseX
 			{
 				structureArray.add(2012);//{ __4x__ times
 			}

@@ -370,7 +370,7 @@ namespace com.renvonix.design
 			
 			
 			
-			TappedHoleThread thread = definingHole.TappedThread;
+			com.renvonix.engineering.TappedThread thread = definingHole.TappedThread;
 			if (thread == null)
 			{
 				// No thread writes five blank columns, one fewer than the six written when a

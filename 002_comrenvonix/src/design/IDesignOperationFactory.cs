@@ -11,7 +11,6 @@ namespace com.renvonix.design
 	using com.renvonix.utils;
 	using com.objectspace.jgl;
 	using com.objectspace.jgl.adapters;
-	using com.renvonix.design.enums;
 	using com.renvonix.constraint;
 
 

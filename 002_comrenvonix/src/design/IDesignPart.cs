@@ -8,7 +8,6 @@ namespace com.renvonix.design
 	using com.renvonix.utils;
 	using com.objectspace.jgl;
 	using Nullable = System.Nullable<int>;
-	using com.renvonix.meta;
     using System.Collections.Generic;
     using System;
 

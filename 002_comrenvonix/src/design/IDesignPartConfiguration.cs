@@ -2,15 +2,12 @@ namespace com.renvonix.design
 {
 
 		using com.renvonix.engineering;
-		using com.renvonix.feature;
 		using com.renvonix.geometry;
 		using com.renvonix.net;
 		using com.renvonix.parametrics;
 		using com.renvonix.topology;
 		using com.renvonix.utils;
 		using com.objectspace.jgl;
-		using Language = com.renvonix.presentation.Language;
-	using com.renvonix.cosmeticthread;
 	using Nullable = System.Nullable<int>;
 
 

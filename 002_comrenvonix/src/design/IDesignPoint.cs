@@ -6,10 +6,6 @@ using com.renvonix.net;
 using com.renvonix.geometry;
 using com.renvonix.constraint ;
 using com.renvonix.engineering;
-using com.renvonix.assembly;
-using com.renvonix.mating;
-using com.renvonix.presentation;
-using com.renvonix.commonData;
 using com.renvonix.admin;
 using com.renvonix.topology;
 

@@ -2,9 +2,7 @@ using System;
 using com.renvonix.net;
 using com.renvonix.engineering;
 using com.renvonix.admin;
-using com.renvonix.presentation;
 using com.renvonix.utils;
-using com.renvonix.commonData ;
 using com.renvonix.design ;
 using com.renvonix.repository ;
 

@@ -3,24 +3,14 @@ using com.renvonix.constraint;
 using com.renvonix.design.StepPDM;
 using com.renvonix.engineering;
 using com.renvonix.geometry;
-using com.renvonix.geometry.stepconstraints;
-using com.renvonix.messaging.common;
 using com.renvonix.net;
 using com.renvonix.net.collaboration;
-using com.renvonix.net.messaging;
 using com.renvonix.parametrics;
 using com.renvonix.repository;
-using com.renvonix.repository.locking.domain;
-using com.renvonix.repository.meta;
 using com.renvonix.topology;
 using com.renvonix.utils;
 using com.objectspace.jgl;
-using FlowDocumentGeneration.Markdown;
-using com.renvonix.design.questions;
-using com.renvonix.messaging;
 using com.renvonix.design.sketchXYZ;
-using com.renvonix.design.cloudPoint;
-using com.renvonix.impl;
 
 namespace com.renvonix.design
 {

@@ -1,10 +1,7 @@
 using com.renvonix.constraint;
-using com.renvonix.design.stepCoreConstraint;
 using com.renvonix.engineering;
 using com.renvonix.geometry;
-using com.renvonix.geometry.stepconstraints;
 using com.renvonix.net;
-using com.renvonix.net.provider;
 using com.renvonix.parametrics;
 using com.renvonix.repository;
 using com.renvonix.topology;

@@ -1,13 +1,11 @@
 using com.renvonix.constraint;
-using com.renvonix.design.stepCoreConstraint;
-using com.renvonix.design.templates;
 using com.renvonix.engineering;
 using com.renvonix.geometry;
 using com.renvonix.net;
-using com.renvonix.net.provider;
 using com.renvonix.parametrics;
 using com.renvonix.repository;
 using com.renvonix.utils;
+using com.renvonix.topology;
 using com.objectspace.jgl;
 using System;
 

@@ -4,10 +4,8 @@ using com.renvonix.constraint;
 using com.renvonix.design;
 using com.renvonix.engineering;
 using com.renvonix.geometry;
-using com.renvonix.math;
 using com.renvonix.net;
 using com.renvonix.parametrics;
-using com.renvonix.support.xform;
 using com.renvonix.topology;
 using com.objectspace.jgl;
 

@@ -1,4 +1,3 @@
-using com.renvonix.design.stepCoreConstraint;
 using com.renvonix.engineering;
 using com.renvonix.geometry;
 using com.renvonix.net;

@@ -1,4 +1,3 @@
-using com.renvonix.geometry.stepconstraints;
 
 namespace com.renvonix.design
 {

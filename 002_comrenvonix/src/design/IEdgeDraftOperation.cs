@@ -1,6 +1,5 @@
 using com.renvonix.topology;
 using com.objectspace.jgl;
-using com.renvonix.geometry.stepconstraints;
 using com.renvonix.parametrics;
 
 namespace com.renvonix.design

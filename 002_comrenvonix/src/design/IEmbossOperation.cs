@@ -1,5 +1,4 @@
 using com.renvonix.parametrics;
-using com.renvonix.geometry.stepconstraints;
 using com.renvonix.topology;
 
 namespace com.renvonix.design

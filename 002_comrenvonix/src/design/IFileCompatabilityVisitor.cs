@@ -1,5 +1,4 @@
 using System;
-using System.Text.Json;
 
 
 using com.renvonix.admin;
@@ -9,11 +8,8 @@ using com.renvonix.topology;
 using com.objectspace.jgl;
 using com.objectspace.jgl.predicates;
 
-using com.renvonix.design.feature;
 using String = System.String;
 using Profile = com.renvonix.utils.Profile;
-using com.renvonix.joint;
-using com.renvonix.joint.migration;
 using com.renvonix.engineering;
 
 namespace com.renvonix.design {

@@ -2,6 +2,7 @@ using com.renvonix.utils;
 using com.objectspace.jgl;
 using com.renvonix.design;
 using com.renvonix.admin;
+using com.renvonix.engineering;
 
 namespace com.renvonix.design{
 /**

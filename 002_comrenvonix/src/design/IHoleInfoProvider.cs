@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 
 using com.renvonix.geometry;
+using com.renvonix.engineering;
 
 
 

@@ -3,6 +3,7 @@ using com.objectspace.jgl;
 using com.renvonix.net.collaboration;
 using com.renvonix.constraint;
 using com.renvonix.geometry;
+using com.renvonix.engineering;
 
 using com.renvonix.design.dimension;
 

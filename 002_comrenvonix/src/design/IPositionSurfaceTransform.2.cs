@@ -9,7 +9,7 @@ namespace com.renvonix.design
     /// or plane, and by any attached free-drag transforms. It implements ICloneable, so a copy has
     /// to bring its parameters and producers along with it.
     /// </summary>
-    public interface IPositionSurfaceTransform : System.ICloneable
+    public partial interface IPositionSurfaceTransform : System.ICloneable
     {
         void addFreeDragTransform(FreeDragSurfaceTransform freeDragTransform);
         IAngleParameter AxisEdgeAngleParameter { get; set; }

@@ -6,7 +6,7 @@ namespace com.renvonix.design
 	/// The transform is described by one of the layout constants in
 	/// IPositionSurfaceTransform_Fields; TransformType uses those values.
 	/// </summary>
-	public interface IPositionSurfaceTransform : IPositionSurfaceBase
+	public partial interface IPositionSurfaceTransform : IPositionSurfaceBase
 	{
 		int TransformType {get; set;}
 		bool UseProtoScaling {get; set;}

@@ -3,6 +3,7 @@ using com.objectspace.jgl;
 using com.renvonix.constraint;
 using com.renvonix.geometry;
 using com.renvonix.admin;
+using com.renvonix.engineering;
 
 namespace com.renvonix.design {
 /**

@@ -1,13 +1,10 @@
 using System;
-using com.renvonix.identity;
 using com.renvonix.utils;
 using com.renvonix.topology;
 using com.renvonix.geometry;
 using com.renvonix.constraint;
 using com.renvonix.engineering;
-using com.renvonix.math;
 using com.renvonix.net;
-using com.renvonix.support.storage;
 using com.renvonix.parametrics;
 using com.objectspace.jgl;
 

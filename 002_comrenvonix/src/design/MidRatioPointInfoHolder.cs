@@ -1,5 +1,4 @@
 using System;
-using com.renvonix.interfaces.mb;
 using com.renvonix.net;
 using com.renvonix.geometry;
 using com.renvonix.executive.locale;

@@ -1,7 +1,6 @@
 using com.renvonix.design;
 using com.renvonix.engineering;
 using com.renvonix.geometry;
-using com.renvonix.math;
 using com.renvonix.net;
 using com.objectspace.jgl;
 

@@ -1,5 +1,4 @@
 using com.renvonix.executive.locale;
-using com.renvonix.interfaces.mb;
 using com.renvonix.net;
 
 namespace com.renvonix.design

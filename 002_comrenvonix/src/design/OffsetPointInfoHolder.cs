@@ -1,6 +1,5 @@
 using com.renvonix.net;
 using com.renvonix.geometry;
-using com.renvonix.interfaces.mb;
 using com.renvonix.parametrics;
 using com.renvonix.executive.locale;
 

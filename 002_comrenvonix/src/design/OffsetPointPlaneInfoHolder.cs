@@ -1,4 +1,3 @@
-using com.renvonix.interfaces.mb;
 using com.renvonix.net;
 using com.renvonix.geometry;
 using com.renvonix.parametrics;

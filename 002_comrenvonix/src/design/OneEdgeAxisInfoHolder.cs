@@ -1,5 +1,4 @@
 using com.renvonix.net;
-using com.renvonix.interfaces.mb;
 using com.renvonix.topology;
 using com.renvonix.geometry;
 using com.renvonix.executive.locale;

@@ -1,16 +1,13 @@
 using System;
 using com.renvonix.utils;
-using com.renvonix.renvonix;
-using com.renvonix.dom;
-using com.renvonix.dom.dto;
 using com.renvonix.engineering;
-using com.renvonix.integralservices;
 using com.renvonix.geometry;
 using com.renvonix.parametrics;
 using com.renvonix.topology;
 using com.renvonix.executive;
 using com.objectspace.jgl;
 using com.renvonix.executive.locale;
+using Array = com.objectspace.jgl.Array;
 
 namespace com.renvonix.design
 {

@@ -1,8 +1,5 @@
 using System;
 using com.renvonix.utils;
-using com.renvonix.renvonix;
-using com.renvonix.dom;
-using com.renvonix.dom.dto;
 using com.renvonix.geometry;
 using com.renvonix.topology;
 using com.renvonix.parametrics;

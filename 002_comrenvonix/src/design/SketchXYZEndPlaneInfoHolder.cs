@@ -1,7 +1,4 @@
 using com.renvonix.utils;
-using com.renvonix.renvonix;
-using com.renvonix.dom;
-using com.renvonix.dom.dto;
 using com.renvonix.geometry;
 using com.renvonix.executive.locale;
 using com.renvonix.executive;

@@ -1,13 +1,9 @@
 using com.renvonix.utils;
-using com.renvonix.renvonix;
-using com.renvonix.dom;
-using com.renvonix.dom.dto;
 using com.renvonix.geometry;
 using com.renvonix.topology;
 using com.renvonix.parametrics;
 using com.renvonix.engineering;
 using com.objectspace.jgl;
-using com.renvonix.design.drillholewizard;
 
 namespace com.renvonix.design
 {

@@ -1,9 +1,7 @@
-using org.omg.CORBA;
 using com.renvonix.geometry;
 using com.objectspace.jgl;
 using com.renvonix.parametrics;
 using com.renvonix.executive;
-using com.renvonix.executive.units;
 using com.renvonix.executive.locale;
 using com.renvonix.topology;
 using NetRemote = com.renvonix.net.IRemote;

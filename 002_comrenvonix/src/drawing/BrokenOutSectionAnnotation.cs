@@ -228,7 +228,7 @@ public class BrokenOutSectionAnnotation : global::com.renvonix.engineering.Annot
 				global::com.renvonix.geometry.FigureUV primitiveFigure = ((global::com.renvonix.engineering.IBlockComponent)primitive).Figure.copy();
 				// Each piece is tagged with its primitive's ID, so a piece of the outline can be
 				// traced back to the primitive it came from.
-				primitiveFigure.Signature = ((global::com.renvonix.engineering.IPrimitive)primitive).ID.ToString();
+				primitiveFigure.Signature = ((global::com.renvonix.design.IPrimitive)primitive).ID.ToString();
 				updatedFigure.addFigure(primitiveFigure);
 			}
 		}

@@ -1,6 +1,5 @@
 using System;
 using com.renvonix.engineering;
-using PInvokeUtils;
 using com.renvonix.utils;
 using com.renvonix.geometry;
 using Sequence = com.objectspace.jgl.Sequence;

@@ -127,7 +127,7 @@ namespace com.renvonix.drawing
 				// The ray is cast 32000 units in the leader direction, meant to reach beyond any
 				// outline, and its last intersection gives the outer boundary distance. Any
 				// failure, including no intersection, returns null.
-				PointUV outer = targetAngle.asVector().normalize().scale(32000);
+				PointUV outer = center.offset(targetAngle.asVector().normalize().scale(32000));
 
 				LineUV  line = new LineUV(center, outer);
 				PointUV innerPoint = (PointUV)viewDefFigure.getIntersectionsWithLine(line, true).back();
@@ -249,7 +249,7 @@ namespace com.renvonix.drawing
 			{
 				CompositeFigureUV viewDefFigure = ViewDefinitionFigure;
 				PointUV center = viewDefFigure.Centroid;
-				PointUV outer = leaderAngle.asVector().normalize().scale(32000);
+				PointUV outer = center.offset(leaderAngle.asVector().normalize().scale(32000));
 
 				LineUV line = new LineUV(center, outer);
 				PointUV innerPoint = (PointUV)viewDefFigure.getIntersectionsWithLine(line, true).back();

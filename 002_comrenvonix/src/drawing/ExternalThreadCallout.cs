@@ -1,10 +1,8 @@
 using System;
 using com.renvonix.utils;
 using com.renvonix.engineering;
-using com.renvonix.engineering.materials;
 using com.renvonix.geometry;
 using com.renvonix.executive.locale;
-using com.renvonix.utils.miscellaneous;
 using com.objectspace.jgl;
 using Array = com.objectspace.jgl.Array;
 using Guid = com.renvonix.utils.Guid;
@@ -895,9 +893,9 @@ namespace com.renvonix.drawing
         {
             structureArray.add(THREAD_NUMBER_OF_ITEMS_PLACEHOLDER);
             structureArray.add(SPACE);
-            // The THREE_X option selects the lowercase x token. updateXFormatToken swaps between
+            // The LowerCaseX option selects the lowercase x token. updateXFormatToken swaps between
             // the two when that option changes.
-            if (getAnnotationOptions().eHoleCalloutXFormat == AnnotationOptions.HoleCalloutXFormat.THREE_X)
+            if (getAnnotationOptions().eHoleCalloutXFormat == AnnotationOptions.HoleCalloutXFormat.LowerCaseX)
             {
                 structureArray.add(THREAD_X_FORMAT2);
             }
@@ -996,8 +994,8 @@ namespace com.renvonix.drawing
             bool bFound = false;
             if (calloutStructure != null)
             {
-                int iOldToken = (eOldHoleCalloutXFormat == AnnotationOptions.HoleCalloutXFormat.THREE_X) ? THREAD_X_FORMAT2 : THREAD_X_FORMAT1;
-                int iNewToken = (eOldHoleCalloutXFormat == AnnotationOptions.HoleCalloutXFormat.THREE_X) ? THREAD_X_FORMAT1 : THREAD_X_FORMAT2;
+                int iOldToken = (eOldHoleCalloutXFormat == AnnotationOptions.HoleCalloutXFormat.LowerCaseX) ? THREAD_X_FORMAT2 : THREAD_X_FORMAT1;
+                int iNewToken = (eOldHoleCalloutXFormat == AnnotationOptions.HoleCalloutXFormat.LowerCaseX) ? THREAD_X_FORMAT1 : THREAD_X_FORMAT2;
                 bool bNUM_THREADS_Found = false;
                 int iSpacesAfterNum = 0, index = 0;
                 for (ForwardIterator iter = calloutStructure.start();

@@ -5,6 +5,7 @@ using com.renvonix.net;
 using com.renvonix.utils;
 using com.renvonix.geometry;
 using com.renvonix.BOM;
+using IHeaderPropertiesOwner = com.renvonix.design.IHeaderPropertiesOwner;
 
 #endregion
 

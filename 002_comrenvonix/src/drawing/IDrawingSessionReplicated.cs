@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using com.renvonix.admin;
 using com.renvonix.BOM;
-using com.renvonix.collections;
 using com.renvonix.design;
 using com.renvonix.drawing;
 using com.renvonix.engineering;

@@ -1,11 +1,8 @@
 using System;
 using com.objectspace.jgl;
 using com.renvonix.utils;
-using com.renvonix.economy;
 using com.renvonix.geometry;
 using com.renvonix.drawing;
-using com.renvonix.editors;
-using com.renvonix.drawing.internalization;
 
 namespace com.renvonix.drawing {
 	/// <summary>

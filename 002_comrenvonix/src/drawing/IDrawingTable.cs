@@ -2,6 +2,7 @@ using com.renvonix.engineering;
 using com.renvonix.geometry;
 using com.renvonix.net;
 using com.objectspace.jgl;
+using IHeaderPropertiesOwner = com.renvonix.design.IHeaderPropertiesOwner;
 
 namespace com.renvonix.drawing
 {

@@ -5,7 +5,6 @@ using com.renvonix.engineering;
 using com.renvonix.geometry;
 using com.renvonix.net;
 using com.renvonix.repository;
-using com.renvonix.resourcemanager;
 using com.renvonix.topology;
 using com.renvonix.utils;
 using com.objectspace.jgl;

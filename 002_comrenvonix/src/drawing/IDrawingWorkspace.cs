@@ -4,7 +4,6 @@ using com.renvonix.engineering;
 using com.renvonix.utils;
 using com.objectspace.jgl;
 using com.renvonix.net;
-using com.renvonix.collections;
 
 namespace com.renvonix.drawing
 {

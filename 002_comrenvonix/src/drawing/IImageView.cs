@@ -1,7 +1,6 @@
 using System.Drawing;
 using com.renvonix.engineering;
 using com.renvonix.net;
-using com.renvonix.resourcemanager;
 using com.renvonix.utils;
 using com.objectspace.jgl;
 

@@ -6,7 +6,6 @@ using com.renvonix.design;
 using com.renvonix.parametrics;
 using com.renvonix.topology;
 
-using com.renvonix.held;
 
 namespace com.renvonix.drawing
 {

@@ -2,7 +2,6 @@ using com.renvonix.engineering;
 using com.renvonix.net;
 using com.renvonix.geometry;
 
-using com.renvonix.held;
 
 namespace com.renvonix.drawing
 {

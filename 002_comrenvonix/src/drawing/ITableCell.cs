@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 
 using generics;
-using NumericalConverter;
-using com.renvonix.graphics;
 using com.renvonix.repository;
 using com.renvonix.utils;
 using com.renvonix.drawing;

@@ -1,9 +1,7 @@
 using System;
 using com.objectspace.jgl;
 using com.renvonix.utils;
-using com.renvonix.math;
 using com.renvonix.geometry;
-using com.renvonix.economy;
 using com.renvonix.engineering;
 using com.renvonix.drawing;
 

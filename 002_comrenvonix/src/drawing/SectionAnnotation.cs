@@ -436,7 +436,7 @@ namespace com.renvonix.drawing
 
 			// Closed and ANSI styles draw the whole cutting path. The open styles draw no path
 			// unless they are in cutting-plane alignment.
-			if (Style == SectionAnnotationStyle.ANSI_STYLE || Style == SectionAnnotationStyle.ISO_STYLE_CLOSED)
+			if (Style == SectionAnnotationStyle.ANSI_STYLE_CLOSED || Style == SectionAnnotationStyle.ISO_STYLE_CLOSED)
 			{
 				if (AlignmentOrienation == ViewAlignmentOrientation.SECTION_CUTTING_PLANE_ALIGNMENT)
 				{
@@ -1275,7 +1275,7 @@ namespace com.renvonix.drawing
 			PointUV origin = PointUV.ORIGIN_UV;
 			switch (Style)
 			{
-			case SectionAnnotationStyle.ANSI_STYLE:
+			case SectionAnnotationStyle.ANSI_STYLE_CLOSED:
 			case SectionAnnotationStyle.ANSI_STYLE_OPEN:
 				// ANSI leaders run from MILLIMETER_PER_POINTS toward a small fixed offset above
 				// the origin. ISO leaders end at the origin itself.

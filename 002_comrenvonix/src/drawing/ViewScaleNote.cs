@@ -37,12 +37,12 @@ public class ViewScaleNote : global::com.renvonix.engineering.Annotation
 
 	public override object Clone()
 	{
-		return new ViewScaleNote((global::com.renvonix.engineering.AnnotationOptions)(object)getAnnotationOptions().Clone(), ((global::com.renvonix.engineering.DesignEntity)this).HeaderProperties.copy(), getAnchorPoint().getPoint().get2DPoint());
+		return new ViewScaleNote((global::com.renvonix.engineering.AnnotationOptions)(object)getAnnotationOptions().Clone(), ((global::com.renvonix.engineering.Annotation)this).HeaderProperties.copy(), getAnchorPoint().getPoint().get2DPoint());
 	}
 
 	public override global::com.renvonix.engineering.Annotation copyTransform(Sequence roots, PointXYZ shoulder)
 	{
-		ViewScaleNote viewScaleNote = new ViewScaleNote((global::com.renvonix.engineering.AnnotationOptions)(object)getAnnotationOptions().Clone(), ((global::com.renvonix.engineering.DesignEntity)this).HeaderProperties.copy(), shoulder.get2DPoint());
+		ViewScaleNote viewScaleNote = new ViewScaleNote((global::com.renvonix.engineering.AnnotationOptions)(object)getAnnotationOptions().Clone(), ((global::com.renvonix.engineering.Annotation)this).HeaderProperties.copy(), shoulder.get2DPoint());
 		superCopy(viewScaleNote);
 		return viewScaleNote;
 	}

@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Runtime.CompilerServices;
 using com.renvonix.engineering;
-using com.renvonix.executive.code;
-using com.renvonix.executive.data;
 using com.renvonix.geometry;
 using com.renvonix.utils;
 using com.objectspace.jgl;
@@ -124,12 +122,12 @@ public class ViewTitleNote : global::com.renvonix.engineering.Annotation
 
 	public override object Clone()
 	{
-		return new ViewTitleNote((global::com.renvonix.engineering.AnnotationOptions)(object)getAnnotationOptions().Clone(), ((global::com.renvonix.engineering.DesignEntity)this).HeaderProperties.copy(), getAnchorPoint().getPoint().get2DPoint(), owningView, getFont().copy(), getFontColor(), horizontalAlignment);
+		return new ViewTitleNote((global::com.renvonix.engineering.AnnotationOptions)(object)getAnnotationOptions().Clone(), ((global::com.renvonix.engineering.Annotation)this).HeaderProperties.copy(), getAnchorPoint().getPoint().get2DPoint(), owningView, getFont().copy(), getFontColor(), horizontalAlignment);
 	}
 
 	public override global::com.renvonix.engineering.Annotation copyTransform(Sequence roots, PointXYZ shoulder)
 	{
-		ViewTitleNote viewTitleNote = new ViewTitleNote((global::com.renvonix.engineering.AnnotationOptions)(object)getAnnotationOptions().Clone(), ((global::com.renvonix.engineering.DesignEntity)this).HeaderProperties.copy(), shoulder.get2DPoint(), owningView, getFont().copy(), getFontColor(), horizontalAlignment);
+		ViewTitleNote viewTitleNote = new ViewTitleNote((global::com.renvonix.engineering.AnnotationOptions)(object)getAnnotationOptions().Clone(), ((global::com.renvonix.engineering.Annotation)this).HeaderProperties.copy(), shoulder.get2DPoint(), owningView, getFont().copy(), getFontColor(), horizontalAlignment);
 		superCopy(viewTitleNote);
 		return viewTitleNote;
 	}

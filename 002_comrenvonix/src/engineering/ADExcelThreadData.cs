@@ -1,7 +1,6 @@
 using System;
 using com.renvonix.engineering;
 using com.objectspace.jgl;
-using IADConfigSubTask = com.renvonix.dom.IADConfigSubTask;
 
 
 

@@ -1,6 +1,5 @@
 using com.renvonix.engineering;
 using com.objectspace.jgl;
-using IADConfigSubTask = com.renvonix.dom.IADConfigSubTask;
 
 
 namespace com.renvonix.engineering
@@ -15,7 +14,10 @@ namespace com.renvonix.engineering
 		SheetAlreadyExist,
 		Success,
 		LibraryAlreadyLoaded,
-		ThreadNotFound
+		ThreadNotFound,
+		// Added from ADExcelThreadErros.2.cs, which is left out of the build.
+		InternalParseException,
+		FileNotExist
 		
 	}
 }

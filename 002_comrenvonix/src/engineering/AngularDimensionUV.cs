@@ -272,7 +272,7 @@ namespace com.renvonix.engineering
 		{
 			get
 			{
-				if (AnnotationPlacement == DimensionUV.ANNO_HORIZONTAL)
+				if (AnnotationPlacement == DimensionStyle.ANNOTATION_PLACEMENT.HORIZONTAL)
 				{
 					return AngleUV.ZERO;
 				}
@@ -568,11 +568,11 @@ namespace com.renvonix.engineering
 			{
 				switch (DimLinePlacement)
 				{
-					case DimensionUV.DIM_INSIDE: // INSIDE
+					case DimensionedItemUV.DIM_LINE_PLACE_INSIDE: // INSIDE
 						maker.generateFigureForInsidePlacement();
 						break;
 
-					case DimensionUV.DIM_OUTSIDE: // OUTSIDE
+					case DimensionedItemUV.DIM_LINE_PLACE_OUTSIDE: // OUTSIDE
 						maker.generateFigureForOutsidePlacement();
 						break;
 
@@ -1175,8 +1175,8 @@ namespace com.renvonix.engineering
 				this.dimStartAxis = dimStartAxis;
 				this.dimEndAxis = dimEndAxis;
 				this.dimArrowScale = dimArrowScale;
-				parallelText = Enclosing_Instance.AnnotationPlacement != DimensionUV.ANNO_HORIZONTAL;
-				aboveLine = Enclosing_Instance.AnnotationPlacement == DimensionUV.ANNO_PARALLEL_ABOVE;
+				parallelText = Enclosing_Instance.AnnotationPlacement != DimensionStyle.ANNOTATION_PLACEMENT.HORIZONTAL;
+				aboveLine = Enclosing_Instance.AnnotationPlacement == DimensionStyle.ANNOTATION_PLACEMENT.PARALLEL_ABOVE;
 			}
 
 			internal void generateFigureForInsidePlacement()

@@ -583,7 +583,7 @@ public abstract class Annotation : AbstractAnnotation, IAssociativeEntity, IClon
         // The anchor is moved last. setAnchorPoint may then overwrite the leader from points again
         // through updateLeaderPoint.
         PointUV anchorPointUV = getAnchorPoint().getPoint().get2DPoint();
-        setAnchorPoint(transform.transform(anchorPointUV).asXYZ());
+        setAnchorPoint(new PointHolderXYZ(transform.transform(anchorPointUV).asXYZ()));
 
     }
 
@@ -1203,6 +1203,23 @@ public abstract class Annotation : AbstractAnnotation, IAssociativeEntity, IClon
     public const int OVERRIDE_FONT = 2;
     public const int OVERRIDE_BENT_LEADER = 4;
     public const int OVERRIDE_FONT_COLOR = 8;
+
+    /// <summary>
+    /// Indexes of the dimension text properties in a dimension style difference bit array
+    /// (DimensionUV.*_TEXT_BIT).
+    /// </summary>
+    public const int SYNC_UPPER_TEXT_PRIMARY = DimensionUV.PRIMARY_UPPER_TEXT_BIT;
+    public const int SYNC_PREFIX_STRING_PRIMARY = DimensionUV.PRIMARY_PREFIX_TEXT_BIT;
+    public const int SYNC_SUFFIX_STRING_PRIMARY = DimensionUV.PRIMARY_SUFFIX_TEXT_BIT;
+    public const int SYNC_LOWER_TEXT_PRIMARY = DimensionUV.PRIMARY_LOWER_TEXT_BIT;
+    public const int SYNC_OVERRIDE_PRIMARY = DimensionUV.PRIMARY_OVERIDE_VALUE_TEXT_BIT;
+    public const int SYNC_DIM_OVERRIDE_PRIMARY = DimensionUV.PRIMARY_VALUE_TEXT_BIT;
+    public const int SYNC_UPPER_TEXT_DUAL = DimensionUV.DUAL_UPPER_TEXT_BIT;
+    public const int SYNC_PREFIX_STRING_DUAL = DimensionUV.DUAL_PREFIX_TEXT_BIT;
+    public const int SYNC_SUFFIX_STRING_DUAL = DimensionUV.DUAL_SUFFIX_TEXT_BIT;
+    public const int SYNC_LOWER_TEXT_DUAL = DimensionUV.DUAL_LOWER_TEXT_BIT;
+    public const int SYNC_OVERRIDE_DUAL = DimensionUV.DUAL_OVERIDE_VALUE_TEXT_BIT;
+    public const int SYNC_DIM_OVERRIDE_DUAL = DimensionUV.DUAL_VALUE_TEXT_BIT;
 
     public const int UNKNOWN_MOVE_MODE = 0;
     public const int DETAIL_ANNO_MOVE_FIGURE_MODE = 1;

@@ -1,5 +1,4 @@
 using System;
-using ArrowHead = com.renvonix.annotation.ArrowHead;
 using Profile = com.renvonix.utils.Profile;
 using ProductVersion = com.renvonix.utils.ProductVersion;
 using FontDescription = com.renvonix.utils.FontDescription;

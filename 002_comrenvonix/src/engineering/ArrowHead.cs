@@ -1,6 +1,5 @@
 using System;
 
-using generics_NET;
 
 using com.renvonix.geometry;
 using com.renvonix.utils;

@@ -523,7 +523,7 @@ namespace com.renvonix.engineering
             for (int i = 0; i < inclusions.size(); i++)
             {
                 IDesignInclusion inclusion = (IDesignInclusion)inclusions.at(i);
-                if (inclusion.Version.ItemType.Equals(DesignItemType.SHEET_METAL_DOCUMENT))
+                if (inclusion.Version.ItemType.Equals(com.renvonix.repository.RepositoryReference.TYPE_SHEET_METAL))
                 {
                     // Sheet metal parts are not avalibale in Atom license
                     addInCompatibleFeatureInList(getContextMenuText("DOM_SHEET_METAL"));

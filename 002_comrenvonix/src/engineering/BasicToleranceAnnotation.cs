@@ -1,4 +1,3 @@
-using com.renvonix.dom;
 using com.renvonix.utils;
 
 namespace com.renvonix.engineering

@@ -1,9 +1,7 @@
 using com.objectspace.jgl;
 using com.renvonix.constraint;
 using com.renvonix.geometry;
-using com.renvonix.dom.block;
 using com.renvonix.executive;
-using com.renvonix.math;
 namespace com.renvonix.engineering
 {
     /// <summary>

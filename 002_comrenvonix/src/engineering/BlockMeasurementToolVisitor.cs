@@ -1,6 +1,6 @@
+using com.renvonix.topology;
 using com.renvonix.constraint;
 using com.renvonix.geometry;
-using com.renvonix.measurements;
 using com.renvonix.utils;
 using com.objectspace.jgl;
 using System;
@@ -429,7 +429,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
       angleUv = angleUv.subtract(AngleUV.PI);
     if (angleUv.isGreaterThan(AngleUV.HALF_PI))
       angleUv = angleUv.reverse().add(AngleUV.PI);
-    PointUV point = src.findIntersection((FigureUV) dst);
+    PointUV point = src.findIntersection(dst);
     // Each line is represented by the midpoint between the intersection and its start. If the
     // start is the intersection itself, the end is used, so that the preview arm has length.
     PointUV srcMidPoint = point.midPoint(src.Start);
@@ -452,7 +452,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
   {
     // An angle is only measured when Type is not 1 and the lines are not parallel. In every other
     // case the result is the shortest endpoint-to-segment distance.
-    if (this.type != 1 && !src.isParallel((FigureUV) dst))
+    if (this.type != 1 && !src.isParallel(dst))
       return this.getAngleMeasurement(src, dst);
     // Pairs by index: each endpoint of one line is measured against the other line, giving four
     // candidates. The smallest candidate wins, and on a tie the first one found wins.
@@ -750,7 +750,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     public override object newInstance(object argument)
     {
       EllipticalArcUV ellipticalArcUv = (EllipticalArcUV) argument;
-      double length = MeasurementToolVisitor.getHelperXYZ().getLength((IPathSegment) ellipticalArcUv);
+      double length = MeasurementToolVisitor.getHelperXYZ().getLength((FigureUV) ellipticalArcUv);
       return (object) new Array((object) new NameValuePair("ELLIPTICALARC", (object) ellipticalArcUv), (object) new NameValuePair("CENTER", (object) ellipticalArcUv.Center), (object) new NameValuePair("MAJOR RADIUS", (object) ellipticalArcUv.MajorRadius), (object) new NameValuePair("MINOR RADIUS", (object) ellipticalArcUv.MinorRadius), (object) new NameValuePair("START", (object) ellipticalArcUv.Start), (object) new NameValuePair("END", (object) ellipticalArcUv.End), (object) new NameValuePair("LENGTH", (object) length));
     }
   }
@@ -765,7 +765,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     public override object newInstance(object argument)
     {
       SplineUV splineUv = (SplineUV) argument;
-      return (object) new Array((object) new NameValuePair("SPLINE", (object) splineUv), (object) new NameValuePair("START", (object) splineUv.Start), (object) new NameValuePair("END", (object) splineUv.End), (object) new NameValuePair("LENGTH", (object) MeasurementToolVisitor.getHelperXYZ().getLength((IPath) splineUv)));
+      return (object) new Array((object) new NameValuePair("SPLINE", (object) splineUv), (object) new NameValuePair("START", (object) splineUv.Start), (object) new NameValuePair("END", (object) splineUv.End), (object) new NameValuePair("LENGTH", (object) MeasurementToolVisitor.getHelperXYZ().getLength((FigureUV) splineUv)));
     }
   }
 
@@ -779,7 +779,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     public override object newInstance(object argument)
     {
       BSplineCurveUV bsplineCurveUv = (BSplineCurveUV) argument;
-      return (object) new Array((object) new NameValuePair("SPLINE", (object) bsplineCurveUv), (object) new NameValuePair("START", (object) bsplineCurveUv.Start), (object) new NameValuePair("END", (object) bsplineCurveUv.End), (object) new NameValuePair("LENGTH", (object) MeasurementToolVisitor.getHelperXYZ().getLength((IPath) bsplineCurveUv)));
+      return (object) new Array((object) new NameValuePair("SPLINE", (object) bsplineCurveUv), (object) new NameValuePair("START", (object) bsplineCurveUv.Start), (object) new NameValuePair("END", (object) bsplineCurveUv.End), (object) new NameValuePair("LENGTH", (object) MeasurementToolVisitor.getHelperXYZ().getLength((FigureUV) bsplineCurveUv)));
     }
   }
 

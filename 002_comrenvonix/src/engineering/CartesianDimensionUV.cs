@@ -1,10 +1,11 @@
+using com.renvonix.design;
 using System;
 using com.renvonix.constraint;
 using com.renvonix.geometry;
-using com.renvonix.logging;
 using com.renvonix.utils;
 using com.objectspace.jgl;
 using com.objectspace.jgl.algorithms;
+using Array = com.objectspace.jgl.Array;
 
 namespace com.renvonix.engineering;
 
@@ -366,6 +367,11 @@ public abstract class CartesianDimensionUV : DimensionUV
 		setAxis(AxisUV.AXIS_V, isPerpendicular: false);
 		resetCachedData();
 	}
+
+	/// <summary>
+	/// Measurement id of the primary (only) distance of a cartesian dimension.
+	/// </summary>
+	protected const int CALCULATION_INDEX_PRIMARY = 0;
 
 	protected internal override double calculateMeasurement(int measurementID)
 	{

@@ -1,6 +1,5 @@
 using com.renvonix.constraint;
 using com.renvonix.geometry;
-using com.renvonix.logging;
 using com.objectspace.jgl;
 
 namespace com.renvonix.engineering;

@@ -7,9 +7,7 @@ using com.objectspace.jgl;
 using com.objectspace.jgl.algorithms;
 using com.objectspace.jgl.predicates;
 
-using com.renvonix.annotation;
 
-using com.renvonix.presentation;
 
 using Array = com.objectspace.jgl.Array;
 

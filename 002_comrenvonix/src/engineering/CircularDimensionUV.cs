@@ -1,3 +1,4 @@
+using com.renvonix.design;
 using System.Collections.Generic;
 using com.renvonix.geometry;
 using com.renvonix.utils;

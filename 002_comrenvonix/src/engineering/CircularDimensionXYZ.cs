@@ -1,3 +1,4 @@
+using com.renvonix.design;
 using System;
 using com.renvonix.parametrics;
 using com.renvonix.geometry;

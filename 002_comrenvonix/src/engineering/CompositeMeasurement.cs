@@ -73,6 +73,15 @@ namespace com.renvonix.engineering
 
         // Synchronizes this feature's bits with passed in feature assuming the measurements
         // are of the same order and type.
+        /// <summary>
+        /// Property bits of syncProperties: 1 Parameter, 2 Tolerance, 4 Value. Formats, prefix
+        /// strings and the dimension override have their own bits, which syncProperties does not
+        /// copy.
+        /// </summary>
+        public const long SYNC_FORMATS = 8L;
+        public const long SYNC_PREFIX_STRINGS = 16L;
+        public const long SYNC_DIM_OVERRIDE = 32L;
+
         public virtual void syncProperties(CompositeMeasurement sourceCompositeMeasurement, long propertyBits)
         {
             try

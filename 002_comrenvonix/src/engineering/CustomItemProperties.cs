@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 using jgl = com.objectspace.jgl;
 
-using com.renvonix.networking;
 using com.renvonix.utils;
 using com.renvonix.repository;
 using System.Collections;
-using com.renvonix.resolveservice;
 using com.renvonix.parametrics;
-using CachedProfile = com.renvonix.repository.VaultManager.CachedProfile;
-using com.renvonix.services;
 
 
 namespace com.renvonix.engineering

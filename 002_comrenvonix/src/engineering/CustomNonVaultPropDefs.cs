@@ -19,6 +19,10 @@ namespace com.renvonix.engineering
             int nFolder, int hToken, int dwFlags, System.Text.StringBuilder lpszPath);
 
         private const int CSIDL_COMMON_APPDATA = 35;
+        /// <summary>
+        /// Ids of the user's non-vault custom properties start with this prefix.
+        /// </summary>
+        public const string NON_VAULT_PROP_ID_PREFIX = IEngineeringProperties.CUSTOM_NON_VAULT_PROP_ID_PREFIX;
         private const string PRODUCT_NAME = "Renvonix Design";
 
         private static CustomNonVaultPropDefs singleton;
@@ -183,7 +187,7 @@ namespace com.renvonix.engineering
                     XmlElement dataTypeElem = (XmlElement)element.GetElementsByTagName("DataType").Item(0);
                     string name = nameElem.InnerText;
                     // the previously generated PropertyDef
-                    EngineeringProperty propertyDef = new EngineeringProperty("IDNV_" + name, int.Parse(dataTypeElem.InnerText), (int)EnginSysAttribute_Value.IDSVBO_PERSIST);
+                    EngineeringProperty propertyDef = new EngineeringProperty("IDNV_" + name, int.Parse(dataTypeElem.InnerText), EngineeringProperty.CUSTOM_USER_PROPERTY_TYPE);
                     propertyDef.DisplayName = name;
                     // the ID is already unique
                     propertyDefs.add(propertyDef.ID, propertyDef);

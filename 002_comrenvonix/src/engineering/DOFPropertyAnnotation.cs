@@ -41,7 +41,7 @@ namespace com.renvonix.engineering
             ArrowHead arrowHead = annotationOptions.annotationArrowHead;
             // Changes the style on the ArrowHead taken from the options, so the shared options
             // object is affected too unless that property returns a copy.
-            arrowHead.ArrowStyle = (int)LineSegment.ARROW_ONLY;
+            arrowHead.ArrowStyle = ArrowHead.CLOSED_FILLED;
             addLeader(new Leader(arrowHead));
             HasLeader = true;
             BentLeader = false;

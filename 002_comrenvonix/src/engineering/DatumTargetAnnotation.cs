@@ -1,9 +1,7 @@
 using System;
 using System.Text;
 
-using Renvonix.Geometry;
 
-using Renvonix.Utils;
 
 using com.renvonix.executive.locale;
 
@@ -12,6 +10,7 @@ using com.renvonix.geometry;
 using com.renvonix.utils;
 
 using com.objectspace.jgl;
+using Array = com.objectspace.jgl.Array;
 
 using Math = System.Math;
 using String = System.String;

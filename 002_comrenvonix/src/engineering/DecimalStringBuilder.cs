@@ -1,6 +1,5 @@
 using System;
 
-using Renvonix.Utils;
 
 using com.renvonix.executive.locale;
 

@@ -108,6 +108,30 @@ namespace com.renvonix.engineering
 		public const int GRAMS =  401;
 		public const int LBM =  402;
 
+		// Indexes of the delimiter table entries and of the UnitOptions units; both are the unit
+		// constants above (see getInternalUnitIndexForUnitOptionsTerm).
+		public const int MM_INDEX = MILLIMETERS;
+		public const int CM_INDEX = CENTIMETERS;
+		public const int METERS_INDEX = METERS;
+		public const int STANDARD_INCHES_INDEX = INCHES;
+		public const int STANDARD_FEET_INDEX = FEET;
+		public const int POINTS_INCHES_INDEX = POINTS;
+		public const int MILES_INDEX = MILES;
+		public const int MILS_INDEX = MILS;
+		public const int MICROMETER_INDEX = MICROMETERS;
+		public const int DECIMETERS_INDEX = DECIMETERS;
+		public const int DEKAMETER_INDEX = DEKAMETERS;
+		public const int HECTOMETER_INDEX = HECTOMETERS;
+		public const int KILOMETERS_INDEX = KILOMETERS;
+		public const int NONOMETERS_INDEX = NANOMETERS;
+		public const int NAUTICAL_MILES_INDEX = NAUTICALMILES;
+		public const int YARDS_INDEX = YARDS;
+		public const int FURLONGS_INDEX = FURLONGS;
+		public const int UU_FEET = FEET;
+		public const int UU_FEET_INCHES_FRACTIONAL = FEET_AND_INCHES;
+		public const int UU_DEGREES_MINUTES = DEGREE_MINUTES;
+		public const int UU_DEGREES_MINUTES_SECONDS = DEGREES_MINUTES_SECONDS;
+
 		#endregion public static fields for identifying units
 
 		/// <summary>

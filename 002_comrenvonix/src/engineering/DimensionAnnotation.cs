@@ -59,7 +59,7 @@ namespace com.renvonix.engineering
 
 				// The anchor point starts at the origin. The text and figures are laid out
 				// relative to it in UV space.
-				setAnchorPoint (PointXYZ.ORIGIN_XYZ);
+				setAnchorPoint (new PointHolderXYZ (PointXYZ.ORIGIN_XYZ));
 			}
 		}
 
@@ -79,7 +79,7 @@ namespace com.renvonix.engineering
 				prefixString = sourceDimensionAnnotation.PrefixString;
 				suffixString = sourceDimensionAnnotation.SuffixString;
 
-				setAnchorPoint (PointXYZ.ORIGIN_XYZ);
+				setAnchorPoint (new PointHolderXYZ (PointXYZ.ORIGIN_XYZ));
 
 				// Now copy the display attributes
 				lowerText = sourceDimensionAnnotation.LowerText;
@@ -124,6 +124,10 @@ namespace com.renvonix.engineering
 	 * each other.
 	 */
 		private const double TOLERANCE_SPACE_PAD = 2.0;
+		/// <summary>
+		/// Two doubles closer than this count as equal.
+		/// </summary>
+		protected internal const double DOUBLE_PRECISION_FACTOR = EpsilonUV.E6;
 
 		private DimensionStyle dimStyle;
 		private int? dimStyleId;
@@ -162,8 +166,8 @@ namespace com.renvonix.engineering
 		public static void updateForModifiedDimensionStyle (Sequence measurements, int dimType, UnitOptions unitOptions,
 		                                                    bool isRadial, DimensionStyle dimStyle, bool isDual) {
 			foreach (Measurement m in measurements) {
-				int type = (dimType == -1 && m.Format.AngularUnits) ? DimensionUV.ANGULAR : dimType;
-				bool isForLinearMeasurement = type != DimensionUV.ANGULAR;
+				int type = (dimType == -1 && m.Format.AngularUnits) ? DimensionUV.ANGULAR_TYPE : dimType;
+				bool isForLinearMeasurement = type != DimensionUV.ANGULAR_TYPE;
 				// The tolerance is rebuilt before the format, and its second argument is true only
 				// for angular measurements.
 				m.Tolerance = new Tolerance (dimStyle, !isForLinearMeasurement);
@@ -228,9 +232,9 @@ namespace com.renvonix.engineering
 		                                                              UnitOptions unitOptions, bool isRadial, DimensionStyle dimStyle, bool isDual) {
 			MeasurementFormat format = null;
 
-			if (dimType == DimensionUV.ANGULAR) {
+			if (dimType == DimensionUV.ANGULAR_TYPE) {
 				format = getAngularDimensionFormat (unitOptions, dimStyle, isDual);
-			} else if (dimType == DimensionUV.CIRCULAR) {
+			} else if (dimType == DimensionUV.CIRCULAR_TYPE) {
 				format = getCircularDimensionFormat (measurement, dimStyle, isDual, isRadial);
 			} else {
 				format = getLinearDimensionFormat (measurement, dimStyle, isDual);
@@ -992,14 +996,14 @@ namespace com.renvonix.engineering
 		public virtual void updateForModifiedDimensionStyle (DimensionUV dimensionUV, DimensionStyle modifiedDimStyle = null, bool recreateCompositeMeasurement = false) {
 			int type = 0;
 			if (dimensionUV is AngularDimensionUV) {
-				type = DimensionUV.ANGULAR;
+				type = DimensionUV.ANGULAR_TYPE;
 			} else if (dimensionUV is CircularDimensionUV) {
-				type = DimensionUV.CIRCULAR;
+				type = DimensionUV.CIRCULAR_TYPE;
 			} else if (dimensionUV is ChamferDimensionUV) {
 				type = -1;
 			}
 
-			bool isRadial = (type == DimensionUV.CIRCULAR) ? ((CircularDimensionUV) dimensionUV).isRadial () : false;
+			bool isRadial = (type == DimensionUV.CIRCULAR_TYPE) ? ((CircularDimensionUV) dimensionUV).isRadial () : false;
 
 			if (recreateCompositeMeasurement && dimensionUV is ChamferDimensionUV) {
 				// obtain the scaling factors
@@ -1810,7 +1814,7 @@ namespace com.renvonix.engineering
 								String tolFitTextString = RichTextHelper.appendRichTextStrings (toleranceFitStrings,
 								                                                                RichTextHelper.CONTROL_RIGHT_ALIGNED, bundle.Font);
 								TextBundle tolFitTextBundle = new TextBundle (bundle);
-								tolFitTextBundle.setHorizontalAlignment (TextAlignment.ALIGN_CENTER);
+								tolFitTextBundle.setHorizontalAlignment (TextBundle.CENTER);
 								Text tolFitText =
 									new Text (new PointUV (primaryTextObjectsExtents.upper.u, 0.0),
 									          tolFitTextBundle,

@@ -34,6 +34,58 @@ namespace com.renvonix.engineering
 		/// The OR of all nine flags, 1+2+4+...+256 = 511, so every section is printed.
 		/// </summary>
 		public static int DUMP_ALL = DUMP_ARROW_HEADS | DUMP_CIRCLE_DIM_OPTION | DUMP_LINE_SPACING | DUMP_TEXT_FONT_AND_PLACEMENT | DUMP_SYMBOLS | DUMP_PRIMARY_UNITS | DUMP_TOLERANCE_FORMAT | DUMP_DUAL_UNITS | DUMP_FORESHORTENED_OPTIONS;
+
+		// diametricDimensionOption: LOCAL_STYLE lets each circular dimension keep its own option.
+		public const int LOCAL_STYLE = 0;
+		public const int RADIAL_LEADER = 1;
+		public const int DIAMATRIC_LINEAR = 2;
+		public const int DIAMATRIC_DEFAULT = 3;
+
+		// dimLinePlacement of circular dimensions
+		public const int DIM_LINE_PLACE_STANDARD = 0;
+		public const int DIM_LINE_PLACE_HORIZONTAL = 1;
+		public const int DIM_LINE_PLACE_DIAGONAL = 2;
+
+		// annotationPlacement
+		public static class ANNOTATION_PLACEMENT
+		{
+			public const int PARALLEL = 0;
+			public const int HORIZONTAL = 1;
+			public const int PARALLEL_ABOVE = 2;
+			public const int ABOVE_HORIZONTAL = 3;
+			public const int ABOVE_AND_BELOW_HORIZONTAL = 4;
+		}
+
+		// chamferDimensionAnnotationPlacement
+		public const int ANNOTATION_CENTERED = 0;
+		public const int ANNOTATION_OUTSIDE = 1;
+		public const int ANNOTATION_NONE_OUTSIDE_WITH_TAPER = 2;
+
+		// chamferDimensionFormat 3: "C" leading string, bracketed angle then length
+		public const int ChamferDimensionFormat_LBrackAngle_LengthRBrack = 3;
+
+		// toleranceType
+		public const int NONE = 0;
+		public const int BASIC = 1;
+		public const int SYMMETRIC = 2;
+		public const int SPLIT_UPPER_LOWER = 3;
+		public const int SPLIT_LIMIT = 4;
+		public const int ALWAYS_PLUS_PLUS = 5;
+		public const int ALWAYS_MINUS_MINUS = 6;
+		public const int MAXIMUM = 7;
+		public const int MINIMUM = 8;
+		public const int FIT = 9;
+
+		public static class TOLERANCE_TYPE
+		{
+			/// <summary>Basic tolerance: the boxed value, framed on both sides.</summary>
+			public const int ADDITIVE_BOTH_SIDES = BASIC;
+		}
+
+		// dualDimPosition
+		public const int BELOW_THE_PRIMARY_DIM = 0;
+		public const int RIGHT_TO_THE_PRIMARY_DIM = 1;
+		public const int ABOVE_THE_PRIMARY_DIM = 2;
 		
 		/// <summary> 
 		/// Writes the default dimension style values into the given profile

@@ -1,9 +1,9 @@
+using com.renvonix.design;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 using com.renvonix.geometry;
-using com.renvonix.identification;
 
 using com.renvonix.constraint;
 using com.renvonix.parametrics;
@@ -683,58 +683,58 @@ public abstract class DimensionUV : IAssociativeEntity, ICachedData
       // receives each result in turn.
       List<double> intersectionParams = null;
       if (extensionLine1 != null) {
-        if ((extensionLine1.intersectAsSegment(figureTemp, ref intersectionParams) == FigureUV.SegmentIntersectCode.INTERSECT_ON_SEGMENT)) {
+        if ((extensionLine1.intersectAsSegment(figureTemp, out intersectionParams) == FigureUV.SegmentIntersectCode.DoIntersect)) {
           intCollector.addIntersection(intersectionParams, DimensionSubFigureID.ExtensionLine1);
         }
       }
       if (extensionLine2 != null) {
-        if ((extensionLine2.intersectAsSegment(figureTemp, ref intersectionParams) == FigureUV.SegmentIntersectCode.INTERSECT_ON_SEGMENT)) {
+        if ((extensionLine2.intersectAsSegment(figureTemp, out intersectionParams) == FigureUV.SegmentIntersectCode.DoIntersect)) {
           intCollector.addIntersection(intersectionParams, DimensionSubFigureID.ExtensionLine2);
         }
       }
       if (gapStyle == DimensionConstants.DimensionGapStyle.AllFigures)    {  
         if (dimensionLine1 != null) {
-          if ((dimensionLine1.intersectAsSegment(figureTemp, ref intersectionParams) == FigureUV.SegmentIntersectCode.INTERSECT_ON_SEGMENT)) {
+          if ((dimensionLine1.intersectAsSegment(figureTemp, out intersectionParams) == FigureUV.SegmentIntersectCode.DoIntersect)) {
             intCollector.addIntersection(intersectionParams, DimensionSubFigureID.DimensionLine1);
           }
         }
         if (dimensionLine2 != null) {
-          if ((dimensionLine2.intersectAsSegment(figureTemp, ref intersectionParams) == FigureUV.SegmentIntersectCode.INTERSECT_ON_SEGMENT)) {
+          if ((dimensionLine2.intersectAsSegment(figureTemp, out intersectionParams) == FigureUV.SegmentIntersectCode.DoIntersect)) {
             intCollector.addIntersection(intersectionParams, DimensionSubFigureID.DimensionLine2);
           }
         }
         if (dimensionLineJogRemainder != null) {
-          if ((dimensionLineJogRemainder.intersectAsSegment(figureTemp, ref intersectionParams) == FigureUV.SegmentIntersectCode.INTERSECT_ON_SEGMENT)) {
+          if ((dimensionLineJogRemainder.intersectAsSegment(figureTemp, out intersectionParams) == FigureUV.SegmentIntersectCode.DoIntersect)) {
             intCollector.addIntersection(intersectionParams, DimensionSubFigureID.DimensionLineJogRemainder);
           }
         }
         if (shoulderLine != null) {
-          if ((shoulderLine.intersectAsSegment(figureTemp, ref intersectionParams) == FigureUV.SegmentIntersectCode.INTERSECT_ON_SEGMENT)) {
+          if ((shoulderLine.intersectAsSegment(figureTemp, out intersectionParams) == FigureUV.SegmentIntersectCode.DoIntersect)) {
             intCollector.addIntersection(intersectionParams, DimensionSubFigureID.ShoulderLine);
           }
         }
         if (arrow1GapGeneratingLine != null) {
-          if ((arrow1GapGeneratingLine.intersectAsSegment(figureTemp, ref intersectionParams) == FigureUV.SegmentIntersectCode.INTERSECT_ON_SEGMENT)) {
+          if ((arrow1GapGeneratingLine.intersectAsSegment(figureTemp, out intersectionParams) == FigureUV.SegmentIntersectCode.DoIntersect)) {
             intCollector.addIntersection(intersectionParams, DimensionSubFigureID.Arrow1GapGeneratingLine);
           }
         }
         if (arrow2GapGeneratingLine != null) {
-          if ((arrow2GapGeneratingLine.intersectAsSegment(figureTemp, ref intersectionParams) == FigureUV.SegmentIntersectCode.INTERSECT_ON_SEGMENT)) {
+          if ((arrow2GapGeneratingLine.intersectAsSegment(figureTemp, out intersectionParams) == FigureUV.SegmentIntersectCode.DoIntersect)) {
             intCollector.addIntersection(intersectionParams, DimensionSubFigureID.Arrow2GapGeneratingLine);
           }
         }
         if (dimensionArc1 != null) {
-          if ((dimensionArc1.intersectAsSegment(figureTemp, ref intersectionParams) == FigureUV.SegmentIntersectCode.INTERSECT_ON_SEGMENT)) {
+          if ((dimensionArc1.intersectAsSegment(figureTemp, out intersectionParams) == FigureUV.SegmentIntersectCode.DoIntersect)) {
             intCollector.addIntersection(intersectionParams, DimensionSubFigureID.DimensionArc1);
           }
         }
         if (dimensionArc2 != null) {
-          if ((dimensionArc2.intersectAsSegment(figureTemp, ref intersectionParams) == FigureUV.SegmentIntersectCode.INTERSECT_ON_SEGMENT)) {
+          if ((dimensionArc2.intersectAsSegment(figureTemp, out intersectionParams) == FigureUV.SegmentIntersectCode.DoIntersect)) {
             intCollector.addIntersection(intersectionParams, DimensionSubFigureID.DimensionArc2);
           }
         }
         if (extensionArc != null) {
-          if ((extensionArc.intersectAsSegment(figureTemp, ref intersectionParams) == FigureUV.SegmentIntersectCode.INTERSECT_ON_SEGMENT)) {
+          if ((extensionArc.intersectAsSegment(figureTemp, out intersectionParams) == FigureUV.SegmentIntersectCode.DoIntersect)) {
             intCollector.addIntersection(intersectionParams, DimensionSubFigureID.ExtensionArc);
           }
         }

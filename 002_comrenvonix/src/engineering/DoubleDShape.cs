@@ -1,7 +1,6 @@
 using System;
 
 using com.renvonix.geometry;
-using com.renvonix.evaluator;
 using com.objectspace.jgl;
 using com.renvonix.parametrics;
 

@@ -1,9 +1,7 @@
 using System;
-using IProperty = com.renvonix.parametrics.IProperty;
 using com.renvonix.geometry;
 using com.renvonix.utils;
 using jgl = com.objectspace.jgl;
-using com.renvonix.parametrics.ExpressionRelatedClasses;
 using com.renvonix.parametrics;
 
 namespace com.renvonix.engineering

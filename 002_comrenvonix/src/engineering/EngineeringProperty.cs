@@ -7,6 +7,24 @@ namespace com.renvonix.engineering
 	
 	public class EngineeringProperty : System.ICloneable
 	{
+		/// <summary>
+		/// PropertyType bits. A core property is one of the system properties (name, number ...);
+		/// a mandatory property is core as well. Computed properties are worked out from the model
+		/// (mass, volume ...). Custom properties are either defined in the vault
+		/// (RENVONIX_PROPERTY_TYPE) or by the user outside the vault (CUSTOM_USER_PROPERTY_TYPE).
+		/// </summary>
+		public const int PROPERTY_OPTIONAL = 0;
+		public const int PROPERTY_CORE = 1;
+		public const int PROPERTY_COMPUTED = 2;
+		public const int PROPERTY_MANDATORY = 4 | PROPERTY_CORE;
+		public const int CUSTOM_USER_PROPERTY_TYPE = 32;
+		public const int RENVONIX_PROPERTY_TYPE = 128;
+
+		/// <summary>
+		/// Separates id, data type and display name in a custom property key: "id~type~name".
+		/// </summary>
+		public const string SEPARATOR = "~";
+
 		public virtual string DisplayName
 		{
 			get

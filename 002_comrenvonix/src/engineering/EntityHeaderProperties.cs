@@ -2,7 +2,6 @@ using System;
 
 using com.renvonix.geometry;
 using com.renvonix.engineering;
-using com.renvonix.geometry.sketch;
 using com.objectspace.jgl;
 
 namespace com.renvonix.engineering

@@ -1,8 +1,8 @@
+using com.renvonix.design;
 using System;
 using System.Collections;
 using com.objectspace.jgl;
 using com.renvonix.geometry;
-using com.renvonix.geometry.manipulation;
 using Array = com.objectspace.jgl.Array;
 
 namespace com.renvonix.engineering {

@@ -1,4 +1,3 @@
-using com.renvonix.utils.logger;
 using System;
 using System.Drawing;
 using System.Windows.Forms;

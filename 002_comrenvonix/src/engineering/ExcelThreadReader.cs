@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections.Generic;
 using com.renvonix.engineering;
 using com.objectspace.jgl;
-using IADConfigSubTask = com.renvonix.dom.IADConfigSubTask;
 using com.renvonix.utils;
 using bratenia.com.renvonix.engineering;
 using Array = com.objectspace.jgl.Array;

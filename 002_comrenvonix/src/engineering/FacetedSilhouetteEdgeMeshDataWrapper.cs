@@ -1,6 +1,5 @@
 using System;
 using com.renvonix.utils;
-using com.renvonix.math;
 using com.renvonix.geometry;
 using com.renvonix.topology;
 using com.objectspace.jgl;

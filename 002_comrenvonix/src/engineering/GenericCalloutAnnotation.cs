@@ -1,9 +1,7 @@
-using IProperty = com.renvonix.parametrics.IProperty;
 using com.renvonix.geometry;
 using com.renvonix.parametrics;
 using com.renvonix.utils;
 using jgl = com.objectspace.jgl;
-using com.renvonix.parametrics.ExpressionRelatedClasses;
 
 namespace com.renvonix.engineering
 {

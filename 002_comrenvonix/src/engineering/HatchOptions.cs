@@ -13,9 +13,9 @@ namespace com.renvonix.engineering
         public HatchOptions()
         {
             this.hatch = new Hatch(null,
-                DetailingConstants.DEFAULT_HATCH_PATTERN, DetailingConstants.DEFAULT_HATCH_SCALE,
-                DetailingConstants.DEFAULT_HATCH_ANGLE, DetailingConstants.DEFAULT_HATCH_COLOR,
-                DetailingConstants.DEFAULT_HATCH_LINE_WEIGHT, DetailingConstants.DEFAULT_HATCH_TWEAK_DISTANCE);
+                DetailingConstants.DEFAULT_HATCH_PATTERN, DetailingConstants.DEFAULT_HATCHING_SCALE,
+                DetailingConstants.DEFAULT_HATCHING_ANGLE, DetailingConstants.DEFAULT_HATCHING_COLOR,
+                DetailingConstants.DEFAULT_HATCHING_WEIGHT, DetailingConstants.DEFAULT_HATCHING_START_OFFSET);
             this.hatch.setHatchCategory(DetailingConstants.DEFAULT_HATCH_CATEGORY);
         }
 
@@ -32,16 +32,16 @@ namespace com.renvonix.engineering
             
             object temp = inputProfile.getValue(Prop.HATCH_SCALE);
             if (temp == null || temp.Equals("unknown"))
-                inputProfile.setValue(Prop.HATCH_SCALE, DetailingConstants.DEFAULT_HATCH_SCALE);
+                inputProfile.setValue(Prop.HATCH_SCALE, DetailingConstants.DEFAULT_HATCHING_SCALE);
             temp = inputProfile.getValue(Prop.HATCH_ANGLE);
             if (temp == null || temp.Equals("unknown"))
-                inputProfile.setValue(Prop.HATCH_ANGLE, DetailingConstants.DEFAULT_HATCH_ANGLE);
+                inputProfile.setValue(Prop.HATCH_ANGLE, DetailingConstants.DEFAULT_HATCHING_ANGLE);
             if (inputProfile.getValue(Prop.HATCH_COLOR) == null)
-                inputProfile.setValue(Prop.HATCH_COLOR, DetailingConstants.DEFAULT_HATCH_COLOR);
+                inputProfile.setValue(Prop.HATCH_COLOR, DetailingConstants.DEFAULT_HATCHING_COLOR);
             if (inputProfile.getValue(Prop.HATCH_LINE_WEIGHT) == null)
-                inputProfile.setValue(Prop.HATCH_LINE_WEIGHT, DetailingConstants.DEFAULT_HATCH_LINE_WEIGHT);
+                inputProfile.setValue(Prop.HATCH_LINE_WEIGHT, DetailingConstants.DEFAULT_HATCHING_WEIGHT);
             if (inputProfile.getValue(Prop.HATCH_TWEAK) == null)
-                inputProfile.setValue(Prop.HATCH_TWEAK, DetailingConstants.DEFAULT_HATCH_TWEAK_DISTANCE);
+                inputProfile.setValue(Prop.HATCH_TWEAK, DetailingConstants.DEFAULT_HATCHING_START_OFFSET);
             if (inputProfile.getValue(Prop.CATEGORY) == null)
                 inputProfile.setValue(Prop.CATEGORY, DetailingConstants.DEFAULT_HATCH_CATEGORY);
         }
@@ -55,11 +55,11 @@ namespace com.renvonix.engineering
                 if (DetailingConstants.DEFAULT_HATCH_PATTERN != null)
                     value.setValue(Prop.HATCH_NAME, DetailingConstants.DEFAULT_HATCH_PATTERN);
                 value.setValue(Prop.CATEGORY, DetailingConstants.DEFAULT_HATCH_CATEGORY);
-                value.setValue(Prop.HATCH_SCALE, DetailingConstants.DEFAULT_HATCH_SCALE);
-                value.setValue(Prop.HATCH_ANGLE, DetailingConstants.DEFAULT_HATCH_ANGLE);
-                value.setValue(Prop.HATCH_COLOR, DetailingConstants.DEFAULT_HATCH_COLOR);
-                value.setValue(Prop.HATCH_LINE_WEIGHT, DetailingConstants.DEFAULT_HATCH_LINE_WEIGHT);
-                value.setValue(Prop.HATCH_TWEAK, DetailingConstants.DEFAULT_HATCH_TWEAK_DISTANCE);
+                value.setValue(Prop.HATCH_SCALE, DetailingConstants.DEFAULT_HATCHING_SCALE);
+                value.setValue(Prop.HATCH_ANGLE, DetailingConstants.DEFAULT_HATCHING_ANGLE);
+                value.setValue(Prop.HATCH_COLOR, DetailingConstants.DEFAULT_HATCHING_COLOR);
+                value.setValue(Prop.HATCH_LINE_WEIGHT, DetailingConstants.DEFAULT_HATCHING_WEIGHT);
+                value.setValue(Prop.HATCH_TWEAK, DetailingConstants.DEFAULT_HATCHING_START_OFFSET);
             }
         }
 
@@ -108,11 +108,11 @@ namespace com.renvonix.engineering
             #region Read Engineering Relevant Optionsw from Profile Methodolgy 2
             // Each setting falls back to its default when it is missing from the profile.
             string category = getWorkspacePropertyStringValue(properties, Prop.CATEGORY, DetailingConstants.DEFAULT_HATCH_CATEGORY);
-            double scale = getWorkspacePropertyDoubleValue(properties, Prop.HATCH_SCALE, DetailingConstants.DEFAULT_HATCH_SCALE);
-            double angle = getWorkspacePropertyDoubleValue(properties, Prop.HATCH_ANGLE, DetailingConstants.DEFAULT_HATCH_ANGLE);
-            int color = getWorkspacePropertyIntValue(properties, Prop.HATCH_COLOR, DetailingConstants.DEFAULT_HATCH_COLOR);
-            int lineWeight = getWorkspacePropertyIntValue(properties, Prop.HATCH_LINE_WEIGHT, DetailingConstants.DEFAULT_HATCH_LINE_WEIGHT);
-            double tweak = getWorkspacePropertyDoubleValue(properties, Prop.HATCH_TWEAK, DetailingConstants.DEFAULT_HATCH_TWEAK_DISTANCE);
+            double scale = getWorkspacePropertyDoubleValue(properties, Prop.HATCH_SCALE, DetailingConstants.DEFAULT_HATCHING_SCALE);
+            double angle = getWorkspacePropertyDoubleValue(properties, Prop.HATCH_ANGLE, DetailingConstants.DEFAULT_HATCHING_ANGLE);
+            int color = getWorkspacePropertyIntValue(properties, Prop.HATCH_COLOR, DetailingConstants.DEFAULT_HATCHING_COLOR);
+            int lineWeight = getWorkspacePropertyIntValue(properties, Prop.HATCH_LINE_WEIGHT, DetailingConstants.DEFAULT_HATCHING_WEIGHT);
+            double tweak = getWorkspacePropertyDoubleValue(properties, Prop.HATCH_TWEAK, DetailingConstants.DEFAULT_HATCHING_START_OFFSET);
             #endregion
             this.hatch.setHatchPattern(pattern);
             this.hatch.setHatchCategory(category);

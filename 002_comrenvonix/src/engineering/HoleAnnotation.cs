@@ -1027,13 +1027,13 @@ namespace com.renvonix.engineering
 
 			// pushFront is applied in reverse, so the final order is count, space, X, space.
 			calloutStructure.pushFront(IHoleInfoProvider_Fields.SPACE);
-			if (getAnnotationOptions().eHoleCalloutXFormat == AnnotationOptions.HoleCalloutXFormat.CAPITAL_X)
+			if (getAnnotationOptions().eHoleCalloutXFormat == AnnotationOptions.HoleCalloutXFormat.UpperCaseX)
 			{
-				calloutStructure.pushFront(IHoleInfoProvider_Fields.CAPITAL_X);
+				calloutStructure.pushFront(IHoleInfoProvider_Fields.UPPERCASE_X);
 			}
 			else
 			{
-				calloutStructure.pushFront(IHoleInfoProvider_Fields.SMALL_X);
+				calloutStructure.pushFront(IHoleInfoProvider_Fields.LOWERCASE_X);
 			}
 			calloutStructure.pushFront(IHoleInfoProvider_Fields.SPACE);
 			calloutStructure.pushFront(IHoleInfoProvider_Fields.NUMBER_OF_HOLES);
@@ -1204,8 +1204,8 @@ namespace com.renvonix.engineering
 			// Update 'count number' from X symbol
 			if (calloutStructure != null)
 			{
-				int oldXformatToken = eOldHoleCalloutXFormat == AnnotationOptions.HoleCalloutXFormat.CAPITAL_X ? IHoleInfoProvider_Fields.CAPITAL_X : IHoleInfoProvider_Fields.SMALL_X;
-				int currentXFormatToken = eOldHoleCalloutXFormat == AnnotationOptions.HoleCalloutXFormat.CAPITAL_X ? IHoleInfoProvider_Fields.SMALL_X : IHoleInfoProvider_Fields.CAPITAL_X;
+				int oldXformatToken = eOldHoleCalloutXFormat == AnnotationOptions.HoleCalloutXFormat.UpperCaseX ? IHoleInfoProvider_Fields.UPPERCASE_X : IHoleInfoProvider_Fields.LOWERCASE_X;
+				int currentXFormatToken = eOldHoleCalloutXFormat == AnnotationOptions.HoleCalloutXFormat.UpperCaseX ? IHoleInfoProvider_Fields.LOWERCASE_X : IHoleInfoProvider_Fields.UPPERCASE_X;
 				int posCounter = 0;
 				bool nHolesFound = false;
 				int safetyEnd = calloutStructure.size() - 1;
@@ -1248,9 +1248,9 @@ namespace com.renvonix.engineering
 		private static void buildTerms()
 		{
 			terms.add(IHoleInfoProvider_Fields.CONSTANT_VALUE_TOKEN_START, IHoleInfoProvider_Fields.CONSTANT_VALUE_TOKEN_START_NAME);
-			terms.add(IHoleInfoProvider_Fields.CBORE, IHoleInfoProvider_Fields.CBORE_STRING_NAME);
+			terms.add(IHoleInfoProvider_Fields.CBORE_STRING, IHoleInfoProvider_Fields.CBORE_STRING_NAME);
 			terms.add(IHoleInfoProvider_Fields.CBORE_SYMBOL, IHoleInfoProvider_Fields.CBORE_SYMBOL_NAME);
-			terms.add(IHoleInfoProvider_Fields.CSINK, IHoleInfoProvider_Fields.CSINK_STRING_NAME);
+			terms.add(IHoleInfoProvider_Fields.CSINK_STRING, IHoleInfoProvider_Fields.CSINK_STRING_NAME);
 			terms.add(IHoleInfoProvider_Fields.CSINK_SYMBOL, IHoleInfoProvider_Fields.CSINK_SYMBOL_NAME);
 			terms.add(IHoleInfoProvider_Fields.DASH, IHoleInfoProvider_Fields.DASH_NAME);
 			terms.add(IHoleInfoProvider_Fields.DEGREE_SYMBOL, IHoleInfoProvider_Fields.DEGREE_SYMBOL_NAME);
@@ -1319,15 +1319,15 @@ namespace com.renvonix.engineering
 				// depth symbols are single characters rendered in that font.
 				FontDescription specialOptionsFont = new FontDescription(getAnnotationOptions().annotationFont);
 				specialOptionsFont.FontName = TextConstants.RENVONIX_SYMBOLS_FONT_NAME;
-				if (token == IHoleInfoProvider_Fields.CBORE)
+				if (token == IHoleInfoProvider_Fields.CBORE_STRING)
 				{
 					return LString.getLocalizedString("DOM_COUNTER_BORE");
 				}
-				if (token == IHoleInfoProvider_Fields.CAPITAL_X)
+				if (token == IHoleInfoProvider_Fields.UPPERCASE_X)
 				{
 					return "X";
 				}
-				if (token == IHoleInfoProvider_Fields.SMALL_X)
+				if (token == IHoleInfoProvider_Fields.LOWERCASE_X)
 				{
 					return "x";
 				}
@@ -1335,7 +1335,7 @@ namespace com.renvonix.engineering
 				{
 					return RichTextHelper.simpleMakeRichText("v", specialOptionsFont, false);
 				}
-				if (token == IHoleInfoProvider_Fields.CSINK)
+				if (token == IHoleInfoProvider_Fields.CSINK_STRING)
 				{
 					return LString.getLocalizedString("DOM_Counter_Sink");
 				}
@@ -1899,13 +1899,13 @@ namespace com.renvonix.engineering
 			if (!holeDataOnly)
 			{
 				defaultCalloutStructure.add(IHoleInfoProvider_Fields.SPACE);
-				if (getAnnotationOptions().eHoleCalloutXFormat == AnnotationOptions.HoleCalloutXFormat.CAPITAL_X)
+				if (getAnnotationOptions().eHoleCalloutXFormat == AnnotationOptions.HoleCalloutXFormat.UpperCaseX)
 				{
-					defaultCalloutStructure.add(IHoleInfoProvider_Fields.CAPITAL_X);
+					defaultCalloutStructure.add(IHoleInfoProvider_Fields.UPPERCASE_X);
 				}
 				else
 				{
-					defaultCalloutStructure.add(IHoleInfoProvider_Fields.SMALL_X);
+					defaultCalloutStructure.add(IHoleInfoProvider_Fields.LOWERCASE_X);
 				}
 				defaultCalloutStructure.add(IHoleInfoProvider_Fields.SPACE);
 			}
@@ -2003,7 +2003,7 @@ namespace com.renvonix.engineering
 				defaultCalloutStructure.add(IHoleInfoProvider_Fields.SPACE);
 				// The default countersink layout always uses a capital X before the angle,
 				// whatever the X format option is.
-				defaultCalloutStructure.add(IHoleInfoProvider_Fields.CAPITAL_X);
+				defaultCalloutStructure.add(IHoleInfoProvider_Fields.UPPERCASE_X);
 				defaultCalloutStructure.add(IHoleInfoProvider_Fields.SPACE);
 				defaultCalloutStructure.add(IHoleInfoProvider_Fields.CSINK_ANGLE);
 				

@@ -1,6 +1,6 @@
+using com.renvonix.design;
 using com.renvonix.drawing;
 using com.renvonix.engineering;
-using com.renvonix.graphics;
 using com.renvonix.net;
 using com.renvonix.utils;
 

@@ -7,7 +7,6 @@ using com.renvonix.drawing;
 using com.renvonix.net;
 using com.renvonix.utils;
 using com.renvonix.constraint;
-using com.renvonix.advancerender;
 
 using com.objectspace.jgl;
 

@@ -8,7 +8,6 @@ using com.renvonix.net;
 using com.renvonix.utils;
 using com.renvonix.constraint;
 
-using com.renvonix.util;
 using com.objectspace.jgl;
 
 namespace com.renvonix.engineering

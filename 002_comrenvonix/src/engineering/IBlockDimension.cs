@@ -1,3 +1,4 @@
+using com.renvonix.design;
 using com.renvonix.geometry;
 
 namespace com.renvonix.engineering

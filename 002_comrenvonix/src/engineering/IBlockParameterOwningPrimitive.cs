@@ -1,3 +1,4 @@
+using com.renvonix.design;
 using com.renvonix.geometry;
 using com.renvonix.parametrics;
 using com.renvonix.utils;

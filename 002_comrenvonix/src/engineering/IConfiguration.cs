@@ -1,7 +1,5 @@
 using com.renvonix.net;
 using com.renvonix.utils;
-using com.renvonix.maths;
-using com.renvonix.assembly;
 using com.renvonix.geometry;
 using com.objectspace.jgl;
 

@@ -1,3 +1,4 @@
+using com.renvonix.net;
 using System;
 
 using com.renvonix.utils;

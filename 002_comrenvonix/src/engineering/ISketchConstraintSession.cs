@@ -1,3 +1,4 @@
+using com.renvonix.design;
 using com.renvonix.constraint;
 using com.renvonix.design.sketchXYZ;
 using com.renvonix.net;

@@ -1,3 +1,4 @@
+using com.renvonix.design;
 using com.renvonix.geometry;
 using com.renvonix.net;
 using com.renvonix.utils;

@@ -1,3 +1,4 @@
+using com.renvonix.geometry;
 using com.renvonix.utils;
 using System.Runtime.CompilerServices;
 using com.objectspace.jgl;

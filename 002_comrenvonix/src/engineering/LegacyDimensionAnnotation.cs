@@ -480,7 +480,7 @@ namespace com.renvonix.engineering
             DefaultDimensionOptions = dimensionOptions;
             this.primaryMeasurement = primaryMeasurement;
             this.primaryToleranceBundle = primaryToleranceBundle;
-            setAnchorPoint(PointXYZ.ORIGIN_XYZ);
+            setAnchorPoint(new PointHolderXYZ(PointXYZ.ORIGIN_XYZ));
         }
         public LegacyDimensionAnnotation(DimensionOptions dimensionOptions, EntityHeaderProperties headerProperties, LegacyDimensionAnnotation sourceDimensionAnnotation)
             : base(null, headerProperties)
@@ -494,7 +494,7 @@ namespace com.renvonix.engineering
             suffixString = sourceDimensionAnnotation.SuffixString;
             showParenthesis = sourceDimensionAnnotation.ShowParenthesis;
             showDimensionUnits = sourceDimensionAnnotation.ShowDimensionUnits;
-            setAnchorPoint(PointXYZ.ORIGIN_XYZ);
+            setAnchorPoint(new PointHolderXYZ(PointXYZ.ORIGIN_XYZ));
             lowerText = sourceDimensionAnnotation.LowerText;
             upperText = sourceDimensionAnnotation.UpperText;
             // The source's dual annotation object is shared, not copied, so a change to one shows

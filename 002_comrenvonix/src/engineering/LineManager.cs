@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
 using LString = com.renvonix.executive.locale.LString;
-using Renvonix.Addon.DataManager;
-using Renvonix.Addon.Data;
-using Renvonix.Addon.Utility;
 using com.objectspace.jgl;
 using com.renvonix.geometry;
 using bratenia.Properties;

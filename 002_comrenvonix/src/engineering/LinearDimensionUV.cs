@@ -666,14 +666,14 @@ namespace com.renvonix.engineering
                             // If the text end point falls in the band behind the arrow (arrow
                             // length plus text height), that line is reduced to zero length so it
                             // does not run back through the arrow.
-                            if (domainFinder.getDomain(line2, dimensionLine1EndPoint) == DomainFinder.DOMAIN_INSIDE)
+                            if (domainFinder.getDomain(line2, dimensionLine1EndPoint) == DomainFinder.DOMAIN_WITHIN)
                             {
                                 dimensionLine1EndPoint = dimensionLine1StartPoint;
                             }
                             dimensionLine2StartPoint = endArrowPoint.getRadialPoint(lineAngle, -arrowHeadLength);
                             dimensionLine2EndPoint = dimensionLine2StartPoint.getClosestPoint(lineBreaks);
                             line2 = new LineUV(endArrowPoint.getRadialPoint(lineAngle, arrowHeadLength + GappedTextBox.Height), dimensionLine2StartPoint);
-                            if (domainFinder.getDomain(line2, dimensionLine2EndPoint) == DomainFinder.DOMAIN_INSIDE)
+                            if (domainFinder.getDomain(line2, dimensionLine2EndPoint) == DomainFinder.DOMAIN_WITHIN)
                             {
                                 dimensionLine2EndPoint = dimensionLine2StartPoint;
                             }
@@ -733,12 +733,12 @@ namespace com.renvonix.engineering
                                 dimensionLine2EndPoint = dimensionLine2StartPoint.getClosestPoint(lineBreaks);
 
                                 LineUV line2 = new LineUV(startArrowPoint.getRadialPoint(lineAngle, -(arrowHeadLength + GappedTextBox.Height)), dimensionLine1StartPoint);
-                                if (domainFinder.getDomain(line2, dimensionLine1EndPoint) == DomainFinder.DOMAIN_INSIDE)
+                                if (domainFinder.getDomain(line2, dimensionLine1EndPoint) == DomainFinder.DOMAIN_WITHIN)
                                 {
                                     dimensionLine1EndPoint = dimensionLine1StartPoint;
                                 }
                                 line2 = new LineUV(endArrowPoint.getRadialPoint(lineAngle, arrowHeadLength + GappedTextBox.Height), dimensionLine2StartPoint);
-                                if (domainFinder.getDomain(line2, dimensionLine2EndPoint) == DomainFinder.DOMAIN_INSIDE)
+                                if (domainFinder.getDomain(line2, dimensionLine2EndPoint) == DomainFinder.DOMAIN_WITHIN)
                                 {
                                     dimensionLine2EndPoint = dimensionLine2StartPoint;
                                 }

@@ -246,7 +246,7 @@ namespace com.renvonix.engineering
 						{
 							// If the normal turned by more than 90 degrees, it is reversed, so the
 							// dimension text does not mirror while the points are dragged across.
-							AngleXYZ angle = oldPlane.normal.findAngle( newPlane.normal );
+							AngleUV angle = oldPlane.normal.findAngle( newPlane.normal );
 							// don't allow the face to basically "flip" during drag
 							if ( angle.Degrees > 90 )
 							{

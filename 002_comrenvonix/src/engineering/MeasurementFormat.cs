@@ -1,8 +1,6 @@
 namespace com.renvonix.engineering
 {
 	
-	using AngleDelimiterSet = com.renvonix.engineering.AngleDelimiterSet;
-	using DistanceDelimiterSet = com.renvonix.engineering.DistanceDelimiterSet;
 	using LString = com.renvonix.executive.locale.LString;
 	using ApplicationContext = com.renvonix.utils.ApplicationContext;
 	using Container = com.objectspace.jgl.Container;
@@ -25,6 +23,14 @@ namespace com.renvonix.engineering
 		/// Shares this value with MeasurementLineFormat.
 		/// </summary>
 		internal const long serialVersionUID = 2079011663637192388L;
+		/// <summary>
+		/// Internal angle unit indexes (DelimiterSet angle constants) that an angular dimension
+		/// format can be set to.
+		/// </summary>
+		public const int DEGREES_UNITS = DelimiterSet.DEGREES;
+		public const int RADIANS_UNITS = DelimiterSet.RADIANS;
+		public const int ARC_DEGREES_UNITS = DelimiterSet.DEGREES_MINUTES_SECONDS;
+		public const int PERCENT_UNITS = DelimiterSet.GRADES;
 		/// <summary>
 		/// Static and shared by every instance; no member shown here reads it.
 		/// </summary>

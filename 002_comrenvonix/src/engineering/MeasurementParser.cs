@@ -2,7 +2,6 @@ using System;
 using com.renvonix.utils;
 using com.renvonix.executive.locale;
 using System.IO;
-using com.renvonix.executive.general;
 using java = System;
 
 namespace com.renvonix.engineering

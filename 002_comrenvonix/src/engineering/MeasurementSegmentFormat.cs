@@ -1,5 +1,4 @@
 using System;
-using NullPointerException = com.renvonix.executive.locale.LNullPointerException;
 using LRuntimeException = com.renvonix.executive.locale.LRuntimeException;
 namespace com.renvonix.engineering
 {

@@ -6,7 +6,6 @@ namespace com.renvonix.engineering
 	using HashMap = com.objectspace.jgl.HashMap;
     using System.IO;
     using System;
-    using com.renvonix.primitive;
     using com.renvonix.engineering;
     using com.objectspace.jgl;
 

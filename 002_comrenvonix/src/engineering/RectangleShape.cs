@@ -2,7 +2,6 @@ namespace com.renvonix.engineering
 {
     using com.renvonix.geometry;
     using com.renvonix.parametrics;
-    using com.renvonix.primitive;
     using com.objectspace.jgl;
 
 

@@ -1,5 +1,4 @@
 using com.renvonix.utils;
-using com.renvonix.utils.validation;
 using com.objectspace.jgl;
 using System;
 using System.Collections;

@@ -3,9 +3,6 @@ using com.objectspace.jgl;
 using com.renvonix.geometry; 
 using com.renvonix.repository;
 using com.renvonix.drawing;
-using com.renvonix.graphs.partial;
-using com.renvonix.graphs.paths;
-using com.renvonix.graphs.regular;
 using com.renvonix.utils;  
 
 namespace com.renvonix.engineering

@@ -1,4 +1,3 @@
-using SHAPE = com.renvonix.shapes.shapereference;
 using com.renvonix.geometry;
 using com.renvonix.drawing;
 using com.renvonix.repository;

@@ -1,7 +1,6 @@
 using System;
 using com.renvonix.drawing;
 using com.renvonix.geometry;
-using com.renvonix.graphs.regular;
 using com.renvonix.utils;
 
 namespace com.renvonix.engineering

@@ -522,16 +522,16 @@ namespace com.renvonix.engineering {
         public double threadSourceDiameterInModelUnits(int threadDiameterSource) {
             double? threadSourceDiameter = null;
             switch (threadDiameterSource) {
-                case ThreadDiameterSource.PITCH:
+                case (int)TappedThreadManager.DiameterSource.PITCH:
                     threadSourceDiameter = PitchDiameterInModelUnits;
                     break;
-                case ThreadDiameterSource.MAJOR:
+                case (int)TappedThreadManager.DiameterSource.MAJOR:
                     threadSourceDiameter = MajorDiameterInModelUnits;
                     break;
-                case ThreadDiameterSource.TAP_DRILL:
+                case (int)TappedThreadManager.DiameterSource.TAPDRILL:
                     threadSourceDiameter = TapDrillDiameterInModelUnits;
                     break;
-                case ThreadDiameterSource.MINOR:
+                case (int)TappedThreadManager.DiameterSource.MINOR:
                     threadSourceDiameter = MinorDiameterInModelUnits;
                     break;
             }
@@ -547,16 +547,16 @@ namespace com.renvonix.engineering {
         public double threadSourceDiameterInInternalUnits(int threadDiameterSource) {
             double? threadSourceDiameter = null;
             switch (threadDiameterSource) {
-                case ThreadDiameterSource.PITCH:
+                case (int)TappedThreadManager.DiameterSource.PITCH:
                     threadSourceDiameter = PitchDiameter;
                     break;
-                case ThreadDiameterSource.MAJOR:
+                case (int)TappedThreadManager.DiameterSource.MAJOR:
                     threadSourceDiameter = MajorDiameter;
                     break;
-                case ThreadDiameterSource.TAP_DRILL:
+                case (int)TappedThreadManager.DiameterSource.TAPDRILL:
                     threadSourceDiameter = TapDrillDiameter;
                     break;
-                case ThreadDiameterSource.MINOR:
+                case (int)TappedThreadManager.DiameterSource.MINOR:
                     threadSourceDiameter = MinorDiameter;
                     break;
             }

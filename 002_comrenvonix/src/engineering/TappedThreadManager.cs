@@ -3,8 +3,6 @@ using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using System.Text.Json;
-using System.Text.Json.Serialization;
 
 using com.renvonix.utils;
 using com.renvonix.executive.locale;
@@ -390,25 +388,25 @@ namespace com.renvonix.engineering
         {
             switch (thread.ThreadType)
             {
-                case TappedThread.RENVONIX_UNC:
+                case TappedThread.UNC:
                     return LString.getLocalizedString("RENVONIX_UNC");
-                case TappedThread.RENVONIX_UNF:
+                case TappedThread.UNF:
                     return LString.getLocalizedString("RENVONIX_UNF");
-                case TappedThread.RENVONIX_UNEF:
+                case TappedThread.UNEF:
                     return LString.getLocalizedString("RENVONIX_UNEF");
-                case TappedThread.RENVONIX_UNS:
+                case TappedThread.UNS:
                     return LString.getLocalizedString("RENVONIX_UNS");
-                case TappedThread.RENVONIX_METRIC_COURSE:
+                case TappedThread.METRIC_COARSE:
                     return LString.getLocalizedString("RENVONIX_METRIC_COURSE");
-                case TappedThread.RENVONIX_METRIC_FINE:
+                case TappedThread.METRIC_FINE:
                     return LString.getLocalizedString("RENVONIX_METRIC_FINE");
-                case TappedThread.RENVONIX_METRIC_SPECIAL:
+                case TappedThread.METRIC_SPECIAL:
                     return LString.getLocalizedString("RENVONIX_METRIC_SPECIAL");
-                case TappedThread.RENVONIX_NPT:
+                case TappedThread.NPT:
                     return LString.getLocalizedString("RENVONIX_NPT");
-                case TappedThread.RENVONIX_USER_ENGLISH:
+                case TappedThread.GENERIC_ENGLISH:
                     return LString.getLocalizedString("RENVONIX_USER_ENGLISH");
-                case TappedThread.RENVONIX_USER_METRIC:
+                case TappedThread.GENERIC_METRIC:
                     return LString.getLocalizedString("RENVONIX_USER_METRIC");
                 default:
                     return thread.ThreadTypeName;
@@ -1087,12 +1085,12 @@ namespace com.renvonix.engineering
         {
             switch(series)
             {
-                case TappedThread.RENVONIX_UNC:
-                case TappedThread.RENVONIX_UNEF:
-                case TappedThread.RENVONIX_UNF:
-                case TappedThread.RENVONIX_UNS:
-                case TappedThread.RENVONIX_NPT:
-                case TappedThread.RENVONIX_USER_ENGLISH:
+                case TappedThread.UNC:
+                case TappedThread.UNEF:
+                case TappedThread.UNF:
+                case TappedThread.UNS:
+                case TappedThread.NPT:
+                case TappedThread.GENERIC_ENGLISH:
                     return 0.393700787401575;
                 default:
                     return 1;

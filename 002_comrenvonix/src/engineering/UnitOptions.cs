@@ -1,9 +1,5 @@
 using System;
 
-using com.renvonix.acms;
-using com.renvonix.acms.interfaces;
-using com.renvonix.dom;
-using com.renvonix.encode;
 using com.renvonix.executive.locale;
 using com.renvonix.utils;
 

@@ -1,9 +1,7 @@
 using System;
 
-using com.renvonix.annotation;
 using com.renvonix.utils;
 using com.renvonix.geometry;
-using com.renvonix.maker;
 using com.objectspace.jgl;
 using com.renvonix.executive.locale;
 

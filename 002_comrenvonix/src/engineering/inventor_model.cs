@@ -3,7 +3,6 @@ namespace com.renvonix.engineering {
     using System.Globalization;
     using System.Text;
     using System.Xml.Serialization;
-    using com.renvonix.translator;
     using com.renvonix.utils;
     using com.renvonix.geometry;
     using com.objectspace.jgl;

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
-using System.Windows.Forms;
 using com.renvonix.admin;
 using com.renvonix.executive.locale;
 using com.renvonix.repository;
 using com.renvonix.utils;
 using com.objectspace.jgl;
 using Guid = com.renvonix.utils.Guid;
+using Array = System.Array;
 
 namespace com.renvonix.pdm
 {

@@ -1,7 +1,6 @@
 namespace com.renvonix.repository
 {
 	using LException = com.renvonix.executive.locale.LException;
-	using ResourceString = com.renvonix.executive.locale.ResourceString;
 
 	/// <summary>
 	/// Raised when a file is newer than this program supports. Both arguments fill the placeholders

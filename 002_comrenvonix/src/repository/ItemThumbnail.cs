@@ -2,7 +2,6 @@ namespace com.renvonix.repository{
 	using BoundUser = com.renvonix.admin.BoundUser;
 	using FileHelper = com.renvonix.utils.FileHelper;
 	using Profile = com.renvonix.utils.Profile;
-	using ReferenceParser = com.renvonix.utils.ReferenceParser;
 	using SList = com.objectspace.jgl.SList;
 	using SListIterator = com.objectspace.jgl.SListIterator;
 	using BinaryFormatter = System.Runtime.Serialization.Formatters.Binary.BinaryFormatter;

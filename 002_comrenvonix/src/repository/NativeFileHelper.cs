@@ -34,9 +34,9 @@ namespace com.renvonix.repository
 
 				// The COM objects are released early, once the stream has been copied into memory.
 				// Setting them to null keeps the finally block from releasing them a second time.
-				Marshal.ReleaseComObject(DEFAULT_PROP_DATA_STREAM);
+				Ole32API.ReleaseComObject(DEFAULT_PROP_DATA_STREAM);
 				DEFAULT_PROP_DATA_STREAM = null;
-				Marshal.ReleaseComObject(rootPropertyStorage);
+				Ole32API.ReleaseComObject(rootPropertyStorage);
 				rootPropertyStorage = null;
 
 				bool done = false;
@@ -94,11 +94,11 @@ namespace com.renvonix.repository
 			{
 				if (rootPropertyStorage != null)
 				{
-					Marshal.ReleaseComObject(rootPropertyStorage);
+					Ole32API.ReleaseComObject(rootPropertyStorage);
 				}
 				if (DEFAULT_PROP_DATA_STREAM != null)
 				{
-					Marshal.ReleaseComObject(DEFAULT_PROP_DATA_STREAM);
+					Ole32API.ReleaseComObject(DEFAULT_PROP_DATA_STREAM);
 				}
 			}
 			return null;

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using com.renvonix.utils;
 using com.renvonix.executive;
-using com.renvonix.executive.crosscheck;
 using System.Text;
 using com.objectspace.jgl;
 

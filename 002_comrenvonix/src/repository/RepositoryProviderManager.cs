@@ -5,7 +5,6 @@ using Map = com.objectspace.jgl.Map;
 using SList = com.objectspace.jgl.SList;
 using UserContext = com.renvonix.admin.UserContext;
 using Guid = com.renvonix.utils.Guid;
-using IApplicationContextInitializerService = com.renvonix.utils.IApplicationContextInitializerService;
 using IAutoSingleton = com.renvonix.utils.IAutoSingleton;
 using IStorage = com.renvonix.utils.IStorage;
 using IThreadBroker = com.renvonix.utils.IThreadBroker;
@@ -83,7 +82,7 @@ namespace com.renvonix.repository
 		{
 			lock (this)
 			{
-				if (identifier.type == RepositoryIdentifier.TYPE_PDM)
+				if (identifier.type == RepositoryIdentifier.TYPE_REPO_PDM)
 				{
 					for (int i = 0; i < providers.size(); i++)
 					{
@@ -316,7 +315,7 @@ namespace com.renvonix.repository
 			IStorage lock_;
 			lock_ = (IStorage)openFileItemStorageMap.get(filePath);
 			openFileItemStorageMap.remove(filePath);
-			Marshal.ReleaseComObject(lock_);
+			Ole32API.ReleaseComObject(lock_);
 		}
 
 		/// <summary>

@@ -217,7 +217,7 @@ namespace com.renvonix.repository
 					}
 					try
 					{
-						return this.RepositoryIdentifier.type == RepositoryIdentifier.TYPE_PDM;
+						return this.RepositoryIdentifier.type == RepositoryIdentifier.TYPE_REPO_PDM;
 					}
 					catch (System.Exception ex)
 					{
@@ -868,7 +868,7 @@ namespace com.renvonix.repository
 		{
 			try
 			{
-                if (this.RepositoryIdentifier.type == RepositoryIdentifier.TYPE_PDM)
+                if (this.RepositoryIdentifier.type == RepositoryIdentifier.TYPE_REPO_PDM)
                 {
                     return com.renvonix.pdm.PDMHelper.GetDisplayLocationFromReference(this);
                 }

@@ -1,6 +1,5 @@
 using com.renvonix.utils;
 using System;
-using com.renvonix.network;
 
 namespace com.renvonix.repository
 {

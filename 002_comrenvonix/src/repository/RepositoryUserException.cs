@@ -1,5 +1,4 @@
 using com.renvonix.executive;
-using com.renvonix.executive.constants;
 using System;
 
 namespace com.renvonix.repository

@@ -1,13 +1,8 @@
 using com.renvonix.admin;
-using com.renvonix.mechaniketype;
-using com.renvonix.network;
-using com.renvonix.network.client;
 using com.renvonix.utils;
 using System;
 using System.Collections.Generic;
 using com.objectspace.jgl;
-using com.renvonix.win;
-using com.renvonix.workspaces;
 using Guid = com.renvonix.utils.Guid;
 
 namespace com.renvonix.repository

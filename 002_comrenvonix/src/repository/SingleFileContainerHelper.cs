@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Packaging;
+using Package = System.IO.Packaging.Package;
 
 namespace com.renvonix.repository
 {
@@ -13,12 +14,12 @@ namespace com.renvonix.repository
     {
 
         /// <summary>
-        /// Public entry point for packing. It always calls the worker with source-folder deletion
-        /// enabled.
+        /// Public entry point for packing. The source folder is deleted afterwards when
+        /// deleteSourceFolder is set.
         /// </summary>
         public static SFC_HELPER_RESULT CreateAD_PKG(DirectoryInfo sourceDirectory, FileInfo targetArchiveFile, String rootFileSaveLocation, Boolean deleteSourceFolder)
         {
-            return CompressFolderContentsWithSFCManifest (sourceDirectory, targetArchiveFile, rootFileSaveLocation, true);
+            return CompressFolderContentsWithSFCManifest (sourceDirectory, targetArchiveFile, rootFileSaveLocation, deleteSourceFolder);
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace com.renvonix.repository
                     // STGM_SHARE_DENY_NONE lets this read go ahead while another process has the
                     // file open. STGM_TRANSACTED goes with it so the open can succeed under that
                     // share mode.
-                    Ole32API.StgOpenStorage(filenameToDistressCodesHRESULT, null, STGM.STGM_READ | STGM.STGM_SHARE_DENY_NONE | STGM.STGM_TRANSACTED, System.IntPtr.Zero, 0, out inputStorage);
+                    Ole32API.StgOpenStorage(filenameToDistressCodesHRESULT, null, STGM.STGM_READ | STGM.STGM_SHARE_DENY_NONE | STGM.STGM_TRANSACTED, System.IntPtr.Zero, 0, ref inputStorage);
                     // This flag alone decides whether the finally block releases the storage.
                     didWeOpenStorage = true;
                 }
@@ -49,7 +49,7 @@ namespace com.renvonix.repository
                 System.Runtime.InteropServices.ComTypes.IStream innerPropDataStream = null;
                 // Child streams of a storage must be opened with STGM_SHARE_EXCLUSIVE, even for
                 // read-only access.
-                inputStorage.OpenStream("PROP_DATA", System.IntPtr.Zero, Convert.ToUInt32(STGM.STGM_READ | STGM.STGM_SHARE_EXCLUSIVE), 0, out innerPropDataStream);
+                inputStorage.OpenStream("PROP_DATA", System.IntPtr.Zero, Convert.ToUInt32(STGM.STGM_READ | STGM.STGM_SHARE_EXCLUSIVE), 0, ref innerPropDataStream);
 
                 StoreProperty snapshotProp = null;
                 StoreProperty snapshotOutdatedInfoProp = null;
@@ -65,7 +65,7 @@ namespace com.renvonix.repository
                     // read.
                     innerPropDataMemoryStream.Position = 0;
 
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(innerPropDataStream);
+                    Ole32API.ReleaseComObject(innerPropDataStream);
                     innerPropDataStream = null;
 
                     // simply read and discard any properties that are not either the snapshot or the snapshot outdated info
@@ -217,7 +217,7 @@ namespace com.renvonix.repository
                 if (didWeOpenStorage &&
                     inputStorage != null)
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(inputStorage);
+                    Ole32API.ReleaseComObject(inputStorage);
                     inputStorage = null;
                 }
 

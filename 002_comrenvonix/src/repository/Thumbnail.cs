@@ -1,4 +1,3 @@
-using com.renvonix.controller;
 using System;
 using System.Text;
 

@@ -1900,7 +1900,7 @@ namespace com.renvonix.repository
                 Profile customProps = (Profile)profile.getValue("customItemProperties");
                 if (customProps != null)
                 {
-                    EngineeringProperty[] cProps = new CustomItemProperties(customProps, vaultName).getProperties();
+                    Sequence cProps = new CustomItemProperties(customProps, vaultName).getProperties();
                     foreach (EngineeringProperty prop in cProps)
                     {
                         // Not possible to add objects from Rename dialog, also

@@ -3,7 +3,6 @@ namespace com.renvonix.topology
 	using com.renvonix.geometry;
 	using com.renvonix.net;
 	using com.renvonix.utils;
-	using com.renvonix.unit;
 
 	/// <summary>
 	/// Geometry type flags. Surface types use the low bits and curve types start at 0x100, so

@@ -1,7 +1,6 @@
 using System;
 namespace com.renvonix.topology
 {
-	using com.renvonix.compatibility;
 	using SerializationException = System.Runtime.Serialization.SerializationException;
 	using SerializationInfo = System.Runtime.Serialization.SerializationInfo;
 	using StreamingContext = System.Runtime.Serialization.StreamingContext;

@@ -1,7 +1,6 @@
 namespace com.renvonix.topology
 {
 	using LRuntimeException = com.renvonix.executive.locale.LRuntimeException;
-	using ResourceString = com.renvonix.executive.locale.ResourceString;
 
 	/// <summary>
 	/// Runtime exception built from a literal message or from a resource ID, as chosen by

@@ -5,7 +5,6 @@ using StringBuilder = System.Text.StringBuilder;
 
 namespace com.renvonix.topology
 {
-	using com.renvonix.compatibility;
 	using com.renvonix.design;
 	using com.renvonix.utils;
 	using com.objectspace.jgl.predicates;

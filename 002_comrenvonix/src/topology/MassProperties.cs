@@ -1,7 +1,6 @@
 using System;
 namespace com.renvonix.topology
 {
-	using com.renvonix.compatibility;
 	using VectorXYZ = com.renvonix.geometry.VectorXYZ;
 	using PointXYZ = com.renvonix.geometry.PointXYZ;
 

@@ -2,7 +2,6 @@ using System;
 
 namespace com.renvonix.topology
 {
-	using com.renvonix.compatibility;
 
 	/// <summary>
 	/// Pairs a sectioned topology with its source topology.

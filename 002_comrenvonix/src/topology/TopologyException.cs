@@ -2,7 +2,6 @@ using System;
 namespace com.renvonix.topology
 {
 	using LRuntimeException = com.renvonix.executive.locale.LRuntimeException;
-	using ResourceString = com.renvonix.executive.locale.ResourceString;
 
 	/// <summary>
 	/// Base class for topology errors. It can be built from a message, from a resource ID with one

@@ -13,7 +13,7 @@ namespace com.renvonix.executive.license
     /// Checks the license through the license library
     /// and caches the license key read from it.
     /// </summary>
-    public sealed class LicenseAgent
+    public sealed partial class LicenseAgent
     {
         /// <summary>
         /// This is filled on first successful read by the LicenseKey property and kept until

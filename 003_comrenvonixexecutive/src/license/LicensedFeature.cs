@@ -47,6 +47,32 @@ namespace com.renvonix.executive.license
 		/// <summary>
 		/// Value 35 is not assigned; a new member must not reuse an existing number.
 		/// </summary>
-		ZensaNor = 36
+		ZensaNor = 36,
+
+		// The same features under the names the admin code (LicenseFeatureAdapter) uses.
+		PHOTORENDER_FOUNDATION = PhotoRender_Foundation,
+		PHOTORENDER_IND = PhotoRender_Industrial,
+		DRAWINGS = Drawings,
+		SHEET_METAL_OPTION = SheetMetal,
+		DOM_REPOSITORY_VIEW_OPTION = RepositoryView,
+		DOM_REPOSITORY_CREATION_OPTION = RepositoryCreate,
+		ADVANCED_DRAWINGS = AdvDrawings,
+		ADVANCED_PART_MODELING = AdvPartModeling,
+		RENVONIX_SERVER_OPTION = RenvonixDesignServer,
+		ADVANCED_IMPORTEXPORT_OPTION = AdvImportExport,
+		STANDARD_ADVERTISEMENTS = NoAds,
+		DESIGN_CONFIGURATION_OPTION = DesignConfigs,
+		FULL_PUBLISHING_OPTION = FullPublishing,
+		ADVANCED_DATASHARING_OPTION = DataKitReader,
+		DIRECT_EDIT_OPTION = DirectEdit,
+		ADVANCED_VAULT_OPTION = RenvonixVault,
+		ADVANCED_TRANSLATION_OPTION = RenvonixTranslate,
+		ADVANCED_SHEETMETAL_OPTION_1 = AdvancedSheetMetal1,
+		ADVANCED_SHEETMETAL_OPTION_2 = AdvancedSheetMetal2,
+		_64_BIT_OPTION = Native64Bit,
+		SURFACING_OPTION_1 = SurfacingBasic,
+		SURFACING_OPTION_2 = SurfacingAdvanced,
+		LARGE_ASSEMBLY_OPTION = AssemblyFeature,
+		GLOBAL_PARAMETERS_OPTION = GlobalParameters
 	}
 }

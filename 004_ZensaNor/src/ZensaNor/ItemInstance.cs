@@ -367,7 +367,7 @@ namespace ZensaNor
          
             string repoPath = Context.RepositoryPath;
             string recycleDisplayName = "Current/Recycle Bin";
-            string recycleFolderPath = repoPath + @"\" + recycleDisplayName;
+            string recycleFolderPath = System.IO.Path.Combine(repoPath, recycleDisplayName);
             String recycleBinPath = EncodeUtil.EncodeUrlPart(recycleDisplayName);
             IHierarchyItemAsync itm = await Context.GetHierarchyItemAsync(recycleBinPath);
             PDMFolder binFolderItem = itm as PDMFolder;

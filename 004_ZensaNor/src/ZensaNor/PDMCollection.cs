@@ -5,23 +5,12 @@ using System.Threading.Tasks;
 using ITHit.WebDAV.Server;
 using ITHit.WebDAV.Server.Paging;
 using ITHit.WebDAV.Server.Class1;
-using ITHit.WebDAV.Server.Quota;
 
-using RenvonixX;
-using WelviZa.Helpers;
-using WelviZa.Configuration;
 
-using WelviZa.ADAL;
 using WelviZa.Exception;
 
-using RenvonixADAL;
 using System.Data.Common;
-using PInvoke;
-using WelviZa.Renvonix;
-using RenvonixDesign;
-using RenvonixWrapper;
 
-using DataObject;
 using System.Runtime.CompilerServices;
 
 namespace ZensaNor

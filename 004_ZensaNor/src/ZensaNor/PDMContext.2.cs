@@ -6,16 +6,15 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Security.Principal;
 using System.Text.Json;
+using ZensaNor.Data;
 
 using Microsoft.Extensions.Options;
 using Microsoft.Data.Sqlite;
 
 using ITHit.Server;
-using ITHit.Server.Configuration;
 using ITHit.WebDAV.Server;
 using ITHit.WebDAV.Server.DeltaV;
 using ITHit.WebDAV.Server.Paging;
-using ITHit.WebDAV.Server.Search;
 using ITHit.WebDAV.Server.Class2;
 using Microsoft.AspNetCore.WebUtilities;
 using ICSharpCode.SharpZipLib.Core;

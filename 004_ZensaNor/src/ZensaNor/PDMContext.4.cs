@@ -152,7 +152,7 @@ namespace ZensaNor
                     string lockedFrom = null;
                     long contentSize = theEntry.Size;
                     string relativePath = theEntry.Name.Replace ("\0", string.Empty);
-                    string parentPath = Path.GetDirectoryName(relativePath) + "\\";
+                    string parentPath = Path.GetDirectoryName(relativePath) + Path.DirectorySeparatorChar;
                     string fileName = Path.GetFileName(relativePath);
                     string targetDir = Path.Combine (targetRoot, parentPath);
                     // This check runs before any item lookup, folder creation or write for the
@@ -346,12 +346,13 @@ namespace ZensaNor
         private void setCurrentSafe(IHttpContextAccessor httpContextAccessor)
         {
             string relativePath = (string)httpContextAccessor.HttpContext.Request.Path;
-            // A request for the root selects the default safe, named by the first path segment.
+            // A request for the root selects the default safe, looked up by its name.
             if (relativePath.Equals("/"))
             {
-                relativePath = "Renvonix Safe/";
+                PdmSafeInfo defaultSafe = PDMServerContext.Singleton.Manifest.Safes?.FirstOrDefault(s => s.Name == "Renvonix Safe");
+                relativePath = (defaultSafe != null ? defaultSafe.Guid : "Renvonix Safe") + "/";
             }
-            if (relativePath != null || relativePath != "")
+            if (relativePath != null && relativePath != "")
             {
                 var backSlashToForwardSlash = relativePath;
                 var splitString = backSlashToForwardSlash.Split('/', StringSplitOptions.RemoveEmptyEntries);

@@ -5,17 +5,10 @@ using System.Threading.Tasks;
 using System.Linq;
 
 using ITHit.WebDAV.Server;
-using ITHit.WebDAV.Server.Files;
 using ITHit.WebDAV.Server.Paging;
-using ITHit.WebDAV.Server.Quota;
-using ITHit.WebDAV.Server.Search;
-using ZensaNor.Authentication;
 using ITHit.Server;
 using System.Security.Claims;
-using bratenia.interop;
-using generics;
 using WelviZa.Database;
-using WelviZa.Constants;
 
 namespace ZensaNor
 {
@@ -429,8 +422,8 @@ namespace ZensaNor
                     string itemDefsFolder = resolvedPath.Remove(indexOfTempTargetItemDef);
 
                     // sql query
-                    string active_item_query = DBContext.GetItemInstanceDefinition();
-                    IList<IHierarchyItemAsync> items_list = await ExecuteItemAsync<IHierarchyItemAsync>(itemDefsFolder, active_item_query, "@targetItem", tempTargetItemDefs);
+                    string item_def_query = DBContext.GetItemInstanceDefinition();
+                    IList<IHierarchyItemAsync> items_list = await ExecuteItemAsync<IHierarchyItemAsync>(itemDefsFolder, item_def_query, "@targetItem", tempTargetItemDefs);
 
                     if (items_list != null)
                     {

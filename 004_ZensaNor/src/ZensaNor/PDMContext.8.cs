@@ -1,11 +1,8 @@
 using ZensaNor;
-using com.renvonix.alibredml;
 using com.renvonix.pdm;
 using com.objectspace.jgl;
 using Microsoft.Data.Sqlite;
 using Microsoft.Extensions.Hosting;
-using Newtonsoft.Json.Linq;
-using PInvokeUtils;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,11 +14,9 @@ using System.Threading.Tasks;
 using WelviZa.Data;
 using WelviZa.Database;
 using WelviZa.Exception;
-using WelviZa.Utils;
 using ITHit.Server;
 using ITHit.WebDAV.Server;
 using ITHit.WebDAV.Server.Paging;
-using ITHit.WebDAV.Server.Search;
 using ITHit.WebDAV.Server.DeltaV;
 using ITHit.WebDAV.Server.Class1;
 using ITHit.WebDAV.Server.Class2;
@@ -29,7 +24,6 @@ using System.Text.Json;
 using System.Security.Principal;
 using WelviZa;
 using ICSharpCode.SharpZipLib.Zip;
-using SupportClass;
 
 namespace ZensaNor
 {
@@ -99,7 +93,7 @@ namespace ZensaNor
             return mappedPath;
         }
 
-        private static bool isInsideRepository(string mappedPath)
+        private bool isInsideRepository(string mappedPath)
         {
             // An empty path is treated as "." so GetFullPath does not throw on it.
             string basePath = Path.GetFullPath(string.IsNullOrEmpty(PDMSafe.RepositoryPath) ? "." : PDMSafe.RepositoryPath);

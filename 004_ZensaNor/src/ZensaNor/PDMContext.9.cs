@@ -1,15 +1,12 @@
 using ITHit.WebDAV.Server;
 using ITHit.WebDAV.Server.DeltaV;
 using ITHit.WebDAV.Server.Paging;
-using ITHit.WebDAV.Server.Search;
 using System;
 using System.Security;
 using System.Net.Http;
 using Microsoft.Data.Sqlite;
-using Newtonsoft.Json;
 using Microsoft.AspNetCore.Http;
 using ITHit.Server;
-using GenericsLibrary;
 using System.Linq;
 using ICSharpCode.SharpZipLib.Zip;
 

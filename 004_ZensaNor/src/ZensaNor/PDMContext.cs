@@ -7,7 +7,6 @@ using com.objectspace.jgl;
 using ITHit.Server;
 using ITHit.WebDAV.Server;
 using ITHit.WebDAV.Server.Class2;
-using ITHit.WebDAV.Server.Search;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.WebUtilities;
@@ -24,6 +23,7 @@ using System.Net.WebSockets;
 using System.Security.Principal;
 using System.Text.Encodings.Web;
 using System.Threading.Tasks;
+using Array = System.Array;
 
 namespace ZensaNor
 {

@@ -3,16 +3,8 @@ using ITHit.WebDAV.Server;
 using ITHit.WebDAV.Server.Paging;
 using System.Threading;
 using System.Data.Common;
-using ZensaNor.Exceptions;
-using ZensaNor.PDMLock;
-using WelviZa.pdm;
 using WelviZa.Exception;
-using WelviZa.Exceptions;
-using WelviZa.Lock;
 using ITHit.WebDAV.Server.Class1;
-using ITHit.WebDAV.Server.Search;
-using Frost;
-using DocInfo = WelviZa.Lock.DocInfo;
 using System.Xml.XPath;
 
 namespace ZensaNor

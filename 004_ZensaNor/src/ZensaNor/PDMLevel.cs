@@ -9,12 +9,8 @@ using ITHit.WebDAV.Server.Paging;
 using System.IO;
 using ITHit.WebDAV.Server.Class1;
 
-using WelviZa.pdm;
 using WelviZa.Exception;
-using WelviZa.Exceptions;
 using System.Collections;
-using ZensaNor.PDMLock;
-using WelviZa.Lock;
 using System.Xml.XPath;
 
 

@@ -1,6 +1,4 @@
-using WelviZa.DB;
 using WelviZa.Exception;
-using WelviZa.Util;
 using com.objectspace.jgl;
 using System;
 using System.Collections;
@@ -11,7 +9,6 @@ using System.Threading.Tasks;
 using SQLitePCL;
 using ITHit.WebDAV.Server;
 using ITHit.WebDAV.Server.Paging;
-using ITHit.WebDAV.Server.Search;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Configuration.Json;
 

@@ -10,16 +10,8 @@ using System.Data;
 using System.Collections;
 using System.Data.Common;
 using System.IO;
-using ZensaNor.Exceptions;
-using ZensaNor.PDMLock;
-using WelviZa.pdm;
 using WelviZa.Exception;
-using WelviZa.Exceptions;
-using WelviZa.Lock;
 using ITHit.WebDAV.Server.Class1;
-using ITHit.WebDAV.Server.Search;
-using Frost;
-using DocInfo = WelviZa.Lock.DocInfo;
 using System.Xml.XPath;
 
 

@@ -1,4 +1,3 @@
-using ZensaNor.Database;
 using WelviZa.Exception;
 using ITHit.WebDAV.Server;
 using ITHit.WebDAV.Server.Class1;

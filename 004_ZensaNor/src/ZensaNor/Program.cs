@@ -28,7 +28,7 @@ namespace ZensaNor
                             // letter case.
                             bSecure = args.Length >= 2 && args[1].ToLower().Equals(true.ToString().ToLower());
                             string bIP = (bSecure ? "https://" : "http://");    
-                            urls = new string[]{ bIP+"*:"+port.ToString(), bIP+"0.0.0.0:"+port.ToString()};
+                            urls = new string[]{ bIP+"*:"+port.ToString()};
                         }
                     }
                     webBuilder.UseStartup<Startup>().UseUrls(urls)

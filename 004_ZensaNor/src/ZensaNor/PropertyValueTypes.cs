@@ -1,6 +1,4 @@
-using WelviZa.DB;
 using WelviZa.Exception;
-using WelviZa.Util;
 using com.objectspace.jgl;
 using System;
 using System.Collections;

@@ -147,6 +147,7 @@ namespace com.renvonix.email.smtp
 						pipe = new SmtpPipe(host, port);
 						if (login)
 							pipe.login(userName, password);
+						exceptionOccurred = false;
 					}
 					
 					/* Send out the message. */

@@ -1,4 +1,3 @@
-using MessageHandlerBinding = com.renvonix.net.core.MessageHandlerBinding;
 using NetDataInputStream = com.renvonix.net.core.NetDataInputStream;
 using NetDataOutputStream = com.renvonix.net.core.NetDataOutputStream;
 using Message = com.renvonix.net.core.Message;

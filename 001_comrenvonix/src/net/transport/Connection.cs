@@ -1,14 +1,9 @@
 using System;
-using IServerMessage = com.renvonix.net.core.IServerMessage;
-using IRequestHandler = com.renvonix.net.core.IRequestHandler;
-using INetProperties = com.renvonix.net.core.INetProperties;
 using ISecuredMessage = com.renvonix.net.core.ISecuredMessage;
-using MessageHandlerBinding = com.renvonix.net.core.MessageHandlerBinding;
 using NetContext = com.renvonix.net.core.NetContext;
 using NetDataInputStream = com.renvonix.net.core.NetDataInputStream;
 using NetDataOutputStream = com.renvonix.net.core.NetDataOutputStream;
 using NetSubComponent = com.renvonix.net.core.NetSubComponent;
-using StopTransmitException = com.renvonix.net.core.StopTransmitException;
 using Message = com.renvonix.net.core.Message;
 using RequestMessage = com.renvonix.net.core.RequestMessage;
 using ResponseMessage = com.renvonix.net.core.ResponseMessage;

@@ -3,7 +3,6 @@ using System.Net.Sockets;
 using com.renvonix.crypt;
 using com.renvonix.net.core;
 using com.renvonix.utils;
-using generics_NET;
 using com.objectspace.jgl;
 using Guid = com.renvonix.utils.Guid;
 

@@ -1,21 +1,12 @@
 using System;
 using com.renvonix.executive;
-using com.renvonix.plmi;
 using com.objectspace.jgl;
 using com.objectspace.jgl.algorithms;
 using com.renvonix.geometry;
 using com.renvonix.parametrics;
 using com.renvonix.design.SM;
-using com.renvonix.documents.view3D;
-using com.renvonix.references;
 using com.renvonix.topology;
-using com.renvonix.validity;
 
-using Renvonix.Core.Database;
-using Renvonix.Core.PDM;
-using Renvonix.Core.PDMConnection;
-using Renvonix.Core.Utils;
-using Renvonix.Core;
 
 using Array = com.objectspace.jgl.Array;
 

@@ -1,11 +1,6 @@
 using System;
 using com.renvonix.geometry;
-using com.renvonix.references;
 
-using Renvonix.Core.Database;
-using Renvonix.Core.PDM;
-using Renvonix.Core.Utils;
-using Renvonix.Core;
 using com.renvonix.parametrics;
 
 namespace com.renvonix.design.SM

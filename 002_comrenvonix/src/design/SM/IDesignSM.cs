@@ -4,11 +4,8 @@ namespace com.renvonix.design.SM
     using com.renvonix.constraint;
     using com.renvonix.engineering;
     using com.renvonix.geometry;
-    using com.renvonix.identity;
-    using com.renvonix.math;
     using com.renvonix.net;
     using com.renvonix.parametrics;
-    using com.renvonix.support.storage;
     using com.renvonix.topology;
     using com.objectspace.jgl;
     

@@ -2,8 +2,6 @@ using com.renvonix.engineering;
 using com.objectspace.jgl;
 using com.renvonix.geometry;
 using com.renvonix.design.SM;
-using com.renvonix.engineering.basic_figures;
-using com.renvonix.references;
 
 namespace com.renvonix.design.SM
 {

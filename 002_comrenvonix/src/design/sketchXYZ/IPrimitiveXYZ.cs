@@ -6,8 +6,8 @@ namespace com.renvonix.design.sketchXYZ
     /// </summary>
     public interface IPrimitiveXYZ :
         ISketchXYZComponent,
-        com.renvonix.engineering.IHeaderPropertiesOwner,
-        com.renvonix.engineering.IPlanarFigureProducer
+        com.renvonix.design.IHeaderPropertiesOwner,
+        com.renvonix.design.IPlanarFigureProducer
     {
         bool Driven { get; }
     }

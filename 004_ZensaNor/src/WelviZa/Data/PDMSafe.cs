@@ -1,5 +1,4 @@
 using ZensaNor;
-using ZensaNor.Logging;
 using WelviZa.Exception;
 using ITHit.WebDAV.Server;
 using ITHit.WebDAV.Server.Class1;

@@ -1,7 +1,6 @@
 using ZensaNor;
 using WelviZa.Database;
 using WelviZa.Exception;
-using WelviZa.Logging;
 using ITHit.WebDAV.Server;
 using ITHit.WebDAV.Server.Class1;
 using Microsoft.Data.Sqlite;
@@ -21,7 +20,7 @@ namespace WelviZa.Data
     {
 
         private static PDMServerContext singleton;
-        private readonly PDMContext pdmContext;
+        private PDMContext pdmContext;
         private PdmServerManifest manifest;
 
         public static PDMServerContext Singleton
@@ -33,14 +32,19 @@ namespace WelviZa.Data
         }
 
         /// <summary>
-        /// The first call wins. Later calls with another context are ignored, and Singleton stays
-        /// null until this has run.
+        /// The first call creates the singleton; later calls hand it the current request's context.
+        /// Singleton stays null until this has run.
         /// </summary>
         public static void initializeClass(PDMContext context)
         {
             if (singleton == null)
             {
                 singleton = new PDMServerContext(context);
+            }
+            else
+            {
+                // Each request brings its own context; the one of an earlier request is disposed.
+                singleton.pdmContext = context;
             }
         }
 
@@ -398,7 +402,7 @@ namespace WelviZa.Data
                     using (var sqlconn = new SqliteConnection(builder.ConnectionString))
                     {
                         sqlconn.Open();
-                        string path = "Database\\ZensaNor.sql";
+                        string path = Path.Combine("Database", "ZensaNor.sql");
                         if (!Path.IsPathRooted(path))
                         {                            
                             path = System.IO.Path.GetFullPath(System.IO.Path.Combine(pdmContext.Environment.ContentRootPath, path));
@@ -409,7 +413,7 @@ namespace WelviZa.Data
                             runScript(sqlconn, File.ReadAllText(scriptFileInfo.FullName));
                         }
 
-                        path = "Database\\ZensaNor_SampleData.sql";
+                        path = Path.Combine("Database", "ZensaNor_SampleData.sql");
                         if (!Path.IsPathRooted(path))
                         {
                             path = System.IO.Path.GetFullPath(System.IO.Path.Combine(pdmContext.Environment.ContentRootPath, path));
@@ -452,7 +456,7 @@ namespace WelviZa.Data
 
             if (fileExists)
             {
-                string path = "Database\\UpgradeDatabase.sql";
+                string path = Path.Combine("Database", "UpgradeDatabase.sql");
                 path = Path.GetFullPath(Path.Combine(pdmContext.Environment.ContentRootPath, path));
                 if (File.Exists(path))
                 {
@@ -535,37 +539,37 @@ namespace WelviZa.Data
         /// Builds Current with Recycle Bin, Libraries and Projects, plus the upload staging area,
         /// under the vault root. Existing folders are left alone.
         /// </summary>
-        private async void initializePhysicalStorage(PDMSafe safe)
+        private void initializePhysicalStorage(PDMSafe safe)
         {
             string rootPath = safe.RepositoryPath;            
             try
             {
-                string current = rootPath + @"\Current";
+                string current = Path.Combine(rootPath, "Current");
                 if (!System.IO.Directory.Exists(current))
                 {
                     System.IO.Directory.CreateDirectory(current);
                 }
 
                 //root of server staging area
-                string statging = rootPath + @"\" + PDMCommands.UPLOADS_PATH.Replace("/", @"\");
+                string statging = Path.Combine(rootPath, PDMCommands.UPLOADS_PATH.Replace('/', Path.DirectorySeparatorChar));
                 if (!System.IO.Directory.Exists(statging))
                 {
                     System.IO.Directory.CreateDirectory(statging);
                 }                              
 
-                string recycleBin = current + @"\Recycle Bin";
+                string recycleBin = Path.Combine(current, "Recycle Bin");
                 if (!System.IO.Directory.Exists(recycleBin))
                 {
                     System.IO.Directory.CreateDirectory(recycleBin);
                 }
 
-                string libraries = current + @"\Libraries";
+                string libraries = Path.Combine(current, "Libraries");
                 if (!System.IO.Directory.Exists(libraries))
                 {
                     System.IO.Directory.CreateDirectory(libraries);
                 }
 
-                string projects = current + @"\Projects";
+                string projects = Path.Combine(current, "Projects");
                 if (!System.IO.Directory.Exists(projects))
                 {
                     System.IO.Directory.CreateDirectory(projects);

@@ -87,7 +87,7 @@ namespace WelviZa.Database
                 // running again.
                 UpdateSchemaVerionInDB();
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 ((ContextAsync<IHierarchyItemAsync>)context).Exception = ex;
             }

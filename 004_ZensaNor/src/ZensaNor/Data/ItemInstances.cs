@@ -60,7 +60,7 @@ namespace ZensaNor.Data
                 long.TryParse(filterItemDefinition, out itemDefinitionId);
                 string sql_itemDefinition = Context.DBContext.GetItemDefinitionImageById();
 
-                IList<ItemDefinition> itemDefinition = await Context.ExecuteItemDefinitionAsync<ItemDefinition>(ZensaNor.Data.ItemDefinitions.ITEM_DEFINITIONS_PATH, sql_itemDefinition, new object[] { "@ItemDefinitionId", itemDefinitionId });
+                IList<ItemDefinition> itemDefinition = await Context.ExecuteItemDefinitionAsync<ItemDefinition>(ZensaNor.ItemDefinitions.ITEM_DEFINITIONS_PATH, sql_itemDefinition, new object[] { "@ItemDefinitionId", itemDefinitionId });
                 if (itemDefinition.Count > 0)
                 {
                     long categoryId = itemDefinition[0].ItemCategoryId;
@@ -269,7 +269,7 @@ namespace ZensaNor.Data
 
             string decodedItemName = "Current/Recycle Bin";
             string unknownValueUrlEncoded = ITHit.WebDAV.Server.EncodeUtil.EncodeUrlPart(decodedItemName);
-            IHierarchyItemAsync parent = await ((ContextAsync<IHierarchyItemAsync>)Context).GetHierarchyItemAsync(unknownValueUrlEncoded);
+            IHierarchyItemAsync parent = await ((ITHit.Server.ContextAsync<IHierarchyItemAsync>)Context).GetHierarchyItemAsync(unknownValueUrlEncoded);
             var recycleBin = (PDMFolder) parent;
 
             // Inside the recycle bin, the display-name property is not set and this folder's

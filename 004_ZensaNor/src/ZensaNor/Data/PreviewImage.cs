@@ -1,8 +1,6 @@
 using WelviZa.Exception;
-using WelviZa.Extensions;
 using ITHit.WebDAV.Server;
 using ITHit.WebDAV.Server.Class1;
-using ITHit.WebDAV.Server.Search;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using ITHit.WebDAV.Server;
 using ITHit.WebDAV.Server.Class1;
 using WelviZa.Exception;
-using WelviZa.Extensions;
 
 namespace ZensaNor.Data
 {

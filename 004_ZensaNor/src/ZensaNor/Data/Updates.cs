@@ -1,5 +1,4 @@
 using WelviZa.Exception;
-using WelviZa.Extensions;
 using ITHit.WebDAV.Server;
 using ITHit.WebDAV.Server.Class1;
 using ITHit.WebDAV.Server.Paging;

@@ -217,5 +217,19 @@ namespace bratenia.com.renvonix.engineering
         {
             get { return sheet.SheetName; }
         }
+
+        /// <summary>
+        /// The rows the sheet holds, in order, each wrapped; rows that were never written are
+        /// left out.
+        /// </summary>
+        public global::com.objectspace.jgl.Sequence getRows()
+        {
+            global::com.objectspace.jgl.Sequence rows = new global::com.objectspace.jgl.Array();
+            foreach (IRow row in sheet)
+            {
+                rows.add(new ADExcelRow(row));
+            }
+            return rows;
+        }
     }
 }

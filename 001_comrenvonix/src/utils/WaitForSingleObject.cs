@@ -1,0 +1,13 @@
+namespace com.renvonix.utils
+{
+	/// <summary>
+	/// Results of Kernel32.WaitForSingleObject.
+	/// </summary>
+	public enum WaitForSingleObject : uint
+	{
+		WAIT_OBJECT_0 = 0x00000000,
+		WAIT_ABANDONED = 0x00000080,
+		WAIT_TIMEOUT = 0x00000102,
+		WAIT_FAILED = 0xFFFFFFFF
+	}
+}

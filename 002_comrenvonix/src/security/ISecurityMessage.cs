@@ -1,0 +1,9 @@
+namespace com.renvonix.security
+{
+	/// <summary>
+	/// Marks the (retired) authentication messages.
+	/// </summary>
+	public interface ISecurityMessage
+	{
+	}
+}

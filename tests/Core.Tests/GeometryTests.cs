@@ -1,0 +1,291 @@
+using System;
+using com.objectspace.jgl;
+using com.renvonix.geometry;
+using com.renvonix.utils;
+using Xunit;
+using Array = com.objectspace.jgl.Array;
+
+namespace Core.Tests
+{
+	/// <summary>
+	/// The geometry jobs of renvonix-core (com.renvonix.geometry), one test each, then the edge
+	/// cases the math rests on.
+	/// </summary>
+	public class GeometryTests
+	{
+		static GeometryTests()
+		{
+			CalculatorUV.initializeClass(new GeometryCalculatorUV());
+		}
+
+		private static void Near(double expected, double actual, double tolerance = 1e-6)
+		{
+			Assert.InRange(actual, expected - tolerance, expected + tolerance);
+		}
+
+		private static void Near(PointUV expected, PointUV actual, double tolerance = 1e-6)
+		{
+			Assert.NotNull(actual);
+			Assert.True(expected.distance(actual) <= tolerance, "expected " + expected + " got " + actual);
+		}
+
+		private static void Near(PointXYZ expected, PointXYZ actual, double tolerance = 1e-6)
+		{
+			Assert.NotNull(actual);
+			Assert.True(expected.distance(actual) <= tolerance, "expected " + expected + " got " + actual);
+		}
+
+		[Fact]
+		public void Transforms3D_RotateTranslateScaleConcatenateInvert()
+		{
+			TransformXYZ rotation = TransformXYZ.newRotationAboutAxis(AngleUV.HALF_PI, new AxisXYZ(new PointXYZ(1, 0, 0), VectorXYZ.UNIT_NORMAL_Z));
+			Near(new PointXYZ(1, 1, 0), rotation.transform(new PointXYZ(2, 0, 0)));
+			Assert.True(rotation.transform(VectorXYZ.UNIT_NORMAL_X).Equals(VectorXYZ.UNIT_NORMAL_Y));
+
+			TransformXYZ chain = TransformXYZ.newConcatenation(new TransformXYZ[] { TransformXYZ.newScale(2), rotation, TransformXYZ.newTranslation(0, 0, 5) });
+			PointXYZ point = new PointXYZ(1, 2, 3);
+			Near(new PointXYZ(-3, 1, 11), chain.transform(point));
+			Near(point, chain.invert().transform(chain.transform(point)));
+			Assert.True(chain.multiply(chain.invert()).Identity);
+
+			AxisXYZ axis = TransformXYZ.newTranslation(0, 0, 1).transform(AxisXYZ.AXIS_X);
+			Near(new PointXYZ(0, 0, 1), axis.origin);
+			ExtentXYZ extent = TransformXYZ.newRotationAboutZ(AngleUV.HALF_PI).transform(new ExtentXYZ(PointXYZ.ORIGIN_XYZ, new PointXYZ(1, 2, 3)));
+			Near(new PointXYZ(-2, 0, 0), extent.lower);
+			PlaneXYZ plane = rotation.transform(PlaneXYZ.PLANE_YZ);
+			Assert.True(plane.normal.Equals(VectorXYZ.UNIT_NORMAL_Y));
+			Near(new PointXYZ(1, -1, 0), plane.origin);
+
+			VectorXYZ turnAxis;
+			double angle;
+			rotation.asAxisAndAngle(out turnAxis, out angle);
+			Near(Math.PI / 2, angle);
+			Assert.True(turnAxis.Equals(VectorXYZ.UNIT_NORMAL_Z));
+		}
+
+		[Fact]
+		public void PlaneMapping_UVToXYZAndBack()
+		{
+			PlaneXYZ plane = new PlaneXYZ(new PointXYZ(1, 2, 3), VectorXYZ.UNIT_NORMAL_Z, VectorXYZ.UNIT_NORMAL_Y);
+			PointXYZ mapped = plane.mapUVtoXYZ(new PointUV(2, 5));
+			Near(new PointXYZ(-4, 4, 3), mapped);
+			Near(new PointUV(2, 5), plane.mapXYZtoUV(mapped));
+			Near(mapped, plane.asTransform().transform(new PointXYZ(2, 5, 0)));
+			Near(new PointXYZ(1, 2, -3), plane.mirrorAbout().transform(new PointXYZ(1, 2, 9)));
+		}
+
+		[Fact]
+		public void Figures2D_MeasuresOfEachKind()
+		{
+			LineUV line = new LineUV(new PointUV(0, 0), new PointUV(4, 0));
+			Near(4, line.getLength());
+			Near(new PointUV(1, 0), line.getParametricPoint(0.25));
+			Near(0.75, line.getParameterAtPoint(new PointUV(3, 1)));
+			Near(new PointUV(2, 0), line.getNearestPointOnFigure(new PointUV(2, 3)));
+
+			CircleUV circle = new CircleUV(new PointUV(1, 1), 2);
+			Near(4 * Math.PI, circle.getLength());
+			Near(new PointUV(1, 1), circle.Centroid);
+			Assert.True(circle.isPointInFigure(new PointUV(1.5, 1.5)));
+			Assert.False(circle.isPointInFigure(new PointUV(4, 1)));
+			Near(new PointUV(3, 1), circle.getNearestPointOnFigure(new PointUV(5, 1)));
+			Near(3, ((CircularFigureUV)circle.getOffsetFigure(1, true)).Radius);
+			Near(5, circle.Extents.upper.u, 2);
+
+			CircularArcUV arc = new CircularArcUV(new PointUV(0, 0), new PointUV(1, 0), new PointUV(0, 1));
+			Near(Math.PI / 2, arc.getLength());
+			Near(new PointUV(Math.Sqrt(0.5), Math.Sqrt(0.5)), arc.getParametricPoint(0.5));
+
+			EllipseUV ellipse = new EllipseUV(new PointUV(0, 0), 2, 1, AngleUV.ZERO);
+			Near(new PointUV(0, 1), ellipse.getParametricPoint(0.25));
+			Near(9.6884, ellipse.getLength(), 0.01);
+
+			PolyLineUV square = new PolyLineUV(new PointUV[] { new PointUV(0, 0), new PointUV(2, 0), new PointUV(2, 2), new PointUV(0, 2), new PointUV(0, 0) });
+			Near(8, square.getLength());
+			Near(4, Math.Abs(square.Area));
+
+			BSplineCurveUV spline = FigureBSplineTransformer.convertToBSpline(line);
+			Near(new PointUV(1, 0), spline.getParametricPoint(0.25));
+			Near(4, spline.getLength(), 1e-3);
+
+			CompositeFigureUV composite = new CompositeFigureUV();
+			composite.addFigure(new LineUV(new PointUV(0, 0), new PointUV(3, 0)));
+			composite.addFigure(new LineUV(new PointUV(3, 0), new PointUV(3, 4)));
+			Near(7, composite.getLength());
+		}
+
+		[Fact]
+		public void Intersections_FiguresLinesHatchAndClipping()
+		{
+			LineUV first = new LineUV(new PointUV(0, 0), new PointUV(2, 2));
+			LineUV second = new LineUV(new PointUV(0, 2), new PointUV(2, 0));
+			Sequence crossing = first.getIntersections(second);
+			Assert.Equal(1, crossing.size());
+			Near(new PointUV(1, 1), (PointUV)crossing.front());
+
+			CircleUV circle = new CircleUV(new PointUV(0, 0), 1);
+			Sequence onCircle = circle.getInfiniteLineIntersections(new LineUV(new PointUV(-5, 0.5), new PointUV(5, 0.5)), 1e-6);
+			Assert.Equal(2, onCircle.size());
+			Assert.Equal(2, circle.getHatchLineIntersections(new LineUV(new PointUV(-5, 0.5), new PointUV(5, 0.5)), 1e-6).size());
+
+			RectangleUV window = new RectangleUV(new ExtentUV(0, 0, 1, 1));
+			FigureUV clipped = new LineUV(new PointUV(-1, 0.5), new PointUV(2, 0.5)).clipByFigureSet(new Array(1, new ViewClipper(window, false)));
+			Near(1, clipped.getLength());
+		}
+
+		[Fact]
+		public void BSplines_ConvertInsertSplitReverseEvaluate()
+		{
+			CircularArcUV arc = new CircularArcUV(new PointUV(0, 0), new PointUV(1, 0), new PointUV(0, 1));
+			BSplineCurveUV spline = FigureBSplineTransformer.convertToBSpline(arc);
+			double[] range = spline.ParametricRange;
+			double middle = (range[0] + range[1]) / 2;
+			double[] values = new double[4];
+			Assert.True(CalculatorUV.Singleton.evaluateBSplineAtParameter(spline, middle, 1, true, values));
+			Near(1, Math.Sqrt(values[0] * values[0] + values[1] * values[1]));
+			Near(0, values[0] * values[2] + values[1] * values[3]);
+
+			EllipticalArcUV quarter = new EllipticalArcUV(new PointUV(0, 0), new PointUV(2, 0), new PointUV(0, 1), new PointUV(2, 0), new PointUV(0, 1), true);
+			BSplineCurveUV ellipseSpline = FigureBSplineTransformer.convertToBSpline(quarter);
+			double[] ellipseRange = ellipseSpline.ParametricRange;
+			PointUV onEllipse = ellipseSpline.getParametricPoint((ellipseRange[0] + ellipseRange[1]) / 2);
+			Near(1, onEllipse.u * onEllipse.u / 4 + onEllipse.v * onEllipse.v);
+
+			double early = range[0] + 0.3 * (range[1] - range[0]);
+			PointUV before = spline.getParametricPoint(early);
+			int controlPoints = spline.NumControlPoints;
+			spline.insertKnots(1, new double[] { middle });
+			Assert.Equal(controlPoints + 1, spline.NumControlPoints);
+			Near(before, spline.getParametricPoint(early));
+
+			spline.reverse();
+			range = spline.ParametricRange;
+			Near(new PointUV(0, 1), spline.getParametricPoint(range[0]));
+			Assert.True(spline.split((range[0] + range[1]) / 2, true));
+			range = spline.ParametricRange;
+			Near(new PointUV(0, 1), spline.getParametricPoint(range[0]));
+			Near(new PointUV(Math.Sqrt(0.5), Math.Sqrt(0.5)), spline.getParametricPoint(range[1]));
+		}
+
+		[Fact]
+		public void DomainFinder_WithinBeforeAndPast()
+		{
+			DomainFinder finder = new DomainFinder();
+			LineUV line = new LineUV(new PointUV(0, 0), new PointUV(4, 0));
+			Assert.Equal(DomainFinder.DOMAIN_WITHIN, finder.getDomain(line, new PointUV(2, 0)));
+			Assert.Equal(DomainFinder.DOMAIN_OUTSIDE_START_POINT, finder.getDomain(line, new PointUV(-1, 0)));
+			Assert.Equal(DomainFinder.DOMAIN_OUTSIDE_END_POINT, finder.getDomain(line, new PointUV(5, 0)));
+			CircularArcUV arc = new CircularArcUV(new PointUV(0, 0), new PointUV(1, 0), new PointUV(0, 1));
+			Assert.Equal(DomainFinder.DOMAIN_WITHIN, finder.getDomain(arc, new PointUV(2, 2)));
+		}
+
+		private sealed class M10Thread : ITappedThread
+		{
+			public double ThreadLength => 20;
+			public double MajorDiameter => 10;
+			public double MajorDiameterInModelUnits => 10;
+			public double MinorDiameterInModelUnits => 8.4;
+			public double MinorDiameter => 8.4;
+			public double PitchDiameter => 9.2;
+			public double TapDrillDiameter => 8.5;
+			public bool Internal => true;
+			public double ModelUnitsConversionFactor { set { } }
+		}
+
+		[Fact]
+		public void Decorations_CenterMarksPitchCircleThreadsPatterns()
+		{
+			CenterLineBundle bundle = new CenterLineBundle(CenterLineBundle.CENTER_MARKS_LINES, AngleUV.ZERO, 0.5, 0.1, 0.2, 1.0);
+			CenterMarkUV mark = new CenterMarkUV(new CircleUV(new PointUV(5, 5), 2), bundle, 1.0, new HashMap());
+			Near(new PointUV(2.5, 5), mark.getConstituentLine(true).Start);
+			Near(new PointUV(5, 7.5), mark.getConstituentLine(false).End);
+			Near(9.6, mark.getLength());
+
+			PitchCircleDiameterUV pitchCircle = new PitchCircleDiameterUV(new CircleUV(new PointUV(0, 0), 10), bundle, 1.0, new HashMap());
+			Near(20 * Math.PI, pitchCircle.getLength());
+
+			Near(10, new TappedFigureRadialUV(new NodeUV(new PointUV(0, 0)), new M10Thread()).Extents.Width, 1e-3);
+			Near(10, new TappedFigureAxialUV(new LineUV(new PointUV(0, 0), new PointUV(20, 0)), new M10Thread()).Extents.Height, 1e-3);
+
+			LinePattern pattern = new LinePattern("1", LinePattern.CENTER_STRING, new Array());
+			pattern.addLengthSegment(new LengthSegment(0.5));
+			pattern.addLengthSegment(new LengthSegment(-0.25));
+			Near(0.75, pattern.PatternLength);
+			Assert.Equal(1, pattern.getEndSegment(0.6, 1));
+			Near(0.4, pattern.getEndSegmentPercentage(0.6, 1));
+		}
+
+		[Fact]
+		public void Decorations_TextGlyphOutlines()
+		{
+			TextFigureUV text = new TextFigureUV();
+			text.setFigureText("Hi");
+			Sequence glyphs = text.getPositionedGlyphFigures(new Array(), "t", 0);
+			Assert.True(glyphs.size() >= 2);
+			ExtentUV extent = text.Extents;
+			Assert.True(extent.Width > extent.Height);
+		}
+
+		[Fact]
+		public void Meshes_FigureAndSnapGrid()
+		{
+			CircleUV circle = new CircleUV(new PointUV(0, 0), 1);
+			float[] vertices = circle.VertexData.get();
+			Assert.True(circle.VertexCount >= Figure.STANDARD_SEGMENT_COUNT);
+			for (int i = 0; i < vertices.Length; i += Figure.FLOATS_PER_VERTEX)
+				Near(1, Math.Sqrt(vertices[i] * vertices[i] + vertices[i + 1] * vertices[i + 1]), 1e-5);
+			Assert.Equal(circle.VertexCount, circle.FaceData.intAt(0));
+
+			GridUV grid = new GridUV(new PointUV(0, 0), 1, 1, 4, 2);
+			Assert.Equal(8, grid.VertexCount);
+		}
+
+		[Fact]
+		public void Calculator_IntersectionsOffsetsAndExpressions()
+		{
+			CalculatorUV calculator = CalculatorUV.Singleton;
+			CircleUV circle = new CircleUV(new PointUV(0, 0), 1);
+			Assert.Equal(2, calculator.findIntersectionPoints(new AxisUV(new PointUV(-3, 0), new VectorUV(1, 0)), circle).Intersections.size());
+			// Tangent line: one touching point.
+			Sequence touching = calculator.findIntersectionPoints(new AxisUV(new PointUV(-3, 1), new VectorUV(1, 0)), circle).Intersections;
+			Assert.Equal(1, touching.size());
+			Near(new PointUV(0, 1), (PointUV)touching.front());
+			// Parallel lines never cross.
+			Assert.True(calculator.findIntersectionPoints(new AxisUV(new PointUV(0, 0), new VectorUV(1, 0)), new AxisUV(new PointUV(0, 1), new VectorUV(2, 0))).Intersections.isEmpty());
+			// The arc carries only one of the two ellipse crossings.
+			CircularArcUV arc = new CircularArcUV(new PointUV(0, 0), new PointUV(1, 0), new PointUV(0, 1));
+			Assert.Equal(1, calculator.findIntersectionPoints(new AxisUV(new PointUV(0, 0), new VectorUV(1, 1)), arc).Intersections.size());
+
+			// An outside corner: both offset lines are extended to meet.
+			LineUV a = new LineUV(new PointUV(0, 1), new PointUV(2, 1));
+			LineUV b = new LineUV(new PointUV(3, 0), new PointUV(3, -2));
+			Sequence joined = calculator.getConnectedFigures(seq(a, b), seq(CalculatorUV.FIRST_END_SECOND_START));
+			Assert.Equal(2, joined.size());
+			Near(new PointUV(3, 1), a.End);
+			Near(new PointUV(3, 1), b.Start);
+			// Parallel offsets (a U-turn) cannot meet: a bridging line is added.
+			Sequence bridged = calculator.getConnectedFigures(seq(new LineUV(new PointUV(0, 1), new PointUV(2, 1)), new LineUV(new PointUV(2, 2), new PointUV(0, 2))), seq(CalculatorUV.FIRST_END_SECOND_START));
+			Assert.Equal(3, bridged.size());
+			Near(1, ((FigureUV)bridged.at(1)).getLength());
+
+			Near(7, calculator.evaluateExpression("1 + 2*3").Value);
+			Near(0.5, calculator.evaluateExpression("(3-2)/2").Value);
+			Assert.Null(calculator.evaluateExpression("2*"));
+			Assert.Null(calculator.evaluateExpression("1/0"));
+		}
+
+		private static Sequence seq(params object[] items)
+		{
+			Array array = new Array();
+			foreach (object item in items)
+				array.add(item);
+			return array;
+		}
+
+		[Fact]
+		public void Transforms3D_SingularScaleCannotInvert()
+		{
+			Assert.Null(TransformXYZ.newScale(1, 1, 0).invert());
+		}
+	}
+}

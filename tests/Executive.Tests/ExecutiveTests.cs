@@ -1,0 +1,156 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using com.renvonix.executive;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Executive.Tests
+{
+    /// <summary>
+    /// The launcher's jobs, run through Executive's own start code (Executive.Singleton and its
+    /// run method, or the built exe in a child mono process) on an installed layout made once
+    /// per test process: Home/Program with the exe, the licence stand-in and the native
+    /// stand-ins, the Lang resources under CommonAppData, and the registry values.
+    /// </summary>
+    public class ExecutiveTests
+    {
+        private const string VERSION = "28.0.0.28089";
+        private static readonly string root = Path.Combine(Path.GetTempPath(), "executive-tests-" + Process.GetCurrentProcess().Id);
+        private static readonly string program = Path.Combine(root, "Home", "Program");
+
+        static ExecutiveTests()
+        {
+            // The test run may shadow-copy assemblies: the build output is where they came from.
+            string bin = Path.GetDirectoryName(new Uri(typeof(ExecutiveStrings).Assembly.CodeBase).LocalPath);
+            Directory.CreateDirectory(program);
+            foreach (string file in Directory.GetFiles(bin))
+            {
+                string name = Path.GetFileName(file);
+                if (name.StartsWith("RenvonixDesign.exe") || name == "LicenseDll.dll" || name.EndsWith(".so"))
+                    File.Copy(file, Path.Combine(program, name), true);
+            }
+            // The -X job loads its class from Program/<dll>.dll: this assembly's JobProbe.
+            File.Copy(new Uri(typeof(JobProbe).Assembly.CodeBase).LocalPath, Path.Combine(program, "ExecutiveJobs.dll"), true);
+            string lang = Path.Combine(root, "ProgramData", "Renvonix Design", VERSION, "Lang");
+            Directory.CreateDirectory(lang);
+            foreach (string file in Directory.GetFiles(Path.Combine(bin, "Lang"), "*.resources"))
+                File.Copy(file, Path.Combine(lang, Path.GetFileName(file)), true);
+            Directory.CreateDirectory(Path.Combine(root, "share", "Renvonix Design"));
+
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
+            Environment.SetEnvironmentVariable("PROGRAMDATA", Path.Combine(root, "ProgramData"));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(root, "share"));
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Renvonix, Inc.\Renvonix Design\" + VERSION))
+            {
+                key.SetValue("HomeDirectory", Path.Combine(root, "Home") + Path.DirectorySeparatorChar);
+                key.Flush();
+            }
+        }
+
+        private static void run(params string[] arguments)
+        {
+            com.renvonix.executive.Executive executive = com.renvonix.executive.Executive.Singleton;
+            MethodInfo run = typeof(com.renvonix.executive.Executive).GetMethod("run", BindingFlags.Instance | BindingFlags.NonPublic);
+            try
+            {
+                run.Invoke(executive, new object[] { arguments });
+            }
+            catch (TargetInvocationException x)
+            {
+                throw x.InnerException;
+            }
+        }
+
+        [Fact]
+        public void NoArgumentsShowsTheUnlicensedDialogAndExitEndsTheStart()
+        {
+            string shownPanel = null;
+            Timer timer = new Timer();
+            timer.Interval = 300;
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form is StartupFlowDialog && form.Visible)
+                    {
+                        Control panel = form.Controls[0].Controls[0];
+                        shownPanel = panel.GetType().Name;
+                        foreach (Control control in panel.Controls)
+                        {
+                            Button button = control as Button;
+                            if (button != null && button.Text.Replace("&", "") == "Exit")
+                            {
+                                timer.Stop();
+                                button.PerformClick();
+                                return;
+                            }
+                        }
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                // Returning normally is the path on which Main exits with code 0.
+                run();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+            Assert.Equal("LicenseEntryPanel", shownPanel);
+        }
+
+        [Fact]
+        public void DashXRunsTheNamedClassFromTheProgramFolder()
+        {
+            string output = Path.Combine(root, "probe.txt");
+            ProcessStartInfo start = new ProcessStartInfo("mono",
+                "\"" + Path.Combine(program, "RenvonixDesign.exe") + "\" -X Executive.Tests.JobProbe ExecutiveJobs \"" + output + "\" second");
+            start.UseShellExecute = false;
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process process = Process.Start(start))
+            {
+                Assert.True(process.WaitForExit(60000), "the launcher did not end");
+                Assert.Equal(0, process.ExitCode);
+            }
+            Assert.Equal(output + "|second", File.ReadAllText(output));
+        }
+
+        [Fact]
+        public void DashXWithoutClassAndDllIsMissingAnArgument()
+        {
+            Exception x = Assert.ThrowsAny<Exception>(() => run("-X", "OnlyAClass"));
+            Assert.Equal("Missing argument", x.Message);
+        }
+
+        [Fact]
+        public void UnknownSwitchIsAnInvalidCommandSwitch()
+        {
+            Exception x = Assert.ThrowsAny<Exception>(() => run("-Q"));
+            Assert.Equal("Invalid command switch", x.Message);
+        }
+
+        [Fact]
+        public void OneDashArgumentIsSplitOnWhitespaceWithQuotesGrouping()
+        {
+            MethodInfo preprocess = typeof(com.renvonix.executive.Executive).GetMethod("preprocessArguments", BindingFlags.Instance | BindingFlags.NonPublic);
+            object[] call = new object[] { new string[] { "-X  \"My Class\" dll\tx" }, null };
+            string[] arguments = (string[])preprocess.Invoke(com.renvonix.executive.Executive.Singleton, call);
+            Assert.Equal(new string[] { "-X", "My Class", "dll", "x" }, arguments);
+            Assert.Equal(true, call[1]);
+        }
+    }
+
+    /// <summary>The class the -X job runs: writes its arguments to the file named first.</summary>
+    public static class JobProbe
+    {
+        public static void Main(string[] args)
+        {
+            File.WriteAllText(args[0], string.Join("|", args));
+        }
+    }
+}
