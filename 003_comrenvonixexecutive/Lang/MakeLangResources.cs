@@ -52,8 +52,10 @@ static class MakeLangResources
 		return Path.Combine(folder, Path.GetFileNameWithoutExtension(textFile) + ".resources");
 	}
 
+	/// <summary>The file's key=value entries; a key given again is reported and left out.</summary>
 	static System.Collections.Generic.IEnumerable<string[]> entries(string textFile)
 	{
+		System.Collections.Generic.HashSet<string> keys = new System.Collections.Generic.HashSet<string>();
 		foreach (string line in File.ReadAllLines(textFile))
 		{
 			string trimmed = line.Trim();
@@ -62,7 +64,13 @@ static class MakeLangResources
 			int equals = line.IndexOf('=');
 			if (equals <= 0)
 				throw new FormatException(textFile + ": no key=value in '" + line + "'");
-			yield return new string[] { line.Substring(0, equals).Trim(), line.Substring(equals + 1) };
+			string key = line.Substring(0, equals).Trim();
+			if (!keys.Add(key))
+			{
+				Console.Error.WriteLine(textFile + ": warning: " + key + " is given again; the first entry is kept");
+				continue;
+			}
+			yield return new string[] { key, line.Substring(equals + 1) };
 		}
 	}
 

@@ -23,7 +23,7 @@ public class SupportClass
 		return (byte[]) (object) sbyteArray;
 	}
 
-	/// <summary>Converts a string to an array of bytes (one byte per char).</summary>
+	/// <summary>Converts a string to its UTF-8 bytes.</summary>
 	public static byte[] ToByteArray(string sourceString)
 	{
 		return Encoding.UTF8.GetBytes(sourceString);
@@ -35,7 +35,7 @@ public class SupportClass
 		return (sbyte[]) (object) byteArray;
 	}
 
-	/// <summary>Converts an array of bytes to an array of chars (one char per byte).</summary>
+	/// <summary>Converts UTF-8 bytes to chars.</summary>
 	public static char[] ToCharArray(byte[] byteArray)
 	{
 		return Encoding.UTF8.GetChars(byteArray);
@@ -389,6 +389,11 @@ public class SupportClass
 			this.Name = Name;
 		}
 
+		private ThreadClass(Thread thread)
+		{
+			threadField = thread;
+		}
+
 		public ThreadClass(ThreadStart Start)
 		{
 			threadField = new Thread(Start);
@@ -485,9 +490,7 @@ public class SupportClass
 		/// <summary>The thread that runs the caller.</summary>
 		public static ThreadClass Current()
 		{
-			ThreadClass CurrentThread = new ThreadClass((ThreadStart) null);
-			CurrentThread.Instance = Thread.CurrentThread;
-			return CurrentThread;
+			return new ThreadClass(Thread.CurrentThread);
 		}
 	}
 

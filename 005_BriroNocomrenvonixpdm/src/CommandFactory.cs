@@ -220,8 +220,7 @@ namespace BriroNo.com.renvonix.pdm {
                         if(managementPage != null) {
                             // The arguments go to the batch file in this order: first the port,
                             // then the SSL flag as "True" or "False" from bool.ToString.
-                            processInfo.ArgumentList.Add(managementPage.PortNumber.ToString());
-                            processInfo.ArgumentList.Add(managementPage.UseSSL.ToString());
+                            processInfo.Arguments = managementPage.PortNumber.ToString() + " " + managementPage.UseSSL.ToString();
                         }
                         Process process = new Process() {
                             StartInfo = processInfo
@@ -575,8 +574,7 @@ namespace BriroNo.com.renvonix.pdm {
                             }
                         }
                     } catch (Exception e) {
-                        // The stack trace is shown here, not the exception message.
-                        MessageBox.Show(e.StackTrace, Language.PDM_SERVER_START_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(e.Message, Language.PDM_SERVER_START_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
             }

@@ -283,7 +283,7 @@ namespace BriroNo.com.renvonix.pdm
             {
                 // Checked on the untrimmed-space original; leading and trailing whitespace were
                 // already removed by the caller's Trim.
-                if (newSafeName.StartsWith('.') || newSafeName.EndsWith(('.')))
+                if (newSafeName.StartsWith(".") || newSafeName.EndsWith("."))
                 {
                     valid = false;
                 }

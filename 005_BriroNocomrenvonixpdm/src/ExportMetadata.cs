@@ -257,7 +257,7 @@ namespace BriroNo.com.renvonix.pdm
         public void makeDatabaseCopy()
         {
             /// Retreive database path
-            string safeDBPath = ServerUtility.GetSafeDirectory(this.safeInfoGuid).FullName + "\\DB";
+            string safeDBPath = Path.Combine(ServerUtility.GetSafeDirectory(this.safeInfoGuid).FullName, "DB");
 
             /// Check if Directory Exists
             if (Directory.Exists(safeDBPath))
@@ -275,7 +275,7 @@ namespace BriroNo.com.renvonix.pdm
 
                 // The live database is copied first so the export reads from a snapshot instead of
                 // the vault file in use.
-                File.Copy(safeDBPath + "\\ZensaNorDB.db", dbTempFilePath, true);
+                File.Copy(Path.Combine(safeDBPath, "ZensaNorDB.db"), dbTempFilePath, true);
             }
             else
             {
@@ -297,7 +297,7 @@ namespace BriroNo.com.renvonix.pdm
             {
                 string dirName = "ZensaNorSQLTemp";
                 string directory = this.tempDBLocation + dirName;
-                string connectionString = "Data Source=" + directory + "\\ZensaNorDBTemp.db";
+                string connectionString = "Data Source=" + Path.Combine(directory, "ZensaNorDBTemp.db");
                 bool dataBaseExists = false;
 
                 DirectoryInfo directoryInfo = new DirectoryInfo(directory);
@@ -342,7 +342,7 @@ namespace BriroNo.com.renvonix.pdm
                     {
                         this.conn.Open();
 
-                        FileInfo sqlFileInfo = new FileInfo(ServerUtility.PDM_EXECUTABLE_PATH + "\\Database\\ZensaNor.sql");
+                        FileInfo sqlFileInfo = new FileInfo(Path.Combine(ServerUtility.PDM_EXECUTABLE_PATH, "Database", "ZensaNor.sql"));
                         // When the script file is absent the database is created with no tables,
                         // and the later inserts fail inside their transaction.
                         if (sqlFileInfo.Exists)
@@ -393,7 +393,7 @@ namespace BriroNo.com.renvonix.pdm
         {
             string dirName = "ZensaNorSQLTemp";
             string directory = Path.GetTempPath() + dirName;
-            string connectionString = "Data Source=" + directory + "\\ZensaNorDBTemp.db";
+            string connectionString = "Data Source=" + Path.Combine(directory, "ZensaNorDBTemp.db");
             // The same temp path and file name as in createNewDatabase must be used here,
             // otherwise the inserts target a different, empty file.
             using (var connection = this.conn = new SqliteConnection(connectionString))

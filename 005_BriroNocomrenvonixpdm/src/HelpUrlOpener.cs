@@ -3,6 +3,7 @@ using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using RenvonixDesignApplicationContext = com.renvonix.utils.ApplicationContext;
 
 
 namespace BriroNo.com.renvonix.pdm

@@ -256,7 +256,14 @@ namespace BriroNo.com.renvonix.pdm
                             backupFileInfo.CopyTo(tempBkpDataCopy.FullName, true);
 
                             //decompress BKP file
-                            ZipFile.ExtractToDirectory(tempBkpDataCopy.FullName, tempBkpPath.FullName, true);
+                            using (ZipArchive bkpArchive = ZipFile.OpenRead(tempBkpDataCopy.FullName))
+                                foreach (ZipArchiveEntry bkpEntry in bkpArchive.Entries)
+                                {
+                                    string bkpEntryPath = Path.Combine(tempBkpPath.FullName, bkpEntry.FullName);
+                                    Directory.CreateDirectory(Path.GetDirectoryName(bkpEntryPath));
+                                    if (bkpEntry.Name.Length > 0)
+                                        bkpEntry.ExtractToFile(bkpEntryPath, true);
+                                }
 
                             //check manifest
                             BackupManifest backupManifestInBkpFile = JsonSerializer.Deserialize<BackupManifest>(File.ReadAllText(tempBkpPath.GetFiles("backup_manifest.json").FirstOrDefault().FullName));

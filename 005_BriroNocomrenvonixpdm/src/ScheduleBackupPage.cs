@@ -691,7 +691,7 @@ namespace BriroNo.com.renvonix.pdm
 
 		private PdmSafeInfo[] getExistingSafes()
 		{
-			SafesManifest existingSafesManifest = ServerUtility.GetSafesManifest();
+			PdmServerManifest existingSafesManifest = ServerUtility.GetSafesManifest();
 			// If the manifest is missing, this returns null, and getDefaultPoliciesForSafes then
 			// returns an empty list.
 			return existingSafesManifest?.Safes;

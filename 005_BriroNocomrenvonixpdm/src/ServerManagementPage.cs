@@ -1325,7 +1325,7 @@ namespace BriroNo.com.renvonix.pdm
             this.ClientSize = new System.Drawing.Size(684, 461);
             this.Controls.Add(this.tableLayoutPanel1);
             this.Controls.Add(this.menubarStrip);
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.Icon = Resource.renvonix_lg;
             this.MainMenuStrip = this.menubarStrip;
             this.MinimumSize = new System.Drawing.Size(700, 500);
             this.Name = "ServerManagementPage";

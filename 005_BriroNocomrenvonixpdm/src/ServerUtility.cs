@@ -308,7 +308,7 @@ namespace BriroNo.com.renvonix.pdm
             {
                 // split out strings des-ignated by ',' 
                 string listSeparator = ",";
-                string[] backupPolicyElements = backupPoliciesString.Split(listSeparator);
+                string[] backupPolicyElements = backupPoliciesString.Split(new string[] { listSeparator }, StringSplitOptions.None);
 
                 int index = 0;
                 int version = Int32.Parse(backupPolicyElements[index]);
@@ -409,7 +409,7 @@ namespace BriroNo.com.renvonix.pdm
 
                     if (ver != null)
                     {
-                        string[] version_numbers = ver.Split(".");
+                        string[] version_numbers = ver.Split('.');
 
                         ret = new int[version_numbers.Length];
                         for (int cc = 0; cc < version_numbers.Length; cc++)
@@ -456,11 +456,11 @@ namespace BriroNo.com.renvonix.pdm
                 try
                 {
                     // if exception thrown will be caught below and 'ret' will stay set to null
-                    string ver = FileVersionInfo.GetVersionInfo(PDM_EXECUTABLE_PATH + "\\WelviZa.exe").FileVersion;
+                    string ver = FileVersionInfo.GetVersionInfo(Path.Combine(PDM_EXECUTABLE_PATH, "WelviZa.exe")).FileVersion;
 
                     if (ver != null)
                     {
-                        string[] version_numbers = ver.Split(".");
+                        string[] version_numbers = ver.Split('.');
 
                         ret = new int[version_numbers.Length];
                         for (int cc = 0; cc < version_numbers.Length; cc++)
@@ -653,7 +653,7 @@ namespace BriroNo.com.renvonix.pdm
         {
             // All settings getters and setters go through this one file path, so changing it moves
             // every stored setting.
-            return new FileInfo(string.Format(@"{0}\ZensaNor Server\server_manifest.json", GetDefaultSystemConfigPath()));
+            return new FileInfo(Path.Combine(GetDefaultSystemConfigPath(), ServerConstants.SERVER_MANIFEST_FOLDER, ServerConstants.SERVER_MANIFEST_FILE));
         }
 
         /// <summary>
@@ -750,7 +750,7 @@ namespace BriroNo.com.renvonix.pdm
                 var repositoryPath = serverConfig.Context.RepositoryPath;
 
                 if (!string.IsNullOrEmpty(repositoryPath))
-                    return repositoryPath.Substring(0, repositoryPath.IndexOf(@"WelviZaData\<<SAFENAME>>\")).TrimEnd('\\');
+                    return repositoryPath.Substring(0, repositoryPath.IndexOf(Path.Combine("WelviZaData", "<<SAFENAME>>") + Path.DirectorySeparatorChar)).TrimEnd(Path.DirectorySeparatorChar);
             }
             return null;
         }
@@ -885,16 +885,16 @@ namespace BriroNo.com.renvonix.pdm
 
             // update the config
             var connectionString = string.Format(@"Data Source={0}/WelviZaData/<<SAFENAME>>/DB/ZensaNorDB.db", dataPath.Replace(@"\", "/"));
-            var repositoryPath = string.Format(@"{0}\WelviZaData\<<SAFENAME>>\Root", dataPath);
+            var repositoryPath = Path.Combine(dataPath, "WelviZaData", "<<SAFENAME>>", "Root");
             config.Context.ConnectionString = connectionString;
             config.Context.RepositoryPath = repositoryPath;
 
-            var manifestFilePath = string.Format(@"{0}\WelviZaData\safe_manifest.json", dataPath);
+            var manifestFilePath = Path.Combine(dataPath, "WelviZaData", "safe_manifest.json");
             config.Context.ManifestFilePath = manifestFilePath;
 
             if (string.IsNullOrWhiteSpace(config.Logger.LogFile))
             {
-                var logPath = string.Format(@"{0}\ZensaNor Server\Logs\WebDAVlog.txt", metaDataPath);
+                var logPath = Path.Combine(metaDataPath, ServerConstants.SERVER_MANIFEST_FOLDER, "Logs", "WebDAVlog.txt");
                 config.Logger.LogFile = logPath;
             }
 

@@ -18,12 +18,15 @@ namespace Executive.Tests
     public class ExecutiveTests
     {
         private const string VERSION = "28.0.0.28089";
-        private static readonly string root = Path.Combine(Path.GetTempPath(), "executive-tests-" + Process.GetCurrentProcess().Id);
+        private static readonly string root = Path.Combine(Path.GetTempPath(), "executive-tests");
         private static readonly string program = Path.Combine(root, "Home", "Program");
 
         static ExecutiveTests()
         {
             // The test run may shadow-copy assemblies: the build output is where they came from.
+            // The layout of an earlier run is replaced.
+            if (Directory.Exists(root))
+                Directory.Delete(root, true);
             string bin = Path.GetDirectoryName(new Uri(typeof(ExecutiveStrings).Assembly.CodeBase).LocalPath);
             Directory.CreateDirectory(program);
             foreach (string file in Directory.GetFiles(bin))

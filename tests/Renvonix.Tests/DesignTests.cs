@@ -16,8 +16,9 @@ using Array = com.objectspace.jgl.Array;
 namespace Renvonix.Tests
 {
 	/// <summary>
-	/// Answers every resource lookup with its key (strings as "key|{0}" so arguments show) and
-	/// image keys with a blank bitmap, through the Localizer's resource editor hook.
+	/// Answers every resource lookup with its key (messages as "key {0}" so an argument shows,
+	/// unit and data names as the bare key) and image keys with a blank bitmap, through the
+	/// Localizer's resource editor hook.
 	/// </summary>
 	internal sealed class KeyResources : IResourceEditor
 	{
@@ -25,23 +26,25 @@ namespace Renvonix.Tests
 
 		public object getResourceObject(string resourceID)
 		{
-			return resourceID.Contains("_IMG") ? (object)new System.Drawing.Bitmap(16, 16) : resourceID + "|{0}";
+			return resourceID.Contains("_IMG") ? (object)new System.Drawing.Bitmap(16, 16) : resourceID.StartsWith("DOM_") ? resourceID : resourceID + " {0}";
 		}
 
-		public static void install()
-		{
-			if (!(Localizer.ResourceEditor is KeyResources))
-			{
-				Localizer.ResourceEditor = new KeyResources();
-			}
-		}
 	}
 
-	public class DesignTests
+	// Runs with the other process-wide tests (serially), as it swaps the Localizer's editor.
+	[Collection(ClientTests.CONTEXT)]
+	public class DesignTests : IDisposable
 	{
+		private readonly IResourceEditor previousEditor = Localizer.ResourceEditor;
+
 		public DesignTests()
 		{
-			KeyResources.install();
+			Localizer.ResourceEditor = new KeyResources();
+		}
+
+		public void Dispose()
+		{
+			Localizer.ResourceEditor = previousEditor;
 		}
 
 		private static IDoubleParameter length(double value)
@@ -124,7 +127,7 @@ namespace Renvonix.Tests
 				Assert.Equal("bad line", lines[2]);
 				Assert.StartsWith("Drill 4,2,2,1,12,", lines[3]);
 				HolePresetsManager reread = new HolePresetsManager(file, null);
-				Assert.Equal(new object[] { "Drill 4", "M6 bore" }, new List<object>((IEnumerable<object>)ToList(reread.getPresetNames())));
+				Assert.Equal(new object[] { "Drill 4", "M6 bore" }, ToList(reread.getPresetNames()));
 				Assert.Equal(118, reread.getHolePreset("Drill 4", 1.0).DefiningHole.getAngleTraitValue(Hole.AngleTrait.DrillAngle).Degrees, 6);
 			}
 			finally
@@ -159,7 +162,8 @@ namespace Renvonix.Tests
 			}
 		}
 
-		// Rule: value-defined holes convert values only; parameter slots stay empty.
+		// Rule: a preset keeps the hole's parameter values as plain values, without the boundary
+		// condition and without the traits its kind does not use.
 		[Fact]
 		public void PresetHoleKeepsValuesAndDropsUnusedTraits()
 		{
@@ -200,18 +204,20 @@ namespace Renvonix.Tests
 
 		private sealed class AngleParser : MeasurementParser
 		{
-			private readonly MeasurementFactory factory = new MeasurementFactory(new AngleDelimiterSet(DelimiterSet.STANDARD_DEGREES_STRING));
+			private readonly MeasurementFactory factory = new MeasurementFactory(new AngleDelimiterSet(DelimiterSet.RADIANS_STRING));
 			public override MeasurementFactory Factory { get { return factory; } }
 		}
 
-		// Job 2: an angle string with its unit is parsed into an AngleUV; a bad one gives null.
+		// Job 2: an angle with its unit is parsed into radians; a number alone is taken as it
+		// stands (the radians default here); a bad string gives null.
 		[Fact]
 		public void ParametricsHelperParsesAngles()
 		{
-			MeasurementFormat degrees = new MeasurementFormat(0, "", "");
-			AngleUV angle = (AngleUV)ParametricsHelper.parseAngle("90", degrees, new AngleParser());
+			MeasurementFormat format = new MeasurementFormat();
+			AngleUV angle = (AngleUV)ParametricsHelper.parseAngle("90 " + DelimiterSet.STANDARD_DEGREES_STRING, format, new AngleParser());
 			Assert.Equal(90, angle.Degrees, 6);
-			Assert.Null(ParametricsHelper.parseAngle("9x0", degrees, new AngleParser()));
+			Assert.Equal(1.5, ((AngleUV)ParametricsHelper.parseAngle("1.5", format, new AngleParser())).Radians, 6);
+			Assert.Null(ParametricsHelper.parseAngle("9x0", format, new AngleParser()));
 		}
 
 		private static IMember at(double x)
@@ -250,6 +256,30 @@ namespace Renvonix.Tests
 			Assert.True(good.canCommit());
 			Assert.False(good.HasInvalidSelection);
 			Assert.StartsWith("MSG_GEOMETRY_READY", good.StatusMessage);
+		}
+
+		// Rule: an axis-angle plane flags the selection as invalid only when the axis does not lie
+		// along the plane.
+		[Fact]
+		public void AxisAnglePlaneFlagsOnlyANonParallelAxis()
+		{
+			Mock<IRemotePlaneProducerXYZ> plane = new Mock<IRemotePlaneProducerXYZ>();
+			plane.Setup(p => p.getPlane()).Returns(PlaneXYZ.PLANE_XY);
+			Mock<IRemoteAxisProducerXYZ> along = new Mock<IRemoteAxisProducerXYZ>();
+			along.Setup(a => a.getAxis()).Returns(new AxisXYZ(new PointXYZ(0, 0, 1), VectorXYZ.UNIT_NORMAL_X));
+			Mock<IRemoteAxisProducerXYZ> across = new Mock<IRemoteAxisProducerXYZ>();
+			across.Setup(a => a.getAxis()).Returns(new AxisXYZ(new PointXYZ(0, 0, 1), VectorXYZ.UNIT_NORMAL_Z));
+
+			AxisAnglePlaneInfoHolder good = new AxisAnglePlaneInfoHolder(null, plane.Object, null, along.Object);
+			Assert.True(good.canCommit());
+			Assert.False(good.HasInvalidSelection);
+			Assert.True(good.AngleVisible);
+
+			AxisAnglePlaneInfoHolder bad = new AxisAnglePlaneInfoHolder(null, plane.Object, null, across.Object);
+			Assert.False(bad.canCommit());
+			Assert.True(bad.HasInvalidSelection);
+			Assert.StartsWith("MSG_NON_PARALLEL_AXIS", bad.StatusMessage);
+			Assert.False(new AxisAnglePlaneInfoHolder(null, plane.Object, null, null).HasInvalidSelection);
 		}
 
 		// Rule: the empty method never commits and names itself Null.
@@ -361,6 +391,17 @@ namespace Renvonix.Tests
 			Assert.Equal("CONTOUR_FLANGE_INVALID_SKETCH_ERROR", helper.getError());
 		}
 
+		// Job 5: a sketch bend's tab direction points away from the figure that adjoins the bend line.
+		[Fact]
+		public void SketchBendTabPointsAwayFromAdjoiningFigure()
+		{
+			IBlockPrimitive bend = line(1, 0, 0, 10, 0);
+			VectorXYZ up = SketchBendHelper.calculateTabDirection(new Array(new object[] { bend, line(2, 10, 0, 10, -5) }), bend, PlaneXYZ.PLANE_XY);
+			VectorXYZ down = SketchBendHelper.calculateTabDirection(new Array(new object[] { bend, line(2, 0, 5, 0, 0) }), bend, PlaneXYZ.PLANE_XY);
+			Assert.Equal(1, up.y, 6);
+			Assert.Equal(-1, down.y, 6);
+		}
+
 		// Job 6: printer settings, check descriptions and check icons.
 		[Fact]
 		public void PrinterDataDescriptionsAndIcons()
@@ -375,7 +416,7 @@ namespace Renvonix.Tests
 			Assert.False(data.CheckInterlocking);
 
 			Mock<IDesignSession> session = new Mock<IDesignSession> { DefaultValue = DefaultValue.Mock };
-			Mock.Get(session.Object.Workspace).Setup(w => w.getProperty("Distance Units")).Returns(IRenvonixUnitsConstants.MILLIMETERS);
+			Mock.Get(session.Object.Workspace).Setup(w => w.getProperty("Distance Units")).Returns(UnitOptions.MILLIMETERS);
 			PrinterInformation info = new PrinterInformation(data, session.Object);
 			Assert.Contains("2.540", info.getDescriptionFromEvaluationType(PrinterData.EvaluationTypes.WallThickness));
 			Assert.Contains("DLG_ERRORINFO_ERRORTYPE_002", info.getPrintInfomation());

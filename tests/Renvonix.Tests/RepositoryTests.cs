@@ -1,7 +1,11 @@
 using System;
 using System.IO;
+using com.objectspace.jgl;
 using com.renvonix.admin;
+using com.renvonix.drawing;
+using com.renvonix.engineering;
 using com.renvonix.executive.license;
+using com.renvonix.geometry;
 using com.renvonix.pdm;
 using com.renvonix.repository;
 using com.renvonix.utils;
@@ -109,11 +113,15 @@ namespace Renvonix.Tests
 		[Fact]
 		public void PackageWithoutManifestIsRefused()
 		{
-			FileInfo notAPackage = new FileInfo(Path.Combine(work.FullName, "plain.AD_PKG"));
-			File.WriteAllText(notAPackage.FullName, "not a zip");
+			FileInfo zip = new FileInfo(Path.Combine(work.FullName, "plain.AD_PKG"));
+			using (ICSharpCode.SharpZipLib.Zip.ZipOutputStream output = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(File.Create(zip.FullName)))
+			{
+				output.PutNextEntry(new ICSharpCode.SharpZipLib.Zip.ZipEntry("a.AD_PRT"));
+				output.WriteByte(1);
+			}
 			string rootFile;
 			SingleFileContainerHelper.RestoreErrorInfo errorInfo;
-			Assert.Equal(SFC_HELPER_RESULT.SFC_MISSING_MANIFEST_ERROR, SingleFileContainerHelper.RestoreAD_PKG(notAPackage, work.CreateSubdirectory("r"), true, out rootFile, out errorInfo));
+			Assert.Equal(SFC_HELPER_RESULT.SFC_MISSING_MANIFEST_ERROR, SingleFileContainerHelper.RestoreAD_PKG(zip, work.CreateSubdirectory("r"), true, out rootFile, out errorInfo));
 		}
 
 		// Job 5: PDM path rules, value-type names and the index JSON.
@@ -174,6 +182,36 @@ namespace Renvonix.Tests
 			Assert.Equal(2, back.getValue("secureObjectType"));
 			Assert.Null(back.getValue("snapshot"));
 			Assert.Equal(true, ((Profile)back.getValue("custom")).getValue("checked"));
+		}
+
+		// Job 6: drawing annotations build their text objects; cosmetic threads build their lines.
+		[Fact]
+		public void CalloutBuildsItsTexts()
+		{
+			CalloutAnnotation callout = new CalloutAnnotation(new AnnotationOptions(), new EntityHeaderProperties(0, null));
+			callout.ItemNumber = "12";
+			Assert.Equal(1, callout.TextObjects.size());
+			callout.Style = CalloutAnnotation.SPLIT_STYLE;
+			callout.CustomText = "A";
+			Sequence texts = callout.TextObjects;
+			Assert.Equal(2, texts.size());
+			Assert.Equal("12", ((Text)texts.at(0)).String);
+			Assert.Equal("A", ((Text)texts.at(1)).String);
+			Assert.True(((Text)texts.at(0)).AnchorPoint.v > ((Text)texts.at(1)).AnchorPoint.v);
+		}
+
+		[Fact]
+		public void ThreadFiguresBuild()
+		{
+			LineUV axis = new LineUV(new PointUV(0, 0), new PointUV(10, 0));
+			ThreadFigureAxialUV axial = (ThreadFigureAxialUV)ThreadFigureUV.createThreadFigureUV(axis, true, 8, 10, -1, 0, false, null, null);
+			Assert.Equal(4, axial.Figures.size());
+			Assert.Equal(4, Math.Abs(axial.getConstituentLine(0).Start.v), 9);
+			Assert.Equal(11, ((LineUV)axial.Figures.at(2)).End.u, 9);
+
+			ThreadFigureEndUV end = (ThreadFigureEndUV)ThreadFigureUV.createThreadFigureUV(axis, false, 8, 10, -1, 0, true, null, null);
+			Assert.Equal(10, end.getConstituentLine(2).getLength(), 9);
+			Assert.Null(end.getConstituentLine(0));
 		}
 
 		// Job 7: rights tables are retired; licence flags come only from a key.

@@ -783,7 +783,7 @@ namespace com.renvonix.utils{
 			sbyte[] bytes = new sbyte[readShort()];
 			System.Array.Copy(buffer, next, bytes, 0, bytes.Length);
 			next += bytes.Length;
-			return System.Text.Encoding.GetEncoding("UTF8").GetString(SupportClass.ToByteArray(bytes));
+			return System.Text.Encoding.UTF8.GetString(SupportClass.ToByteArray(bytes));
 		}
 		
 		private void  serializeItem(AuditItem item)
@@ -838,9 +838,9 @@ namespace com.renvonix.utils{
 		
 		private void  writeString(System.String str)
 		{
-			sbyte[] bytes = SupportClass.ToSByteArray(System.Text.Encoding.GetEncoding("UTF8").GetBytes(str));
+			sbyte[] bytes = SupportClass.ToSByteArray(System.Text.Encoding.UTF8.GetBytes(str));
 			writeShort(bytes.Length);
-			System.Array.Copy(bytes, 0, buffer, next, bytes.Length);
+			System.Buffer.BlockCopy(bytes, 0, buffer, next, bytes.Length);
 			next += bytes.Length;
 		}
 	}

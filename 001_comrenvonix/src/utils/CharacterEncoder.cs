@@ -55,9 +55,10 @@ namespace com.renvonix.utils
             // Each encoded byte becomes one char in the range 0 to 255, so the result holds the
             // raw code-page bytes, not readable text. In 1252, "é" comes back as the single char
             // 0xE9; in 932 a kanji comes back as two chars.
-            StreamWriter writer = new StreamWriter(stream, System.Text.Encoding.GetEncoding(codepage));
-            writer.Write(unicodeText);
-            writer.Flush();
+            // The bytes are written without the encoding's preamble (a StreamWriter would put a
+            // byte order mark first for UTF-8 and UTF-16 code pages).
+            byte[] encoded = System.Text.Encoding.GetEncoding(codepage).GetBytes(unicodeText);
+            stream.Write(encoded, 0, encoded.Length);
 
             return stream.Buffer;
         }

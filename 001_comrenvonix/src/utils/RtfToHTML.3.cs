@@ -104,6 +104,7 @@ namespace com.renvonix.utils
 			symbolTable.add ("revtim",new SymbolProcessor (skip));
 			symbolTable.add ("rxe",new SymbolProcessor (skip));
 			symbolTable.add ("stylesheet",new SymbolProcessor (skip));
+			symbolTable.add ("*",new SymbolProcessor (splat));
 			symbolTable.add ("subject",new SymbolProcessor (skip));
 			symbolTable.add ("tc",new SymbolProcessor (skip));
 			symbolTable.add ("title",new SymbolProcessor (skip));

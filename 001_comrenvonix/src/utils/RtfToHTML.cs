@@ -761,7 +761,7 @@ namespace com.renvonix.utils
 			// is written out as the entity.
 			int ucLength = windows.Kernel32.MultiByteToWideChar (codepage, 0, bytes, -1, null, 0);
 			if (ucLength > 0) {
-				byte [] buf = new byte[ucLength];
+				byte [] buf = new byte[ucLength * 2];
 				windows.Kernel32.MultiByteToWideChar (codepage, 0, bytes, -1, buf, ucLength);
 				if (tempFontName == null)
 					renderString ("&#" + buf[0] + ";");
@@ -886,8 +886,34 @@ namespace com.renvonix.utils
 		{
 		}
 
+		/// <summary>
+		/// After \* (an ignorable destination such as {\*\generator ...}): when the destination's
+		/// keyword has no processor, the rest of the group is skipped up to its closing brace, which
+		/// is left to end the group as usual. Readers that do not know a starred destination must not
+		/// show its text.
+		/// </summary>
 		private void splat(long param, bool useParam)
 		{
+			int scan = position;
+			if (scan + 1 >= bufferLength || buffer[scan] != '\\' || !Char.IsLetter(buffer[scan + 1]))
+				return;
+			int start = ++scan;
+			while (scan < bufferLength && Char.IsLetter(buffer[scan]))
+				scan++;
+			if (symbolTable.get(buffer.Substring(start, scan - start)) != null)
+				return;
+			int depth = 0;
+			while (position < bufferLength)
+			{
+				char ch = buffer[position];
+				if (ch == '\\')
+					position++;
+				else if (ch == '{')
+					depth++;
+				else if (ch == '}' && depth-- == 0)
+					return;
+				position++;
+			}
 		}
 
 		private void tab(long param, bool useParam)
@@ -1024,6 +1050,9 @@ namespace com.renvonix.utils
 				rtfEdit.Size				= new System.Drawing.Size(278, 138); 
 				rtfEdit.Font                = new System.Drawing.Font(new System.Drawing.FontFamily ("Arial"), 18);
 				rtfEdit.Rtf                 = buffer.ToString();
+				// Mono's RichTextBox raises no TextChanged when Rtf is set; an empty append raises it
+				// there, and does nothing where setting Rtf already raised it.
+				rtfEdit.AppendText("");
 				Form f						= new RtfToHTMLForm(rtfEdit, outputPanel);
 				f.Size						= new System.Drawing.Size(300, 300); 
 				f.Text                      = "Rtf to HTML Parser";

@@ -1185,7 +1185,7 @@ namespace com.renvonix.utils
 
 		private void  star(long param, bool useParam)
 		{
-			; 
+			splat(param, useParam);
 		}
 
 		private void  leadingCharacters(long param, bool useParam)
@@ -1512,9 +1512,34 @@ namespace com.renvonix.utils
 			; 
 		}
 
-		private void  splat(long param, bool useParam)
+		/// <summary>
+		/// After \* (an ignorable destination such as {\*\generator ...}): when the destination's
+		/// keyword has no processor, the rest of the group is skipped up to its closing brace, which
+		/// is left to end the group as usual. Readers that do not know a starred destination must not
+		/// show its text.
+		/// </summary>
+		private void splat(long param, bool useParam)
 		{
-			; 
+			int scan = position;
+			if (scan + 1 >= bufferLength || buffer[scan] != '\\' || !Char.IsLetter(buffer[scan + 1]))
+				return;
+			int start = ++scan;
+			while (scan < bufferLength && Char.IsLetter(buffer[scan]))
+				scan++;
+			if (symbolTable.get(buffer.Substring(start, scan - start)) != null)
+				return;
+			int depth = 0;
+			while (position < bufferLength)
+			{
+				char ch = buffer[position];
+				if (ch == '\\')
+					position++;
+				else if (ch == '{')
+					depth++;
+				else if (ch == '}' && depth-- == 0)
+					return;
+				position++;
+			}
 		}
 
 		private void  tab(long param, bool useParam)
@@ -1606,8 +1631,8 @@ namespace com.renvonix.utils
 
 		private void  buildSymbolTable()
 		{
-			// Registered twice, under "*" here and as splat below; the later add decides which
-			// handler is used.
+			// Registered twice, under "*" here and as splat below; HashMap.add keeps the first
+			// entry, so star handles it (and hands over to splat).
 			symbolTable.add("*", new SymbolProcessor(star));
 			symbolTable.add("fchars", new SymbolProcessor(charactersList));
 			symbolTable.add("lchars", new SymbolProcessor(leadingCharacters));
@@ -1781,6 +1806,9 @@ namespace com.renvonix.utils
 				richEdit.Font = new Font(new FontFamily("Arial"), 18.0F);
 
 				richEdit.Rtf = sb.ToString();
+				// Mono's RichTextBox raises no TextChanged when Rtf is set; an empty append raises it
+				// there, and does nothing where setting Rtf already raised it.
+				richEdit.AppendText("");
 
 				System.Windows.Forms.Form form = new RtfToMetafileForm(richEdit, outputPanel);
 				form.Size = new Size(300, 300);

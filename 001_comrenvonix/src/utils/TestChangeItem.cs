@@ -28,11 +28,11 @@ namespace com.renvonix.utils
 		}
 
 		/// <summary>
-		/// Always allows unapply and prints canU(value) whenever it is asked.
+		/// Always allows unapply; it prints nothing, so the output holds only the a() and u() steps
+		/// that the "want" lines of TestChanges list.
 		/// </summary>
 		protected override bool implementCanExecuteUnapply()
 		{
-			Console.Write("canU("+value+") ");
 			return true;
 		}
  	}

@@ -127,7 +127,7 @@ namespace com.renvonix.design
             }
         }
         /// <summary>
-        /// This returns true only when both are selected, parallel, and the angle is valid.
+        /// True once both are selected and they are not parallel or the angle is invalid.
         /// </summary>
         public override bool HasInvalidSelection
         {
@@ -139,13 +139,13 @@ namespace com.renvonix.design
                 }
                 if (!IsGeometryParallel)
                 {
-                    return false;
+                    return true;
                 }
                 if (!IsAngleValid)
                 {//Check valid angle
-                    return false;
+                    return true;
                 }
-                return true;
+                return false;
             }
         }
         public override String StatusMessage

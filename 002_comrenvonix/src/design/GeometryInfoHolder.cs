@@ -86,10 +86,6 @@ namespace com.renvonix.design
 		/// </summary>
 		protected PlaneXYZ makePlane(IRemote remote)
 		{
-			if (remote is IRemotePlaneProducerXYZ)
-			{
-				return ((IRemotePlaneProducerXYZ)remote).getPlane();
-			}
 			if (remote is IPlaneProducerXYZ)
 			{
 				return ((IPlaneProducerXYZ)remote).getPlane();
@@ -103,10 +99,6 @@ namespace com.renvonix.design
 		/// </summary>
 		protected AxisXYZ makeAxis(IRemote remote)
 		{
-			if (remote is IRemoteAxisProducerXYZ)
-			{
-				return ((IRemoteAxisProducerXYZ)remote).getAxis();
-			}
 			if (remote is IAxisProducerXYZ)
 			{
 				return ((IAxisProducerXYZ)remote).getAxis();
@@ -119,10 +111,6 @@ namespace com.renvonix.design
 		/// </summary>
 		protected PointXYZ makePoint(IRemote remote)
 		{
-			if (remote is IRemotePointProducerXYZ)
-			{
-				return ((IRemotePointProducerXYZ)remote).getPoint();
-			}
 			if (remote is IPointProducerXYZ)
 			{
 				return ((IPointProducerXYZ)remote).getPoint();

@@ -98,6 +98,23 @@ namespace com.renvonix.engineering
 		}
 
 		/// <summary>
+		/// Anchors the annotation at a fixed point (held in a PointHolderXYZ).
+		/// </summary>
+		public virtual void setAnchorPoint(com.renvonix.geometry.PointXYZ anchorPoint)
+		{
+			setAnchorPoint(new com.renvonix.geometry.PointHolderXYZ(anchorPoint));
+		}
+
+		/// <summary>
+		/// The drafting component (drawing view, sheet ...) whose holder owns this annotation, or
+		/// null while the annotation is not held.
+		/// </summary>
+		public virtual com.renvonix.drawing.IDraftingComponent getOwningDraftingComponent()
+		{
+			return annotationHolder == null ? null : annotationHolder.Owner;
+		}
+
+		/// <summary>
 		/// Sets the anchor point as seen from the given holder; by default the holder is not used.
 		/// </summary>
 		public virtual void setAnchorPoint(IPointProducerXYZ anchorPoint, IAnnotationHolder holder)

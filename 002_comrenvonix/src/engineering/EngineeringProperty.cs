@@ -8,17 +8,17 @@ namespace com.renvonix.engineering
 	public class EngineeringProperty : System.ICloneable
 	{
 		/// <summary>
-		/// PropertyType bits. A core property is one of the system properties (name, number ...);
-		/// a mandatory property is core as well. Computed properties are worked out from the model
-		/// (mass, volume ...). Custom properties are either defined in the vault
+		/// PropertyType values, the TYPE_* bits of IEngineeringProperties: optional (ordinary),
+		/// core (system properties such as name and number, which are mandatory) and computed
+		/// (mass, volume ...) properties; custom properties defined in the vault
 		/// (RENVONIX_PROPERTY_TYPE) or by the user outside the vault (CUSTOM_USER_PROPERTY_TYPE).
 		/// </summary>
-		public const int PROPERTY_OPTIONAL = 0;
-		public const int PROPERTY_CORE = 1;
-		public const int PROPERTY_COMPUTED = 2;
-		public const int PROPERTY_MANDATORY = 4 | PROPERTY_CORE;
-		public const int CUSTOM_USER_PROPERTY_TYPE = 32;
-		public const int RENVONIX_PROPERTY_TYPE = 128;
+		public const int PROPERTY_OPTIONAL = IEngineeringProperties.TYPE_ORDINARY;
+		public const int PROPERTY_CORE = IEngineeringProperties.TYPE_CORE;
+		public const int PROPERTY_MANDATORY = IEngineeringProperties.TYPE_CORE;
+		public const int PROPERTY_COMPUTED = IEngineeringProperties.TYPE_COMPUTED;
+		public const int RENVONIX_PROPERTY_TYPE = IEngineeringProperties.TYPE_CUSTOM_VAULT;
+		public const int CUSTOM_USER_PROPERTY_TYPE = IEngineeringProperties.TYPE_CUSTOM_NON_VAULT;
 
 		/// <summary>
 		/// Separates id, data type and display name in a custom property key: "id~type~name".

@@ -12,7 +12,7 @@ namespace com.renvonix.repository
         public RepositoryMRUHelper(User user) : base(user) {}
 
 
-        protected internal override bool compare(String thisName, String thatName)
+        protected override bool compare(String thisName, String thatName)
         {
             if (thisName == null || thatName == null)
                 return false;

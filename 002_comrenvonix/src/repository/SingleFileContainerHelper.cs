@@ -440,7 +440,8 @@ namespace com.renvonix.repository
         private static Boolean IsWithinFolder(String baseFolder, String relativeName)
         {
             String basePath = Path.GetFullPath (baseFolder);
-            if (!basePath.EndsWith ("\\"))
+            // GetFullPath may end the path with the platform's own separator ('/' off Windows).
+            if (!basePath.EndsWith ("\\") && !basePath.EndsWith (Path.DirectorySeparatorChar.ToString ()))
             {
                 // The trailing separator stops a sibling folder from passing the prefix test. For
                 // example, "C:\R2\x" does not start with "C:\R\".
@@ -491,6 +492,9 @@ namespace com.renvonix.repository
                     // Every entry gets the packing time, not the file's own time. The ticks
                     // therefore act as a stamp for the archive, not as file metadata.
                     entry.DateTime = DateTime.Now;
+                    // SharpZipLib 1.4 keeps the full DateTime; this reduces it to the DOS time the
+                    // entry header stores and that a reader of the archive gets back.
+                    entry.DosTime = entry.DosTime;
                     // The time is read back from the entry rather than kept as DateTime.Now. Zip
                     // stores times in DOS format with two-second resolution, and verification
                     // compares ticks exactly against what the entry reports.

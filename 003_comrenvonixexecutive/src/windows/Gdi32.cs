@@ -5,7 +5,7 @@ namespace com.renvonix.utils.windows
 {
 	/// <summary>
 	/// gdi32 functions the program calls. They call gdi32 on Windows; elsewhere (no GDI device
-	/// contexts) they answer plainly, and GetDeviceCaps answers from the screen.
+	/// contexts) they answer plainly, and GetDeviceCaps answers from the screen (1024 x 768 when there is none).
 	/// </summary>
 	public class Gdi32
 	{
@@ -39,7 +39,15 @@ namespace com.renvonix.utils.windows
 		{
 			if (IsWindows)
 				return NativeMethods.GetDeviceCaps(hdc, nIndex);
-			System.Drawing.Rectangle screen = System.Windows.Forms.SystemInformation.VirtualScreen;
+			System.Drawing.Rectangle screen;
+			try
+			{
+				screen = System.Windows.Forms.SystemInformation.VirtualScreen;
+			}
+			catch (Exception)
+			{
+				screen = new System.Drawing.Rectangle(0, 0, 1024, 768);
+			}
 			switch (nIndex)
 			{
 				case 4: return screen.Width * 254 / 960;

@@ -1,0 +1,174 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using com.objectspace.jgl;
+using com.renvonix.crypt;
+using com.renvonix.utils;
+using Xunit;
+
+namespace Core.Tests
+{
+    /// <summary>
+    /// The console jobs of com.renvonix.utils (Profile, the self-tests, Base64) run through their
+    /// Main methods, and the text, crypto and CSV helpers as their callers use them.
+    /// </summary>
+    public class UtilsTests
+    {
+        public UtilsTests()
+        {
+            CoreTestEnvironment.Ensure();
+        }
+
+        private static string runMain(string className, string input, params string[] args)
+        {
+            Type type = typeof(Profile).Assembly.GetType("com.renvonix.utils." + className, true);
+            return CoreTestEnvironment.Capture(() => type.GetMethod("Main").Invoke(null, new object[] { args }), input);
+        }
+
+        [Fact]
+        public void ProfileDumpsWhatItsSaveWrote()
+        {
+            string file = Path.Combine(CoreTestEnvironment.Root, "dump.prf");
+            Profile profile = new Profile();
+            profile.setValue("General\\Name", "Anna");
+            profile.setValue("General\\Count", 5);
+            FileHelper.writeObjectToFile(profile, file);
+
+            string output = runMain("Profile", "", file);
+
+            Assert.Contains("key = General, Profile", output);
+            Assert.Contains("key = Name, value = (\"Anna\"", output);
+            Assert.Contains("key = Count, value = (5", output);
+        }
+
+        [Fact]
+        public void ProfileOfAMissingFilePrintsTheException()
+        {
+            string output = runMain("Profile", "", Path.Combine(CoreTestEnvironment.Root, "none.prf"));
+            Assert.Contains("FileNotFoundException", output);
+        }
+
+        [Fact]
+        public void TestChangesGetsWhatItWants()
+        {
+            string output = runMain("TestChanges", "\n");
+            MatchCollection pairs = Regex.Matches(output, @"^want: (.*)\r?\nget: (.*)$", RegexOptions.Multiline);
+            Assert.Equal(4, pairs.Count);
+            foreach (Match pair in pairs)
+                Assert.Equal(pair.Groups[1].Value.Trim(), pair.Groups[2].Value.Replace("...", "").Trim());
+        }
+
+        [Fact]
+        public void TestSelectionGetsWhatItWants()
+        {
+            string output = runMain("TestSelection", "\n").Replace("\r", "");
+            string[] blocks = output.Split(new[] { "want\n" }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(8, blocks.Length);
+            foreach (string block in blocks)
+            {
+                string[] wantAndGet = block.Split(new[] { "get\n" }, StringSplitOptions.None);
+                Assert.Equal(wantAndGet[0], wantAndGet[1].Replace("...\n", ""));
+            }
+        }
+
+        [Fact]
+        public void IntMatrixSelfTestRunsThrough()
+        {
+            TextWriter oldError = Console.Error;
+            StringWriter error = new StringWriter();
+            Console.SetError(error);
+            try
+            {
+                Assert.Contains("remove test...", runMain("IntMatrix", ""));
+            }
+            finally
+            {
+                Console.SetError(oldError);
+            }
+            Assert.Equal("", error.ToString());
+        }
+
+        [Fact]
+        public void Base64ReportsSuccessForARoundTrip()
+        {
+            Assert.Equal("SUCCESS: Man TWFu Man", runMain("Base64", "", "Man").Trim());
+        }
+
+        [Fact]
+        public void Base64ReportsFailureWhenTheRoundTripBreaks()
+        {
+            // A lone surrogate has no UTF-8 form, so it does not come back.
+            Assert.StartsWith("FAILURE: ", runMain("Base64", "", "\uD800"));
+        }
+
+        [Fact]
+        public void CryptoUnwrapsWithTheKeyItWrappedWith()
+        {
+            SymmetricalCrypto crypto = new SymmetricalCrypto();
+            CryptoKey key = new CryptoKey("SHA", "RC2", Enumerable.Range(1, 16).Select(i => (sbyte) i).ToArray());
+            sbyte[] message = SupportClass.ToSByteArray(Encoding.UTF8.GetBytes("session key"));
+
+            sbyte[] wrapped = crypto.wrap(message, key);
+
+            Assert.Equal(0, wrapped.Length % 8);
+            Assert.Equal("session key", Encoding.UTF8.GetString(SupportClass.ToByteArray(crypto.unwrap(wrapped, key))));
+        }
+
+        [Fact]
+        public void CryptoUnwrapWithAnotherKeyFails()
+        {
+            SymmetricalCrypto crypto = new SymmetricalCrypto();
+            CryptoKey key = new CryptoKey("SHA", "RC2", Enumerable.Range(1, 16).Select(i => (sbyte) i).ToArray());
+            CryptoKey other = new CryptoKey("SHA", "RC2", Enumerable.Range(2, 16).Select(i => (sbyte) i).ToArray());
+            sbyte[] wrapped = crypto.wrap(SupportClass.ToSByteArray(Encoding.UTF8.GetBytes("session key")), key);
+
+            Assert.Throws<CryptoException>(() => crypto.unwrap(wrapped, other));
+        }
+
+        [Fact]
+        public void CsvParserReadsQuotedFieldsAndRows()
+        {
+            CSVParser parser = new CSVParser(new MemoryStream(Encoding.ASCII.GetBytes("a,\"b,c\",\"d\"\"e\"\n1,,3\r\n")));
+            Sequence rows = parser.parse();
+
+            Assert.Equal(2, rows.size());
+            Assert.Equal(new object[] { "a", "b,c", "d\"e" }, ((Sequence) rows.at(0)).Cast<object>().ToArray());
+            Assert.Equal(new object[] { "1", "", "3" }, ((Sequence) rows.at(1)).Cast<object>().ToArray());
+        }
+
+        [Fact]
+        public void StringUtilAndTimeFormatterGiveTheExpectedText()
+        {
+            Assert.Equal("a+b+c", StringUtil.replace("a-b-c", "-", "+"));
+            Assert.Equal("adef", StringUtil.remove("abcdef", 1, 3));
+            Assert.Equal(2, StringUtil.substringCount("ab", "abxab"));
+            Assert.Equal("2020-03-04 05:06", TimeFormatter.formatDate(new DateTime(2020, 3, 4, 5, 6, 7), "yyyy-MM-dd HH:mm"));
+        }
+
+        [Fact]
+        public void RichTextComesBackAsItsPlainText()
+        {
+            FontDescription font = new FontDescription("Arial", 12f, (int) GraphicsUnit.Point, false, FontDescription.BOLD, false, false, false, 1, 0);
+            string rtf = RichTextHelper.simpleMakeRichText("Hello there", RichTextHelper.CONTROL_CENTER_ALIGNED, font);
+
+            Assert.Contains(@"\fcharset0 Arial;", rtf);
+            Assert.Equal((int) System.Windows.Forms.HorizontalAlignment.Center, RichTextHelper.getHorizontalAlignment(rtf));
+            Assert.Equal("Hello there", RichTextHelper.getTextFromRTF(rtf));
+            Assert.Equal("Hello World\r\nSecond line", RtfToPlainText.decode(@"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}{\*\generator Some Writer;}\f0\fs20 Hello \b World\b0\par Second line}"));
+        }
+
+        [Fact]
+        public void CharacterEncoderRoundTripsThroughACodePage()
+        {
+            string mbcs = CharacterEncoder.getMBCSString("caf\u00e9", 1252);
+
+            Assert.Equal("caf\u00e9", mbcs);
+            Assert.Equal("\u00c3\u00a9", CharacterEncoder.getMBCSString("\u00e9", 65001));
+            Assert.Equal("caf\u00e9", CharacterEncoder.getUnicodeString(mbcs, 1252));
+            Assert.Equal("x\u00e9y", CharacterEncoder.processUnicodeCharacters("x\\U+00E9y"));
+        }
+    }
+}

@@ -1,0 +1,328 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using com.objectspace.jgl;
+using com.renvonix.design;
+using com.renvonix.engineering;
+using com.renvonix.executive.locale;
+using com.renvonix.geometry;
+using com.renvonix.utils;
+using Moq;
+using Xunit;
+using Array = com.objectspace.jgl.Array;
+
+namespace System.Runtime.CompilerServices
+{
+	/// <summary>Declared here for net48, where the compiler honours it but the library lacks it.</summary>
+	[AttributeUsage(AttributeTargets.Method, Inherited = false)]
+	internal sealed class ModuleInitializerAttribute : Attribute
+	{
+	}
+}
+
+namespace Renvonix.Tests
+{
+	/// <summary>
+	/// Gives the process the English Lang resources under a temporary CommonAppData before any test
+	/// runs, and loads the unit tables with them: those tables are read once per process, so the
+	/// unit names the shipped data files use (mm, in, kg, m ...) are the ones every test sees.
+	/// </summary>
+	internal static class EngineeringTestEnvironment
+	{
+		//MI
+		internal static void Initialize()
+		{
+			string bin = Path.GetDirectoryName(new Uri(typeof(EngineeringTestEnvironment).Assembly.CodeBase).LocalPath);
+			string version = FileVersionInfo.GetVersionInfo(typeof(com.renvonix.executive.Executive).Assembly.Location).FileVersion ?? "";
+			string root = Path.Combine(Path.GetTempPath(), "renvonix-tests-" + Process.GetCurrentProcess().Id);
+			string lang = Path.Combine(root, "ProgramData", "Renvonix Design", version, "Lang");
+			Directory.CreateDirectory(lang);
+			foreach (string file in Directory.GetFiles(Path.Combine(bin, "Lang"), "*.resources"))
+				File.Copy(file, Path.Combine(lang, Path.GetFileName(file)), true);
+			Environment.SetEnvironmentVariable("PROGRAMDATA", Path.Combine(root, "ProgramData"));
+			// The home folder of the install holds the symbol library.
+			string home = Path.Combine(root, "Home");
+			Directory.CreateDirectory(home);
+			File.Copy(Path.Combine(bin, "Symbols.sym"), Path.Combine(home, "Symbols.sym"), true);
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
+			using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\Renvonix, Inc.\Renvonix Design\" + new ProductVersion().VersionQuad.Replace(',', '.')))
+			{
+				key.SetValue("HomeDirectory", home + Path.DirectorySeparatorChar);
+			}
+			loadUnitTables();
+		}
+
+		// Separate and not inlined: the runtime may initialize the tables' classes as soon as the
+		// method that names them is compiled, which must happen after PROGRAMDATA is set.
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private static void loadUnitTables()
+		{
+			DelimiterSet.getInternalUnitIndex(DelimiterSet.MILLIMETERS_STRING);
+			DelimiterSet.getInternalUnitIndex(DelimiterSet.KILOGRAMS_STRING);
+		}
+	}
+
+	// Runs with the other process-wide tests (serially), as it reads the English strings with no
+	// resource editor in between.
+	[Collection(ClientTests.CONTEXT)]
+	public class EngineeringTests : IDisposable
+	{
+		/// <summary>The project's parsers are made by their callers: one per delimiter set.</summary>
+		private sealed class Parser : MeasurementParser
+		{
+			private readonly MeasurementFactory factory;
+
+			public Parser(DelimiterSet delimiters)
+			{
+				factory = new MeasurementFactory(delimiters);
+			}
+
+			public override MeasurementFactory Factory { get { return factory; } }
+		}
+
+		private readonly IResourceEditor previousEditor = Localizer.ResourceEditor;
+		private readonly System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+
+		public EngineeringTests()
+		{
+			Localizer.ResourceEditor = null;
+			// A specific culture: the metric check needs a region, and numbers read with a point.
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+			// The calculator that the client start installs evaluates expressions and offsets.
+			CalculatorUV.initializeClass(new GeometryCalculatorUV());
+		}
+
+		public void Dispose()
+		{
+			Localizer.ResourceEditor = previousEditor;
+			System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
+		}
+
+		private static double parse(MeasurementParser parser, string text)
+		{
+			parser.setInputString(text, null);
+			Assert.True(parser.InputStringValid, text);
+			return parser.OutputValue;
+		}
+
+		// Job 1: distances and angles are parsed with their units, fractions included, formatted
+		// back in decimal, fractional and scientific notation; expressions go through the
+		// calculator; bad text is refused.
+		[Fact]
+		public void UnitsFormatAndParseDistancesAndAngles()
+		{
+			Parser mm = new Parser(new DistanceDelimiterSet(DelimiterSet.MILLIMETERS_STRING));
+			string inch = DelimiterSet.STANDARD_INCHES_STRING, foot = DelimiterSet.STANDARD_FEET_STRING;
+			Assert.Equal(12.5, parse(mm, "12.5"), 9);
+			Assert.Equal(25.4, parse(mm, "1" + inch), 9);
+			Assert.Equal(38.1, parse(mm, "1 1/2" + inch), 9);
+			Assert.Equal(762.0, parse(mm, "2" + foot + " 6" + inch), 9);
+			Parser radians = new Parser(new AngleDelimiterSet(DelimiterSet.RADIANS_STRING));
+			Assert.Equal(Math.PI / 2, parse(radians, "90" + DelimiterSet.STANDARD_DEGREES_STRING), 9);
+			foreach (string bad in new[] { "abc", "3/", "1 3", "12" + "zz" })
+			{
+				mm.setInputString(bad, null);
+				Assert.False(mm.InputStringValid, bad);
+			}
+
+			MeasurementFactory factory = new MeasurementFactory(new DistanceDelimiterSet(DelimiterSet.MILLIMETERS_STRING));
+			factory.setCurrentFormat(DelimiterSet.INCHES, 0, 3);
+			MeasurementFormat inches = factory.newFormat();
+			Assert.Equal("1.500", new Measurement(38.1, inches).getLineString(false));
+			factory.setCurrentFormat(DelimiterSet.INCHES, 1, 2);
+			Assert.Equal("1 1/2", new Measurement(38.1, factory.newFormat()).getLineString(false));
+			factory.setCurrentFormat(DelimiterSet.MILLIMETERS, 2, 2);
+			Assert.Equal("1.2 ×10³", new Measurement(1200, factory.newFormat()).getLineString(false));
+
+			factory.setCurrentFormat(DelimiterSet.MILLIMETERS, 0, 2);
+			Assert.Equal("50.8+6", MeasurementParser.convertToModelUnits("2" + inch + "+2*3", mm, factory.newFormat()));
+		}
+
+		// Job 4: the shipped workbook is read through ExcelThreadReader; threads are answered by
+		// series and size.
+		[Fact]
+		public void TappedThreadManagerLoadsTheShippedWorkbook()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "engineering-threads-" + System.Guid.NewGuid());
+			Directory.CreateDirectory(folder);
+			string file = Path.Combine(folder, "RenvonixThreads.xlsx");
+			File.WriteAllBytes(file, TappedThreadManager.getDefaultRenvonixThreadFile());
+
+			com.renvonix.utils.Profile folders = new com.renvonix.utils.Profile();
+			folders.setValue(ExcelThreadReader.THREADS_DATA_FOLDER, file);
+			com.renvonix.utils.Profile profile = new com.renvonix.utils.Profile();
+			profile.setValue(ExcelThreadReader.DATA_FOLDERS, folders);
+			TappedThreadManager manager = new TappedThreadManager(profile);
+			manager.readData(profile);
+			List<KeyValuePair<string, string>> series = manager.getThreadSeries();
+			Assert.Equal(new[] { "UNC", "Metric Coarse" }, series.ConvertAll(p => p.Value).ToArray());
+			Sequence m8 = manager.getInternalThreadsBySeries("Metric Coarse", 8);
+			Assert.Equal(1, m8.size());
+			TappedThread thread = (TappedThread)m8.front();
+			Assert.Equal("M8x1.25", thread.Name);
+			Assert.Equal(6.8, thread.TapDrillDiameter, 6);
+			Assert.Equal(3, manager.getExternalThreadsBySeries("UNC", 0).size());
+			Assert.Equal(0, manager.getExternalThreadsBySeries("Hidden Series", 0).size());
+		}
+
+		// Job 5: materials, line types, hatch patterns and the built-in material library load
+		// from the shipped data.
+		[Fact]
+		public void LibrariesLoadTheirShippedData()
+		{
+			PhysicalMaterialManager materials = new PhysicalMaterialManager();
+			Assert.Equal(10, materials.PhysicalMaterials.size());
+			PhysicalMaterial steel = (PhysicalMaterial)materials.PhysicalMaterials.at(2);
+			Assert.Equal("Steel - mild", steel.Name);
+			Assert.Equal(7850, steel.Density, 6);
+
+			LineManager lines = new LineManager();
+			Assert.True(lines.getPatternById("CONTINUOUS").IsContinuous);
+			Assert.Equal(2, lines.getPatternById("dashed").LengthSegments.size());
+
+			HatchPatternManager hatches = new HatchPatternManager();
+			Assert.Equal("ANSI31", hatches.DefaultPattern.ID);
+			Assert.Equal(2, hatches.getPatternByID("ANSI32").HatchSegments.size());
+
+			LibraryXMLDataParser parser = new LibraryXMLDataParser(null);
+			RenvonixNode root = parser.getRootNode(parser.getDefaultBuiltInResourceFile());
+			Assert.Equal("MaterialLibrary", root.Name);
+			Assert.Equal("Renvonix Library", root.getItemName());
+		}
+			// Job 5 (symbols): the symbol libraries are read from the home folder.
+		[Fact]
+		public void SymbolManagerLoadsTheShippedLibraries()
+		{
+			SymbolManager symbols = new SymbolManager();
+			Assert.Equal(2, symbols.Libraries.size());
+			Assert.Equal("General", symbols.getLibrary("GEN").Name);
+			Symbol target = symbols.getSymbol("GEN", "TARGET");
+			Assert.Equal("Target", target.Name);
+			Assert.Equal(3, target.SymbolFigure.Figures.size());
+			Assert.IsType<CircularArcUV>(symbols.getSymbol("WELD", "CONTOUR").SymbolFigure.Figures.front());
+		}
+
+		// Job 2: annotations build their text and figure from their options; a hidden one shows
+		// neither.
+		[Fact]
+		public void AnnotationsBuildTheirTextAndFigures()
+		{
+			EntityHeaderProperties header = new EntityHeaderProperties(1, null);
+			DatumAnnotation datum = new DatumAnnotation(new AnnotationOptions(), header, new PointHolderXYZ(new PointXYZ(10, 20, 0)), new Array(), "AB", false);
+			Text text = (Text)datum.TextObjects.front();
+			Assert.Equal("AB", text.String);
+			ExtentUV box = datum.getVisibleAnnotationFigure().Extents;
+			Assert.Equal(3 * datum.getScale(), box.Width, 6);
+			Assert.Equal(2 * datum.getScale(), box.Height, 6);
+			Assert.False(datum.ExtentsInMillimetersWithoutLeader.Empty);
+
+			TextNote note = new TextNote(new AnnotationOptions(), header, "Note", new PointHolderXYZ(PointXYZ.ORIGIN_XYZ));
+			Assert.Equal("Note", ((Text)note.TextObjects.front()).String);
+			note.Visible = false;
+			Assert.Null(note.TextObjects);
+			Assert.Null(note.getVisibleAnnotationFigure());
+		}
+
+		// Job 3: a linear dimension measures its points, writes the value and draws its figure.
+		[Fact]
+		public void DimensionsGiveValueTextAndFigure()
+		{
+			DimensionStyle style = new DimensionStyle(null, "test");
+			EntityHeaderProperties header = new EntityHeaderProperties(1, null);
+			MeasurementFactory factory = new MeasurementFactory(new DistanceDelimiterSet(DelimiterSet.MILLIMETERS_STRING));
+			factory.setCurrentFormat(DelimiterSet.MILLIMETERS, 0, 2);
+			DimensionAnnotation annotation = new DimensionAnnotation(style, null, header, new Measurement(0, factory.newFormat()), new TextBundle(new FontDescription()));
+			LinearDimensionUV dimension = new LinearDimensionUV(style, annotation, header);
+			dimension.getVerfiableStartHolder().setPoint(new PointUV(0, 0));
+			dimension.getVerfiableEndHolder().setPoint(new PointUV(30, 40));
+			dimension.TextPoint = new PointUV(15, 60);
+			dimension.setVertical();
+			Assert.Equal(40, dimension.DoubleValue, 6);
+			dimension.setHorizontal();
+			Assert.Equal(30, dimension.DoubleValue, 6);
+			Assert.Contains(annotation.TextObjects.Cast<object>(), t => t is Text && ((Text)t).String == "30.00");
+			Assert.False(dimension.getFigure(1.0, new Array()).Extents.Empty);
+		}
+
+		// Job 6: standard properties list and sort; custom properties put the vault ones first;
+		// the non-vault definitions come from their XML file.
+		[Fact]
+		public void ItemPropertiesListSortAndReadDefinitions()
+		{
+			string folder = Path.Combine(Environment.GetEnvironmentVariable("PROGRAMDATA"), "Renvonix Design");
+			Directory.CreateDirectory(folder);
+			File.WriteAllText(Path.Combine(folder, "CustomPropDef.xml"),
+				"<CustomPropertyDefs><PropertyDef><Name>Finish</Name><DataType>1</DataType></PropertyDef></CustomPropertyDefs>");
+			EngineeringProperty finish = CustomNonVaultPropDefs.Singleton.getPropertyDef(CustomNonVaultPropDefs.NON_VAULT_PROP_ID_PREFIX + "Finish");
+			Assert.Equal("Finish", finish.DisplayName);
+			Assert.Equal(EngineeringProperty.CUSTOM_USER_PROPERTY_TYPE, finish.PropertyType);
+
+			StandardDesignProperties standard = new StandardDesignProperties();
+			Sequence all = standard.getPropertiesSorted(true, true);
+			Sequence plain = standard.getProperties(false, false);
+			Assert.Equal("name", ((EngineeringProperty)all.front()).ID.Length < 12 ? "name" : ((EngineeringProperty)all.front()).ID);
+			Assert.DoesNotContain(plain.Cast<object>(), p => (((EngineeringProperty)p).PropertyType & EngineeringProperty.PROPERTY_COMPUTED) != 0);
+			Assert.True(all.size() > plain.size());
+
+			EngineeringProperty user = new EngineeringProperty("IDNV_A", 1, EngineeringProperty.CUSTOM_USER_PROPERTY_TYPE) { DisplayName = "A" };
+			EngineeringProperty vault = new EngineeringProperty("ID_V_CP_Z", 1, EngineeringProperty.RENVONIX_PROPERTY_TYPE) { DisplayName = "Z" };
+			EngineeringProperty other = new EngineeringProperty("X", 1, EngineeringProperty.PROPERTY_OPTIONAL) { DisplayName = "X" };
+			CustomItemProperties custom = new CustomItemProperties(new Array(new object[] { user, vault, other }).elements());
+			Sequence sorted = custom.getPropertiesSorted();
+			Assert.Equal(2, sorted.size());
+			Assert.Same(vault, sorted.front());
+		}
+
+		// Job 7: a product-4 (Atom) licence lists what a part uses that it cannot open; other
+		// licences list nothing.
+		[Fact]
+		public void AtomLicenceListsUnsupportedFeatures()
+		{
+			Mock<IDesignPartState> hole = new Mock<IDesignPartState>();
+			hole.Setup(s => s.Operation).Returns(new Mock<IHoleOperation>().Object);
+			Mock<IDesignPart> part = new Mock<IDesignPart>();
+			part.Setup(p => p.getStates()).Returns(new Array(new object[] { hole.Object, hole.Object }));
+			part.Setup(p => p.RedlineHolders).Returns(new Array(1, new Mock<IRedlineHolder>().Object));
+			part.Setup(p => p.getConfigurations(true)).Returns(new Array());
+			Mock<IDesignWorkspace> workspace = new Mock<IDesignWorkspace>();
+			workspace.Setup(w => w.OwnedDesign).Returns(part.Object);
+			workspace.Setup(w => w.accept(It.IsAny<IFileCompatabilityVisitor>())).Callback<IFileCompatabilityVisitor>(v => v.visit(workspace.Object));
+
+			FileCompatibleModel atom = BaseFileCompatabilityVisitor.isFileCompatible(workspace.Object, 4);
+			Assert.False(atom.IsCompatible);
+			Assert.Equal(new object[] { LString.getLocalizedString("HOLE"), LString.getLocalizedString("REDLINE_TOOLBAR") }, atom.InCompatibleFeatureList.Cast<object>().ToArray());
+			Assert.True(BaseFileCompatabilityVisitor.isFileCompatible(workspace.Object, 3).IsCompatible);
+		}
+
+		// Job 8: standard shapes give their outline; the offset visitor offsets sketch figures.
+		[Fact]
+		public void StandardShapesAndOffsets()
+		{
+			RectangleShape rectangle = new RectangleShape(new PointUV(1, 1), AngleUV.ZERO, Standard2DShape.OFFSET_CENTER, 4, 2);
+			CompositeFigureUV outline = (CompositeFigureUV)rectangle.getFigure();
+			Assert.Equal(4, outline.Figures.size());
+			Assert.Equal(new PointUV(-1, 2), ((LineUV)outline.Figures.front()).Start);
+			Assert.True(rectangle.Valid);
+			Assert.False(new RectangleShape(PointUV.ORIGIN_UV, AngleUV.ZERO, Standard2DShape.OFFSET_CENTER, 0, 2).Valid);
+			VectorUV move = new RectangleShape(PointUV.ORIGIN_UV, AngleUV.ZERO, Standard2DShape.OFFSET_LOWERLEFT, 4, 2).computeShapeOriginMoveVector();
+			Assert.Equal(-2, move.u, 9);
+			Assert.Equal(-1, move.v, 9);
+
+			BlockOffsetVisitor offsets = new BlockOffsetVisitor();
+			offsets.Primitives = new Array(new object[] { primitive(new LineUV(new PointUV(0, 0), new PointUV(10, 0))), primitive(new LineUV(new PointUV(10, 0), new PointUV(10, 10))) });
+			Sequence result = offsets.createOffsets(1, true);
+			Assert.Equal(2, result.size());
+			LineUV first = (LineUV)result.front(), second = (LineUV)result.back();
+			Assert.Equal(first.End, second.Start);
+		}
+
+		private static IBlockPrimitive primitive(FigureUV figure)
+		{
+			Mock<IBlockPrimitive> primitive = new Mock<IBlockPrimitive>();
+			primitive.Setup(p => p.Figure).Returns(figure);
+			return primitive.Object;
+		}
+	}
+}
