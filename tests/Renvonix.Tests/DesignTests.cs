@@ -15,36 +15,24 @@ using Array = com.objectspace.jgl.Array;
 
 namespace Renvonix.Tests
 {
-	/// <summary>
-	/// Answers every resource lookup with its key (messages as "key {0}" so an argument shows,
-	/// unit and data names as the bare key) and image keys with a blank bitmap, through the
-	/// Localizer's resource editor hook.
-	/// </summary>
-	internal sealed class KeyResources : IResourceEditor
-	{
-		public System.Windows.Forms.Control ResourceEditorControl { get { return null; } }
-
-		public object getResourceObject(string resourceID)
-		{
-			return resourceID.Contains("_IMG") ? (object)new System.Drawing.Bitmap(16, 16) : resourceID.StartsWith("DOM_") ? resourceID : resourceID + " {0}";
-		}
-
-	}
-
-	// Runs with the other process-wide tests (serially), as it swaps the Localizer's editor.
+	// Runs with the other process-wide tests (serially): it reads the English Lang strings with no
+	// resource editor in between.
 	[Collection(ClientTests.CONTEXT)]
 	public class DesignTests : IDisposable
 	{
 		private readonly IResourceEditor previousEditor = Localizer.ResourceEditor;
+		private readonly System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
 
 		public DesignTests()
 		{
-			Localizer.ResourceEditor = new KeyResources();
+			Localizer.ResourceEditor = null;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
 		}
 
 		public void Dispose()
 		{
 			Localizer.ResourceEditor = previousEditor;
+			System.Threading.Thread.CurrentThread.CurrentCulture = previousCulture;
 		}
 
 		private static IDoubleParameter length(double value)
@@ -243,19 +231,19 @@ namespace Renvonix.Tests
 			Assert.True(partial.CanSelectPoint);
 			Assert.False(partial.CanSelectPlane || partial.AngleVisible || partial.DistanceVisible);
 			Assert.False(partial.canCommit());
-			Assert.StartsWith("MSG_SELECT_THREE_POINTS", partial.StatusMessage);
+			Assert.Equal(LString.getLocalizedString("MSG_SELECT_THREE_POINTS"), partial.StatusMessage);
 
 			// The third point's member moves it by x+2: (0,0) becomes (2,0), on the line of the others.
 			ThreePointPlaneInfoHolder collinear = new ThreePointPlaneInfoHolder(null, point(0, 0), null, point(1, 0), at(2), point(0, 0));
 			Assert.False(collinear.CanSelectPoint);
 			Assert.True(collinear.HasInvalidSelection);
 			Assert.False(collinear.canCommit());
-			Assert.StartsWith("MSG_COLLINEAR_POINTS", collinear.StatusMessage);
+			Assert.Equal(LString.getLocalizedString("MSG_COLLINEAR_POINTS"), collinear.StatusMessage);
 
 			ThreePointPlaneInfoHolder good = new ThreePointPlaneInfoHolder(null, point(0, 0), null, point(1, 0), at(2), point(0, 1));
 			Assert.True(good.canCommit());
 			Assert.False(good.HasInvalidSelection);
-			Assert.StartsWith("MSG_GEOMETRY_READY", good.StatusMessage);
+			Assert.Equal(LString.getLocalizedString("MSG_GEOMETRY_READY"), good.StatusMessage);
 		}
 
 		// Rule: an axis-angle plane flags the selection as invalid only when the axis does not lie
@@ -278,7 +266,7 @@ namespace Renvonix.Tests
 			AxisAnglePlaneInfoHolder bad = new AxisAnglePlaneInfoHolder(null, plane.Object, null, across.Object);
 			Assert.False(bad.canCommit());
 			Assert.True(bad.HasInvalidSelection);
-			Assert.StartsWith("MSG_NON_PARALLEL_AXIS", bad.StatusMessage);
+			Assert.Equal(LString.getLocalizedString("MSG_NON_PARALLEL_AXIS"), bad.StatusMessage);
 			Assert.False(new AxisAnglePlaneInfoHolder(null, plane.Object, null, null).HasInvalidSelection);
 		}
 
@@ -419,7 +407,7 @@ namespace Renvonix.Tests
 			Mock.Get(session.Object.Workspace).Setup(w => w.getProperty("Distance Units")).Returns(UnitOptions.MILLIMETERS);
 			PrinterInformation info = new PrinterInformation(data, session.Object);
 			Assert.Contains("2.540", info.getDescriptionFromEvaluationType(PrinterData.EvaluationTypes.WallThickness));
-			Assert.Contains("DLG_ERRORINFO_ERRORTYPE_002", info.getPrintInfomation());
+			Assert.Contains(PrinterInformation.getStringsFromEvaluationType(PrinterData.EvaluationTypes.WallThickness), info.getPrintInfomation());
 			Assert.Equal(PrinterData.EvaluationTypes.WallThickness,
 				PrinterInformation.getEvaluationTypeFromString(PrinterInformation.getStringsFromEvaluationType(PrinterData.EvaluationTypes.WallThickness)));
 

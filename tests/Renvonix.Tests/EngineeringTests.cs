@@ -31,7 +31,7 @@ namespace Renvonix.Tests
 	/// </summary>
 	internal static class EngineeringTestEnvironment
 	{
-		//MI
+		[System.Runtime.CompilerServices.ModuleInitializer]
 		internal static void Initialize()
 		{
 			string bin = Path.GetDirectoryName(new Uri(typeof(EngineeringTestEnvironment).Assembly.CodeBase).LocalPath);
@@ -216,7 +216,7 @@ namespace Renvonix.Tests
 			ExtentUV box = datum.getVisibleAnnotationFigure().Extents;
 			Assert.Equal(3 * datum.getScale(), box.Width, 6);
 			Assert.Equal(2 * datum.getScale(), box.Height, 6);
-			Assert.False(datum.ExtentsInMillimetersWithoutLeader.Empty);
+			Assert.Equal(box.Width * AbstractAnnotation.MILLIMETER_PER_POINTS, datum.ExtentsInMillimetersWithoutLeader.Width, 6);
 
 			TextNote note = new TextNote(new AnnotationOptions(), header, "Note", new PointHolderXYZ(PointXYZ.ORIGIN_XYZ));
 			Assert.Equal("Note", ((Text)note.TextObjects.front()).String);
@@ -242,7 +242,7 @@ namespace Renvonix.Tests
 			Assert.Equal(40, dimension.DoubleValue, 6);
 			dimension.setHorizontal();
 			Assert.Equal(30, dimension.DoubleValue, 6);
-			Assert.Contains(annotation.TextObjects.Cast<object>(), t => t is Text && ((Text)t).String == "30.00");
+			Assert.Contains("30.00", ((Text)annotation.TextObjects.front()).String);
 			Assert.False(dimension.getFigure(1.0, new Array()).Extents.Empty);
 		}
 
@@ -316,6 +316,32 @@ namespace Renvonix.Tests
 			Assert.Equal(2, result.size());
 			LineUV first = (LineUV)result.front(), second = (LineUV)result.back();
 			Assert.Equal(first.End, second.Start);
+		}
+
+		// Rules of the units: a negative first segment makes the later ones negative too; unit
+		// names map to their unit ids, unknown ones to none.
+		[Fact]
+		public void UnitRules()
+		{
+			Parser mm = new Parser(new DistanceDelimiterSet(DelimiterSet.MILLIMETERS_STRING));
+			Assert.Equal(-457.2, parse(mm, "-1" + DelimiterSet.STANDARD_FEET_STRING + " 6" + DelimiterSet.STANDARD_INCHES_STRING), 9);
+			Assert.Equal(DelimiterSet.INCHES, DelimiterSet.getInternalUnitIndex(DelimiterSet.STANDARD_INCHES_STRING));
+			Assert.Equal(DelimiterSet.KILOGRAMS, DelimiterSet.getInternalUnitIndex(DelimiterSet.KILOGRAMS_STRING));
+			Assert.Equal(DelimiterSet.INVALID_UNITS, DelimiterSet.getInternalUnitIndex("parsec"));
+		}
+
+		// Rules of the custom property keys ("id~type~name"): a non-vault id makes a user property,
+		// any other id a vault property; a key without its parts makes none.
+		[Fact]
+		public void CustomPropertyKeyRules()
+		{
+			EngineeringProperty user = CustomItemProperties.makeCustomProperty(CustomNonVaultPropDefs.NON_VAULT_PROP_ID_PREFIX + "Finish~1~Finish");
+			Assert.Equal(EngineeringProperty.CUSTOM_USER_PROPERTY_TYPE, user.PropertyType);
+			Assert.Equal("Finish", user.DisplayName);
+			EngineeringProperty vault = CustomItemProperties.makeCustomProperty("ID_V_CP_7~0~Weight");
+			Assert.Equal(EngineeringProperty.RENVONIX_PROPERTY_TYPE, vault.PropertyType);
+			Assert.Equal("ID_V_CP_7~0~Weight", CustomItemProperties.makeProfileKey(vault));
+			Assert.Null(CustomItemProperties.makeCustomProperty("Weight"));
 		}
 
 		private static IBlockPrimitive primitive(FigureUV figure)

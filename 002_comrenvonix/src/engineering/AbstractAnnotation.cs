@@ -13,7 +13,8 @@ namespace com.renvonix.engineering
 	/// <summary>
 	/// Base of every drawn annotation (Annotation, Redline): the anchor point, the holder that owns
 	/// the annotation, and the cached text objects, extents and transformed figure that are built
-	/// from the subclass' text and figure. Text is sized in points, the paper in millimetres.
+	/// from the subclass' text and figure. Texts and figures are laid out in points around the
+	/// anchor; extents are given in millimetres.
 	/// </summary>
 	[Serializable]
 	public abstract class AbstractAnnotation : ICloneable
@@ -68,7 +69,8 @@ namespace com.renvonix.engineering
 		}
 
 		/// <summary>
-		/// Extents of the text objects and the visible figure, relative to the anchor point.
+		/// Extents of the text objects and the visible figure in millimetres, relative to the
+		/// anchor point.
 		/// </summary>
 		public virtual ExtentUV ExtentsInMillimetersWithoutLeader
 		{
@@ -131,8 +133,8 @@ namespace com.renvonix.engineering
 		}
 
 		/// <summary>
-		/// Union of the extents of the given texts and figure; either may be null. Nothing gives
-		/// EMPTY_UV.
+		/// Union of the extents of the given texts and figure (laid out in points), converted to
+		/// millimetres; either may be null. Nothing gives EMPTY_UV.
 		/// </summary>
 		public virtual ExtentUV getExtentsForTextAndFigures(Sequence texts, FigureUV figure)
 		{
@@ -152,7 +154,7 @@ namespace com.renvonix.engineering
 			{
 				rslt = rslt.union(figure.Extents);
 			}
-			return rslt;
+			return rslt.Empty ? rslt : rslt.scale(MILLIMETER_PER_POINTS, false);
 		}
 
 		public virtual AngleUV getRotationAngle()
