@@ -25,18 +25,21 @@ namespace System.Runtime.CompilerServices
 namespace Renvonix.Tests
 {
 	/// <summary>
-	/// Gives the process the English Lang resources under a temporary CommonAppData before any test
-	/// runs, and loads the unit tables with them: those tables are read once per process, so the
+	/// Gives the test process what an install gives, under a temporary root, before any test runs:
+	/// the English Lang resources under CommonAppData and a home folder (in the registry) holding
+	/// the symbol library. It then loads the unit tables: those are read once per process, so the
 	/// unit names the shipped data files use (mm, in, kg, m ...) are the ones every test sees.
 	/// </summary>
 	internal static class EngineeringTestEnvironment
 	{
+		internal static readonly string Root = Path.Combine(Path.GetTempPath(), "renvonix-tests-" + Process.GetCurrentProcess().Id);
+
 		[System.Runtime.CompilerServices.ModuleInitializer]
 		internal static void Initialize()
 		{
 			string bin = Path.GetDirectoryName(new Uri(typeof(EngineeringTestEnvironment).Assembly.CodeBase).LocalPath);
 			string version = FileVersionInfo.GetVersionInfo(typeof(com.renvonix.executive.Executive).Assembly.Location).FileVersion ?? "";
-			string root = Path.Combine(Path.GetTempPath(), "renvonix-tests-" + Process.GetCurrentProcess().Id);
+			string root = Root;
 			string lang = Path.Combine(root, "ProgramData", "Renvonix Design", version, "Lang");
 			Directory.CreateDirectory(lang);
 			foreach (string file in Directory.GetFiles(Path.Combine(bin, "Lang"), "*.resources"))
@@ -47,18 +50,18 @@ namespace Renvonix.Tests
 			Directory.CreateDirectory(home);
 			File.Copy(Path.Combine(bin, "Symbols.sym"), Path.Combine(home, "Symbols.sym"), true);
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
+			load(home);
+		}
+
+		// Separate and not inlined: the runtime may initialize the classes named here as soon as
+		// the method is compiled, which must happen after the environment above is set.
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private static void load(string home)
+		{
 			using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\Renvonix, Inc.\Renvonix Design\" + new ProductVersion().VersionQuad.Replace(',', '.')))
 			{
 				key.SetValue("HomeDirectory", home + Path.DirectorySeparatorChar);
 			}
-			loadUnitTables();
-		}
-
-		// Separate and not inlined: the runtime may initialize the tables' classes as soon as the
-		// method that names them is compiled, which must happen after PROGRAMDATA is set.
-		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private static void loadUnitTables()
-		{
 			DelimiterSet.getInternalUnitIndex(DelimiterSet.MILLIMETERS_STRING);
 			DelimiterSet.getInternalUnitIndex(DelimiterSet.KILOGRAMS_STRING);
 		}
@@ -145,9 +148,7 @@ namespace Renvonix.Tests
 		[Fact]
 		public void TappedThreadManagerLoadsTheShippedWorkbook()
 		{
-			string folder = Path.Combine(Path.GetTempPath(), "engineering-threads-" + System.Guid.NewGuid());
-			Directory.CreateDirectory(folder);
-			string file = Path.Combine(folder, "RenvonixThreads.xlsx");
+			string file = Path.Combine(EngineeringTestEnvironment.Root, "RenvonixThreads.xlsx");
 			File.WriteAllBytes(file, TappedThreadManager.getDefaultRenvonixThreadFile());
 
 			com.renvonix.utils.Profile folders = new com.renvonix.utils.Profile();
@@ -165,6 +166,11 @@ namespace Renvonix.Tests
 			Assert.Equal(6.8, thread.TapDrillDiameter, 6);
 			Assert.Equal(3, manager.getExternalThreadsBySeries("UNC", 0).size());
 			Assert.Equal(0, manager.getExternalThreadsBySeries("Hidden Series", 0).size());
+
+			// The older text table loads with the plain constructor.
+			TappedThreadManager text = new TappedThreadManager();
+			Assert.Equal(8, text.getAllInternalThreads().size());
+			Assert.Equal(8, text.getAllExternalThreads().size());
 		}
 
 		// Job 5: materials, line types, hatch patterns and the built-in material library load
@@ -190,6 +196,11 @@ namespace Renvonix.Tests
 			RenvonixNode root = parser.getRootNode(parser.getDefaultBuiltInResourceFile());
 			Assert.Equal("MaterialLibrary", root.Name);
 			Assert.Equal("Renvonix Library", root.getItemName());
+			// The old material table converts into a library tree: one folder per category.
+			RenvonixLibrary library = parser.migrateOldLibFiletoXML(false, false, true);
+			Assert.Equal(LibraryXMLDataParser.RENVONIX_DEFAULT_LIBRARY_NAME, library.Name);
+			Assert.Equal(10, library.getAllItems().size());
+			Assert.Equal(3, library.getFolders().size());
 		}
 			// Job 5 (symbols): the symbol libraries are read from the home folder.
 		[Fact]

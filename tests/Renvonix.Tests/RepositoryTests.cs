@@ -280,5 +280,25 @@ namespace Renvonix.Tests
 			Assert.False(outdated);
 			Assert.Null(NativeFileHelper.LastSavedInVersion(Path.Combine(work.FullName, "missing.AD_PRT")));
 		}
+
+		[Fact]
+		public void LockedNativeFileRefusesWritersUntilUnlocked()
+		{
+			ensureContext();
+			string path = writeNativeFile(false);
+			RepositoryProviderManager.Singleton.lockStorageForFileItem(path);
+			try
+			{
+				Assert.NotNull(RepositoryProviderManager.Singleton.getStorageForFileItem(path));
+				Assert.Throws<IOException>(() => File.OpenWrite(path).Dispose());
+				Assert.Equal("28.0", NativeFileHelper.LastSavedInVersion(path));
+			}
+			finally
+			{
+				RepositoryProviderManager.Singleton.unlockStorageForFileItem(path);
+			}
+			Assert.Null(RepositoryProviderManager.Singleton.getStorageForFileItem(path));
+			File.OpenWrite(path).Dispose();
+		}
 	}
 }

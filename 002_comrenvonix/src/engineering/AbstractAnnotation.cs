@@ -125,14 +125,6 @@ namespace com.renvonix.engineering
 		}
 
 		/// <summary>
-		/// No options by default; Annotation answers its own.
-		/// </summary>
-		public virtual AnnotationOptions getAnnotationOptions()
-		{
-			return null;
-		}
-
-		/// <summary>
 		/// Union of the extents of the given texts and figure (laid out in points), converted to
 		/// millimetres; either may be null. Nothing gives EMPTY_UV.
 		/// </summary>
