@@ -48,6 +48,8 @@ for part in renvonix-core renvonix; do
     done
   fi
 done
+# The symbol library that SymbolManager reads from the home folder.
+[ -f "$PROGRAM/Symbols.sym" ] && cp "$PROGRAM/Symbols.sym" "$HOME_DIR/"
 
 # CommonAppData (the ShFolder stand-in answers $PROGRAMDATA) with the Lang resources.
 export PROGRAMDATA="$RUN_DIR/ProgramData"

@@ -238,6 +238,8 @@ static void *build_block(Entry **chosen, int count)
             sscanf(e->field[F_BLOB] + 2 * b, "%2x", &byte);
             *strings++ = (char) byte;
         }
+        if ((uintptr_t) strings & 1)
+            strings++;   /* the next credential's UTF-16 strings start on an even address */
         if (c->TargetName[0] == 0) c->TargetName = NULL;
         if (c->UserName[0] == 0) c->UserName = NULL;
         if (c->Comment[0] == 0) c->Comment = NULL;

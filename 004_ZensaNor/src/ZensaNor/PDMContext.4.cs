@@ -349,7 +349,7 @@ namespace ZensaNor
             // A request for the root selects the default safe, looked up by its name.
             if (relativePath.Equals("/"))
             {
-                PdmSafeInfo defaultSafe = PDMServerContext.Singleton.Manifest.Safes?.FirstOrDefault(s => s.Name == "Renvonix Safe");
+                var defaultSafe = PDMServerContext.Singleton.Manifest.Safes?.FirstOrDefault(s => s.Name == "Renvonix Safe");
                 relativePath = (defaultSafe != null ? defaultSafe.Guid : "Renvonix Safe") + "/";
             }
             if (relativePath != null && relativePath != "")
