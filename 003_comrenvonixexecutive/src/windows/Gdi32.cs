@@ -16,12 +16,12 @@ namespace com.renvonix.utils.windows
 
 		public static IntPtr CreateCompatibleDC(IntPtr hdc)
 		{
-			return IsWindows ? NativeMethods.CreateCompatibleDC(hdc) : IntPtr.Zero;
+			return IsWindows ? NativeMethods.CreateCompatibleDC(hdc) : hdc;
 		}
 
 		public static bool DeleteDC(IntPtr hdc)
 		{
-			return IsWindows ? NativeMethods.DeleteDC(hdc) : false;
+			return IsWindows ? NativeMethods.DeleteDC(hdc) : true;
 		}
 
 		public static bool GetCharABCWidths(IntPtr hdc, uint uFirstChar, uint uLastChar, ABC[] lpabc)
