@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.Runtime.InteropServices;
 
 namespace com.renvonix.utils.windows
@@ -14,14 +16,35 @@ namespace com.renvonix.utils.windows
 			get { return Kernel32.IsWindows; }
 		}
 
+		// Off Windows a memory device context is the device context of a 1 x 1 bitmap's graphics,
+		// which Graphics.FromHdc accepts; DeleteDC releases it.
+		private static readonly Dictionary<IntPtr, Graphics> memoryContexts = new Dictionary<IntPtr, Graphics>();
+
 		public static IntPtr CreateCompatibleDC(IntPtr hdc)
 		{
-			return IsWindows ? NativeMethods.CreateCompatibleDC(hdc) : hdc;
+			if (IsWindows)
+				return NativeMethods.CreateCompatibleDC(hdc);
+			Graphics graphics = Graphics.FromImage(new Bitmap(1, 1));
+			IntPtr memoryContext = graphics.GetHdc();
+			lock (memoryContexts)
+				memoryContexts[memoryContext] = graphics;
+			return memoryContext;
 		}
 
 		public static bool DeleteDC(IntPtr hdc)
 		{
-			return IsWindows ? NativeMethods.DeleteDC(hdc) : true;
+			if (IsWindows)
+				return NativeMethods.DeleteDC(hdc);
+			Graphics graphics;
+			lock (memoryContexts)
+			{
+				if (!memoryContexts.TryGetValue(hdc, out graphics))
+					return false;
+				memoryContexts.Remove(hdc);
+			}
+			graphics.ReleaseHdc(hdc);
+			graphics.Dispose();
+			return true;
 		}
 
 		public static bool GetCharABCWidths(IntPtr hdc, uint uFirstChar, uint uLastChar, ABC[] lpabc)
