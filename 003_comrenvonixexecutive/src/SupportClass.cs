@@ -641,9 +641,6 @@ public class SupportClass
 		private bool pushedBack;
 		private bool forceLower;
 		private bool eolIsSignificantP;
-		private bool slashSlashCommentsP;
-		private bool slashStarCommentsP;
-		private int lineno = 1;
 
 		private StreamTokenizerSupport()
 		{
@@ -694,20 +691,6 @@ public class SupportClass
 				ctype[low++] = CT_WHITESPACE;
 		}
 
-		public void OrdinaryChars(int low, int hi)
-		{
-			if (low < 0) low = 0;
-			if (hi >= ctype.Length) hi = ctype.Length - 1;
-			while (low <= hi)
-				ctype[low++] = 0;
-		}
-
-		public void OrdinaryChar(int ch)
-		{
-			if (ch >= 0 && ch < ctype.Length)
-				ctype[ch] = 0;
-		}
-
 		public void CommentChar(int ch)
 		{
 			if (ch >= 0 && ch < ctype.Length)
@@ -733,16 +716,6 @@ public class SupportClass
 			eolIsSignificantP = flag;
 		}
 
-		public void SlashStarComments(bool flag)
-		{
-			slashStarCommentsP = flag;
-		}
-
-		public void SlashSlashComments(bool flag)
-		{
-			slashSlashCommentsP = flag;
-		}
-
 		public void LowerCaseMode(bool fl)
 		{
 			forceLower = fl;
@@ -752,11 +725,6 @@ public class SupportClass
 		{
 			if (ttype != TT_NOTHING)
 				pushedBack = true;
-		}
-
-		public int LineNumber()
-		{
-			return lineno;
 		}
 
 		/// <summary>Reads the next token; returns and sets ttype.</summary>
@@ -795,7 +763,6 @@ public class SupportClass
 			{
 				if (c == '\r')
 				{
-					lineno++;
 					if (eolIsSignificantP)
 					{
 						peekc = SKIP_LF;
@@ -809,7 +776,6 @@ public class SupportClass
 				{
 					if (c == '\n')
 					{
-						lineno++;
 						if (eolIsSignificantP)
 							return ttype = TT_EOL;
 					}
@@ -938,53 +904,6 @@ public class SupportClass
 				return ttype;
 			}
 
-			if (c == '/' && (slashSlashCommentsP || slashStarCommentsP))
-			{
-				c = read();
-				if (c == '*' && slashStarCommentsP)
-				{
-					int prevc = 0;
-					while ((c = read()) != '/' || prevc != '*')
-					{
-						if (c == '\r')
-						{
-							lineno++;
-							c = read();
-							if (c == '\n')
-								c = read();
-						}
-						else if (c == '\n')
-						{
-							lineno++;
-							c = read();
-						}
-						if (c < 0)
-							return ttype = TT_EOF;
-						prevc = c;
-					}
-					return NextToken();
-				}
-				else if (c == '/' && slashSlashCommentsP)
-				{
-					while ((c = read()) != '\n' && c != '\r' && c >= 0)
-						;
-					peekc = c;
-					return NextToken();
-				}
-				else
-				{
-					if ((ct['/'] & CT_COMMENT) != 0)
-					{
-						while ((c = read()) != '\n' && c != '\r' && c >= 0)
-							;
-						peekc = c;
-						return NextToken();
-					}
-					peekc = c;
-					return ttype = '/';
-				}
-			}
-
 			if ((ctypeC & CT_COMMENT) != 0)
 			{
 				while ((c = read()) != '\n' && c != '\r' && c >= 0)
@@ -1024,11 +943,6 @@ public class SupportClass
 		{
 			object d = dates[calendar];
 			return d == null ? DateTime.Now : (DateTime) d;
-		}
-
-		public void SetDateTime(System.Globalization.Calendar calendar, DateTime date)
-		{
-			dates[calendar] = date;
 		}
 
 		public int Get(System.Globalization.Calendar calendar, int field)

@@ -1,41 +1,33 @@
 // Stands for the DevExpress tree list nodes (DevExpress.XtraTreeList.Nodes.TreeListNode and
-// TreeListNodes). Only what com.renvonix.utils.GenericTreeViewExtensions uses, plus a way to build a
-// tree: plain nodes holding one display value per column, no control behind them.
+// TreeListNodes). Only what com.renvonix.utils.GenericTreeViewExtensions uses: plain nodes, no
+// control behind them and nothing here fills them.
 using System.Collections;
 using System.Collections.Generic;
 
 namespace DevExpress.XtraTreeList.Nodes
 {
 	/// <summary>
-	/// A node of a tree list: display values by column, child nodes, expanded flag.
+	/// A node of a tree list: child nodes, expanded flag.
 	/// </summary>
 	public class TreeListNode
 	{
-		private readonly Dictionary<object, object> values = new Dictionary<object, object>();
-
 		public TreeListNode()
 		{
-			Nodes = new TreeListNodes(this);
+			Nodes = new TreeListNodes();
 		}
 
 		public TreeListNodes Nodes { get; private set; }
 
-		public TreeListNode ParentNode { get; internal set; }
+		public TreeListNode ParentNode { get; private set; }
 
 		public bool Expanded { get; set; }
 
-		public void SetValue(object column, object value)
-		{
-			values[column] = value;
-		}
-
 		/// <summary>
-		/// The value of the column as text; an empty string when the column has none.
+		/// The value of the column as text; no values are held, so an empty string.
 		/// </summary>
 		public string GetDisplayText(object column)
 		{
-			object value;
-			return values.TryGetValue(column, out value) && value != null ? value.ToString() : string.Empty;
+			return string.Empty;
 		}
 
 		/// <summary>
@@ -56,28 +48,6 @@ namespace DevExpress.XtraTreeList.Nodes
 	public class TreeListNodes : IEnumerable
 	{
 		private readonly List<TreeListNode> nodes = new List<TreeListNode>();
-		private readonly TreeListNode owner;
-
-		public TreeListNodes() : this(null)
-		{
-		}
-
-		internal TreeListNodes(TreeListNode owner)
-		{
-			this.owner = owner;
-		}
-
-		public int Count
-		{
-			get { return nodes.Count; }
-		}
-
-		public TreeListNode Add(TreeListNode node)
-		{
-			node.ParentNode = owner;
-			nodes.Add(node);
-			return node;
-		}
 
 		public IEnumerator GetEnumerator()
 		{

@@ -62,7 +62,6 @@ namespace ITHit.WebDAV.Server
         public string Description { get; }
         public static readonly DavStatus OK = new DavStatus(200, "OK");
         public static readonly DavStatus CREATED = new DavStatus(201, "Created");
-        public static readonly DavStatus NO_CONTENT = new DavStatus(204, "No Content");
         public static readonly DavStatus MULTI_STATUS = new DavStatus(207, "Multi-Status");
         public static readonly DavStatus BAD_REQUEST = new DavStatus(400, "Bad Request");
         public static readonly DavStatus FORBIDDEN = new DavStatus(403, "Forbidden");
@@ -211,8 +210,6 @@ namespace ITHit.WebDAV.Server.Paging
 {
     public class OrderProperty
     {
-        public PropertyName Property { get; set; }
-        public bool Ascending { get; set; } = true;
     }
 
     /// <summary>One page of children and the total count.</summary>

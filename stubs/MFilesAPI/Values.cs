@@ -205,18 +205,14 @@ namespace MFilesAPI
 		public AssociatedPropertyDefs AssociatedPropertyDefs { get; set; } = new AssociatedPropertyDefs();
 	}
 
+	/// <summary>Settings of a new-object window; no vault reads them here, so none are kept.</summary>
 	public class ObjectCreationInfo
 	{
-		public int ObjectType { get; private set; }
-		public bool SingleFileDocument { get; private set; }
-		public bool DisableObjectCreation { get; private set; }
-		public string MetadataCardTitle { get; private set; }
-		public TypedValue Title { get; private set; }
-		public void SetObjectType(int objectType, bool allowChange) { ObjectType = objectType; }
-		public void SetSingleFileDocument(bool singleFile, bool allowChange) { SingleFileDocument = singleFile; }
-		public void SetDisableObjectCreation(bool disable) { DisableObjectCreation = disable; }
-		public void SetMetadataCardTitle(string title) { MetadataCardTitle = title; }
-		public void SetTitle(TypedValue title, bool allowChange) { Title = title; }
+		public void SetObjectType(int objectType, bool allowChange) { }
+		public void SetSingleFileDocument(bool singleFile, bool allowChange) { }
+		public void SetDisableObjectCreation(bool disable) { }
+		public void SetMetadataCardTitle(string title) { }
+		public void SetTitle(TypedValue title, bool allowChange) { }
 	}
 
 	public class ObjectWindowResult

@@ -71,7 +71,6 @@ namespace com.objectspace.jgl
 		}
 
 		public virtual int count(object key) { return lookup(key).Count; }
-		public virtual bool allowsDuplicates() { return allowDuplicates; }
 
 		public virtual IEnumerator keys()
 		{

@@ -157,8 +157,6 @@ namespace com.objectspace.jgl
 		}
 
 		public virtual void trimToSize() { items.TrimExcess(); }
-		public virtual int capacity() { return items.Capacity; }
-		public virtual void ensureCapacity(int n) { if (items.Capacity < n) items.Capacity = n; }
 	}
 
 	/// <summary>Singly linked list (kept as a list; iterators are positions).</summary>

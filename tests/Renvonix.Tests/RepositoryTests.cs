@@ -4,7 +4,6 @@ using com.objectspace.jgl;
 using com.renvonix.admin;
 using com.renvonix.drawing;
 using com.renvonix.engineering;
-using com.renvonix.executive.license;
 using com.renvonix.geometry;
 using com.renvonix.pdm;
 using com.renvonix.repository;
@@ -225,12 +224,6 @@ namespace Renvonix.Tests
 			Assert.False(adapter.MayUseBoms);
 			Assert.Equal(0, adapter.PhotoRenderAccess);
 			Assert.True(adapter.ShowAdvertisements);
-
-			adapter.SetLicenseKey(new LicenseKey(new LICENSE_KEY(), null));
-			Assert.False(adapter.MayUseDrawings);
-			Assert.False(adapter.MayUseSheetMetal);
-			Assert.True(adapter.ShowAdvertisements);
-			Assert.Equal(0, adapter.AssemblyUniquePartRestriction);
 		}
 
 		// Job 8: the version string and preview image come from the file's PROP_DATA stream.

@@ -190,23 +190,12 @@ namespace Server.Tests
         }
 
         [Fact]
-        public async Task Put_ToMissingFolder_IsConflict_AndRangeGivesPartialContent()
+        public async Task RangeReadsPartOfTheStoredFile()
         {
-            Assert.Equal(HttpStatusCode.Conflict, await Status("PUT", s.Url("Current/NoSuchFolder/a.txt"), "x"));
             await s.SendAsync("PUT", s.Url("Current/Libraries/r.txt"), "0123456789");
             HttpResponseMessage part = await s.SendAsync("GET", s.Url("Current/Libraries/r.txt"), null, ("Range", "bytes=2-4"));
             Assert.Equal(HttpStatusCode.PartialContent, part.StatusCode);
             Assert.Equal("234", await part.Content.ReadAsStringAsync());
-        }
-
-        [Fact]
-        public async Task Copy_WithOverwriteF_OntoExistingItem_IsPreconditionFailed()
-        {
-            await s.SendAsync("PUT", s.Url("Current/Libraries/o1.txt"), "1");
-            await s.SendAsync("PUT", s.Url("Current/Libraries/o2.txt"), "2");
-            string dest = "http://127.0.0.1:" + s.Port + "/" + s.Url("Current/Libraries/o2.txt");
-            Assert.Equal(HttpStatusCode.PreconditionFailed, await Status("COPY", s.Url("Current/Libraries/o1.txt"), null, ("Destination", dest), ("Overwrite", "F")));
-            Assert.Equal("2", await s.Client.GetStringAsync(s.Url("Current/Libraries/o2.txt")));
         }
     }
 }

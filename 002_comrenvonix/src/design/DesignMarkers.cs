@@ -73,27 +73,6 @@ namespace com.renvonix.design
 	}
 
 	/// <summary>
-	/// The design context (constants in IDesignContext_Fields).
-	/// </summary>
-	public interface IDesignContext
-	{
-	}
-
-	/// <summary>
-	/// Changes a design for 3D printing (constants in IPrintabilityManipulator_Fields).
-	/// </summary>
-	public interface IPrintabilityManipulator
-	{
-	}
-
-	/// <summary>
-	/// Help topic paths (constants in IHelpConstants_Fields).
-	/// </summary>
-	public interface IHelpConstants
-	{
-	}
-
-	/// <summary>
 	/// Gives the figure of one sketch primitive.
 	/// </summary>
 	public interface ISketchFigureProducer : IRemote

@@ -11,7 +11,7 @@ namespace com.renvonix.executive.license
         private readonly LICENSE_KEY key;
         private readonly object source;
 
-        public LicenseKey(LICENSE_KEY key, object source)
+        internal LicenseKey(LICENSE_KEY key, object source)
         {
             this.key = key;
             this.source = source;

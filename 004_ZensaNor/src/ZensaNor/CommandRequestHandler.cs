@@ -12,11 +12,8 @@ namespace ZensaNor
     /// </summary>
     public class CommandRequestHandler : IMethodHandlerAsync<IHierarchyItemAsync>
     {
-        private readonly string contentRootPath;
-
         public CommandRequestHandler(string contentRootPath)
         {
-            this.contentRootPath = contentRootPath;
         }
 
         public IMethodHandlerAsync<IHierarchyItemAsync> OriginalHandler { get; set; }

@@ -11,11 +11,8 @@ namespace ZensaNor
     /// </summary>
     public class MyCustomGetHandler : IMethodHandlerAsync<IHierarchyItemAsync>
     {
-        private readonly string contentRootPath;
-
         public MyCustomGetHandler(string contentRootPath)
         {
-            this.contentRootPath = contentRootPath;
         }
 
         public IMethodHandlerAsync<IHierarchyItemAsync> OriginalHandler { get; set; }
