@@ -41,10 +41,10 @@ public class SupportClass
 		return Encoding.UTF8.GetChars(byteArray);
 	}
 
-	/// <summary>Writes the exception's stack trace to the writer.</summary>
+	/// <summary>Writes the exception (type and message) and its stack trace to the writer.</summary>
 	public static void WriteStackTrace(Exception throwable, TextWriter stream)
 	{
-		stream.Write(throwable.StackTrace);
+		stream.WriteLine(throwable.ToString());
 		stream.Flush();
 	}
 
