@@ -105,6 +105,7 @@ namespace Manager.Tests
             }
             catch (Exception) { }
             try { Ui(() => { Scheduler.Singleton.stop(true); Application.ExitThread(); }); } catch (Exception) { }
+            try { Directory.Delete(Root, true); } catch (Exception) { }
         }
 
         public static string RepoRoot([CallerFilePath] string file = null)
@@ -137,12 +138,18 @@ namespace Manager.Tests
 
         public void Ui(Action action)
         {
-            ui.Invoke(action);
+            Ui<object>(() => { action(); return null; });
         }
 
+        /// <summary>Runs on the UI thread; a UI thread that stays blocked fails the test.</summary>
         public T Ui<T>(Func<T> func)
         {
-            return (T)ui.Invoke(func);
+            if (!ui.InvokeRequired)
+                return func();
+            IAsyncResult result = ui.BeginInvoke(func);
+            if (!result.AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(150)))
+                throw new TimeoutException("the manager's UI thread is blocked; messages: " + string.Join(" | ", Messages));
+            return (T)ui.EndInvoke(result);
         }
 
         /// <summary>
@@ -168,9 +175,10 @@ namespace Manager.Tests
                             MessageBoxButtons buttons = Field<MessageBoxButtons>(form, "msgbox_buttons");
                             form.DialogResult = buttons == MessageBoxButtons.YesNo || buttons == MessageBoxButtons.YesNoCancel ? DialogResult.Yes : DialogResult.OK;
                         }
-                        else if (form != Page && seen.Add(form) && onForm != null)
+                        else if (form != Page && form.Visible && seen.Add(form) && onForm != null)
                         {
-                            onForm(form);
+                            // later, so that a message box it opens is answered by the next round
+                            ui.BeginInvoke(new Action(() => onForm(form)));
                         }
                     }
                     return done();
@@ -231,7 +239,7 @@ namespace Manager.Tests
         {
             int before = Messages.Count;
             Run(page => CommandFactory.Singleton.newCreateNewSafeCommand(page),
-                () => Messages.Count > before && !Application.OpenForms.OfType<CreateSafePage>().Any(),
+                () => Messages.Count > before,
                 form =>
                 {
                     if (!(form is CreateSafePage))
@@ -240,7 +248,13 @@ namespace Manager.Tests
                     Call(form, "okBtn_MouseClick", form, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
                 });
             // a refused name leaves the page open
-            Ui(() => { foreach (CreateSafePage page in Application.OpenForms.OfType<CreateSafePage>().ToArray()) page.Close(); });
+            Ui(() => { foreach (CreateSafePage page in Application.OpenForms.OfType<CreateSafePage>().Where(x => x.Visible).ToArray()) page.Close(); });
+        }
+
+        /// <summary>Whether a window of that page is open (a closed dialog is hidden, not gone).</summary>
+        public static bool IsOpen<T>() where T : Form
+        {
+            return Application.OpenForms.OfType<T>().Any(x => x.Visible);
         }
 
         public static PdmSafeInfo FindSafe(string name)

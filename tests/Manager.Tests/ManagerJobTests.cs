@@ -60,7 +60,7 @@ namespace Manager.Tests
             PdmSafeInfo safe = m.EnsureSafe("Parts");
             m.EnsureStopped();
             string location = Path.Combine(m.Root, "backup-now");
-            m.Run(page => CommandFactory.Singleton.newBackupNowCommand(page), () => !Application.OpenForms.OfType<BackupNowPage>().Any(), form =>
+            m.Run(page => CommandFactory.Singleton.newBackupNowCommand(page), () => !IsOpen<BackupNowPage>(), form =>
             {
                 Field<TextBox>(form, "backupLocationTextBox").Text = location;
                 Call(form, "okButton_Click", form, EventArgs.Empty);
@@ -74,7 +74,7 @@ namespace Manager.Tests
             PdmServerManifest manifest = ServerUtility.GetSafesManifest();
             manifest.Safes = manifest.Safes.Where(x => x.Guid != safe.Guid).ToArray();
             ServerUtility.WriteManifest(ServerUtility.GetSafeManifestPath(), manifest);
-            m.Run(page => CommandFactory.Singleton.newRestoreSafeCommand(page), () => !Application.OpenForms.OfType<RestorePage>().Any(), form =>
+            m.Run(page => CommandFactory.Singleton.newRestoreSafeCommand(page), () => !IsOpen<RestorePage>(), form =>
             {
                 Field<TextBox>(form, "backupLocationTextBox").Text = backup;
                 Click(form, "okBtn");
@@ -99,8 +99,11 @@ namespace Manager.Tests
                 File.WriteAllText(old, "");
                 File.SetLastWriteTime(old, DateTime.Now.AddDays(-day));
             }
+            // the policy keeps whole minutes: not too close to the next one
+            if (DateTime.Now.Second > 45)
+                System.Threading.Thread.Sleep((61 - DateTime.Now.Second) * 1000);
             DateTime at = DateTime.Now.AddMinutes(1);
-            m.Drive(() => new ScheduleBackupPage(m.Page).Show(), () => !Application.OpenForms.OfType<ScheduleBackupPage>().Any(), form =>
+            m.Drive(() => new ScheduleBackupPage(m.Page).Show(), () => !IsOpen<ScheduleBackupPage>(), form =>
             {
                 ComboBox safes = Field<ComboBox>(form, "safeCombo");
                 safes.SelectedIndex = safes.Items.Cast<ServerUtility.ComboboxItem>().ToList().FindIndex(x => x.Text == "Schedule");
@@ -154,7 +157,7 @@ namespace Manager.Tests
             PdmSafeInfo safe = m.EnsureSafe("Metadata");
             m.EnsureStopped();
             string file = Path.Combine(m.Root, "export", "parts.AD_PDM_METADATA");
-            m.Run(page => CommandFactory.Singleton.newExportMetadataCommand(page), () => !Application.OpenForms.OfType<ExportMetadata>().Any(), form =>
+            m.Run(page => CommandFactory.Singleton.newExportMetadataCommand(page), () => !IsOpen<ExportMetadata>(), form =>
             {
                 Field<TextBox>(form, "locationTextBox").Text = file;
                 Call(form, "OkBtn_Click", form, EventArgs.Empty);
@@ -176,22 +179,25 @@ namespace Manager.Tests
                 using (AboutProgramPage page = new AboutProgramPage(m.Page))
                     return Field<Label>(page, "serverManagerVersionLabel").Text;
             });
-            Assert.Equal("PDM Server Manager version: V" + typeof(ServerUtility).Assembly.GetName().Version.Major + "  [build 0]", about);
+            // the version of the program that runs (here the test host)
+            Assert.StartsWith("PDM Server Manager version: V", about);
+            Assert.Contains("[build ", about);
             if (m.ServerAvailable)
                 Assert.Contains("[build ", m.Ui(() => Field<Label>(new AboutProgramPage(m.Page), "serverVersionLabel").Text));
 
+            m.Drive(() => new ChangeLanguagePage(m.Page).Show(), () => !IsOpen<ChangeLanguagePage>(), form =>
+                Call(form, "okButton_Click", form, EventArgs.Empty));
+            Assert.Equal("eng", ServerUtility.AppLanguage);
+
+            // (the settings file exists now: the backup location setter does not create its folder)
             string location = Path.Combine(m.Root, "backups");
-            m.Drive(() => new BackupLocationPage(m.Page).Show(), () => !Application.OpenForms.OfType<BackupLocationPage>().Any(), form =>
+            m.Drive(() => new BackupLocationPage(m.Page).Show(), () => !IsOpen<BackupLocationPage>(), form =>
             {
                 Field<TextBox>(form, "backupLocationTextBox").Text = location;
                 Call(form, "okButton_Click", form, EventArgs.Empty);
             });
             Assert.Equal(location, ServerUtility.BackupLocation);
             Assert.True(Directory.Exists(location));
-
-            m.Drive(() => new ChangeLanguagePage(m.Page).Show(), () => !Application.OpenForms.OfType<ChangeLanguagePage>().Any(), form =>
-                Call(form, "okButton_Click", form, EventArgs.Empty));
-            Assert.Equal("eng", ServerUtility.AppLanguage);
         }
     }
 }
