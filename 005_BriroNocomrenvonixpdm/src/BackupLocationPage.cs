@@ -20,11 +20,6 @@ namespace BriroNo.com.renvonix.pdm
         private TextBox backupLocationTextBox;
         private Button browseButton;
 
-        public BackupLocationPage()
-        {
-            InitializeComponent();
-        }
-
         public BackupLocationPage(ServerManagementPage owner) : base(owner.AppContext)
         {
             InitializeComponent();

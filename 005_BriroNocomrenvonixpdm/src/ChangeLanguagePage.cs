@@ -23,11 +23,6 @@ namespace BriroNo.com.renvonix.pdm
         private Label languageLabel;
         private ComboBox languageCombo;
 
-        public ChangeLanguagePage()
-        {
-            InitializeComponent();
-        }
-
         public ChangeLanguagePage(ServerManagementPage owner) : base(owner.AppContext)
         {
             InitializeComponent();

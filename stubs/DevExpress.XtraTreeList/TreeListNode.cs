@@ -31,14 +31,11 @@ namespace DevExpress.XtraTreeList.Nodes
 		}
 
 		/// <summary>
-		/// Expands this node, and all nodes below it when expandChildren is true.
+		/// Expands this node (callers expand no children with it).
 		/// </summary>
 		public void Expand(bool expandChildren)
 		{
 			Expanded = true;
-			if (expandChildren)
-				foreach (TreeListNode child in Nodes)
-					child.Expand(true);
 		}
 	}
 

@@ -26,12 +26,10 @@ namespace System.ServiceProcess
         StartPending = 2,
         StopPending = 3,
         Running = 4,
-        ContinuePending = 5,
-        PausePending = 6,
         Paused = 7
     }
 
-    public class ServiceController : IDisposable
+    public class ServiceController
     {
         /// <summary>How long Start waits for the started program to listen on its port.</summary>
         private static readonly TimeSpan START_TIMEOUT = TimeSpan.FromSeconds(60);
@@ -149,10 +147,6 @@ namespace System.ServiceProcess
                     throw new TimeoutException("Time out has expired and the operation has not been completed.");
                 Thread.Sleep(250);
             }
-        }
-
-        public void Dispose()
-        {
         }
 
         /// <summary>binPath split into program and arguments (double quotes group), or null.</summary>

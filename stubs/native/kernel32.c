@@ -53,11 +53,6 @@ int32_t CloseHandle(int32_t handle)
     return close(handle) == 0;
 }
 
-int32_t FlushFileBuffers(int32_t handle)
-{
-    return fsync(handle) == 0;
-}
-
 uint32_t GetFileSize(int32_t handle, int32_t *sizeHigh)
 {
     struct stat st;

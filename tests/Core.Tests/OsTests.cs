@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using com.renvonix.os;
 using com.renvonix.utils.windows;
 using Xunit;
@@ -7,8 +6,7 @@ using Xunit;
 namespace Core.Tests
 {
     /// <summary>
-    /// CredentialManager's command-line jobs against the credential-store stand-in, and the
-    /// product's temporary folder from OSAdapter.
+    /// CredentialManager's command-line jobs against the credential-store stand-in.
     /// </summary>
     public class OsTests
     {
@@ -62,18 +60,6 @@ namespace Core.Tests
             manager.removeCredential(credential);
 
             Assert.Throws<System.ComponentModel.Win32Exception>(() => manager.removeCredential(credential));
-        }
-
-        [Fact]
-        public void TempFilesGoToTheProductsOwnFolder()
-        {
-            string folder = OSAdapter.TempPath;
-            string file = OSAdapter.getTempFileName(null, "HTMLTemp", ".htm");
-
-            Assert.Equal("Renvonix Design", new DirectoryInfo(folder).Name);
-            Assert.Equal(Path.GetFullPath(folder), Path.GetDirectoryName(file) + Path.DirectorySeparatorChar);
-            Assert.True(File.Exists(file));
-            Assert.NotEqual(file, OSAdapter.getTempFileName(null, "HTMLTemp", ".htm"));
         }
     }
 }

@@ -203,7 +203,7 @@ namespace com.renvonix.crypt
         public static extern bool CryptGetUserKey(int hProv, int dwKeySpec, int[] phUserKey);
 
         [return: MarshalAs(UnmanagedType.Bool)]
-        [DllImport("crypt32", SetLastError = true)]
+        [DllImport("Advapi32", SetLastError = true)]
         public static extern bool CryptAcquireCertificatePrivateKey(int
             pCert,
             int dwFlags,

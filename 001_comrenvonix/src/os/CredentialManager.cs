@@ -249,7 +249,7 @@ namespace com.renvonix.os
 						}
 					catch (Exception thr2)
 						{
-						Console.Error.WriteLine("Error removing credentials:");
+						Console.Error.WriteLine("Error retrieving Passport credentials:");
 						SupportClass.WriteStackTrace(thr2, Console.Error);
 						}
 					}

@@ -344,7 +344,7 @@ namespace com.renvonix.utils
 						comStream.Read(binaryBuffer, (
 							remaining < BLOCK_SIZE ?
 							remaining : BLOCK_SIZE), sizePointer);
-						read = Marshal.ReadInt32(sizePointer); // pcbRead is a 32-bit ULONG
+						read = (int)Marshal.ReadInt64(sizePointer);
 						if (read == -1)
 							throw new System.IO.IOException();
 
@@ -391,7 +391,7 @@ namespace com.renvonix.utils
                     comStream.Read(binaryBuffer, (
                         remaining < BLOCK_SIZE ?
                         remaining : BLOCK_SIZE), sizePointer);
-                    read = Marshal.ReadInt32(sizePointer); // pcbRead is a 32-bit ULONG
+                    read = (int)Marshal.ReadInt64(sizePointer);
                     if (read == -1)
                         throw new System.IO.IOException();
 

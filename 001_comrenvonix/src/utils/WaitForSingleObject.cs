@@ -6,8 +6,6 @@ namespace com.renvonix.utils
 	public enum WaitForSingleObject : uint
 	{
 		WAIT_OBJECT_0 = 0x00000000,
-		WAIT_ABANDONED = 0x00000080,
-		WAIT_TIMEOUT = 0x00000102,
-		WAIT_FAILED = 0xFFFFFFFF
+		WAIT_TIMEOUT = 0x00000102
 	}
 }
