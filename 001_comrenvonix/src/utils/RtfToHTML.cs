@@ -894,14 +894,24 @@ namespace com.renvonix.utils
 		/// </summary>
 		private void splat(long param, bool useParam)
 		{
+			position = skipUnknownDestination(buffer, bufferLength, position, symbolTable);
+		}
+
+		/// <summary>
+		/// The skip of splat, shared with RtfToMetafile's parser: returns the position of the
+		/// group's closing brace when the starred destination at position has no processor in
+		/// symbolTable, else position unchanged.
+		/// </summary>
+		internal static int skipUnknownDestination(string buffer, int bufferLength, int position, com.objectspace.jgl.HashMap symbolTable)
+		{
 			int scan = position;
 			if (scan + 1 >= bufferLength || buffer[scan] != '\\' || !Char.IsLetter(buffer[scan + 1]))
-				return;
+				return position;
 			int start = ++scan;
 			while (scan < bufferLength && Char.IsLetter(buffer[scan]))
 				scan++;
 			if (symbolTable.get(buffer.Substring(start, scan - start)) != null)
-				return;
+				return position;
 			int depth = 0;
 			while (position < bufferLength)
 			{
@@ -911,9 +921,10 @@ namespace com.renvonix.utils
 				else if (ch == '{')
 					depth++;
 				else if (ch == '}' && depth-- == 0)
-					return;
+					return position;
 				position++;
 			}
+			return position;
 		}
 
 		private void tab(long param, bool useParam)

@@ -1520,26 +1520,7 @@ namespace com.renvonix.utils
 		/// </summary>
 		private void splat(long param, bool useParam)
 		{
-			int scan = position;
-			if (scan + 1 >= bufferLength || buffer[scan] != '\\' || !Char.IsLetter(buffer[scan + 1]))
-				return;
-			int start = ++scan;
-			while (scan < bufferLength && Char.IsLetter(buffer[scan]))
-				scan++;
-			if (symbolTable.get(buffer.Substring(start, scan - start)) != null)
-				return;
-			int depth = 0;
-			while (position < bufferLength)
-			{
-				char ch = buffer[position];
-				if (ch == '\\')
-					position++;
-				else if (ch == '{')
-					depth++;
-				else if (ch == '}' && depth-- == 0)
-					return;
-				position++;
-			}
+			position = RtfToHTML.skipUnknownDestination(buffer, bufferLength, position, symbolTable);
 		}
 
 		private void  tab(long param, bool useParam)
