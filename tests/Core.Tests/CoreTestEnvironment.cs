@@ -1,7 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using Microsoft.Win32;
+using Renvonix.TestSupport;
 
 namespace Core.Tests
 {
@@ -12,28 +12,14 @@ namespace Core.Tests
     /// </summary>
     internal static class CoreTestEnvironment
     {
-        internal const string VERSION = "28.0.0.28089";
         internal static readonly string Root = Path.Combine(Path.GetTempPath(), "core-tests-" + Process.GetCurrentProcess().Id);
 
         static CoreTestEnvironment()
         {
-            string bin = Path.GetDirectoryName(new Uri(typeof(CoreTestEnvironment).Assembly.CodeBase).LocalPath);
-            string lang = Path.Combine(Root, "ProgramData", "Renvonix Design", VERSION, "Lang");
-            Directory.CreateDirectory(lang);
-            foreach (string file in Directory.GetFiles(Path.Combine(bin, "Lang"), "*.resources"))
-                File.Copy(file, Path.Combine(lang, Path.GetFileName(file)), true);
-            Directory.CreateDirectory(Path.Combine(Root, "Home"));
-
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
-            Environment.SetEnvironmentVariable("PROGRAMDATA", Path.Combine(Root, "ProgramData"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Root, "share"));
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
             Environment.SetEnvironmentVariable("RENVONIX_CREDENTIAL_STORE", Path.Combine(Root, "credentials"));
-            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Renvonix, Inc.\Renvonix Design\" + VERSION))
-            {
-                key.SetValue("HomeDirectory", Path.Combine(Root, "Home") + Path.DirectorySeparatorChar);
-                key.Flush();
-            }
+            TestInstall.Lay(Root, Path.GetDirectoryName(new Uri(typeof(CoreTestEnvironment).Assembly.CodeBase).LocalPath));
         }
 
         internal static void Ensure()

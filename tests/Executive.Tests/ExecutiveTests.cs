@@ -4,7 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using com.renvonix.executive;
-using Microsoft.Win32;
+using Renvonix.TestSupport;
 using Xunit;
 
 namespace Executive.Tests
@@ -17,7 +17,6 @@ namespace Executive.Tests
     /// </summary>
     public class ExecutiveTests
     {
-        private const string VERSION = "28.0.0.28089";
         private static readonly string root = Path.Combine(Path.GetTempPath(), "executive-tests");
         private static readonly string program = Path.Combine(root, "Home", "Program");
 
@@ -37,20 +36,9 @@ namespace Executive.Tests
             }
             // The -X job loads its class from Program/<dll>.dll: this assembly's JobProbe.
             File.Copy(new Uri(typeof(JobProbe).Assembly.CodeBase).LocalPath, Path.Combine(program, "ExecutiveJobs.dll"), true);
-            string lang = Path.Combine(root, "ProgramData", "Renvonix Design", VERSION, "Lang");
-            Directory.CreateDirectory(lang);
-            foreach (string file in Directory.GetFiles(Path.Combine(bin, "Lang"), "*.resources"))
-                File.Copy(file, Path.Combine(lang, Path.GetFileName(file)), true);
             Directory.CreateDirectory(Path.Combine(root, "share", "Renvonix Design"));
-
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
-            Environment.SetEnvironmentVariable("PROGRAMDATA", Path.Combine(root, "ProgramData"));
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(root, "share"));
-            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"Software\Renvonix, Inc.\Renvonix Design\" + VERSION))
-            {
-                key.SetValue("HomeDirectory", Path.Combine(root, "Home") + Path.DirectorySeparatorChar);
-                key.Flush();
-            }
+            TestInstall.Lay(root, bin);
         }
 
         private static void run(params string[] arguments)

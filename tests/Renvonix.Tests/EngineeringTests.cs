@@ -38,30 +38,17 @@ namespace Renvonix.Tests
 		internal static void Initialize()
 		{
 			string bin = Path.GetDirectoryName(new Uri(typeof(EngineeringTestEnvironment).Assembly.CodeBase).LocalPath);
-			string version = FileVersionInfo.GetVersionInfo(typeof(com.renvonix.executive.Executive).Assembly.Location).FileVersion ?? "";
-			string root = Root;
-			string lang = Path.Combine(root, "ProgramData", "Renvonix Design", version, "Lang");
-			Directory.CreateDirectory(lang);
-			foreach (string file in Directory.GetFiles(Path.Combine(bin, "Lang"), "*.resources"))
-				File.Copy(file, Path.Combine(lang, Path.GetFileName(file)), true);
-			Environment.SetEnvironmentVariable("PROGRAMDATA", Path.Combine(root, "ProgramData"));
+			string home = Renvonix.TestSupport.TestInstall.Lay(Root, bin);
 			// The home folder of the install holds the symbol library.
-			string home = Path.Combine(root, "Home");
-			Directory.CreateDirectory(home);
 			File.Copy(Path.Combine(bin, "Symbols.sym"), Path.Combine(home, "Symbols.sym"), true);
-			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(root, "registry"));
-			load(home);
+			load();
 		}
 
 		// Separate and not inlined: the runtime may initialize the classes named here as soon as
 		// the method is compiled, which must happen after the environment above is set.
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private static void load(string home)
+		private static void load()
 		{
-			using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"Software\Renvonix, Inc.\Renvonix Design\" + new ProductVersion().VersionQuad.Replace(',', '.')))
-			{
-				key.SetValue("HomeDirectory", home + Path.DirectorySeparatorChar);
-			}
 			DelimiterSet.getInternalUnitIndex(DelimiterSet.MILLIMETERS_STRING);
 			DelimiterSet.getInternalUnitIndex(DelimiterSet.KILOGRAMS_STRING);
 		}
