@@ -6,7 +6,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.ServiceProcess;
 using System.Threading;
 using System.Windows.Forms;
@@ -19,15 +18,14 @@ namespace Manager.Tests
     /// Lays out the installed form the manager expects (server in the folder above the manager's,
     /// with WelviZa.exe and the service scripts), gives it its own settings, data and service
     /// folders, and opens the tray context with the server management page on a UI thread.
-    /// The server is the 004 build found in $WELVIZA_DIR, this run's artifacts, 004's bin folder
-    /// or start-server.sh's output; without one, the jobs that need it are skipped.
+    /// The server is the 004 build that this test project builds first (its output folder is
+    /// recorded in the assembly's WelviZaDir metadata).
     /// </summary>
     public sealed class ManagerFixture : IDisposable
     {
         private Control ui;
         public string Root { get; }
         public string InstallDir { get; }
-        public bool ServerAvailable { get; }
         public int Port { get; }
         public PDMServerManagerAppContext AppContext { get; private set; }
         public ServerManagementPage Page { get; private set; }
@@ -43,23 +41,14 @@ namespace Manager.Tests
             Environment.SetEnvironmentVariable("PATH", Path.Combine(managerDir, "cmd") + ":" + Environment.GetEnvironmentVariable("PATH"));
 
             InstallDir = Path.GetDirectoryName(managerDir);
-            string server = FindServer(managerDir);
-            ServerAvailable = server != null;
-            if (ServerAvailable)
-            {
-                foreach (string file in Directory.GetFiles(server))
-                    File.Copy(file, Path.Combine(InstallDir, Path.GetFileName(file)), true);
-                foreach (string dir in Directory.GetDirectories(server))
-                    CopyTree(dir, Path.Combine(InstallDir, Path.GetFileName(dir)));
-                if (File.Exists(Path.Combine(server, "WelviZa.dll")))
-                    File.Copy(Path.Combine(server, "WelviZa.dll"), Path.Combine(InstallDir, "WelviZa.exe"), true);
-            }
-            else
-            {
-                // the manager needs an installed server to open at all: its settings and the name
-                File.Copy(Path.Combine(RepoRoot(), "004_ZensaNor", "appsettings.webdav.production.json"), Path.Combine(InstallDir, "appsettings.webdav.production.json"), true);
-                File.WriteAllText(Path.Combine(InstallDir, "WelviZa.exe"), "");
-            }
+            string server = typeof(ManagerFixture).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().Single(x => x.Key == "WelviZaDir").Value;
+            if (!File.Exists(Path.Combine(server, "WelviZa.dll")))
+                throw new FileNotFoundException("the PDM server (004) is not built in " + server);
+            foreach (string file in Directory.GetFiles(server))
+                File.Copy(file, Path.Combine(InstallDir, Path.GetFileName(file)), true);
+            foreach (string dir in Directory.GetDirectories(server))
+                CopyTree(dir, Path.Combine(InstallDir, Path.GetFileName(dir)));
+            File.Copy(Path.Combine(server, "WelviZa.dll"), Path.Combine(InstallDir, "WelviZa.exe"), true);
             foreach (string bat in Directory.GetFiles(managerDir, "Pdm_*_WindowsService.bat"))
                 File.Copy(bat, Path.Combine(InstallDir, Path.GetFileName(bat)), true);
 
@@ -80,7 +69,8 @@ namespace Manager.Tests
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
             thread.Start();
-            ready.WaitOne();
+            if (!ready.WaitOne(TimeSpan.FromMinutes(2)))
+                throw new TimeoutException("the manager's UI thread did not create its first window within 2 minutes");
 
             Ui(() =>
             {
@@ -106,25 +96,6 @@ namespace Manager.Tests
             catch (Exception) { }
             try { Ui(() => { Scheduler.Singleton.stop(true); Application.ExitThread(); }); } catch (Exception) { }
             try { Directory.Delete(Root, true); } catch (Exception) { }
-        }
-
-        public static string RepoRoot([CallerFilePath] string file = null)
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "..", ".."));
-        }
-
-        private static string FindServer(string managerDir)
-        {
-            string artifacts = Path.GetFullPath(Path.Combine(managerDir, "..", "..", ".."));
-            string[] candidates =
-            {
-                Environment.GetEnvironmentVariable("WELVIZA_DIR"),
-                Path.Combine(artifacts, "bin", "WelviZa", "debug"),
-                Path.Combine(RepoRoot(), "004_ZensaNor", "bin", "Debug", "net10.0"),
-                "/tmp/art-welviza/bin/WelviZa/debug"
-            };
-            return candidates.FirstOrDefault(dir => !string.IsNullOrEmpty(dir) &&
-                (File.Exists(Path.Combine(dir, "WelviZa.dll")) || File.Exists(Path.Combine(dir, "WelviZa.exe"))));
         }
 
         private static void CopyTree(string source, string target)

@@ -23,17 +23,11 @@ namespace Manager.Tests
             m = fixture;
         }
 
-        private void NeedServer()
-        {
-            Skip.IfNot(m.ServerAvailable, "the PDM server (004) is not built");
-        }
-
-        [SkippableFact]
+        [Fact]
         public void StartStopRestartChangeTheServerAndThePageShowsIt()
         {
             Assert.True(m.AppContext.trayIcon.Visible);
             Assert.True(m.Ui(() => m.Page.Visible));
-            NeedServer();
             m.EnsureStopped();
             m.Drive(() => Click(m.Page, "startServerBtn"), () => m.StatusText == "Running");
             Assert.Equal(ServiceControllerStatus.Running, m.Status);
@@ -42,10 +36,9 @@ namespace Manager.Tests
             Assert.Equal(ServiceControllerStatus.Stopped, m.Status);
         }
 
-        [SkippableFact]
+        [Fact]
         public void CreateSafePostsToTheServerAndRefusesADuplicate()
         {
-            NeedServer();
             m.EnsureRunning();
             m.CreateSafe("Drawings");
             Assert.Contains("Drawings", m.SafeListNames());
@@ -53,10 +46,9 @@ namespace Manager.Tests
             Assert.Equal("A safe with this name already exists.", m.Messages.Last());
         }
 
-        [SkippableFact]
+        [Fact]
         public void BackupNowWritesTheBackupAndRestoreBringsItBack()
         {
-            NeedServer();
             PdmSafeInfo safe = m.EnsureSafe("Parts");
             m.EnsureStopped();
             string location = Path.Combine(m.Root, "backup-now");
@@ -84,10 +76,9 @@ namespace Manager.Tests
             Assert.NotNull(ServerUtility.GetSafeDirectory(safe.Guid));
         }
 
-        [SkippableFact]
+        [Fact]
         public void ScheduledBackupRunsAtItsTimeAndKeepsTheSetNumber()
         {
-            NeedServer();
             PdmSafeInfo safe = m.EnsureSafe("Schedule");
             m.EnsureRunning();
             string location = Path.Combine(m.Root, "scheduled");
@@ -127,10 +118,9 @@ namespace Manager.Tests
             Assert.Single(Directory.GetFiles(location, "Backup_Schedule_*-*.AD_PDM_BKP"));
         }
 
-        [SkippableFact]
+        [Fact]
         public void DeactivateReactivateAndDeleteEditTheManifest()
         {
-            NeedServer();
             PdmSafeInfo safe = m.EnsureSafe("Archive");
             m.EnsureRunning();
             int pid = ServerPid();
@@ -150,10 +140,9 @@ namespace Manager.Tests
             return int.Parse(File.ReadAllText(Path.Combine(m.Root, "services", "WelviZa", "pid")));
         }
 
-        [SkippableFact]
+        [Fact]
         public void ExportMetadataWritesTheSafesMetadataFile()
         {
-            NeedServer();
             PdmSafeInfo safe = m.EnsureSafe("Metadata");
             m.EnsureStopped();
             string file = Path.Combine(m.Root, "export", "parts.AD_PDM_METADATA");
@@ -182,8 +171,7 @@ namespace Manager.Tests
             // the version of the program that runs (here the test host)
             Assert.StartsWith("PDM Server Manager version: V", about);
             Assert.Contains("[build ", about);
-            if (m.ServerAvailable)
-                Assert.Contains("[build ", m.Ui(() => Field<Label>(new AboutProgramPage(m.Page), "serverVersionLabel").Text));
+            Assert.Contains("[build ", m.Ui(() => Field<Label>(new AboutProgramPage(m.Page), "serverVersionLabel").Text));
 
             m.Drive(() => new ChangeLanguagePage(m.Page).Show(), () => !IsOpen<ChangeLanguagePage>(), form =>
                 Call(form, "okButton_Click", form, EventArgs.Empty));
