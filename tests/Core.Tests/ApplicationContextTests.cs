@@ -66,8 +66,8 @@ namespace Core.Tests
         }
 
         /// <summary>
-        /// A loopback SMTP server: answers every command, records the lines it gets, and replies
-        /// with rcptReply to RCPT.
+        /// A loopback SMTP server: answers every command, records the lines it gets, replies with
+        /// rcptReply to RCPT (550 to nobody@) and 503 to MAIL inside an open transaction.
         /// </summary>
         private class SmtpListener
         {
@@ -89,7 +89,7 @@ namespace Core.Tests
                         StreamReader reader = new StreamReader(client.GetStream());
                         StreamWriter writer = new StreamWriter(client.GetStream()) { NewLine = "\r\n", AutoFlush = true };
                         writer.WriteLine("220 test");
-                        bool data = false;
+                        bool data = false, open = false;
                         string line;
                         while ((line = reader.ReadLine()) != null)
                         {
@@ -99,12 +99,14 @@ namespace Core.Tests
                             {
                                 if (line == ".")
                                 {
-                                    data = false;
+                                    data = open = false;
                                     writer.WriteLine("250 queued");
                                 }
                             }
+                            else if (line.StartsWith("MAIL") && open)
+                                writer.WriteLine("503 nested MAIL");
                             else if (line.StartsWith("RCPT"))
-                                writer.WriteLine(rcptReply);
+                                writer.WriteLine(line.Contains("<nobody@") ? "550 no such user" : rcptReply);
                             else if (line == "DATA")
                             {
                                 data = true;
@@ -116,7 +118,10 @@ namespace Core.Tests
                                 break;
                             }
                             else
+                            {
+                                open = line.StartsWith("MAIL");
                                 writer.WriteLine("250 ok");
+                            }
                         }
                     }
                     listener.Stop();
@@ -162,6 +167,29 @@ namespace Core.Tests
             Assert.Contains("Subject: Drawing", session);
             Assert.Contains("Content-Disposition: attachment; filename=\"part.txt\"", session);
             Assert.Contains(Convert.ToBase64String(File.ReadAllBytes(attachment)), session);
+        }
+
+        [Fact]
+        public void QueuedEmailAfterARefusedRecipientStillGoesOut()
+        {
+            SmtpListener server = new SmtpListener("250 ok");
+            MimeEmail refused = newEmail(null);
+            refused.addRecipient("nobody@example.org");
+            Configurator.Singleton.addRuntimeProperty(ConfigurationProperties.EMAIL_SERVER_HOST, "127.0.0.1");
+            ApplicationContext.initializeClass(new ProblemReporter(), false);
+            try
+            {
+                SmtpConnection connection = new SmtpConnection(Configurator.Singleton.getProperty(ConfigurationProperties.EMAIL_SERVER_HOST), server.port);
+                connection.queueEmail(newEmail(null));
+                connection.queueEmail(refused);
+                connection.queueEmail(newEmail(null));
+                Assert.True(server.quit.WaitOne(10000));
+            }
+            finally
+            {
+                ApplicationContext.terminate();
+            }
+            Assert.Equal(2, server.lines.FindAll(line => line == ".").Count);
         }
 
         [Fact]

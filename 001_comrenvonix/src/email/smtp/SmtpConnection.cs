@@ -141,8 +141,8 @@ namespace com.renvonix.email.smtp
 					if (pipe == null)
 					{
 						// Set before the connection is opened so that a failure while connecting
-						// or logging in closes the half-open pipe; an already open pipe is kept
-						// after a send failure.
+						// or logging in closes the half-open pipe; an already open pipe is reset
+						// (RSET) and kept after a send failure.
 						exceptionOccurred = true;
 						pipe = new SmtpPipe(host, port);
 						if (login)
@@ -151,7 +151,15 @@ namespace com.renvonix.email.smtp
 					}
 					
 					/* Send out the message. */
-					pipe.send(email);
+					try
+					{
+						pipe.send(email);
+					}
+					catch (System.Exception)
+					{
+						pipe.reset();
+						throw;
+					}
 					// Returning inside the try still runs the finally block.
 					return ;
 				}

@@ -108,6 +108,12 @@ namespace com.renvonix.email.smtp
 			expect(readReply(), ISmtpStatus.STATUS_ACTION_SUCCESSFUL);
 		}
 
+		public virtual void reset()
+		{
+			writeLine(ISmtpCommand.COMMAND_RESET);
+			expect(readReply(), ISmtpStatus.STATUS_ACTION_SUCCESSFUL);
+		}
+
 		public virtual void close()
 		{
 			try
