@@ -177,6 +177,8 @@ namespace Core.Tests
 			Assert.Equal(DomainFinder.DOMAIN_OUTSIDE_END_POINT, finder.getDomain(line, new PointUV(5, 0)));
 			CircularArcUV arc = new CircularArcUV(new PointUV(0, 0), new PointUV(1, 0), new PointUV(0, 1));
 			Assert.Equal(DomainFinder.DOMAIN_WITHIN, finder.getDomain(arc, new PointUV(2, 2)));
+			Assert.Equal(DomainFinder.DOMAIN_OUTSIDE_START_POINT, finder.getDomain(arc, new PointUV(Math.Cos(-Math.PI / 9), Math.Sin(-Math.PI / 9))));
+			Assert.Equal(DomainFinder.DOMAIN_OUTSIDE_END_POINT, finder.getDomain(arc, new PointUV(Math.Cos(11 * Math.PI / 18), Math.Sin(11 * Math.PI / 18))));
 		}
 
 		private sealed class M10Thread : ITappedThread

@@ -213,9 +213,9 @@ namespace com.renvonix.geometry
 			endAngle = centerP.findAngle(pointOnArcEndP);
 			
 			
-			// a and b are the angular distances from the start and the end. Differences under
-			// 1E-09 treat the point as sitting on that end.
-			double a = System.Math.Abs(pointAngle.Radians - startAngle.Radians);
+			// a and b are the angular distances from the start (the short way round) and the end.
+			// Differences under 1E-09 treat the point as sitting on that end.
+			double a = System.Math.Abs(System.Math.IEEERemainder(pointAngle.Radians - startAngle.Radians, AngleUV.TWO_PI.Radians));
 			double b = System.Math.Abs(pointAngle.Radians - endAngle.Radians);
 			
 			
