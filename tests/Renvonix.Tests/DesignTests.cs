@@ -124,6 +124,44 @@ namespace Renvonix.Tests
 			}
 		}
 
+		// Issue 15: a thread length (in centimetres) keeps its value through a save and read, both
+		// in a metric preset (written in millimetres) and in an inch preset (written in inches).
+		[Fact]
+		public void PresetThreadLengthSurvivesSaveAndRead()
+		{
+			string threads = Path.Combine(EngineeringTestEnvironment.Root, "RenvonixThreads.xlsx");
+			File.WriteAllBytes(threads, TappedThreadManager.getDefaultRenvonixThreadFile());
+			com.renvonix.utils.Profile folders = new com.renvonix.utils.Profile();
+			folders.setValue(ExcelThreadReader.THREADS_DATA_FOLDER, threads);
+			com.renvonix.utils.Profile profile = new com.renvonix.utils.Profile();
+			profile.setValue(ExcelThreadReader.DATA_FOLDERS, folders);
+			TappedThreadManager threadManager = new TappedThreadManager(profile);
+			threadManager.readData(profile);
+			TappedThread m8 = ((TappedThread)threadManager.getInternalThreadsBySeries("Metric Coarse", 8).front()).copy();
+			m8.setThreadLengthValue(0.12);
+
+			string file = Path.Combine(Path.GetTempPath(), "design-presets-" + Guid.NewGuid() + ".hps");
+			try
+			{
+				HolePresetsManager manager = new HolePresetsManager(file, profile);
+				foreach (double unitsToMM in new[] { 1.0, 25.4 })
+				{
+					SimpleHole hole = new SimpleHole(new List<KeyValuePair<Hole.DoubleTrait, double>> { new KeyValuePair<Hole.DoubleTrait, double>(Hole.DoubleTrait.Diam, 6.8) }, null);
+					hole.TappedThread = m8;
+					manager.addPreset(new HolePreset("M8 " + unitsToMM, hole, 0, 12, 0, unitsToMM));
+				}
+				manager.writeHolePresetsFile(file);
+
+				HolePresetsManager reread = new HolePresetsManager(file, profile);
+				Assert.Equal(0.12, reread.getHolePreset("M8 1", 1.0).DefiningHole.TappedThread.ThreadLength, 6);
+				Assert.Equal(0.12, reread.getHolePreset("M8 25.4", 25.4).DefiningHole.TappedThread.ThreadLength, 6);
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
+
 		private static List<object> ToList(Sequence sequence)
 		{
 			List<object> list = new List<object>();

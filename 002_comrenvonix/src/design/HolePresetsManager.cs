@@ -370,12 +370,12 @@ namespace com.renvonix.design {
                 if ( threadLength < 0 ) {
                     internalThread.setThreadLengthValue( -1 );
                 } else {
-                    // Units 1 multiplies the length by 2.54 and units 2 by 10. For example, 0.5
-                    // becomes 1.27 or 5.
+                    // The length is kept in centimetres: units 1 (inches) multiplies it by 2.54 and
+                    // units 2 (millimetres) divides it by 10. For example, 0.5 becomes 1.27 or 0.05.
                     if ( units == 1 ) {
                         threadLength *= 2.54;
                     } else {
-                        threadLength *= 10;
+                        threadLength /= 10;
                     }
                     internalThread.setThreadLengthValue( threadLength );
                 }
