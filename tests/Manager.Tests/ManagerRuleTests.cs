@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Threading.Tasks;
 using BriroNo.com.renvonix.pdm;
 using Xunit;
 using static Manager.Tests.ManagerFixture;
@@ -31,7 +32,8 @@ namespace Manager.Tests
             File.WriteAllText(Path.Combine(safe, ".system", ".data", ".uploads", "chunk"), "upload");
             string target = Path.Combine(m.Root, "zip", "safe.AD_PDM_BKP");
 
-            Assert.True(new ZipFileHelper(safe, target, null, false).CreateZipFile().Result);
+            Task<bool> zipped = new ZipFileHelper(safe, target, null, false).CreateZipFile();
+            Assert.True(zipped.Wait(TimeSpan.FromMinutes(2)) && zipped.Result);
             using (ZipArchive zip = ZipFile.OpenRead(target))
             {
                 List<string> entries = zip.Entries.Select(x => x.FullName).ToList();
