@@ -124,17 +124,12 @@ namespace Renvonix.Tests
 			}
 		}
 
-		// Issue 15: a thread length (in centimetres) keeps its value through a save and read, both
+		// A thread length (in centimetres) keeps its value through a save and read, both
 		// in a metric preset (written in millimetres) and in an inch preset (written in inches).
 		[Fact]
 		public void PresetThreadLengthSurvivesSaveAndRead()
 		{
-			string threads = Path.Combine(EngineeringTestEnvironment.Root, "RenvonixThreads.xlsx");
-			File.WriteAllBytes(threads, TappedThreadManager.getDefaultRenvonixThreadFile());
-			com.renvonix.utils.Profile folders = new com.renvonix.utils.Profile();
-			folders.setValue(ExcelThreadReader.THREADS_DATA_FOLDER, threads);
-			com.renvonix.utils.Profile profile = new com.renvonix.utils.Profile();
-			profile.setValue(ExcelThreadReader.DATA_FOLDERS, folders);
+			com.renvonix.utils.Profile profile = EngineeringTestEnvironment.ThreadWorkbookProfile();
 			TappedThreadManager threadManager = new TappedThreadManager(profile);
 			threadManager.readData(profile);
 			TappedThread m8 = ((TappedThread)threadManager.getInternalThreadsBySeries("Metric Coarse", 8).front()).copy();

@@ -52,6 +52,18 @@ namespace Renvonix.Tests
 			DelimiterSet.getInternalUnitIndex(DelimiterSet.MILLIMETERS_STRING);
 			DelimiterSet.getInternalUnitIndex(DelimiterSet.KILOGRAMS_STRING);
 		}
+
+		/// <summary>A profile whose thread data is the shipped workbook, written under Root.</summary>
+		internal static com.renvonix.utils.Profile ThreadWorkbookProfile()
+		{
+			string file = Path.Combine(Root, "RenvonixThreads.xlsx");
+			File.WriteAllBytes(file, TappedThreadManager.getDefaultRenvonixThreadFile());
+			com.renvonix.utils.Profile folders = new com.renvonix.utils.Profile();
+			folders.setValue(ExcelThreadReader.THREADS_DATA_FOLDER, file);
+			com.renvonix.utils.Profile profile = new com.renvonix.utils.Profile();
+			profile.setValue(ExcelThreadReader.DATA_FOLDERS, folders);
+			return profile;
+		}
 	}
 
 	// Runs with the other process-wide tests (serially), as it reads the English strings with no
@@ -135,13 +147,7 @@ namespace Renvonix.Tests
 		[Fact]
 		public void TappedThreadManagerLoadsTheShippedWorkbook()
 		{
-			string file = Path.Combine(EngineeringTestEnvironment.Root, "RenvonixThreads.xlsx");
-			File.WriteAllBytes(file, TappedThreadManager.getDefaultRenvonixThreadFile());
-
-			com.renvonix.utils.Profile folders = new com.renvonix.utils.Profile();
-			folders.setValue(ExcelThreadReader.THREADS_DATA_FOLDER, file);
-			com.renvonix.utils.Profile profile = new com.renvonix.utils.Profile();
-			profile.setValue(ExcelThreadReader.DATA_FOLDERS, folders);
+			com.renvonix.utils.Profile profile = EngineeringTestEnvironment.ThreadWorkbookProfile();
 			TappedThreadManager manager = new TappedThreadManager(profile);
 			manager.readData(profile);
 			List<KeyValuePair<string, string>> series = manager.getThreadSeries();
