@@ -40,7 +40,7 @@ namespace com.renvonix.crypt
         /// <summary>
         /// Higher tier than Default CSP
         /// </summary>
-        public const string MS_ENHANCED_PROV = "Microsoft Enhanced Cryptographic Provider ";
+        public const string MS_ENHANCED_PROV = "Microsoft Enhanced Cryptographic Provider v1.0";
         /// <summary>
         /// Highest tier CSP.
         /// </summary>
@@ -128,7 +128,7 @@ namespace com.renvonix.crypt
         ///	<summary>
         /// Certificate encoding types
         ///	</summary>
-        public const int X509_ASN_ENCODING = 0x00000002;
+        public const int X509_ASN_ENCODING = 0x00000001;
         public const int PKCS_7_ASN_ENCODING = 0x00010000;
 
         public static readonly int ENCODING_TYPES = (X509_ASN_ENCODING | PKCS_7_ASN_ENCODING);
@@ -203,7 +203,7 @@ namespace com.renvonix.crypt
         public static extern bool CryptGetUserKey(int hProv, int dwKeySpec, int[] phUserKey);
 
         [return: MarshalAs(UnmanagedType.Bool)]
-        [DllImport("Advapi32", SetLastError = true)]
+        [DllImport("crypt32", SetLastError = true)]
         public static extern bool CryptAcquireCertificatePrivateKey(int
             pCert,
             int dwFlags,
