@@ -39,12 +39,13 @@ namespace com.renvonix.database
 		
 		internal IndexedFileBuffer(System.IO.FileInfo file)
 		{
+            GC.SuppressFinalize(this);
             throw new com.renvonix.utils.ObsoleteException();
         }
 		
 		/// <summary>
 		/// The finalizer calls close, and close throws. Any instance that reached finalization
-		/// would therefore throw on the finalizer thread.
+		/// would therefore throw on the finalizer thread, so the constructor suppresses finalization.
 		/// </summary>
 		~IndexedFileBuffer()
 		{
