@@ -41,7 +41,7 @@ namespace com.renvonix.email.smtp
 		
 		public virtual void Run()
 		{
-			while (!queue.isEmpty())
+			while (true)
 			{
 				System.Threading.Thread.Sleep(0);
 				
@@ -91,6 +91,7 @@ namespace com.renvonix.email.smtp
 							}
 							pipe = null;
 						}
+						return ;
 					}
 				}
 			}
