@@ -432,7 +432,7 @@ namespace com.renvonix.geometry
             }
 
             AngleUV arcEndAngle = endpt_angle.add(addangle);
-            AngleUV queryAngle = this.add(addangle);
+            AngleUV queryAngle = this.NormalizedAngle.add(addangle);
             // A negative included angle means the arc runs clockwise, and the test is inverted.
             if (arc.IncludedAngle.Radians < 0.0)
             {
