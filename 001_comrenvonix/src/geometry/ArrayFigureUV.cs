@@ -27,9 +27,10 @@ namespace com.renvonix.geometry
 
         public override void applyTransform(TransformUV transform)
         {
-            // The transform itself is not stored. The cache is only cleared, and the grid is
-            // rebuilt from its unchanged parameters.
-            resetCachedData();
+            // The transform is applied to the built grid, which is kept in the cache; only the
+            // base cached data is cleared.
+            base.resetCachedData();
+            ArrayedFigure.applyTransform(transform);
         }
 
         public override FigureUV copy()

@@ -150,12 +150,13 @@ public sealed class CircularArrayFigureUV : ComplexFigureUV
 
 
 	/// <summary>
-	/// Only the cache is cleared here. The stored source, center and seed are not transformed.
+	/// The transform is applied to the built pattern, which is kept in the cache; only the base
+	/// cached data is cleared.
 	/// </summary>
 	public override void applyTransform(TransformUV transform)
 	{
-		arrayedFigure = null;
 		resetCachedData();
+		CircularArrayedFigure.applyTransform(transform);
 	}
 
 	public override FigureUV copy()
