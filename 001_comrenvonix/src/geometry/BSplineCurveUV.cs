@@ -933,7 +933,7 @@ namespace com.renvonix.geometry
 				else if (paramAt > 0 && paramAt < 1)
 				{
 					double item = 0;
-					double item1 = distanceAlong;
+					double item1 = paramAt * totalLength;
 					for (int i = 0; i < (int)this.lengthData.Length; i++)
 					{
 						double single = item;
@@ -1787,14 +1787,12 @@ namespace com.renvonix.geometry
 			if (this.rational)
 			{
 				item3 = this.weights[num];
-				this.weights[num] = item3 + item2;
 			}
 			int single = 2 * num;
 			this.controlPoints[single] = this.controlPoints[single] * item3 + item2 * vectorUV.u;
 			if (this.rational)
 			{
-				item3 = this.weights[num + 1];
-				this.weights[num + 1] = item3 + item2;
+				this.weights[num] = item3 + item2;
 			}
 			int single1 = 2 * num + 1;
 			this.controlPoints[single1] = this.controlPoints[single1] * item3 + item2 * vectorUV.v;
@@ -2088,8 +2086,9 @@ namespace com.renvonix.geometry
 				}
 				num12++;
 			}
-			// The control point array is reallocated to its new size so that ControlPoints.Length
-			// / 2 still matches numControlPoints. The weights array keeps its old length.
+			// The control point array, and for a rational curve the weights array, are reallocated
+			// to their new size so that ControlPoints.Length / 2 and Weights.Length still match
+			// numControlPoints.
 			this.numControlPoints -= num6;
 			if (num6 > 0)
 			{
@@ -2099,6 +2098,15 @@ namespace com.renvonix.geometry
 				{
 					this.controlPoints[2 * l] = controlPoints[2 * l];
 					this.controlPoints[2 * l + 1] = controlPoints[2 * l + 1];
+				}
+				if (this.rational)
+				{
+					double[] oldWeights = this.weights;
+					this.weights = new double[this.numControlPoints];
+					for (int m = 0; m < this.numControlPoints; m++)
+					{
+						this.weights[m] = oldWeights[m];
+					}
 				}
 			}
 			this.resetCachedData();
@@ -2300,9 +2308,12 @@ namespace com.renvonix.geometry
 				double item = this.knotVector[i + 1] - this.knotVector[i];
 				int segmentCount = this.getSegmentCount();
 				double single = item / (double)segmentCount;
-				for (int j = 1; j < segmentCount; j++)
+				if (item > 0)
 				{
-					numArray[num++] = this.knotVector[i] + (double)j * single;
+					for (int j = 1; j < segmentCount; j++)
+					{
+						numArray[num++] = this.knotVector[i] + (double)j * single;
+					}
 				}
 			}
 			bSplineCurveUV.insertKnots(num, numArray);
