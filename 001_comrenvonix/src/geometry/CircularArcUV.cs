@@ -198,10 +198,12 @@ public sealed class CircularArcUV : CircularFigureUV, IHandedness
 
 	public override void applyTransform(TransformUV transform)
 	{
-		// The sweep direction is kept when both diagonal scales have the same sign and is inverted
-		// when they differ. Only m00 and m11 are checked, so the off-diagonal terms of a rotation
-		// have no effect on it.
-		bool flip = ((transform.m00 < 0 && transform.m11 < 0) || (transform.m00 > 0 && transform.m11 > 0)) ? rightHandRule : !rightHandRule;
+		// The sweep direction is kept when the transform preserves orientation and is inverted
+		// when it mirrors. The images of the unit axes are compared, so rotations keep it.
+		PointUV origin = transform.transform(new PointUV(0, 0));
+		VectorUV axisU = transform.transform(new PointUV(1, 0)).subtract(origin).asVector();
+		VectorUV axisV = transform.transform(new PointUV(0, 1)).subtract(origin).asVector();
+		bool flip = (axisU.u * axisV.v - axisU.v * axisV.u) > 0 ? rightHandRule : !rightHandRule;
 		modifyCircularArc(transform.transform(Center), transform.transform(Start), transform.transform(End), flip);
 	}
 

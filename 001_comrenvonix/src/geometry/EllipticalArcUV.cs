@@ -503,17 +503,9 @@ namespace com.renvonix.geometry
 		{
 			base.applyTransform(transform);
 			
-			// Diagonal entries with the same sign keep the orientation. Mixed signs mean a
-			// reflection, which reverses the sweep direction, so handedness flips.
-			if ((transform.m00 < 0.0) && (transform.m11 < 0.0))
-			{
-				// No change.
-			}
-			else if ((transform.m00 > 0.0) && (transform.m11 > 0.0))
-			{
-				// No change.
-			}
-			else
+			// A transform that keeps the orientation, such as any rotation, has a positive
+			// determinant. A reflection reverses the sweep direction, so handedness flips.
+			if ((transform.m00 * transform.m11 - transform.m01 * transform.m10) < 0.0)
 			{
 				this.rightHandRule = !rightHandRule;
 			}
