@@ -59,11 +59,11 @@ public sealed class CircularArcXYZ : CircularFigureXYZ, IHandedness
 	{
 		get
 		{
-			double startAngle = StartAngle.Radians;
-			double endAngle = EndAngle.Radians;
+			double startAngle = rightHandRule ? StartAngle.Radians : EndAngle.Radians;
+			double endAngle = rightHandRule ? EndAngle.Radians : StartAngle.Radians;
 			// The end angle is wrapped by a full turn so that the sweep runs from the start angle
-			// upward. The sweep direction is not taken into account here.
-			if (startAngle > endAngle)
+			// upward. For a clockwise sweep the two angles are swapped first.
+			if (startAngle >= endAngle)
 			{
 				endAngle += Math.PI + Math.PI;
 			}
