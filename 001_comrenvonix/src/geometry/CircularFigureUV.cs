@@ -330,7 +330,7 @@ namespace com.renvonix.geometry
                 // tangent by the missing distance.
                 tangentAt = this.getTangentAtPoint(Start, this.isRightHandRule());
                 tangentAt = tangentAt.normalize();
-                double distance = -distanceAlong;
+                double distance = distanceAlong;
                 pointAt = Start.asVector().add(tangentAt.scale(distance)).asPoint();
             }
             else
@@ -470,7 +470,12 @@ namespace com.renvonix.geometry
             // The nearest point is found by projecting onto the parameter and then evaluating it,
             // so off-arc points land on the nearer endpoint.
             double dParameterAt = getParameterAtPoint(dstPoint);
-            return getParametricPoint(dParameterAt);
+            PointUV nearestPt = getParametricPoint(dParameterAt);
+            if (dParameterAt >= 1.0 && dstPoint.distance(Start) < dstPoint.distance(End))
+            {
+                nearestPt = Start;
+            }
+            return nearestPt;
         }
 
         public virtual bool isReversed() {
