@@ -69,9 +69,8 @@ namespace com.renvonix.geometry
 		{
 			get
 			{
-				// Returns true for any ratio with absolute value at most 1, not only for values
-				// near 1.
-				return Math.Abs(radiusRatio) - 1 < 1e-06;
+				// Returns true only for ratios with absolute value near 1.
+				return Math.Abs(Math.Abs(radiusRatio) - 1) < 1e-06;
 			}
 		}
 
@@ -204,9 +203,8 @@ namespace com.renvonix.geometry
 					if (Math.Abs(tk) < 1e-06)
 						return 0;
 
-					// With tj at 0 the roots are ±sqrt(-tk / ti). This code takes sqrt(tk / ti) as
-					// written.
-					tk1 = tk / ti;
+					// With tj at 0 the roots are ±sqrt(-tk / ti).
+					tk1 = -tk / ti;
 					if (tk1 > 0) {
 						double tkcos = Math.Sqrt(tk1);
 						p0 = p.asVector().add(v.normalize().scale(tkcos)).asPoint();
