@@ -164,7 +164,7 @@ namespace com.renvonix.geometry
 		{
 			get
 			{
-				return calculateParametricAngle(EndAngle);
+				return calculateParametricAngle(EndAngle.subtract(MajorAxisAngle));
 			}
 		}
 
@@ -204,7 +204,7 @@ namespace com.renvonix.geometry
 		{
 			get
 			{
-				return calculateParametricAngle(StartAngle);
+				return calculateParametricAngle(StartAngle.subtract(MajorAxisAngle));
 			}
 		}
 
