@@ -275,10 +275,13 @@ namespace com.renvonix.geometry
 			}
 			
 			PointUV center2 = getBasePlane().mapXYZtoUV(Center);
-            // This treats the major radius as lying along U and the minor radius along V. That
-            // holds because the base plane is built with the major axis vector as its reference
-            // direction.
-            PointUV point = new PointUV(center2.u + MajorRadius * Math.Cos(angle), center2.v + MinorRadius * Math.Sin(angle));
+            // The major radius lies along the major axis angle in UV space and the minor radius
+            // a quarter turn from it, so the point is rotated by the major axis angle.
+            double majorAngle = MajorAxisAngle.Radians;
+            double t = angle - majorAngle;
+            double du = MajorRadius * Math.Cos(t);
+            double dv = MinorRadius * Math.Sin(t);
+            PointUV point = new PointUV(center2.u + du * Math.Cos(majorAngle) - dv * Math.Sin(majorAngle), center2.v + du * Math.Sin(majorAngle) + dv * Math.Cos(majorAngle));
             return getBasePlane().mapUVtoXYZ(point);
 		}
 		
