@@ -211,10 +211,10 @@ namespace com.renvonix.geometry
 			PointUV start = Start;
 			if (!isOutside)
 				distance = - distance;
-			// The offset is applied along the centre-to-vertex direction, so it moves the vertices
-			// by the given distance rather than the edges. A negative inner distance larger than
-			// the radius flips the start point across the centre.
-			distance += center.distance(start);
+			// The offset is divided by the cosine of half the central angle and applied along the
+			// centre-to-vertex direction, so the edges move by the given distance. A negative inner
+			// distance larger than the apothem flips the start point across the centre.
+			distance = distance / AngleUV.TWO_PI.divideBy(sides * Constants.TWO).Cosine + center.distance(start);
 			
 			AngleUV angle = center.findAngle(start);
 			double deltaU = distance * angle.Cosine;
