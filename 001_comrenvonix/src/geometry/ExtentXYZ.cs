@@ -497,7 +497,7 @@ namespace com.renvonix.geometry
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return unchecked(lower.GetHashCode() * 31 + upper.GetHashCode());
 		}
 	}
 }
