@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using com.renvonix.utils;
 using com.objectspace.jgl.adapters;
 
@@ -29,6 +30,12 @@ namespace com.renvonix.geometry
 
 		protected Figure()
 		{
+		}
+
+		[OnDeserializing]
+		private void onDeserializing(StreamingContext context)
+		{
+			segmentCount = STANDARD_SEGMENT_COUNT;
 		}
 
 		/// <summary>
