@@ -23,6 +23,10 @@ namespace com.renvonix.geometry
 				// throws and falls through to executeDefault.
 				return this.GetType().GetMethod("internalExecute", new System.Type[] { figure.GetType() }).Invoke(this, new System.Object[] { figure });
 			}
+			catch (System.Reflection.TargetInvocationException)
+			{
+				throw;
+			}
 			catch (System.Exception)
 			{
 				return executeDefault(figure);
