@@ -38,8 +38,8 @@ namespace com.renvonix.geometry
 			{
 				PointUV upper = (PointUV)object1;
 				PointUV lower = (PointUV)object2;
-				// Orders points by their distance from rootPoint, with farther points first.
-				return upper.distance(this.rootPoint) > lower.distance(this.rootPoint);
+				// Orders points by their distance from rootPoint, with nearer points first.
+				return upper.distance(this.rootPoint) < lower.distance(this.rootPoint);
 			}
 		}
 
@@ -235,19 +235,14 @@ namespace com.renvonix.geometry
 						double secondTop = max(vertexData[second + 1], vertexData[second + 3 + 1]);
 						double secondBottom = min(vertexData[second + 1], vertexData[second + 3 + 1]);
 
-						// Comparisons are strict. Segments with identical or only touching boxes
-						// fail this prefilter and are not tested for crossing.
-						bool overlapsU = (firstLeft < secondRight && firstLeft > secondLeft)
-							|| (firstRight < secondRight && firstRight > secondLeft)
-							|| (secondLeft < firstRight && secondLeft > firstLeft)
-							|| (secondRight < firstRight && secondRight > firstLeft);
+						// The boxes must overlap, identical boxes included. Boxes that only touch,
+						// as those of two segments meeting at a corner do, fail this prefilter and
+						// are not tested for crossing.
+						bool overlapsU = firstLeft < secondRight && secondLeft < firstRight;
 						if (!overlapsU)
 							continue;
 
-						bool overlapsV = (firstBottom < secondTop && firstBottom > secondBottom)
-							|| (firstTop < secondTop && firstTop > secondBottom)
-							|| (secondBottom < firstTop && secondBottom > firstBottom)
-							|| (secondTop < firstTop && secondTop > firstBottom);
+						bool overlapsV = firstBottom < secondTop && secondBottom < firstTop;
 						if (!overlapsV)
 							continue;
 
@@ -946,9 +941,9 @@ namespace com.renvonix.geometry
 
 						/* Identify the next point off the hatch line */
 						int nextIndex = realIndex + 3;
-						int numVertices = mesh.Length - 1;
+						int numVertices = mesh.Length - 3;
 						// Guards the modulo against a divisor of zero when the mesh has only one
-						// float.
+						// vertex.
 						if (numVertices != 0) nextIndex = nextIndex % numVertices;
 
 						int? nextDir = null;
@@ -959,7 +954,7 @@ namespace com.renvonix.geometry
 							double oneYHatch = mesh[nextIndex + 1];
 							if (Math.Abs(oneYHatch - yHatch) <= tolerance)
 							{
-								nextIndex = (nextIndex + 3) % (mesh.Length - 1);
+								nextIndex = (nextIndex + 3) % numVertices;
 								continue;
 							}
 							if (oneYHatch > yHatch) nextDir = 1;
@@ -967,7 +962,7 @@ namespace com.renvonix.geometry
 							/* Now we need to move the current index to the next
 							 * index
 							 * */
-							i = nextIndex - 3;
+							i = nextIndex > realIndex ? nextIndex - 3 : endIndex;
 							break;
 
 						}
@@ -991,7 +986,7 @@ namespace com.renvonix.geometry
 								{
 									newPreviousIndex -= 3;
 									if (newPreviousIndex < 0)
-										newPreviousIndex += (mesh.Length - 1);
+										newPreviousIndex += (mesh.Length - 3);
 									continue;
 								}
 								if (oneYHatch > yHatch)
@@ -1239,7 +1234,7 @@ namespace com.renvonix.geometry
 
 						/* Identify the next point off the line */
 						int nextIndex = realIndex + 3;
-						nextIndex = (nextIndex)%(meshData.Length - 1);
+						nextIndex = (nextIndex)%(meshData.Length - 3);
 
 						int? nextDir = null;
 
@@ -1255,7 +1250,7 @@ namespace com.renvonix.geometry
 							double dist = forwards.distance(targetLine);
 							if (Math.Abs(dist) <= tolerance)
 							{
-								nextIndex = (nextIndex + 3)%(meshData.Length - 1);
+								nextIndex = (nextIndex + 3)%(meshData.Length - 3);
 								continue;
 							}
 							if (dist >= 0) nextDir = 1;
@@ -1263,7 +1258,7 @@ namespace com.renvonix.geometry
 							/* Now we need to move the current index to the next
 							 * index
 							 * */
-							i = nextIndex - 3;
+							i = nextIndex > realIndex ? nextIndex - 3 : endIndex;
 							break;
 
 						}
@@ -1293,7 +1288,7 @@ namespace com.renvonix.geometry
 								{
 									newPreviousIndex -= 3;
 									if (newPreviousIndex < 0)
-										newPreviousIndex += (meshData.Length - 1);
+										newPreviousIndex += (meshData.Length - 3);
 									continue;
 								}
 								if (dist >= 0)
