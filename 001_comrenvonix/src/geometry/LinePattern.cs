@@ -162,8 +162,8 @@ namespace com.renvonix.geometry
         {
             get
             {
-                // The hash code is the hash code of the linePatternID plus points along length segments.
-                int sum = (id == null ? 0 : id.GetHashCode());
+                // The hash code is the sum of points along length segments.
+                int sum = 0;
                 for (jgl.ForwardIterator iter = lengthSegments.start(); !iter.atEnd(); )
                 {
                     // Lengths are scaled by 100 and truncated, so segments that differ by less
