@@ -966,7 +966,7 @@ namespace com.renvonix.geometry
         public bool isOnLeftHandSide(PointUV currentPoint)
         {
             VectorUV lineVector  = new VectorUV(Start, currentPoint);
-            VectorXYZ cross = lineVector.crossProduct(asVector());
+            VectorXYZ cross = asVector().crossProduct(lineVector);
 
             // Points on the line itself give false.
             if (cross.Length == 0)
