@@ -189,9 +189,9 @@ namespace com.renvonix.geometry
 		public override FigureXYZ mirror(PlaneXYZ plane)
 		{
 			PlaneXYZ transformed = basePlane.mirror(plane);
-			// The mirrored result shares the same 2D figure object with this path. Only the plane
-			// is mirrored.
-			return new PlanarPathXYZ(figure, transformed);
+			// The mirrored result gets a copy of the 2D figure, so changes to it show only in one
+			// path. Only the plane is mirrored.
+			return new PlanarPathXYZ(figure.copy(), transformed);
 		}
 		
 		/// <summary> This method is called to ask this PlanarPathXYZ to create a copy of itself and apply the specified transform to
@@ -205,8 +205,8 @@ namespace com.renvonix.geometry
 			if (transform == null)
 				transform = TransformXYZ.IDENTITY_TRANSFORM;
 			PlaneXYZ transformed = transform.transform(basePlane);
-			// The 2D figure object is shared with the copy, so changes to it show in both paths.
-			return new PlanarPathXYZ(figure, transformed);
+			// The 2D figure is copied, so changes to it show only in one path.
+			return new PlanarPathXYZ(figure.copy(), transformed);
 		}
 		
 		public override FigureXYZ copy()
