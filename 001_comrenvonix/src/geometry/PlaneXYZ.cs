@@ -185,9 +185,8 @@ namespace com.renvonix.geometry {
 			PointXYZ newOrigin = intersect(
 				getAxisPerpendicular(axis.origin));
 			VectorXYZ newDirection
-				= newOrigin.subtract(
-						intersect(getAxisPerpendicular(axis.direction.add(
-								newOrigin.asVector()).asPoint()))).asVector();
+				= intersect(getAxisPerpendicular(axis.direction.add(
+								newOrigin.asVector()).asPoint())).subtract(newOrigin).asVector();
 
 			return new AxisXYZ(newOrigin, newDirection);
 		}
@@ -316,12 +315,11 @@ namespace com.renvonix.geometry {
 		}
 
 		public TransformXYZ makeCoincident(PlaneXYZ that) {
-			// Angles come from the normal's XY projection; a normal along Z makes that length zero
-			// and these divisions NaN.
-			double aCosphi = normal.y
-						/ Math.Sqrt(normal.x * normal.x + normal.y * normal.y);
-			double aSinphi = normal.x
-						/ Math.Sqrt(normal.x * normal.x + normal.y * normal.y);
+			// Angles come from the normal's XY projection; a normal along Z makes that length zero,
+			// so phi is then taken as zero.
+			double aLen = Math.Sqrt(normal.x * normal.x + normal.y * normal.y);
+			double aCosphi = aLen == 0 ? 1 : normal.y / aLen;
+			double aSinphi = aLen == 0 ? 0 : normal.x / aLen;
 			double aCostheta = normal.z;
 			double aSintheta = Math.Sqrt(normal.x * normal.x
 						+ normal.y * normal.y);
@@ -331,12 +329,10 @@ namespace com.renvonix.geometry {
 						-aCosphi * aSintheta,
 						0, aSintheta, aCostheta,
 						0, 0, 0);
-			double bCosphi = that.normal.y
-						/ Math.Sqrt(that.normal.x * that.normal.x
+			double bLen = Math.Sqrt(that.normal.x * that.normal.x
 						+ that.normal.y * that.normal.y);
-			double bSinphi = that.normal.x
-						/ Math.Sqrt(that.normal.x * that.normal.x
-						+ that.normal.y * that.normal.y);
+			double bCosphi = bLen == 0 ? 1 : that.normal.y / bLen;
+			double bSinphi = bLen == 0 ? 0 : that.normal.x / bLen;
 			double bCostheta = that.normal.z;
 			double bSintheta = Math.Sqrt(that.normal.x * that.normal.x
 						+ that.normal.y * that.normal.y);
@@ -608,8 +604,8 @@ namespace com.renvonix.geometry {
 			if (Equals(that))
 				return true;
 
-			// Only checks that the other origin lies on this plane; normals are not compared.
-			if (this.distance(that.origin) < 1e-06)
+			// Checks that the other origin lies on this plane and the normals are parallel.
+			if (isParallel(that) && this.distance(that.origin) < 1e-06)
 				return true;
 
 			return false;
