@@ -799,11 +799,13 @@ namespace com.renvonix.geometry
                     int n = count1;
                     int from = faceData.intAt(count);
                     PointUV start = new PointUV(positions.floatAt(3 * from), positions.floatAt(3 * from + 1));
-                    for (int i = 1; i <= n; i++) {
-                        int to = faceData.intAt(count + i);
+                    // Only a closed figure gets the closing edge back to the first vertex.
+                    int edges = figure.isClosed() ? n : n - 1;
+                    for (int i = 1; i <= edges; i++) {
+                        int to = faceData.intAt(count + (i % n));
                         PointUV end = new PointUV(positions.floatAt(3 * to), positions.floatAt(3 * to + 1));
-                        // Edges that are horizontal, vertical, or zero length are skipped here.
-                        if (start.u != end.u && start.v != end.v && isWithin(new LineUV(start, end), d)) {
+                        // Every edge, axis-aligned ones included, is tested.
+                        if (isWithin(new LineUV(start, end), d)) {
                             return true;
                         }
                         start = end;
@@ -872,10 +874,9 @@ namespace com.renvonix.geometry
             }
             // d is squared here so the endpoint checks below compare squared distances.
             d *= d;
-            // Projection parameter: 0 at start, 1 at end. At exactly 0 or 1 the method returns
-            // false.
+            // Projection parameter: 0 at start, 1 at end.
             double param = (dx * x3 + dy * y3) / (dx * dx + dy * dy);
-            if (param > 0 && param < 1)
+            if (param >= 0 && param <= 1)
             {
                 return true;
             }
