@@ -44,19 +44,19 @@ namespace com.renvonix.geometry
         {
           int count = 0;
           Sequence holders = getPointHolders();
-          // The array is sized before the closing point may be dropped, so for a closed figure the
-          // final three floats stay zero.
-          float[] data = new float[holders.size() * 3];
+          int pointCount = holders.size();
 
           // in case the last point of the figure matches the first
-          // get rid of it!
+          // leave it out of the mesh!
           if (holders.front().Equals(holders.back()))
-            holders.popBack();
+            pointCount--;
 
-          // The closing point is removed from the live holder list, not from a copy, so building
-          // the mesh also changes the figure itself.
+          // The array is sized after the closing point is dropped, so every float holds a point.
+          float[] data = new float[pointCount * 3];
+
+          // The closing point is only skipped here; the holder list of the figure is left as it is.
           IEnumerator e = holders.elements();
-          while (e.MoveNext())
+          while (count < data.Length && e.MoveNext())
           {
             OwnedPointHolderUV holder = (OwnedPointHolderUV) e.Current;
             data[count++] = (float)holder.getPoint().u;
