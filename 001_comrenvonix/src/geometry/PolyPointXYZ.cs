@@ -86,7 +86,7 @@ namespace com.renvonix.geometry
           }
 
           /// <summary>
-          /// Does not reset cached data after moving the points.
+          /// Resets cached data after moving the points.
           /// </summary>
           public override void applyTransform(TransformXYZ transform)
           {
@@ -96,6 +96,7 @@ namespace com.renvonix.geometry
               IPointHolderXYZ pointHolder = (IPointHolderXYZ)it.Current;
               pointHolder.setPoint(transform.transform(pointHolder.getPoint()));
             }
+            resetCachedData();
           }
 
           public virtual PointXYZ[] asPoints()
