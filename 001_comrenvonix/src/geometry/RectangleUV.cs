@@ -146,6 +146,7 @@ namespace com.renvonix.geometry
         public RectangleUV() : base()
         {
             InitBlock();
+            calculatePerpendicularAngle();
         }
 
         public RectangleUV(ExtentUV extents) : this(extents.lower, extents.Width, extents.Height, AngleUV.ZERO)
@@ -323,6 +324,7 @@ namespace com.renvonix.geometry
           // Normalizing must run after the perpendicular angle is set, because it reads the
           // corners through asPoints.
           normalize();
+          resetCachedData();
         }
 
         /// <summary>
