@@ -177,8 +177,8 @@ namespace com.renvonix.geometry
 			// get point (x, y, z) on spline for a given t in segment determined
 			// by i index
 			
-			u = (float) (((OwnedPointHolderUV) points.at(i)).getPoint().u + aX[i] * C1 + bX[i] * C2 + cX[i] * C3);
-			v = (float) (((OwnedPointHolderUV) points.at(i)).getPoint().v + aY[i] * C1 + bY[i] * C2 + cY[i] * C3);
+			u = (float) (((PointUV) meshPoints.at(i)).u + aX[i] * C1 + bX[i] * C2 + cX[i] * C3);
+			v = (float) (((PointUV) meshPoints.at(i)).v + aY[i] * C1 + bY[i] * C2 + cY[i] * C3);
         }
 
 		
@@ -220,9 +220,9 @@ namespace com.renvonix.geometry
 			// the other figure reversed. start walks forward while end walks backward.
 			while (start < thisSize)
 			{
-				PointUV thisPoint = (PointUV) thisPoints.at(start);
-				PointUV thatPoint = (PointUV) figurePoints.at(start);
-				PointUV thatPoint2 = (PointUV) figurePoints.at(end);
+				PointUV thisPoint = holderPoint(thisPoints.at(start));
+				PointUV thatPoint = holderPoint(figurePoints.at(start));
+				PointUV thatPoint2 = holderPoint(figurePoints.at(end));
 				
 				if (thisPoint.Equals(thatPoint) == false)
 				{
@@ -240,6 +240,15 @@ namespace com.renvonix.geometry
 			// The two figures are equivalent if either the forward or the reversed order matches
 			// completely.
 			return thisMatches | thatMatches;
+		}
+		
+		private static PointUV holderPoint(Object holder)
+		{
+			if (holder is PointUV)
+			{
+				return (PointUV) holder;
+			}
+			return ((OwnedPointHolderUV) holder).getPoint();
 		}
 		
 		/// <returns> the instance of class <code>DisplayInterval</code>
@@ -352,7 +361,7 @@ namespace com.renvonix.geometry
 			com.objectspace.jgl.Array points = new com.objectspace.jgl.Array();
 			// null is returned for a zero point count or an out-of-range segment index; number + 1
 			// points are produced, including both ends.
-			if (number == 0 || index < 0 || index > meshPoints.size() - 1)
+			if (number == 0 || index < 0 || index > meshPoints.size() - 2)
 			{
 				return null;
 			}
