@@ -212,14 +212,14 @@ namespace com.renvonix.geometry
             PointUV end = figureToClip.End;
             double figureLength = figureToClip.getLength();
             double diagonal = extent.Diagonal;
-            // This helper point is the line direction scaled by the extent's diagonal and taken as
-            // a point from the origin, not offset from start.
+            // This helper point is the line direction scaled by the extent's diagonal and offset
+            // from start.
             PointUV startHelpPt =
-                figureToClip.asVector().normalize().scale(diagonal).asPoint();
+                start.offset(figureToClip.asVector().normalize().scale(diagonal));
 
             LineUV clippingLine = new LineUV(start, startHelpPt);
             Sequence intersections =
-                clippingLine.getIntersections(figureToClip, true);
+                clippingFigure.getIntersectionsWithLine(clippingLine, true);
 
             // Zero or one intersection leaves the line as it is.
             if (intersections.isEmpty() || intersections.size() == 1)
