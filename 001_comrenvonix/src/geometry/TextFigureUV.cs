@@ -3,6 +3,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
+using System.Runtime.InteropServices;
 using com.objectspace.jgl;
 using Array = com.objectspace.jgl.Array;
 
@@ -1232,7 +1233,7 @@ namespace com.renvonix.geometry
 					}
 				}
 
-				AngleUV textAngle = getTextAngle();
+				AngleUV textAngle = HasPath ? AngleUV.fromDegrees(0) : getTextAngle();
 				// Rotation and the figure transform are applied to the assembled lines, after
 				// per-line scaling and alignment.
 				if (!textAngle.Equals(AngleUV.ZERO) || !figureTransform.Equals(TransformUV.IDENTITY_TRANSFORM))
@@ -1786,6 +1787,9 @@ namespace com.renvonix.geometry
 					}
 				}
 
+				[DllImport("gdi32.dll")]
+				private static extern bool DeleteObject(System.IntPtr hObject);
+
 				/// <summary>
 				/// Rebuilds the per-character advance offsets for this line and registers each
 				/// character's outline in the shared glyph map. Each map entry is keyed by the
@@ -1802,7 +1806,18 @@ namespace com.renvonix.geometry
 					Font font = this.enclosingTextFigureUV.getFont();
 					System.IntPtr tempValue = font.ToHfont();
 					System.Array glyphData = new int[0];
-					GdiPlusContext.Singleton.getGlyphInformation(this.lineString, tempValue.ToInt64(), ref glyphData);
+					try
+					{
+						GdiPlusContext.Singleton.getGlyphInformation(this.lineString, tempValue.ToInt64(), ref glyphData);
+					}
+					finally
+					{
+						// Only Windows hands out a separate GDI font handle; elsewhere the handle is the
+						// font itself and goes with it.
+						if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+							DeleteObject(tempValue);
+						font.Dispose();
+					}
 					int[] glyphDescription = (int[]) glyphData;
 					int index = 0;
 
