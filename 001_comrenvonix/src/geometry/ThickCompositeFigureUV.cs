@@ -195,6 +195,12 @@ namespace com.renvonix.geometry
                 double temp_x = -theta_1_x + startUnitX;
                 double temp_y = -theta_1_y + startUnitY;
                 double magnitude = Math.Sqrt(temp_x * temp_x + temp_y * temp_y);
+                if (magnitude < 0.0001)
+                {
+                    temp_x = -startUnitY;
+                    temp_y = startUnitX;
+                    magnitude = 1.0;
+                }
                 double temp_theta_x = temp_x / magnitude;
                 double temp_theta_y = temp_y / magnitude;
                 // The bisector is scaled so the perpendicular distance to each adjacent segment
