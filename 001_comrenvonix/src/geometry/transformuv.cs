@@ -240,7 +240,7 @@ namespace com.renvonix.geometry
 			double scaleZ = 1.0;
 			
 			if (applyScaleZ)
-				scaleZ = Math.Pow((m00 * m00 + m11 * m11), 0.5);
+				scaleZ = Math.Pow(Math.Abs(m00 * m11 - m01 * m10), 0.5);
 
 			return new TransformXYZ
 			(   
