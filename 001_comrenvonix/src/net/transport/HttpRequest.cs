@@ -123,12 +123,18 @@ namespace com.renvonix.net.transport
 
           /// <summary>
           /// The finalizer calls close(), and close() always throws. An exception thrown from a
-          /// finalizer on .NET Framework 4.8 ends the process, so any instance that reaches
-          /// finalization brings the process down.
+          /// finalizer on .NET Framework 4.8 ends the process, so the finalizer catches the
+          /// exception that close() throws.
           /// </summary>
           ~HttpRequest()
           {
-              close();
+              try
+              {
+                  close();
+              }
+              catch (ObsoleteException)
+              {
+              }
           }
 
           //{DOC DU-2557}
