@@ -227,14 +227,14 @@ namespace com.renvonix.os
 				}
 			}
 		/// <summary>
-		/// True only when the stored limit is the -1 sentinel, so for example a limit of 0 reports
-		/// false.
+		/// False only when the stored limit is the -1 sentinel, so for example a limit of 0 reports
+		/// true.
 		/// </summary>
 		public virtual bool StorageLimited
 			{
 			get
 				{
-				return this.storageLimit == -1;
+				return this.storageLimit != -1;
 				}
 			}
 		public virtual int StorageLimit
