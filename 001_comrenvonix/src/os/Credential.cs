@@ -87,24 +87,24 @@ namespace com.renvonix.os
 			Console.Out.WriteLine("flags = " + num);
 			userNameTarget = (num & CredentialManager.CRED_FLAGS_USERNAME_TARGET) != 0;
 			promptNow = (num & CredentialManager.CRED_FLAGS_PROMPT_NOW) != 0;
-			// The type value read here is only printed and never assigned to the type field.
+			// The type value read here is printed and stored in the type field.
 			int num2 = Marshal.ReadInt32((IntPtr)handle, 4);
 			Console.Out.WriteLine("type = " + num2);
+			type = num2;
 			int ptr = Marshal.ReadInt32((IntPtr)handle, 8);
 			targetName = Marshal.PtrToStringAuto((IntPtr)ptr);
 			ptr = Marshal.ReadInt32((IntPtr)handle, 12);
 			comment = Marshal.PtrToStringAuto((IntPtr)ptr);
 			long num3 = Marshal.ReadInt64((IntPtr)handle, 16);
-			// The 64-bit value is used directly as DateTime ticks, with no file-time conversion
-			// applied.
-			dateLastWritten = new DateTime(num3);
+			// The 64-bit value is a Win32 file time and is converted to a UTC DateTime.
+			dateLastWritten = DateTime.FromFileTimeUtc(num3);
 			int num4 = Marshal.ReadInt32((IntPtr)handle, 24);
 			Console.Out.WriteLine("credBlobSize = " + num4);
 			int num5 = 28;
 			Marshal.ReadInt32((IntPtr)handle, num5);
 			int num6 = Marshal.ReadInt32((IntPtr)handle, num5 + 4);
 			Console.Out.WriteLine("attributeCount = " + num6);
-			int num7 = num5 + 4;
+			int num7 = num5 + 16;
 			ptr = Marshal.ReadInt32((IntPtr)handle, num7);
 			targetAlias = Marshal.PtrToStringAuto((IntPtr)ptr);
 			ptr = Marshal.ReadInt32((IntPtr)handle, num7 + 4);
