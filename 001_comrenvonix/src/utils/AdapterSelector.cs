@@ -112,10 +112,12 @@ namespace com.renvonix.utils
         }
 
         /// <summary>
-        /// Unlike the other mutators, this runs without taking the lock on this selector.
+        /// Like the other mutators, this runs while holding the lock on this selector.
         /// </summary>
         public System.Collections.ArrayList removeAdaptersBySourceType(List<System.Type> targetedSourceTypes)
         {
+            lock (this)
+            {
             System.Collections.ArrayList adapters = new System.Collections.ArrayList();
 
             foreach (System.Type addInType in targetedSourceTypes)
@@ -168,6 +170,7 @@ namespace com.renvonix.utils
                 }
             }
             return adapters;
+            }
         } // end removeAdaptersBySourceType
 
         /// <summary>
