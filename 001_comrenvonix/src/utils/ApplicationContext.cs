@@ -752,7 +752,14 @@ namespace com.renvonix.utils {
         /// </summary>
         public static bool allowBreakpoints () {
             try {
-                return (bool) getRenvonixRegistryKeyFromLocalMachine (true).GetValue("Breakpoints", false);
+                object value = getRenvonixRegistryKeyFromLocalMachine (true).GetValue("Breakpoints", false);
+                if (value is string) {
+                    int number;
+                    if (int.TryParse ((string) value, out number))
+                        return number != 0;
+                    return bool.Parse (((string) value).Trim ());
+                }
+                return Convert.ToBoolean (value);
             } catch (Exception) {
 
             }
