@@ -172,9 +172,9 @@ namespace com.renvonix.utils
             // Memory
             windows.MEMORYSTATUS memoryStatus = new windows.MEMORYSTATUS();
             windows.Kernel32.GlobalMemoryStatus(ref memoryStatus);
-            // Memory counts above int range do not fit in this cast, so the reported total can
-            // come out wrong on machines with a lot of memory.
-            int totalPhysicalMemory = (int)memoryStatus.dwTotalPhys;
+            // Memory counts above int range are capped at int.MaxValue, because the total is
+            // carried as an int.
+            int totalPhysicalMemory = (int)Math.Min((ulong)memoryStatus.dwTotalPhys, (ulong)int.MaxValue);
 
             // Disk drives
             char[] buffer = new char[DRIVE_BUFFER_LENGTH];
