@@ -50,15 +50,15 @@ namespace com.renvonix.utils
     }
 
     /// <summary>
-    /// Unlike the other forwarding methods, this one bypasses get and the fallback item. An
-    /// unregistered context yields null here, and the cast and member access then throw
-    /// NullReferenceException.
+    /// Like the other forwarding methods, this one forwards through get, so an unregistered
+    /// context acts on the fallback item.
     /// </summary>
     public static void showAnimation (IBusyBodyContextObject busyBodyContextObject, bool value)
     {
-      if (busyBodyContextObject != null)
+      BusyBodyItem busyBodyItem = get (busyBodyContextObject);
+      if (busyBodyItem != null)
       {
-        ((BusyBodyItem)busyBodyLookup [busyBodyContextObject]).ShowAnimation = value;
+        busyBodyItem.ShowAnimation = value;
       }
     }
 
