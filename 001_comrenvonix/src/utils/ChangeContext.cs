@@ -402,12 +402,12 @@ namespace com.renvonix.utils
           }
           else
           {
-            // Pops from the back, the oldest end, until the found item is the oldest one left.
+            // Pops from the front, the newest end, until the found item is the newest one left.
             while (!(undoHistory.isEmpty()))
             {
-              if (undoHistory.back() == foundItem)
+              if (undoHistory.front() == foundItem)
                 break;
-              ((ChangeItem)(undoHistory.popBack())).clear();
+              ((ChangeItem)(undoHistory.popFront())).clear();
             }
           }
         }
