@@ -920,7 +920,7 @@ namespace com.renvonix.utils
 
 		/// <summary>
 		/// When the length is already right, the scheme keeps the passed array itself rather than a
-		/// copy. The static properties below pass the shared scheme arrays this way.
+		/// copy. The static constructor passes the shared scheme arrays this way.
 		/// </summary>
 		private ColorScheme(int[] colors)
 		{
@@ -1247,17 +1247,17 @@ namespace com.renvonix.utils
 		}
 
 		/// <summary>
-		/// Each access builds a new ColorScheme object, but its array is DEFAULT_ARRAY itself,
-		/// because that array already has the right length.
+		/// Each access builds a new ColorScheme object whose array is a copy of DEFAULT_ARRAY,
+		/// so changes to it do not reach the built-in defaults.
 		/// </summary>
 		public static ColorScheme DefaultScheme
 		{
-			get { return new ColorScheme(DEFAULT_ARRAY); }
+			get { return new ColorScheme((int[]) DEFAULT_ARRAY.Clone()); }
 		}
 
 		public static ColorScheme PreviewScheme
 		{
-			get { return new ColorScheme(SCHEME_PREVIEW_ARRAY); }
+			get { return new ColorScheme((int[]) SCHEME_PREVIEW_ARRAY.Clone()); }
 		}
 
 		public static string DefaultSchemeName
@@ -1286,7 +1286,7 @@ namespace com.renvonix.utils
 		/// </summary>
 		public static ColorScheme DrawingDefaultScheme
 		{
-			get { return new ColorScheme(VERY_LIGHT_BACKGROUND_ARRAY); }
+			get { return new ColorScheme((int[]) VERY_LIGHT_BACKGROUND_ARRAY.Clone()); }
 		}
 
 		public static string DrawingDefaultSchemeName
