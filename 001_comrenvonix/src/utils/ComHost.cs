@@ -74,7 +74,7 @@ namespace com.renvonix.utils
                     sbyte ret;
                     // GetMessage returns -1 on error and 0 on WM_QUIT; the cast to sbyte keeps -1
                     // negative, and both 0 and -1 leave the loop.
-                    while ((ret = (sbyte)User32.GetMessage(ref msg, System.IntPtr.Zero, 0, 0)) != -1)
+                    while ((ret = (sbyte)User32.GetMessage(ref msg, System.IntPtr.Zero, 0, 0)) > 0)
                     {
                         if (ret != -1)
                         {
