@@ -426,6 +426,8 @@ namespace com.renvonix.utils
             {
                 String value = runtimeProperties.Get(name.ToLower());
                 if (value == null)
+                    value = defaultProperties.Get(name.ToLower());
+                if (value == null)
                 {
                     return null;
                 }
