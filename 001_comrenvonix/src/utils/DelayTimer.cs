@@ -58,6 +58,7 @@ namespace com.renvonix.utils{
       {
           this.callback = callback;
           this.parameter = parameter;
+          timer.Tick -= this.timerHandler;
           timer.Tick += this.timerHandler;
           timer.Interval = this.delay;
           timer.Start();
