@@ -202,15 +202,15 @@ namespace com.renvonix.utils
 		{
 			// Check for already present observers.
 			var e = new ObserverEntry(observer, null);
-			if (observerList.get(e) != null)
-			{
-				return false;
-			}
 			
 			bool firstObserver = false;
 			synchronizer.lockWrite();
 			try
 			{
+				if (observerList.get(e) != null)
+				{
+					return false;
+				}
 				// The Notifier is created here, so its weak or strong hold follows the extensions
 				// of this observable at this moment.
 				observerList.add(new ObserverEntry(observer, new Notifier(this, this, observer, threadBroker, asyncUpdates)));
@@ -333,9 +333,11 @@ namespace com.renvonix.utils
 					var e = (ObserverEntry) enu.Current;
 					if (where.execute(e.observer))
 					{
-						// The flag holds the result of the last removal only, which is true when
-						// the set ended up empty.
-						lastRemove = removeObserver(e.observer);
+						// The flag is set once any removal reports that the set ended up empty.
+						if (removeObserver(e.observer))
+						{
+							lastRemove = true;
+						}
 					}
 				}
 			}
@@ -865,7 +867,17 @@ namespace com.renvonix.utils
 
 						// Note: outside of the lock to give callbacks a chance to do new operations (such as add/remove)
 						// without deadlocking.
-						updateObserver(argument);
+						try
+						{
+							updateObserver(argument);
+						}
+						catch
+						{
+							lock (notificationQueue) {
+								isAlive = false;
+							}
+							throw;
+						}
 					}
 				}
 			}
