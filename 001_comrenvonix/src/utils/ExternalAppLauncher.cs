@@ -154,6 +154,7 @@ namespace com.renvonix.utils
 				object test = Registry.ClassesRoot.OpenSubKey( fileExt ).GetValue( null );
 				RegistryKey key = Registry.ClassesRoot.OpenSubKey((string)test);
 				appPath = (string)key.OpenSubKey("shell\\open\\command").GetValue(null);
+				if ( appPath != null ) appPath = commandExecutable ( appPath );
 			}
 			catch ( Exception )
 			{
@@ -161,6 +162,20 @@ namespace com.renvonix.utils
 			return appPath;
 		}
 		
+		private static string commandExecutable ( string command )
+		{
+			command = command.Trim();
+			if ( command.StartsWith ( "\"" ) )
+			{
+				int close = command.IndexOf ( '"', 1 );
+				return close > 0 ? command.Substring ( 1, close - 1 ) : command.Substring ( 1 );
+			}
+			int exeEnd = command.ToLower().IndexOf ( ".exe" );
+			if ( exeEnd >= 0 ) return command.Substring ( 0, exeEnd + 4 );
+			int space = command.IndexOf ( ' ' );
+			return space > 0 ? command.Substring ( 0, space ) : command;
+		}
+
 		public static void launchApp ( string filePath, Delegate callback )
 		{
 			launchApp ( filePath, null, callback, true, true );
