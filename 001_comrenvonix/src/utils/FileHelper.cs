@@ -577,12 +577,16 @@ namespace com.renvonix.utils
 			else
 				bf.SurrogateSelector = com.objectspace.jgl.serialization.SerializationContext.getSingleton().getSerializationSurrogateManager().getSurrogateSelector();
 
+            long startPosition = fileStream.Position;
             object retVal = bf.Deserialize(fileStream);
             if (checksumOut != null && checksumOut.Length == 1)
             {
+                long endPosition = fileStream.Position;
+                fileStream.Position = startPosition;
                 MD5CryptoServiceProvider md5Provider = new MD5CryptoServiceProvider();
                 md5Provider.Initialize();
                 checksumOut[0] = BitConverter.ToInt64(md5Provider.ComputeHash(fileStream), 0);
+                fileStream.Position = endPosition;
             }
             return ( retVal );
         }
@@ -667,11 +671,16 @@ namespace com.renvonix.utils
                     bf.SurrogateSelector = surrogateSelector;
                 else
                     bf.SurrogateSelector = SerializationContext.getSingleton().getSerializationSurrogateManager().getSurrogateSelector();
+                long startPosition = fileStream.Position;
                 bf.Serialize(fileStream, obj);
+                long endPosition = fileStream.Position;
+                fileStream.Position = startPosition;
 
                 MD5CryptoServiceProvider md5Provider = new MD5CryptoServiceProvider();
                 md5Provider.Initialize();
-                return BitConverter.ToInt64(md5Provider.ComputeHash(fileStream), 0);
+                long checksum = BitConverter.ToInt64(md5Provider.ComputeHash(fileStream), 0);
+                fileStream.Position = endPosition;
+                return checksum;
             }
             finally
             {
@@ -761,7 +770,7 @@ namespace com.renvonix.utils
             if (fileName != null)
             {
                 int position = Convert.ToInt32( fileName.LastIndexOf( '.' ) );
-                if( ( ++position ) != fileName.Length )
+                if( position >= 0 && ( ++position ) != fileName.Length )
                 {
                     extension = fileName.Substring(position, fileName.Length - position);
                 }
@@ -966,6 +975,10 @@ namespace com.renvonix.utils
         /// <exception cref="ArgumentNullException"></exception>
         public static String GetRelativePath( String relativeTo, String path )
         {
+            if( !relativeTo.EndsWith( Path.DirectorySeparatorChar.ToString() ) &&
+                !relativeTo.EndsWith( Path.AltDirectorySeparatorChar.ToString() ) ) {
+                relativeTo += Path.DirectorySeparatorChar;
+            }
             var relativeToUri = new Uri( relativeTo );
             var pathUri = new Uri( path );
             string rval = Uri.UnescapeDataString( relativeToUri.MakeRelativeUri( pathUri ).ToString() )
