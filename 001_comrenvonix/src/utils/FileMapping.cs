@@ -116,9 +116,10 @@ namespace com.renvonix.utils
 			}
 			if(m_pbViewOfMap == IntPtr.Zero)
 			{
-				// The handle is closed but not cleared, so m_hFileMapping still holds its old
+				// The handle is closed and cleared, so m_hFileMapping no longer holds its old
 				// value afterwards.
 				com.renvonix.utils.windows.Kernel32.CloseHandle(m_hFileMapping);
+				m_hFileMapping = IntPtr.Zero;
 				return false;
 			}
 			return true;
@@ -221,7 +222,7 @@ namespace com.renvonix.utils
 
 			IntPtr ptr = Marshal.AllocHGlobal(structSize);
 
-			Marshal.StructureToPtr(value, ptr, true);
+			Marshal.StructureToPtr(value, ptr, false);
 
 			Marshal.Copy(ptr, structBytes, 0, structSize);
 
@@ -271,7 +272,8 @@ namespace com.renvonix.utils
 							Marshal.Copy(pSource, (int)uiAreadySend, IntPtr.Add(m_pbViewOfMap, (int)m_uiOffsetBytes), (int)uiLeftSize);
 							m_uiOffsetBytes += uiLeftSize;
 						}
-						Review(FileMapAccess.FILE_MAP_WRITE);
+						if(!Review(FileMapAccess.FILE_MAP_WRITE))
+							break;
 						uiAreadySend += uiLeftSize;
 						uiSend -= uiLeftSize;
 					}
@@ -311,7 +313,8 @@ namespace com.renvonix.utils
 							Marshal.Copy(IntPtr.Add(m_pbViewOfMap, (int)m_uiOffsetBytes), pDestination, (int)uiAreadySend, (int)uiLeftSize);
 							m_uiOffsetBytes += uiLeftSize;
 						}
-						Review(FileMapAccess.FILE_MAP_READ);
+						if(!Review(FileMapAccess.FILE_MAP_READ))
+							break;
 						uiAreadySend += uiLeftSize;
 						uiSend -= uiLeftSize;
 					}
