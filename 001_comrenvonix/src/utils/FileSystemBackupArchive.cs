@@ -126,6 +126,8 @@ namespace com.renvonix.utils
 			{
 				assertOpen();
 				String[] result = Directory.GetFileSystemEntries(currentDir.FullName);
+				for (int i = 0; result != null && i < result.Length; i++)
+					result[i] = Path.GetFileName(result[i]);
 				return result == null ? new String[0] : result;
 			}
 		}
@@ -154,7 +156,8 @@ namespace com.renvonix.utils
 		{
 			lock (this)
 			{
-				if (currentDir.Equals(baseDir))
+				if (String.Equals(currentDir.FullName.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar),
+					baseDir.FullName.TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar), StringComparison.OrdinalIgnoreCase))
 				{
 					throw new IOException("Already at base directory");
 				}
