@@ -354,13 +354,17 @@ namespace com.renvonix.utils {
             }
             // Only items at root level can be moved; an item already inside a group makes this
             // fail.
+            int rootIndex = contents.indexOf(item);
             int result = contents.remove(item);
             if(result < 1) {
                 return -1;
             }
             // A negative flat index appends to the end of the group.
             if(flatIndex >= 0) {                
-                this.insertItemAtIndex(flatIndex, item, (Group)groupItem);
+                if (!this.insertItemAtIndex(flatIndex, item, (Group)groupItem)) {
+                    contents.insert(rootIndex, item);
+                    return -1;
+                }
             } else {
                 ((Group)groupItem).addItem(item);
             }
@@ -381,12 +385,16 @@ namespace com.renvonix.utils {
             if (currentFlatIndex < 0) {
                 return -1;
             }
+            int groupIndex = ((Group)groupItem).getItemList().indexOf(item);
             if (!((Group)groupItem).removeItem(item)) {
                 return -1;
             }
             // A negative flat index places the item just before its former group at root level.
             if(flatIndex >= 0) {
-                this.insertItemAtIndex(flatIndex,item);
+                if (!this.insertItemAtIndex(flatIndex,item)) {
+                    ((Group)groupItem).getItemList().insert(groupIndex, item);
+                    return -1;
+                }
             } else {                
                 contents.insert(groupIterator, item);            
             }
@@ -429,7 +437,7 @@ namespace com.renvonix.utils {
             if (target != null) {
                 targetIterator = itemList.find(target);
                 if (targetIterator.Equals(itemList.end())) {
-                    itemList.insert(sourceIterator, item);
+                    itemList.insert(initialIndex, item);
                     return null;
                 }
             }
