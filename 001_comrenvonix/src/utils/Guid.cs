@@ -55,13 +55,13 @@ namespace com.renvonix.utils
 					int hexDigitLen = hexDigit.Length;
 					if (hexDigitLen > 2)
 					{
-						// Values 0 to 15 produce one digit with no zero padding, so the output
-						// length varies.
+						// Values 0 to 15 produce one digit, which is zero padded to two digits
+						// below.
 						buffer += hexDigit.Substring(hexDigitLen - 2);
 					}
 					else
 					{
-						buffer += hexDigit;
+						buffer += hexDigit.PadLeft(2, '0');
 					}
 				}
 				
