@@ -108,7 +108,7 @@ namespace com.renvonix.utils
 		protected internal LinearMap(SerializationInfo serializationInfo, StreamingContext context)
 		{
 			// Accepts an Array or a Deque for the pairs, to read both stored forms.
-			this.convertObject(serializationInfo.GetValue(SERIALIZATION_ID_PAIRS, typeof(Array)));
+			this.convertObject(serializationInfo.GetValue(SERIALIZATION_ID_PAIRS, typeof(System.Object)));
 			System.String predicateTypeStr = serializationInfo.GetString(SERIALIZATION_ID_PREDICATE_TYPE);
 			if (predicateTypeStr != null && predicateTypeStr.Length > 0)
 			{
