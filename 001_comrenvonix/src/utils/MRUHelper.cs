@@ -312,6 +312,7 @@ namespace com.renvonix.utils
 				}
 			}
 			mruKey.DeleteValue("file" + mruKey.ValueCount.ToString());
+			updateFilteredMruList();
 
 			if (notify)
 			{
