@@ -49,7 +49,15 @@ namespace com.renvonix.utils
 
 			set
 			{
+				if (target != null)
+				{
+					target.RemoveObserver(this);
+				}
 				target = value;
+				if (target != null)
+				{
+					target.AddObserver(this);
+				}
 			}
 		}
 
