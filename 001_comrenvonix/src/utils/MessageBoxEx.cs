@@ -5,6 +5,7 @@ using System;
 namespace com.renvonix.utils {
     public class MessageBoxEx {
         static IntPtr g_hHook = IntPtr.Zero;
+        static HookProc g_hookProc = new HookProc(HookWndProc);
         static string yes;
         static string cancel;
         static string no;
@@ -17,7 +18,7 @@ namespace com.renvonix.utils {
             MessageBoxEx.cancel = cancel;
             MessageBoxEx.no = no;
             // The CBT hook on this thread lets the captions be set before the dialog shows.
-            g_hHook = User32.SetWindowsHookEx(HookType.WH_CBT, new HookProc(HookWndProc), IntPtr.Zero, Kernel32.GetCurrentThreadId());
+            g_hHook = User32.SetWindowsHookEx(HookType.WH_CBT, g_hookProc, IntPtr.Zero, Kernel32.GetCurrentThreadId());
 
             // An empty cancel caption selects the two-button dialog.
             if (cancel == "") {
