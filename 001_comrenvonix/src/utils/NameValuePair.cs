@@ -62,9 +62,12 @@ namespace com.renvonix.utils
 
 		public override int GetHashCode()
 		{
-            // The hash is by reference, so equal pairs may hash differently. This matters for
+            // The hash combines name and value, so equal pairs hash alike. This matters for
             // hashed collections.
-            return base.GetHashCode();
+            unchecked
+            {
+                return (name == null ? 0 : name.GetHashCode()) * 31 + (value == null ? 0 : value.GetHashCode());
+            }
         }
 
 		private readonly string name;
