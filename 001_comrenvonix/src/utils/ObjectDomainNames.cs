@@ -83,9 +83,8 @@ namespace com.renvonix.utils
                 int existingIndex = -1;
                 try 
                 {
-                    int suffixIndex = name.IndexOf(suffixOfFormat);
-                    // An empty suffix matches at 0 and fails this test, so a format ending in {0}
-                    // never detects existing indices.
+                    int suffixIndex = suffixOfFormat.Length == 0 ? name.Length : name.IndexOf(suffixOfFormat);
+                    // An empty suffix means the index runs to the end of the name.
                     if(suffixIndex > 0)
                     {
                         existingIndex = System.Int32.Parse(name.Substring(indexOfToken, suffixIndex - indexOfToken));
