@@ -41,6 +41,8 @@ namespace com.renvonix.utils
 		public virtual void  appendSummary(ObservationSummary summary)
 		{
 			startObserving();
+			try
+			{
             if (summary == null)
             {
                 Console.WriteLine("summary is null");
@@ -50,7 +52,11 @@ namespace com.renvonix.utils
 			{
 				makeObservation((ObservationNote) it.nextElement());
 			}
-			stopObserving();
+			}
+			finally
+			{
+				stopObserving();
+			}
 		}
 		
 		public virtual void  newAddNote(System.Object obj, System.Object parent)
