@@ -516,6 +516,8 @@ namespace com.renvonix.utils
                     factory.cOption["DisableUpdateCheck"] = 1;
 
                     ApplicationContext.debug("PDFCreator options set, beginning print... " + (DateTime.Now - startTime).ToString());
+                    if (System.IO.File.Exists(filePath))
+                        System.IO.File.Delete(filePath);
                     pd.Print();
 
                     if (System.IO.File.Exists(filePath))
@@ -592,6 +594,8 @@ namespace com.renvonix.utils
 
                 ApplicationContext.debug("PDFill options set, beginning print... " + (DateTime.Now - startTime).ToString());
                 //print to PDF file
+                if (System.IO.File.Exists(filePath))
+                    System.IO.File.Delete(filePath);
                 pd.Print();
 
                 //see output file and return
