@@ -499,7 +499,7 @@ namespace com.renvonix.utils
                 IntPtr hProcess = Kernel32.GetCurrentProcess();
                 IntPtr hModule = Kernel32.GetModuleHandle(null);
                 int bufferLength = 10*8;
-                bufferPtr = Marshal.AllocHGlobal(bufferLength);
+                bufferPtr = Marshal.AllocHGlobal(bufferLength * sizeof(char));
                 if (GetModuleBaseName(hProcess, hModule, bufferPtr, bufferLength) == 0)
                 {
                     throw new Exception("GetModuleBaseName");
