@@ -394,7 +394,7 @@ namespace com.renvonix.utils
 		private void  onDeserialized(System.Runtime.Serialization.StreamingContext context)
 		{
 			// changes needs to initialized for the deserialized replicator - if the tree is a replicator.
-			if ((mode & REPLICATOR) == REPLICATOR)
+			if ((mode & REPLICATOR) == REPLICATOR && parentTree == null)
 				changes = new PropertyTreeChanges(treeKey);
 		}
 		
