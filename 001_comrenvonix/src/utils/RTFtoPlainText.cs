@@ -44,9 +44,11 @@ namespace com.renvonix.utils
                 }
 
                 // Drops the CRLF after the last line so the result has no trailing line break.
-                // This assumes at least one line was produced; with none the length is zero and
-                // the removal cannot succeed.
-                converted.Remove(converted.Length - 2, 2); //Lines end with \r\n
+                // When no line was produced the result is empty and nothing is removed.
+                if (converted.Length >= 2)
+                {
+                    converted.Remove(converted.Length - 2, 2); //Lines end with \r\n
+                }
                 return converted.ToString();
 
             }
