@@ -310,6 +310,7 @@ namespace com.renvonix.utils
                 }
                 if (hRemoteServerWindow == IntPtr.Zero || !User32.IsWindow(hRemoteServerWindow))
                 {
+                    Kernel32.TerminateProcess(piRemoteServer.hProcess, 0);
                     DestroyServerProcess((uint)ulProcessKey);
                     return false;
                 }
