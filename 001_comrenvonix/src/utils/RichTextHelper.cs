@@ -1044,9 +1044,10 @@ namespace com.renvonix.utils
                             {
                                 switch (c)
                                 {
-                                    // Braces are escaped so they do not open or close RTF groups.
+                                    // Braces and backslashes are escaped so they do not open or close RTF groups or start control words.
                                     case '{':
                                     case '}':
+                                    case '\\':
                                         rest.Append(@"\");
                                         rest.Append(c);
                                         break;
@@ -1162,7 +1163,7 @@ namespace com.renvonix.utils
                 case 1250:
                     return 238;
                 case 1251:
-                    return 238;
+                    return 204;
                 case 1252:
                     return 0;
                 case 1253:
@@ -1397,8 +1398,12 @@ namespace com.renvonix.utils
 
         public static int getHorizontalAlignment(string rtfText)
         {
+            // Plain text is accepted here and reports left alignment, because setting Rtf to non-RTF throws.
+            if ((rtfText == null) || (!rtfText.StartsWith(@"{\rtf")))
+            {
+                return (int) HorizontalAlignment.Left;
+            }
             RichTextBox edit = new RichTextBox();
-            // Plain text is accepted here: setting Rtf to non-RTF throws.
             edit.Rtf = rtfText;
             edit.SelectAll();
             int result = (int) edit.SelectionAlignment;
