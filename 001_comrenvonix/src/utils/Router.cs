@@ -104,7 +104,7 @@ namespace com.renvonix.utils
 					bestNode.Connector = null;
 					return ;
 				}
-				else
+				else if (bestNode.superClassNodes != null)
 				{
 					bestNode.superClassNodes.remove(bestNode);
 				}
@@ -216,6 +216,10 @@ namespace com.renvonix.utils
 
         public virtual bool isRouteConnectorAvailable(object instance)
         {
+            if (instance == null)
+            {
+                return nullConnector != null;
+            }
             return routerRoot != null && routerRoot.isRouteConnectorAvailable(instance);
         }
 
