@@ -36,6 +36,7 @@ namespace com.renvonix.utils
 			}
 
 			string outputFilePath = filePath + fixFileSuffix;
+			bool repairSucceeded = false;
 			DateTime timeStart = DateTime.Now;
 			try {
 				Console.WriteLine("Attempting to verify and repair output STL file...");
@@ -52,16 +53,19 @@ namespace com.renvonix.utils
 					// timeout
 					verifyProcess.Kill();
 				}
+				else {
+					repairSucceeded = verifyProcess.ExitCode == 0;
+				}
 			}
 			catch (Exception except) {
 				Console.WriteLine(except.ToString());
 			}
 			finally {
-				// Runs even after a failure or timeout: any fixed output replaces the original,
-				// and the temporary file is always deleted.
+				// Runs even after a failure or timeout: fixed output replaces the original only when
+				// the tool finished successfully, and the temporary file is always deleted.
 				try {
 					// copy the fixed file to overwrite the original
-					if (File.Exists(outputFilePath)) {
+					if (repairSucceeded && File.Exists(outputFilePath)) {
 						File.Copy(outputFilePath, filePath, true);
 					}
 				}
