@@ -72,7 +72,10 @@ namespace com.renvonix.utils
             com.objectspace.jgl.ForwardIterator i = collection.start();
             while (!i.atEnd())
             {
-                implementAdd(i.get());
+                if (!isSelected(i.get()))
+                {
+                    implementAdd(i.get());
+                }
                 i.advance();
             }
             stopSelecting();
