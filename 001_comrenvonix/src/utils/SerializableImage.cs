@@ -44,8 +44,8 @@ namespace com.renvonix.utils
             this.type = type;
             imageSource = SupportClass.ToSByteArray(memoryStream.ToArray());
             // The stream stays open until decoding is done; GDI+ images loaded from a stream may
-            // need it for their lifetime, though it is closed right after.
-            image = Image.FromStream(memoryStream);
+            // need it for their lifetime, so the image is decoded from its own copy of the bytes.
+            image = Image.FromStream(new MemoryStream(memoryStream.ToArray()));
             memoryStream.Close();
         }
 
@@ -57,7 +57,7 @@ namespace com.renvonix.utils
             // The image is saved with a format built from an empty GUID.
             sourceImage.Save(memoryStream, new ImageFormat(new System.Guid()));
             imageSource = SupportClass.ToSByteArray(memoryStream.ToArray());
-            image = Image.FromStream(memoryStream);
+            image = Image.FromStream(new MemoryStream(memoryStream.ToArray()));
             memoryStream.Close();
         }
 
@@ -70,7 +70,7 @@ namespace com.renvonix.utils
             // was written with.
             imageSource = (sbyte[])serializationInfo.GetValue(SERIALIZATION_ID_IMAGE_SOURCE, data.GetType());
             MemoryStream stream = new MemoryStream(FileHelper.byteToUbyte(imageSource));
-            image = Image.FromStream(stream);
+            image = Image.FromStream(new MemoryStream(stream.ToArray()));
             stream.Close();
         }
 
