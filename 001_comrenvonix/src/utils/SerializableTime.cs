@@ -11,8 +11,7 @@ namespace com.renvonix.utils
         /// </summary>
         public SerializableTime(DateTime? input)
         {
-            // A null input is stored as file time 0, but after deserialization it becomes a real
-            // time at the file-time epoch rather than null.
+            // A null input is stored as file time 0, which deserialization restores as null.
             inputTime = input;
             longTime = input.HasValue ? input.Value.ToFileTime() : 0L;
         }
@@ -29,7 +28,7 @@ namespace com.renvonix.utils
         {
 
             longTime = serializationInfo.GetInt64(SERIALIZATION_ID_TIME);
-            inputTime = DateTime.FromFileTime(longTime);
+            inputTime = longTime == 0L ? (DateTime?)null : DateTime.FromFileTime(longTime);
         }
 
         private const string SERIALIZATION_ID_TIME = "LongTime";
