@@ -405,7 +405,7 @@ namespace com.renvonix.utils
 			}
 			this.selection = selection;
 			this.rollover = rollover;
-			this.handler = handler;
+			this.handler = (selection != null) ? handler : null;
 			// With a null selection or handler, the type and format arrays keep their earlier
 			// values, but every command still checks handler first and refuses.
 			if (selection != null && handler != null)
