@@ -317,6 +317,11 @@ namespace com.renvonix.utils
 						//dialog would crash if there are no symblols at the end - need to put in something.
 						buf.Append("?");
 					}
+					else if (c == '\\' || c == '{' || c == '}')
+					{
+						buf.Append('\\');
+						buf.Append(c);
+					}
 					else
 						buf.Append(c);
 				}
