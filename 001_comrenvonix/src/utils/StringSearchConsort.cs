@@ -97,7 +97,13 @@ namespace com.renvonix.utils
 		{
 			get
 			{
+				int begin = locator;
 				int start = NextCharIndex;
+				if (start != begin)
+				{
+					locator = begin;
+					return null;
+				}
 				int end = NextNonCharIndex;
 				if (start < 0)
 					return null;
@@ -138,7 +144,7 @@ namespace com.renvonix.utils
 			// The cards are cached by pattern, so repeating a pattern skips the decoding.
 			decodePatternString(source);
 			
-			bool normMatch = false;
+			bool normMatch = true;
 			int normIndex = 0;
 			int previousType = - 1;
 			
@@ -187,6 +193,8 @@ namespace com.renvonix.utils
 					}
 					previousType = PATTERN_NORM;
 				}
+				else
+					return false;
 				iteration.advance();
 			}
 			
