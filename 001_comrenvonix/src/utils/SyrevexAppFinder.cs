@@ -61,6 +61,10 @@ namespace com.renvonix.utils
                 string[] subKeyNames = SubKey.GetSubKeyNames();
                 foreach (string key in subKeyNames)
                 {
+                    // skip subkeys whose name is not a version number
+                    Version version;
+                    if (!Version.TryParse(key, out version))
+                        continue;
                     // OpenSubKey needs a path relative to the base key, so the base key's name
                     // prefix, e.g. "HKEY_LOCAL_MACHINE\", is removed from the full name.
                     string newBaseKey = SubKey.Name.Replace(BaseKey.Name + "\\", string.Empty);
@@ -73,7 +77,7 @@ namespace com.renvonix.utils
                     SyrevexAppInfo syrevexAppInfoItem = new SyrevexAppInfo()
                     {
                         Name = AppName,
-                        Version = Version.Parse(key),
+                        Version = version,
                         Path = (string)rkAligner.GetValue("Path")
                     };
                     syrevexAppInfo.Add(syrevexAppInfoItem);
