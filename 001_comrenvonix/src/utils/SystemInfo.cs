@@ -45,15 +45,14 @@ namespace com.renvonix.utils
 			for (int i = 0; i < extendedInfoPairs.size(); i++)
 			{
 				Pair p = (Pair)extendedInfoPairs.at(i);
-				// Arrays are printed one element per line. The cast to Object[] assumes an array
-				// of reference types.
+				// Arrays are printed one element per line.
 				if (p.second == null || !p.second.GetType().IsArray)
 					Console.WriteLine("  " + p.first + " = " + p.second);
 				else
 				{
-					Object[] array = (Object[])p.second;
+					System.Array array = (System.Array)p.second;
 					for (int n = 0; n < array.Length; n++)
-						Console.WriteLine("  " + p.first + "[" + n + "] = " + array[n]);
+						Console.WriteLine("  " + p.first + "[" + n + "] = " + array.GetValue(n));
 				}
 			}
 			Console.WriteLine("----- System Info Dump (end) ----------------------------------------------");
