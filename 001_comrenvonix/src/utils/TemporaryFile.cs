@@ -241,7 +241,17 @@ namespace com.renvonix.utils
 			catch (System.Exception) { }
 			
 			if (File.Exists(fullName))
-				File.Delete(fullName);
+			{
+				try
+				{
+					File.Delete(fullName);
+				}
+				catch (System.IO.IOException)
+				{
+					// still in use elsewhere; keep it tracked for a later cleanup
+					return;
+				}
+			}
 
 			TemporaryFileFactory.reportFinalization(fullName);
 		}
@@ -318,7 +328,11 @@ namespace com.renvonix.utils
 					if (TemporaryFileFactory.Singleton != null) // can not dispose after AD application shut down.
 					{
 						// Iterate map, checking if item's been finalized, then dispose temporary file.
+						System.Collections.ArrayList keyList = new System.Collections.ArrayList();
 						System.Collections.IEnumerator keysIt = singleton.temporaryFileMap.keys();
+						while (keysIt.MoveNext())
+							keyList.Add(keysIt.Current);
+						keysIt = keyList.GetEnumerator();
 						while (keysIt.MoveNext())
 						{
 							string key = (string)keysIt.Current;
