@@ -133,14 +133,14 @@ namespace com.renvonix.utils
         public virtual void setHorizontalFormat()
         {
             if ((format & VERTICAL_MASK) != 0)
-                format ^= VERTICAL_MASK;
+                format &= ~VERTICAL_MASK;
             format |= HORIZONTAL_MASK;
         }
 
         public virtual void setVerticalFormat()
         {
             if ((format & HORIZONTAL_MASK) != 0)
-                format ^= HORIZONTAL_MASK;
+                format &= ~HORIZONTAL_MASK;
             format |= VERTICAL_MASK;
         }
 
