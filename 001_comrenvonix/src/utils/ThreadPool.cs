@@ -268,7 +268,7 @@ namespace com.renvonix.utils
                 System.Collections.IEnumerator enumeration = activeThreads.elements();
                 while(enumeration.MoveNext()) {
                     PooledThread thread = (PooledThread) enumeration.Current;
-                    allActiveThreadSet.remove(thread);
+                    lock (allActiveThreadSet) allActiveThreadSet.remove(thread);
                     thread.terminate();
                 }
             }
@@ -302,7 +302,7 @@ namespace com.renvonix.utils
                         newThreadCreated = true;
                     }
                     activeThreads.put(thread);
-                    allActiveThreadSet.put(thread);
+                    lock (allActiveThreadSet) allActiveThreadSet.put(thread);
                 }
                 if (newThreadCreated) {
                     // Start runs outside the lock; the task is handed over afterwards through the
@@ -325,7 +325,7 @@ namespace com.renvonix.utils
         private bool makeThreadAvailable(PooledThread thread) {
             lock (this) {
                 if (1 == activeThreads.remove(thread)) {
-                    allActiveThreadSet.remove(thread);
+                    lock (allActiveThreadSet) allActiveThreadSet.remove(thread);
                     if (availableThreads.size() > maxIdleThreads || thread.UsedUp)
                         return true;
                     availableThreads.pushBack(thread);
