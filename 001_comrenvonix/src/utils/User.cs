@@ -39,12 +39,12 @@ namespace com.renvonix.utils
 			int index = fullName.LastIndexOf('\\');
 			if (index == -1)
 			{
-				userName = fullName;
+				userName = fullName.ToLower();
 			}
 			else
 			{
 				domainName = fullName.Substring(0, (index) - (0));
-				userName = fullName.Substring(index + 1, (fullName.Length) - (index + 1));
+				userName = fullName.Substring(index + 1, (fullName.Length) - (index + 1)).ToLower();
 			}
 		}
 
