@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using com.renvonix.utils;
 using com.objectspace.jgl;
 
@@ -164,7 +165,7 @@ namespace com.renvonix.utils
 
 			public virtual void execute(Object instance, Object argument)
 			{
-				enclosingInstance.convertedValueObject = double.Parse(instance.ToString());
+				enclosingInstance.convertedValueObject = double.Parse(instance.ToString(), CultureInfo.InvariantCulture);
 			}
 		}
 
@@ -178,7 +179,7 @@ namespace com.renvonix.utils
 
 			public virtual void execute(Object instance, Object argument)
 			{
-				enclosingInstance.convertedValueObject = float.Parse(instance.ToString());
+				enclosingInstance.convertedValueObject = float.Parse(instance.ToString(), CultureInfo.InvariantCulture);
 			}
 		}
 
@@ -220,7 +221,7 @@ namespace com.renvonix.utils
 
 			public virtual void execute(Object instance, Object argument)
 			{
-				enclosingInstance.convertedValueObject = byte.Parse(instance.ToString());
+				enclosingInstance.convertedValueObject = unchecked((byte)sbyte.Parse(instance.ToString()));
 			}
 		}
 
