@@ -410,13 +410,16 @@ namespace com.renvonix.utils
 			}
 
 			/// <summary>
-			/// elementText is stored but never written here; only the name and attributes reach the
-			/// XML.
+			/// The name, attributes and elementText (when not null) are written to the XML.
 			/// </summary>
 			internal virtual void addToParent(XmlDocument document, XmlNode parentElement)
 			{
 				XmlNode tagElement = document.CreateNode(XmlNodeType.Element, name, null);
 				parentElement.AppendChild(tagElement);
+				if (elementText != null)
+				{
+					tagElement.AppendChild(document.CreateTextNode(elementText));
+				}
 				for (int i = 0; (attributes != null) && (i < attributes.Length); i++)
 				{
 					Attribute attribute = attributes[i];
