@@ -25,7 +25,10 @@ namespace com.renvonix.collaboration{
 			return true;
 		}
 		public override int GetHashCode(){
-			return base.GetHashCode();
+			int hash=isPerspective?1:0;
+			hash=hash*31+(transform==null?0:transform.GetHashCode());
+			hash=hash*31+(extents==null?0:extents.GetHashCode());
+			return hash;
 		}
 	}
 }
