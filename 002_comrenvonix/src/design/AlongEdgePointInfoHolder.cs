@@ -21,9 +21,9 @@ namespace com.renvonix.design
 
         public override bool canCommit()
         {
-            // This returns false only when both the edge and the member are null. If there is a
-            // member but no edge, reading edge.Straight throws.
-            if (edge == null && edgeMember == null)
+            // This returns false whenever no edge has been picked, whether or not there is a
+            // member.
+            if (edge == null)
             {
                 return false;
             }
