@@ -20,8 +20,8 @@ namespace com.renvonix.design
 
         public override bool canCommit()
         {
-            // When there is a member but no edge, reading edge.Straight throws.
-            if (edge == null && edgeMember == null)
+            // Without an edge commit is refused, whether or not there is a member.
+            if (edge == null)
             {
                 return false;
             }
