@@ -93,13 +93,15 @@ namespace com.renvonix.design{
 
 		/// <summary>
 		/// Commit is refused when the plane normal is parallel to the axis direction. The test uses
-		/// the untransformed geometry, and makePlane and makeAxis results are used without a null
-		/// check.
+		/// the untransformed geometry, and commit is refused when makePlane or makeAxis yields
+		/// null.
 		/// </summary>
 		public override bool canCommit()
 		{
 			PlaneXYZ myPlane = makePlane(plane);
 			AxisXYZ myAxis = makeAxis(axis);
+			if (myPlane == null || myAxis == null)
+				return false;
 			return !(myPlane.normal.isParallel(myAxis.direction));
 		}
 	}
