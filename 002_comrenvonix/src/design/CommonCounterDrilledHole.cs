@@ -20,9 +20,10 @@ namespace com.renvonix.design{
 				// 6 gives 2.
 				double radius = (base.getDoubleTraitValue(DoubleTrait.CBoreDiam) - Diameter) / 2.0;
 				
-				// The cone's axial length, radius / tan(angle), is added to the negative bore
-				// depth. For example a depth of 5, a radius of 2 and a tangent of 1 give -3.
-				return - base.getDoubleTraitValue(DoubleTrait.CBoreDepth) + radius / base.getAngleTraitValue(AngleTrait.CDrillAngle).Tangent;
+				// The cone's axial length, radius / tan(half the angle), is subtracted from the
+				// negative bore depth. For example a depth of 5, a radius of 2 and an angle of 90
+				// degrees give -7.
+				return - base.getDoubleTraitValue(DoubleTrait.CBoreDepth) - radius / System.Math.Tan(base.getAngleTraitValue(AngleTrait.CDrillAngle).Radians / 2.0);
 			}
 			
 		}
