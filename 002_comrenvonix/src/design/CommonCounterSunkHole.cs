@@ -19,9 +19,9 @@ namespace com.renvonix.design{
 				// The radial step between the sink diameter and the shaft diameter.
 				double radius = (base.getDoubleTraitValue(DoubleTrait.CBoreDiam) - Diameter) / 2.0;
 
-				// The start depth is atan(angle in radians) times the radius, taken negative. For
-				// example a radius of 2 and an angle of 1 rad give about -1.571.
-				double shaftStartDepth = -System.Math.Atan(base.getAngleTraitValue(AngleTrait.CDrillAngle).Radians) * radius;
+				// The start depth is the radius over tan(half the angle), taken negative. For
+				// example a radius of 2 and an angle of 90 degrees give -2.
+				double shaftStartDepth = -radius / System.Math.Tan(base.getAngleTraitValue(AngleTrait.CDrillAngle).Radians / 2.0);
 
 				return shaftStartDepth;
 			}
