@@ -114,7 +114,7 @@ namespace com.renvonix.design
 			// Dividing X and Z by the ratio thins the arrow; a ratio of 2 at scale 0.01 gives
 			// 0.005 × 0.01 × 0.005.
 			scaleTransform = TransformXYZ.newScale(arrowScale / lengthToWidthRatio, arrowScale, arrowScale / lengthToWidthRatio);
-			if (!zAxis.Equals(direction))
+			if (!zAxis.Equals(direction.normalize()))
 			{
 				// Opposite but parallel directions have a zero cross product, so a half turn about
 				// X is used instead.
