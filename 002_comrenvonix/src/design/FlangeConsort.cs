@@ -119,6 +119,10 @@ namespace com.renvonix.design
 
                 PointXYZ start = edge.StartPoint;
                 IFace layerFace = getLayerFace(edge);
+                if (layerFace == null)
+                {
+                    return;
+                }
                 VectorXYZ normal = null;
                 // A cylindrical face has no single normal, so the normal is taken from the tangent
                 // plane at the edge start point.
