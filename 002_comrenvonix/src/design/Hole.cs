@@ -507,8 +507,8 @@ namespace com.renvonix.design
 				addNominalDataToStructure(callOutStructure);
 			}
 
-			// This indexes definingParameters directly, so it assumes a parameter-defined hole.
-			if (definingParameters[(int)AngleTrait.DrillAngle] != null)
+			// This reads the drill angle slot from whichever form defines the hole.
+			if (IsDefinedByParameters ? (definingParameters[(int)AngleTrait.DrillAngle] != null) : definingValues[(int)AngleTrait.DrillAngle].HasValue)
 			{
 				addDrilledAngleDataToStructure(callOutStructure);
 			}
