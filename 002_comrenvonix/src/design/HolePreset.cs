@@ -232,16 +232,9 @@ namespace com.renvonix.design
 			persistString = persistString + (BoundaryConditionType + 1).ToString(invariantCultureInfo) + ",";
 			persistString = persistString + ((depth * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo)) + ",";
 			
-			// The offset column is left blank only for the offset-from-topology type, although
-			// that is the type that uses an offset.
-			if (BoundaryConditionType != BOUNDARY_TYPE_OFFSET_FROM_TOPOLOGY)
-			{
-				persistString = persistString + ((boundaryOffset * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo)) + ",";
-			}
-			else
-			{
-				persistString += " ,";
-			}
+			// The offset column is written for every type, including offset-from-topology, the
+			// type that uses an offset.
+			persistString = persistString + ((boundaryOffset * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo)) + ",";
 			
 			double diameterValue;
 			double boreDiameterValue;
