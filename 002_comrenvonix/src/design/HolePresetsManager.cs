@@ -31,7 +31,7 @@ namespace com.renvonix.design {
         private HashMap nameToHolePresetMap = new HashMap();
         /// <summary>
         /// Holds (line index, raw text) pairs for comment lines and lines that failed to parse;
-        /// writing also appends the preset lines here before sorting.
+        /// writing sorts a copy of them together with the preset lines.
         /// </summary>
         private com.objectspace.jgl.Array commentPairsArray = new com.objectspace.jgl.Array();
 
@@ -79,8 +79,8 @@ namespace com.renvonix.design {
         }
 
         /// <summary>
-        /// Each call adds the current presets to commentPairsArray and never removes them, so a
-        /// second write in the same session also writes the presets from the first call.
+        /// Each call merges the current presets with a copy of commentPairsArray, so repeated
+        /// writes in the same session write each preset once.
         /// </summary>
         public void writeHolePresetsFile( string holePresetsFileName ) {
 
@@ -88,21 +88,27 @@ namespace com.renvonix.design {
             // recognises that byte order mark.
             StreamWriter stream = new StreamWriter( holePresetsFileName, false );
 
+            com.objectspace.jgl.Array linePairsArray = new com.objectspace.jgl.Array();
+            IEnumerator commentIt = commentPairsArray.elements();
+            while ( commentIt.MoveNext() ) {
+                linePairsArray.add( commentIt.Current );
+            }
+
             IEnumerator it = nameToHolePresetMap.elements();
             while ( it.MoveNext() ) {
                 HolePreset preset = (HolePreset) it.Current;
 
                 string presetPersistStr = preset.getPersistString();
                 Pair indexStringPair = new Pair( preset.FileIndex, presetPersistStr );
-                commentPairsArray.add( indexStringPair );
+                linePairsArray.add( indexStringPair );
             }
 
             IndexStringPairPredicate predicate = new IndexStringPairPredicate();
             // Sorting by FileIndex puts edited presets back on their old line and new presets
             // after the existing ones.
-            com.objectspace.jgl.algorithms.Sorting.sort( commentPairsArray, predicate );
+            com.objectspace.jgl.algorithms.Sorting.sort( linePairsArray, predicate );
 
-            IEnumerator it1 = commentPairsArray.elements();
+            IEnumerator it1 = linePairsArray.elements();
             while ( it1.MoveNext() ) {
                 Pair indexStringPair = (Pair) it1.Current;
                 stream.WriteLine( (string) indexStringPair.second );
