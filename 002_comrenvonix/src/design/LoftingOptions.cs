@@ -29,9 +29,9 @@ namespace com.renvonix.design
         }
         public LoftingOptions(int sourceInt)
         {
-            // setFromInt only ever sets flags to true, so the defaults must be applied first. A
-            // flag left true by setDefaults, such as V arc-length parameterisation, therefore
-            // stays true whatever the bit says.
+            // setFromInt sets most flags only to true, so the defaults must be applied first. V
+            // arc-length parameterisation, which defaults to true, is taken from its bit either
+            // way.
             setDefaults();
             setFromInt(sourceInt);
         }
@@ -145,10 +145,7 @@ namespace com.renvonix.design
             {
                 bIsArcLength_U_Param = true;
             }
-            if ((optionsAsInt & isArcLength_V_Param_Bit) > 0)
-            {
-                bIsArcLength_V_Param = true;
-            }
+            bIsArcLength_V_Param = (optionsAsInt & isArcLength_V_Param_Bit) > 0;
             if ((optionsAsInt & isRuled_Bit) > 0)
             {
                 bIsRuled = true;
