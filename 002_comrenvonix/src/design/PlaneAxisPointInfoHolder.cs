@@ -23,11 +23,11 @@ namespace com.renvonix.design
 		/// </summary>
 		public override bool canCommit()
 		{
-			if ((planeRemote==null && planeMember==null) || (axisRemote==null && axisMember==null)) 
+			if (planeRemote==null || axisRemote==null) 
 			{
 				return false;
 			}
-            // The remotes are dereferenced without a null check, so this step relies on the
+            // The remotes are checked above, since this step relies on the
             // remotes rather than only the members being set.
             PlaneXYZ planeXYZ = planeRemote.getPlane();
             AxisXYZ axisXYZ = axisRemote.getAxis();
