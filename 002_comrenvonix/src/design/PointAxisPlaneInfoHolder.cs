@@ -171,9 +171,9 @@ namespace com.renvonix.design
 				{
 					return LString.getLocalizedString("MSG_SELECT_AXIS_POINT");
                 }
-                // The curved-edge message comes before the missing-point prompt, yet it is shown
-                // even when isNormal would accept the edge.
-                if (IsEdgeCurved)
+                // The curved-edge message comes before the missing-point prompt, and it is shown
+                // only when the plane is not normal to the axis.
+                if (!isNormal && IsEdgeCurved)
                 {
                     return LString.getLocalizedString("MSG_INVALID_STRAIGHT_EDGE");
                 }
