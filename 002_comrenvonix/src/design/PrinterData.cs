@@ -426,10 +426,8 @@ namespace com.renvonix.design
                                             {
                                                 if(VolumeBoxSize.Equals(anotherPrinterData.VolumeBoxSize))
                                                 {
-                                                    // Dictionary.Equals compares references, so this is
-                                                    // true only when both hold the same dictionary
-                                                    // instance.
-                                                    return additionalOptionPair.Equals(anotherPrinterData.additionalOptionPair);
+                                                    // The option dictionaries are compared entry by entry.
+                                                    return sameOptionPairs(additionalOptionPair, anotherPrinterData.additionalOptionPair);
                                                 }   
                                             }
                                         }
@@ -441,6 +439,20 @@ namespace com.renvonix.design
                 }
             }
             return false;
+        }
+        private static bool sameOptionPairs(Dictionary<string, string> first, Dictionary<string, string> second)
+        {
+            if (ReferenceEquals(first, second))
+                return true;
+            if (first == null || second == null || first.Count != second.Count)
+                return false;
+            foreach (var pair in first)
+            {
+                string value;
+                if (!second.TryGetValue(pair.Key, out value) || value != pair.Value)
+                    return false;
+            }
+            return true;
         }
         #endregion #always use these methods to arrive at a comparator - eliminates so many bugs
     }
