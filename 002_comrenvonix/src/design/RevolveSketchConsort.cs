@@ -133,8 +133,8 @@ namespace com.renvonix.design
 
                 // get the angular offsetting stuff
                 AngleUV revolveAngle = producer.RevolveAngle.Angle;
-                // A missing reverse angle counts as zero, which sends it into the
-                // zero-or-full-turn branch below.
+                // A missing reverse angle counts as zero, which means no reverse
+                // dimension is shown below.
                 AngleUV reverseRevolveAngle = producer.ReverseRevolveAngle != null ? producer.ReverseRevolveAngle.Angle : AngleUV.ZERO;
 
                 // A zero or full-turn revolve has no angle to show; an existing forward dimension
@@ -147,17 +147,9 @@ namespace com.renvonix.design
                         return;
                     }
                 }
-                else if (reverseRevolveAngle.Equals(AngleUV.ZERO) || reverseRevolveAngle.Equals(AngleUV.TWO_PI))
-                {
-                    if (reverseRevolveDimensionXYZ != null)
-                    {
-                        reverseRevolveDimensionXYZ = null;
-                        return;
-                    }
-                }
-
                 else
                 {
+                    bool noReverseAngle = reverseRevolveAngle.Equals(AngleUV.ZERO) || reverseRevolveAngle.Equals(AngleUV.TWO_PI);
                     // The forward dimension is created once and reused; later calls only move it
                     // to the new plane and geometry.
                     if (revolveDimensionXYZ == null)
@@ -220,7 +212,7 @@ namespace com.renvonix.design
                             (centroidRay, rotatedCentroidRay, sketchCentroid_Dim, rotatedCentroid, textPoint);
 
                     // Only unequal-angle conditions show a second dimension for the reverse side.
-                    if (producer.BoundaryCondition is IUnequalAngleCondition)
+                    if (producer.BoundaryCondition is IUnequalAngleCondition && !noReverseAngle)
                     {
                         if (reverseRevolveDimensionXYZ == null)
                             createReverseRevolveDimensionXYZ();
@@ -247,6 +239,8 @@ namespace com.renvonix.design
                             reverseRevolveDimensionUV.modifyDimension
                                 (rev_rotatedCentroidRay, neg_centroidRay, rev_rotatedCentroid, neg_sketchCentroid_Dim, reverse_textPoint);
                     }
+                    else
+                        reverseRevolveDimensionXYZ = null;
                 }
             }
         }
