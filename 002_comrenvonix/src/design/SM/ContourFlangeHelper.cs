@@ -336,7 +336,7 @@ namespace com.renvonix.design.SM {
 		public SMFeatureTree getFeatureTree() {
 			// Each call rebuilds the tree from the sketch. On failure the field holds null, and
 			// getError gives the reason.
-			flangeMap.clear();
+			if (flangeMap != null) flangeMap.clear();
 			flangeMap = computeFlangeData();
 			if (flangeMap == null) {
 				return null;
@@ -346,7 +346,7 @@ namespace com.renvonix.design.SM {
 
 
 		public Sequence getAllFlanges() {
-			flangeMap.clear();
+			if (flangeMap != null) flangeMap.clear();
 			flangeMap = computeFlangeData();
 			if (flangeMap != null) {
 				return flangeMap.getAllFlanges();
