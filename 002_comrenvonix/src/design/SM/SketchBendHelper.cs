@@ -18,9 +18,10 @@ namespace com.renvonix.design.SM
             if (bendLine != null)
             {
                 // Throws InvalidCastException if bendLine is not an IBlockPrimitive. If its figure
-                // is not a LineUV, outerBendLine is null and the next line dereferences it.
+                // is not a LineUV, outerBendLine is null and the default direction is kept.
                 outerBendLine = ((IBlockPrimitive)bendLine).Figure as LineUV;
-                projectOut = outerBendLine.PerpendicularLine.asVector();
+                if (outerBendLine != null)
+                    projectOut = outerBendLine.PerpendicularLine.asVector();
             }
 
             if (outerBendLine != null && !dispPrimitives.isEmpty())
