@@ -143,7 +143,10 @@ namespace com.renvonix.design.StepPDM
 				approval.approvers = new com.objectspace.jgl.Array();
 				// Each approver is cloned and appended, so the clone shares no approver objects
 				// and keeps their order.
-				Applying.inject(this.approvers, approval.approvers, new CloneBinaryFunction());
+				if (this.approvers != null)
+				{
+					Applying.inject(this.approvers, approval.approvers, new CloneBinaryFunction());
+				}
 				return approval;
 			}
 			catch (System.Exception e)
