@@ -21,7 +21,7 @@ namespace com.renvonix.design.StepPDM
 		{
 			// The calendar field codes are passed to the support manager; the month gets 1 added,
 			// so a 0-based month 3 becomes 4.
-			date = new Date(SupportClass.CalendarManager.manager.Get(calendar, 6), SupportClass.CalendarManager.manager.Get(calendar, 2) + 1, SupportClass.CalendarManager.manager.Get(calendar, 1));
+			date = new Date(SupportClass.CalendarManager.manager.Get(calendar, 5), SupportClass.CalendarManager.manager.Get(calendar, 2) + 1, SupportClass.CalendarManager.manager.Get(calendar, 1));
 			// The time zone here is taken from the machine, not from the calendar passed in.
 			time = new Time(SupportClass.CalendarManager.manager.Get(calendar, 13), SupportClass.CalendarManager.manager.Get(calendar, 12), SupportClass.CalendarManager.manager.Get(calendar, 11), new TimeZone(System.TimeZone.CurrentTimeZone));
 		}
