@@ -101,6 +101,8 @@ namespace com.renvonix.design.StepPDM
 		/// <returns>boolean</returns>
 		public override bool Equals( Object obj)
 		{
+			if (Object.ReferenceEquals(this, obj))
+				return true;
 			if (obj is Organization) 
 			{
 				Organization organization = (Organization)obj;
