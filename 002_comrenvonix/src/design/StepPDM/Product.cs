@@ -205,14 +205,16 @@ namespace com.renvonix.design.StepPDM
 				clone.id = this.id;
 				clone.name = this.name;
 				clone.description = this.description;
-				clone.versions = new Array();
+				clone.versions = versions == null ? null : new Array();
 				// Each version is cloned into the new list by the function below. A null versions
-				// field reaches inject unchecked, and any failure comes out as the
+				// field stays null in the clone, and any failure comes out as the
 				// ApplicationException below.
-				Applying.inject(versions, clone.versions, new CloneProductVersionFunction());
+				if(versions != null)
+					Applying.inject(versions, clone.versions, new CloneProductVersionFunction());
 				
-				clone.personOrgAssignments = new Array();
-				Applying.inject(personOrgAssignments, clone.personOrgAssignments, new CloneAssignmentFunction());
+				clone.personOrgAssignments = personOrgAssignments == null ? null : new Array();
+				if(personOrgAssignments != null)
+					Applying.inject(personOrgAssignments, clone.personOrgAssignments, new CloneAssignmentFunction());
 				
 				clone.productCategories = new Array();
 				Applying.inject(productCategories, clone.productCategories, new CloneProductCategoryFunction());
