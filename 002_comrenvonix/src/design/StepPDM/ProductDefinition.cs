@@ -198,10 +198,12 @@ namespace com.renvonix.design.StepPDM
 				clone.id = this.id;
 				clone.description = this.description;
 				clone.personOrgAssignments = new Array();
-				Applying.inject(personOrgAssignments, clone.personOrgAssignments, new ClonePersonAssignmentFunction());
+				if (personOrgAssignments != null)
+					Applying.inject(personOrgAssignments, clone.personOrgAssignments, new ClonePersonAssignmentFunction());
 				
 				clone.dateTimeAssignments = new Array();
-				Applying.inject(dateTimeAssignments, clone.dateTimeAssignments, new CloneTimeAssignmentFunction());
+				if (dateTimeAssignments != null)
+					Applying.inject(dateTimeAssignments, clone.dateTimeAssignments, new CloneTimeAssignmentFunction());
 				clone.approval = (Approval) this.approval.Clone();
 				
 				return clone;
