@@ -225,9 +225,8 @@ namespace com.renvonix.design
 		{
 			get
 			{
-				// This check passes when a member is set but its remote is null, and the next
-				// lines dereference the remote.
-				if ((axis1Remote == null && axis1Member == null) || (axis2Remote == null && axis2Member == null))
+				// Both remotes must be present before the next lines dereference them.
+				if (axis1Remote == null || axis2Remote == null)
 				{
 					return false;
 				}
