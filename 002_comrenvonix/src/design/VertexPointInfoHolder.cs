@@ -24,8 +24,8 @@ namespace com.renvonix.design
 
 		public override bool canCommit()
 		{
-			// Committing is always allowed here, even when no vertex has been picked.
-			return true;
+			// Committing is allowed only once a vertex has been picked.
+			return pointRemote != null;
 		}
 		
 		/// <summary> A hook for the member containing the selected vertex.
