@@ -17,13 +17,13 @@ namespace com.renvonix.design
 		}
 		public  override bool Equals(System.Object that)
 		{
-			// All instances compare equal, and so does null. GetHashCode keeps the per-object
-			// hash, so equal instances can hash differently.
-			return that is VolumePointProducer || that == null;
+			// All instances compare equal, and null does not. GetHashCode gives the same
+			// hash for every instance, so equal instances hash alike.
+			return that is VolumePointProducer;
 		}
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return typeof(VolumePointProducer).GetHashCode();
 		}
 	}
 }
