@@ -111,8 +111,13 @@ namespace com.renvonix.drawing
 
         public override object Clone()
         {
-            return new BrokenViewAnnotation(this.AnnotationOptionsInternal, this.HeaderProperties,
+            BrokenViewAnnotation clone = new BrokenViewAnnotation(this.AnnotationOptionsInternal, this.HeaderProperties,
                 this.brokenViewStyle, this.brokenViewWidth, this.brokenViewAngle, ownerView);
+            clone.setFigure1Offset(this.figure1Offset, false);
+            clone.setFigure2Offset(this.figure2Offset, false);
+            clone.setVisibilityBounds(this.intersectionLine1StartParam, this.intersectionLine1EndParam,
+                this.intersectionLine2StartParam, this.intersectionLine2EndParam);
+            return clone;
         }
 
         public override Annotation copyTransform(Sequence roots, PointXYZ shoulder)
