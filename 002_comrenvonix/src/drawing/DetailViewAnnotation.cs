@@ -181,7 +181,7 @@ namespace com.renvonix.drawing
 				CompositeFigureUV figure = getCenteredViewDefinitionFigure(PointUV.ORIGIN_UV);
 				// The outline is converted to points, so the leader start and length are divided
 				// by MILLIMETER_PER_POINTS to match.
-				TransformUV t = TransformUV.newScale(MILLIMETER_PER_POINTS);
+				TransformUV t = TransformUV.newScale(1.0/MILLIMETER_PER_POINTS);
 				figure.applyTransform(t);
 				double? leaderStartRadius = getLeaderStartRadius();
 				if (leaderStartRadius.HasValue)
