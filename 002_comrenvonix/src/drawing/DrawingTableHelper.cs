@@ -19,8 +19,8 @@ public class DrawingTableHelper
 	}
 
 	/// <summary>
-	/// Extra height is looked up on the cell's row label cell, so every non-null resize call
-	/// requires an ITableDataCell. Only the first matching entry counts, and with no match the
+	/// Extra height is looked up on the cell's row label cell, or on the cell itself when it is
+	/// not an ITableDataCell. Only the first matching entry counts, and with no match the
 	/// extra is zero.
 	/// </summary>
 	public static double getHeight(ITableCell tableCell, Sequence resizeTableCellData)
@@ -28,7 +28,7 @@ public class DrawingTableHelper
 		double extraHeight = 0.0;
 		if (resizeTableCellData != null)
 		{
-			ITableCell rowLabelCell = ((ITableDataCell)tableCell).getRowLabelCell();
+			ITableCell rowLabelCell = (tableCell is ITableDataCell) ? ((ITableDataCell)tableCell).getRowLabelCell() : tableCell;
 			ForwardIterator iterator = ((Container)resizeTableCellData).start();
 			while (!((InputIterator)iterator).atEnd())
 			{
@@ -136,7 +136,7 @@ public class DrawingTableHelper
 		double extraWidth = 0.0;
 		if (resizeTableCellData != null)
 		{
-			ITableCell columnLabelCell = ((ITableDataCell)tableCell).getColumnLabelCell();
+			ITableCell columnLabelCell = (tableCell is ITableDataCell) ? ((ITableDataCell)tableCell).getColumnLabelCell() : tableCell;
 			ForwardIterator iterator = ((Container)resizeTableCellData).start();
 			while (!((InputIterator)iterator).atEnd())
 			{
