@@ -541,7 +541,8 @@ namespace com.renvonix.drawing
                 {
                     // Per-line pixel heights of the rich text. The last entry is used as the top
                     // line.
-                    int[] lines = RichTextHelper.getLineHeightsInPixels(threadCalloutString);
+                    int[] lines = RichTextHelper.getLineHeightsInPixels(
+                        (TappedThread == null || !TappedThread.ValidThread) ? threadCalloutString : RichTextString);
                     int lineCount = lines.Length;
 
                     // Example: lines = {20, 30} gives topLineHeight 15, middleToTopHeight 15 - 10
@@ -843,7 +844,7 @@ namespace com.renvonix.drawing
 
             // The callout hides when the tip is clipped away, or when the thread is invalid and
             // there is no legacy text to show. The leader keeps its old tip in that case.
-            if (toPoint == null || tappedThread != null && !tappedThread.ValidThread && threadCalloutString.Length == 0)
+            if (toPoint == null || tappedThread != null && !tappedThread.ValidThread && string.IsNullOrEmpty(threadCalloutString))
             {
                 Visible = false;
                 return;
