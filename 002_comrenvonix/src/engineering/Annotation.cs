@@ -282,7 +282,7 @@ public abstract class Annotation : AbstractAnnotation, IAssociativeEntity, IClon
     {
         CompositeFigureUV leaderFigure = null;
         // When ignoreVisibility is true the figure is returned even for a hidden annotation.
-        if (!ignoreVisibility || Visible)
+        if (ignoreVisibility || Visible)
         {
             leaderFigure = OverriddenLeaderFigure;
         }
