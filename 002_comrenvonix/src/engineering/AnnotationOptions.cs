@@ -252,11 +252,11 @@ namespace com.renvonix.engineering
 			AnnotationOptions options = (AnnotationOptions) that; 
 			return (this.annotationArrowHead.Equals(options.annotationArrowHead) && 
 				this.annotationBentLeader == options.annotationBentLeader && 
-				(object)this.annotationFont == (object)options.annotationFont && 
+				System.Object.Equals(this.annotationFont, options.annotationFont) && 
 				this.annotationFontColor == options.annotationFontColor && 
 				this.bomShape == options.bomShape && 
 				equalsDoubleValues(this.bomSize, options.bomSize) && 
-				(object)this.bomFont == (object)options.bomFont && 
+				System.Object.Equals(this.bomFont, options.bomFont) && 
 				this.datumArrowStyle == options.datumArrowStyle && 
 				equalsDoubleValues(this.datumArrowWidth, options.datumArrowWidth) && 
 				this.datumTargetArrowStyle == options.datumTargetArrowStyle && 
