@@ -1278,6 +1278,10 @@ namespace com.renvonix.engineering
                 {
                     // A single non-point figure is treated as a line whose two endpoints must each
                     // be in a midpoint constraint.
+                    if (iBlockFirst == null)
+                    {
+                        return NO_SUCH_CONSTRAINT;
+                    }
                     FigureUV line = ((IBlockComponent)iBlockFirst).Figure;
                     IReferenceFigureUV startRefPoint
                         = iBlockFirst.getReferencePoint(line.Start);
