@@ -353,7 +353,10 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     PointUV projection = line.getProjection(circle.Center);
     double length = circle.Center.distance(projection);
     // Scales the centre-to-projection direction to the radius, giving the circle point that faces
-    // the line. If the centre lies on the line, the length is zero.
+    // the line. If the centre lies on the segment, the length is zero and the radius is returned
+    // without a preview segment, as for a point at the centre.
+    if (length < 1E-06 && line.isPointOnSegment(projection))
+      return this.makeMeasurement(circle.Radius, 1);
     PointUV nearest = circle.Center.add(projection.subtract(circle.Center).scale(circle.Radius / length));
     // The arc check runs before the segment check. When the arc misses its nearest point, the arc
     // endpoints are measured against the line and the segment check is skipped.
