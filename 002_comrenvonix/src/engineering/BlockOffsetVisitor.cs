@@ -140,7 +140,7 @@ namespace com.renvonix.engineering {
             nonGenericTransitionDepth++;
             if (startOfNonGenericTransition == null) {
                 startOfNonGenericTransition = firstFigure;
-                startOfNonGenericFigure = firstOffsetFigure;
+                startOfNonGenericFigure = isFirstTime ? firstOffsetFigure : nextOffsetFigure;
             }
 
             offsetConnectionCodes.add(tCode);
