@@ -705,16 +705,17 @@ namespace com.renvonix.engineering
 			
 			if (dimensionOption == DimensionStyle.DIAMATRIC_LINEAR)
 			{
-				// Passes the cached line angle, so the copy keeps this dimension's orientation
-				// rather than resnapping from the text.
-				createdDim = newLinearDiametricDimension(localDimStyle, retDimAnnotation, HeaderProperties.copy(), center, radius, textPoint, dimensionLineAngle, null);
+				// Passes the cached line angle turned by the transform, so the copy keeps this
+				// dimension's orientation rather than resnapping from the text.
+				AngleUV copiedLineAngle = center.findAngle(transform.transform(ClippedCenterPoint.getRadialPoint(dimensionLineAngle, 1)));
+				createdDim = newLinearDiametricDimension(localDimStyle, retDimAnnotation, HeaderProperties.copy(), center, radius, textPoint, copiedLineAngle, null);
 			}
 			else if (dimensionOption == DimensionStyle.RADIAL_LEADER)
 			{
 				IPlanarFigureProducer clonedArcProducer = null;
 				if (arcProducer is IBlockPrimitive)
 				{
-					((IBlockPrimitive) arcProducer).getTransformedCopy(transform, false);
+					clonedArcProducer = (IPlanarFigureProducer) ((IBlockPrimitive) arcProducer).getTransformedCopy(transform, false);
 				}
 				
 				createdDim = newRadialDimension(localDimStyle, retDimAnnotation, HeaderProperties.copy(), center, radius, textPoint, clonedArcProducer, null);
