@@ -121,9 +121,10 @@ namespace com.renvonix.engineering
         // Updates the measurements for this dimension. 
         public virtual void updateMeasurements(Sequence measurementsLocal)
         {
-            // The old list is cleared before it is replaced. Anyone still holding it through the
-            // Measurements getter ends up with an empty list.
-            measurements.clear();
+            // An old list other than the passed one is cleared before it is replaced. Anyone still
+            // holding it through the Measurements getter ends up with an empty list.
+            if (!object.ReferenceEquals(measurements, measurementsLocal))
+                measurements.clear();
             measurements = measurementsLocal;
         }
 
