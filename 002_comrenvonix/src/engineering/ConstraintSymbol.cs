@@ -112,9 +112,9 @@ namespace com.renvonix.engineering
 		/// </summary>
 		public virtual object Clone()
 		{
-			// The constraint is passed in the keyConstraint slot and keyConstraint in the
-			// constraint slot, so the two swap places in the copy.
-			return new ConstraintSymbol(primitive, nodeIndex, this.constraint, keyConstraint, placementParameter, flipNormal, placementZone, constraintType);
+			// The key constraint is passed before the constraint, matching the constructor's
+			// parameter order, so the copy keeps both in place.
+			return new ConstraintSymbol(primitive, nodeIndex, keyConstraint, this.constraint, placementParameter, flipNormal, placementZone, constraintType);
 		}
 	}
 }
