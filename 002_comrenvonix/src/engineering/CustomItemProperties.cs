@@ -240,9 +240,9 @@ namespace com.renvonix.engineering
             int length = profileKey.Length;
 
             int firstChar = profileKey.IndexOf(EngineeringProperty.SEPARATOR);
-            // The last separator is used, so an ID may not contain the separator, while the
-            // data-type segment may contain it and then fails to parse.
-            int secondChar = profileKey.LastIndexOf(EngineeringProperty.SEPARATOR);
+            // The first separator after the ID is used, so neither the ID nor the data-type
+            // segment may contain the separator, while the display name may.
+            int secondChar = profileKey.IndexOf(EngineeringProperty.SEPARATOR, firstChar + 1);
 
             if (firstChar > 0 &&  //must have an ID
                 secondChar > firstChar &&
