@@ -64,8 +64,7 @@ namespace com.renvonix.engineering
                 if (propertyDefs.add(propDef.ID, newPropertyDef) != null)  // id is unique
                     return false;   // already there
                 // store the file
-                writeDefinitions();
-                return true;
+                return writeDefinitions();
             }
             return false;
         }
