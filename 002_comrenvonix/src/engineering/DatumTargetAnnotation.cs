@@ -295,9 +295,10 @@ namespace com.renvonix.engineering
 						{
 							size = 1;
 						}
-						if (SIZE * size * scale / 2d < diff.u)
+						double rowEnd = SIZE * size + (isMovable ? 1.75d : 0d);
+						if (rowEnd * scale / 2d < diff.u)
 						{
-							return new PointUV(SIZE * size * scale, 0d);
+							return new PointUV(rowEnd * scale, 0d);
 						}
 						return PointUV.ORIGIN_UV;
 					}
