@@ -432,7 +432,9 @@ namespace com.renvonix.engineering
 			// get correct index for user units (degrees-minutes or feet and  inches will fail 
 			// on the getInternal unit and return invalid_units
 			
-			defaultIndex = getInternalUnitIndex(defaultUnitString);
+			// A default set is built during static initialization, before the other families'
+			// default sets exist, so while its DefaultSet is still null only the argument is looked up.
+			defaultIndex = getInternalUnitIndex(DefaultSet != null ? this.defaultUnitString : defaultUnitString);
 			// add an entry to use with the default - note that if the defaultUnitString
 			// is scaled then the lookup will fail - just use the set "as is" (convert factor of 1)
 
