@@ -344,7 +344,7 @@ namespace com.renvonix.engineering
 
 		/// <summary>
 		/// Fonts, the hatch and the center-line bundle are duplicated so edits to the clone do not
-		/// reach this instance. detailViewArrow, hatchingAngleOffset and viewScaleNoteFont are
+		/// reach this instance. detailViewArrow and hatchingAngleOffset are
 		/// assigned as they are, so the clone shares those objects with this one.
 		/// </summary>
 		public override object Clone()
@@ -397,7 +397,7 @@ namespace com.renvonix.engineering
 				brokenViewAnnotationOffset = brokenViewAnnotationOffset,
 				brokenViewGapWidth = brokenViewGapWidth,
 
-				viewScaleNoteFont = viewScaleNoteFont,
+				viewScaleNoteFont = new FontDescription(viewScaleNoteFont),
 				viewScaleNoteCaption = viewScaleNoteCaption,
 				viewScaleNoteSeparator = viewScaleNoteSeparator,
 			};
