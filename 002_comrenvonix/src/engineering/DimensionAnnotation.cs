@@ -136,6 +136,8 @@ namespace com.renvonix.engineering
 		private TextBundle primaryToleranceBundle;
 		[NonSerialized]
 		private Sequence textObjects;
+		[NonSerialized]
+		private Sequence simplifiedTextObjects;
 		private DimensionAnnotation dualAnnotation;
 		private PointUV dualTextOffset;
 		[NonSerialized]
@@ -431,6 +433,7 @@ namespace com.renvonix.engineering
 				if (DecimalSeparator != value) {
 					base.DecimalSeparator = value;
 					textObjects = null;
+					simplifiedTextObjects = null;
 					foreach (Measurement item in this.CompositeMeasurement.Measurements) {
 						item.resetLineString ();
 					}
@@ -508,7 +511,7 @@ namespace com.renvonix.engineering
 		/// </summary>
 		public virtual com.renvonix.utils.FontDescription TextFont {
 			set {
-				PrimaryMeasurementBundle.Font = value;
+				setFont (value);
 				PrimaryToleranceBundle.Font = value;
 
 				if (hasUpperText ()) {
@@ -670,6 +673,7 @@ namespace com.renvonix.engineering
 			// dual segment formats, and it is marked dual with no dual of its own, so the chain
 			// ends after one level.
 			this.dualAnnotation = (DimensionAnnotation) Clone ();
+			cachedAnnotationExtents = null;
 
 			this.dualAnnotation.UpperText = upper;
 			this.dualAnnotation.LowerText = lower;
@@ -1019,7 +1023,7 @@ namespace com.renvonix.engineering
 				}
 
 				MeasurementFormat distanceFormat = unitOptions.CurrentDistanceFactory.newFormat ();
-				distanceFormat.ConversionFactor *= distanceFormat.ConversionFactor * unitConversionFactor;
+				distanceFormat.ConversionFactor *= unitConversionFactor;
 
 				Sequence measurements = ChamferDimensionUV.getChamferDimensionMeasurements (modifiedDimStyle != null ? modifiedDimStyle : dimStyle, distanceFormat,
 																			   unitOptions.CurrentAngleFactory.newFormat ());
@@ -1027,7 +1031,7 @@ namespace com.renvonix.engineering
 				compositeMeasurement.updateMeasurements (measurements);
 			}
 
-			updateForModifiedDimensionStyle (getMeasurements (), type, unitOptions, isRadial, dimStyle, isDual);
+			updateForModifiedDimensionStyle (getMeasurements (), type, unitOptions, isRadial, modifiedDimStyle != null ? modifiedDimStyle : dimStyle, isDual);
 		}
 
 		public void updateMeasurementFormat (MeasurementFormat measurememtFormat) {
@@ -1193,6 +1197,7 @@ namespace com.renvonix.engineering
 
 		protected internal virtual void resetCachedTextObjects () {
 			textObjects = null;
+			simplifiedTextObjects = null;
 		}
 
 		/// <summary>
@@ -1456,7 +1461,7 @@ namespace com.renvonix.engineering
 					return dimensionAnnotation.ParameterTextObjects;
 				}
 
-				Sequence objects = dimensionAnnotation.TextObjectsInternal;
+				Sequence objects = dimensionAnnotation.simplifiedTextObjects;
 				if (objects != null) {
 					return objects;
 				}
@@ -1468,7 +1473,7 @@ namespace com.renvonix.engineering
 				objects.add (dimensionText);
 
 				((Array) objects).trimToSize ();
-				dimensionAnnotation.TextObjectsInternal = objects;
+				dimensionAnnotation.simplifiedTextObjects = objects;
 				return objects;
 			}
 
