@@ -124,9 +124,9 @@ namespace com.renvonix.engineering
 			clone.shoulderLength = shoulderLength;
 			clone.showEquations = showEquations;
 			clone.textGap = textGap;
-			// The font is shared by reference here, while the arrow heads below are deep-copied. A
-			// change made to the clone's font object also shows in the original.
-			clone.dimTextFont = dimTextFont;
+			// The font is deep-copied here, as are the arrow heads below. A change made to the
+			// clone's font object does not show in the original.
+			clone.dimTextFont = dimTextFont.copy();
 			clone.toleranceLowerValue = toleranceLowerValue;
 			clone.toleranceUpperValue = toleranceUpperValue;
 			clone.toleranceType = toleranceType;
