@@ -1540,7 +1540,7 @@ public abstract class DimensionUV : IAssociativeEntity, ICachedData
 
   /// <summary>
   /// For basic tolerance without dual text, the value box gets a 10% margin, the tolerance box gets
-  /// the text gap in model units, and both are scaled and placed at the text point.
+  /// the text gap in paper units, and both are scaled and placed at the text point.
   /// </summary>
   protected internal RectangleUV getGappedTextBox(bool bSuppressTextGap) {
     RectangleUV rect;
@@ -1554,7 +1554,7 @@ public abstract class DimensionUV : IAssociativeEntity, ICachedData
       else {
         textSpecificExtent = textSpecificExtent.union(
             this.measurementAnnotation.getTextSpecificExtents(false, true)
-            .expand(this.TextGap * this.getPaperSpaceScale()));
+            .expand(this.TextGap));
       }
       rect = new RectangleUV(
           textSpecificExtent.scale(this.scaleFactor).offset(this.TextPoint));
