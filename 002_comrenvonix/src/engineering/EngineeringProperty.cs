@@ -158,12 +158,12 @@ namespace com.renvonix.engineering
 					try
 					{
 						// int.Parse throws ArgumentNullException on null and OverflowException
-						// when out of range, and neither is caught here; only FormatException is
-						// turned into false.
+						// when out of range; these and FormatException are all turned into
+						// false.
 						int test = int.Parse(value);
 						valueGood = true;
 					}
-					catch (System.FormatException e)
+					catch (System.Exception e)
 					{
 						System.Console.Out.WriteLine(e.ToString());
 					}
