@@ -182,9 +182,8 @@ namespace com.renvonix.engineering
 		}
 		public virtual EntityHeaderOverridable copy()
 		{
-			// The copy keeps visibility but not visibleOverridden or originalColorOverriden, so a
-			// copied visible override falls back to the layer.
-			return new EntityHeaderOverridable(this.color, this.originalColor, this.linePatternWeight, this.linePatternScale, this.linePattern){ visible = this.visible };
+			// The copy keeps visibility together with visibleOverridden and originalColorOverriden.
+			return new EntityHeaderOverridable(this.color, this.originalColor, this.linePatternWeight, this.linePatternScale, this.linePattern){ visible = this.visible, visibleOverridden = this.visibleOverridden, originalColorOverriden = this.originalColorOverriden };
 		}
 		
 		public virtual double getlinePatternScale()
