@@ -299,7 +299,7 @@ namespace com.renvonix.engineering {
       int color4 = -8189936;
       EntityLayer normal = new EntityLayer(DEFAULT_LAYER_ID, CONTINUOUS_COLOR, EntityLayer.CONTINUOUS_STRING, 1, EntityLayer.CONTINUOUS_STRING, true, false, false, DEFAULT_LINE_WIEGHT, linePatternContinuous);
       EntityLayer visible = new EntityLayer(-2, CONTINUOUS_COLOR, EntityLayer.VISIBLE_STRING, 1, EntityLayer.VISIBLE_STRING, true, false, false, VISIBLE_LINE_WIEGHT, linePatternContinuous);
-      EntityLayer center = new EntityLayer(1, color1, EntityLayer.CENTER_STRING, 1, EntityLayer.CENTER_STRING, true, false, false, DEFAULT_LINE_WIEGHT, linePatternContinuous);
+      EntityLayer center = new EntityLayer(1, color1, EntityLayer.CENTER_STRING, 1, EntityLayer.CENTER_STRING, true, false, false, DEFAULT_LINE_WIEGHT, linePatternCenter);
       EntityLayer dashed = new EntityLayer(2, color2, EntityLayer.DASHED_STRING, 1, EntityLayer.DASHED_STRING, true, false, false, DEFAULT_LINE_WIEGHT, linePatternDashed);
       EntityLayer hidden = new EntityLayer(3, color3, EntityLayer.HIDDEN_STRING, 1, EntityLayer.HIDDEN_STRING, true, false, false, DEFAULT_LINE_WIEGHT, linePatternHidden);
       EntityLayer phantom = new EntityLayer(4, color4, EntityLayer.PHANTOM_STRING, 1, EntityLayer.PHANTOM_STRING, true, false, false, DEFAULT_LINE_WIEGHT, linePatternPhantom);
