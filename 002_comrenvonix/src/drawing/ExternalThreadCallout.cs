@@ -1032,7 +1032,8 @@ namespace com.renvonix.drawing
 
         protected override PointUV getAttachmentPoint(bool left)
         {
-            return AttachmentPointsArray[left ? 1 : 4];
+            PointUV[] points = AttachmentPointsArray;
+            return points == null ? null : points[left ? 1 : 4];
         }
 
         /// <summary>

@@ -199,8 +199,10 @@ namespace com.renvonix.engineering
 
 		protected override PointUV getAttachmentPoint(bool left)
 		{
-			// Index 1 is the left middle point, index 4 the right middle point.
-			return AttachmentPointsArray[left ? 1 : 4];
+			// Index 1 is the left middle point, index 4 the right middle point. No point is
+			// returned when the extents are empty.
+			PointUV[] points = AttachmentPointsArray;
+			return points == null ? null : points[left ? 1 : 4];
 		}
 
         private PointUV[] AttachmentPointsArray

@@ -871,7 +871,8 @@ namespace com.renvonix.engineering
 		/// <returns>The attachment point</returns>
 		protected override PointUV getAttachmentPoint(bool left)
 		{
-            return AttachmentPointsArray[left ? 1 : 4];
+            PointUV[] points = AttachmentPointsArray;
+            return points == null ? null : points[left ? 1 : 4];
 		}
 		
 		/// <summary>Creates the text objects</summary>

@@ -267,7 +267,7 @@ namespace com.renvonix.engineering
 				if (value != null)
 				{
 					stateID = ((IDesignOperation)value).State.StateID;
-					if (nodeID >= getNumberOfHoles())
+					if (nodeID >= holeInfoProvider.getNumberOfHoles(this.configId))
 					{
 						nodeID = 0;
 					}
@@ -841,8 +841,9 @@ namespace com.renvonix.engineering
 		protected override PointUV getAttachmentPoint(bool left)
 		{
 			// Index 1 is the left middle point and index 4 the right middle point. The array is
-			// null when the extents are empty.
-			return AttachmentPointsArray[left ? 1 : 4];
+			// null when the extents are empty, and no point is returned then.
+			PointUV[] points = AttachmentPointsArray;
+			return points == null ? null : points[left ? 1 : 4];
 		}
 
 		public override Annotation copyTransform(Sequence roots, PointXYZ shoulder)
@@ -1002,12 +1003,12 @@ namespace com.renvonix.engineering
 
 		/// <summary>
 		/// The additional nodes are copied into the existing node list. The count adds them to the
-		/// current hole total, which already includes patternCount.
+		/// current hole total without patternCount, which is added again when the count is read.
 		/// </summary>
 		public virtual void update(Sequence additionalNodes)
 		{
 			Copying.copy(additionalNodes, nodes);
-			NumberOfNodes = getNumberOfHoles() + additionalNodes.size();
+			NumberOfNodes = getNumberOfHoles() - patternCount + additionalNodes.size();
 			// The count prefix is added before the structure is reassigned, so the cached text and
 			// rich text are rebuilt with it.
 			updateCalloutStructure();

@@ -258,9 +258,12 @@ namespace com.renvonix.engineering
 
 		protected override PointUV getAttachmentPoint(bool left)
 		{
-			// Uses the middle points when unframed; the framed array has only two entries.
-			if (!hasBoundingFrame()) return AttachmentPointsArray[left ? 1 : 4];
-			else return AttachmentPointsArray[left ? 0 : 1];
+			// Uses the middle points when unframed; the framed array has only two entries. No
+			// point is returned when the extents are empty.
+			PointUV[] points = AttachmentPointsArray;
+			if (points == null) return null;
+			if (!hasBoundingFrame()) return points[left ? 1 : 4];
+			else return points[left ? 0 : 1];
 		}
 
 		private PointUV[] AttachmentPointsArray
