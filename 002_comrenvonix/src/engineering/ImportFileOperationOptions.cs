@@ -223,8 +223,7 @@ namespace com.renvonix.engineering
         //Copy constructor
         public ImportFileOperationOptions(ImportFileOperationOptions target)
         {
-            // The copy leaves out unit and both Acad settings, so those keep their defaults in the
-            // copy. A null target throws NullReferenceException.
+            // A null target throws NullReferenceException.
             this.healOnImport = target.healOnImport;
             this.makeTolerantOnImport = target.makeTolerantOnImport;
             this.discardNonSolidFaces = target.discardNonSolidFaces;
@@ -243,6 +242,9 @@ namespace com.renvonix.engineering
             this.ignoreAutoBrepImportMessageDlg = target.ignoreAutoBrepImportMessageDlg;
             this.autoBrepScalingFactor = target.autoBrepScalingFactor;
             this.entityScale = target.entityScale;
+            this.unit = target.unit;
+            this.acadMaintainViewportProjection = target.acadMaintainViewportProjection;
+            this.acadImportOnlyVisibleLayers = target.acadImportOnlyVisibleLayers;
         }
 
         public Boolean HealOnImport
