@@ -235,7 +235,7 @@ namespace com.renvonix.engineering
                     // line's perpendicular is used instead of the direction toward the line.
                     if (associativeProjection.Equals(associativeCenterPt))
                     {
-                        retval = toPointUVAxisVector.perpendicular().asAngle();
+                        retval = ((LineUV)associatedFigure).asVector().perpendicular().asAngle();
                     }
                     else
                     {
