@@ -143,9 +143,9 @@ namespace com.renvonix.engineering
             get
             {
                 string textString = RichTextHelper.makeRichText(getLowerToleranceMarkerString(PrimaryMeasurement.Tolerance.ToleranceLower), 2, getToleranceFont());
-                // The lower value is placed by getScale(), not by the font size, so the two
-                // offsets differ unless both values match.
-                return new Text(new PointUV(0, -getScale() * TOLERANCE_LINE_PAD), PrimaryToleranceBundle, textString);
+                // The lower value sits below the baseline at 0.67 of the tolerance font size,
+                // mirroring the upper value.
+                return new Text(new PointUV(0, -getToleranceFont().SizeInPoints * TOLERANCE_LINE_PAD), PrimaryToleranceBundle, textString);
             }
         }
 
