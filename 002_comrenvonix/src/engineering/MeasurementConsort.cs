@@ -239,10 +239,10 @@ namespace com.renvonix.engineering
 
 		private void setPlaneAxisMeasurement(PlaneXYZ src, AxisXYZ dst)
 		{
-			// Only a positive dot product above 1e-06 counts as crossing. A non-positive dot
-			// product is measured as the distance from the plane to the axis origin.
-			if (src.normal.dotProduct(dst.direction) > 1e-06)
-				AngleMeasurement = src.normal.findAngle(dst.direction).add(AngleUV.HALF_PI);
+			// Only a dot product whose magnitude is above 1e-06 counts as crossing. A dot product
+			// near zero is measured as the distance from the plane to the axis origin.
+			if (Math.Abs(src.normal.dotProduct(dst.direction)) > 1e-06)
+				AngleMeasurement = AngleUV.HALF_PI.subtract(src.normal.findAngle(dst.direction));
 			else
 				setPlanePointMeasurement(src, dst.origin);
 		}
