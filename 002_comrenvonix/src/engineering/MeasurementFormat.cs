@@ -364,10 +364,11 @@ namespace com.renvonix.engineering
 
 		public virtual bool DegreesMinutes
 		{
-			// Needs at least two segments; with fewer the at(1) lookup fails rather than returning
-			// false.
+			// Needs at least two segments; with fewer it returns false.
 			get
 			{
+				if (segmentFormats.size() < 2)
+					return false;
 				MeasurementSegmentFormat primaryFormat = (MeasurementSegmentFormat) (object) segmentFormats.at(0);
 				MeasurementSegmentFormat secondaryFormat = (MeasurementSegmentFormat) (object) segmentFormats.at(1);
 
