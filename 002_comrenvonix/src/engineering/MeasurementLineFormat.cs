@@ -160,7 +160,7 @@ namespace com.renvonix.engineering
 
 		public virtual void removeAllSegments()
 		{
-			System.Collections.IEnumerator e = segmentFormats.elements();
+			System.Collections.IEnumerator e = SegmentFormats.elements();
 			while (e.MoveNext())
 			{
 				MeasurementSegmentFormat format = (MeasurementSegmentFormat)e.Current;
