@@ -158,7 +158,7 @@ namespace com.renvonix.engineering
 				// Any object that is not a PDFPublishItem throws InvalidCastException here rather
 				// than returning false.
 				PDFPublishItem temp = (PDFPublishItem)otherItem;
-				if (temp.model3DBottom != this.model3DBottom || temp.model3DLeft != this.model3DLeft || temp.model3DRight != this.model3DRight || temp.model3DTop != this.model3DTop)
+				if (temp.model3DBottom != this.model3DBottom || temp.model3DLeft != this.model3DLeft || temp.model3DRight != this.model3DRight || temp.model3DTop != this.model3DTop || temp.marginLeft != this.marginLeft || temp.marginTop != this.marginTop || temp.marginRight != this.marginRight || temp.marginBottom != this.marginBottom)
 				{
 					return false;
 				}
