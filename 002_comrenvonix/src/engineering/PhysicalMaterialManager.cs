@@ -84,10 +84,10 @@ namespace com.renvonix.engineering
 							{
 								nameHasQuotes = true;
 								name = inputLine.Substring(quoteIndex + 1, secondQuoteIndex - (quoteIndex + 1));
-								// Once a quoted name is taken out, the rest of the line still
-								// starts with a comma field, so the first token is read and then
+								// Once a quoted name is taken out, a placeholder field is put in
+								// front of the rest of the line, so the first token is read and then
 								// ignored.
-								inputLine = inputLine.Substring(secondQuoteIndex + 1);
+								inputLine = "*" + inputLine.Substring(secondQuoteIndex + 1);
 							}
 						}
 
