@@ -374,7 +374,7 @@ namespace com.renvonix.engineering
         public virtual void createNewFolder(string name, out RenvonixLibraryFolder newFolder, bool hidden = false, string tag = "Folder")
         {
             newFolder = null;
-            if (!isFolderExist(name))
+            if (!isFolderExist(name) && !ItemExist(name))
             {
                 newFolder = new RenvonixLibraryFolder();
                 newFolder.Tag = tag;
