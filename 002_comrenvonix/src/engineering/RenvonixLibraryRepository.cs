@@ -153,7 +153,7 @@ namespace com.renvonix.engineering
 
         public void initFavorits(Sequence favResourceKeys)
         {
-            this.favResourceKey = favResourceKeys;
+            this.favResourceKey = favResourceKeys ?? new Array();
 
             if (favResourceKeys == null || favResourceKeys.size() == 0)
             {
