@@ -74,10 +74,11 @@ namespace com.renvonix.engineering
                 {
                     if (!string.IsNullOrWhiteSpace(densityAsDouble))
                     {
-                        // tryParseDouble writes density even on failure, so the fallback after the
-                        // catch is whatever it left there, not necessarily the value set above.
-                        if (StringUtil.tryParseDouble(densityAsDouble, out density))
-                            return density;
+                        // tryParseDouble writes its out value even on failure, so it parses into a
+                        // separate variable and the fallback set above is kept.
+                        double parsedDensity;
+                        if (StringUtil.tryParseDouble(densityAsDouble, out parsedDensity))
+                            return parsedDensity;
                     }
                 }
                 catch (System.Exception ex)
