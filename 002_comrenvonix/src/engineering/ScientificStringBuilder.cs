@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using com.renvonix.geometry;
 
 namespace com.renvonix.engineering
@@ -84,7 +85,7 @@ namespace com.renvonix.engineering
 
 			bool hasExponent = false;
 
-			segmentString += numberInScientificFormat(Value, format, out hasExponent);
+			string numberString = numberInScientificFormat(Value, format, out hasExponent);
 			// Values between 0.01 and 100 in magnitude get no exponent, so only they can lose a
 			// leading zero.
 			var hasExponentMissing = !showScientificFormat(Value);
@@ -97,14 +98,18 @@ namespace com.renvonix.engineering
 					// the sign put back: "-0.5" becomes "-.5".
 					if (tempSSValue < 0.0 && Math.Abs(tempSSValue) < 1.0)
 					{
-						segmentString = "-" + segmentString.Substring(2);
+						numberString = "-" + numberString.Substring(2);
 					}
 					else if (tempSSValue < 1.0 && tempSSValue > 0.0)
 					{
-						segmentString = segmentString.Substring(1);
+						numberString = numberString.Substring(1);
 					}
 				}
 			}
+
+			if (overrideDecimalSeparator)
+				numberString = numberString.Replace(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, overridenDecimalSeparator);
+			segmentString += numberString;
 
 			if (!suppressUnits)
 			{
