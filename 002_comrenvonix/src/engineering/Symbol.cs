@@ -249,7 +249,7 @@ namespace com.renvonix.engineering
 				int currentToken = symbolStreamTokenizer.NextToken();
 				// Text entries are not drawn; their tokens are read and thrown away up to the end
 				// of the line.
-				while (currentToken != StreamTokenizerSupport.TT_EOL)
+				while (currentToken != StreamTokenizerSupport.TT_EOL && currentToken != StreamTokenizerSupport.TT_EOF)
 				{
 					currentToken = symbolStreamTokenizer.NextToken();
 				}
@@ -269,9 +269,9 @@ namespace com.renvonix.engineering
 			if (tokenReturn != StreamTokenizerSupport.TT_NUMBER)
 			{
 				System.Console.Error.WriteLine("Invalid token for " + tokenType + ":" + this.symbolStreamTokenizer.sval);
-				// This only stops if end-of-line tokens are reported, and the manager turns them
-				// off, so it may run to the end of the stream.
-				while (tokenReturn != StreamTokenizerSupport.TT_EOL)
+				// This stops at end-of-line only if those tokens are reported, and the manager turns
+				// them off, so it may run to the end of the stream.
+				while (tokenReturn != StreamTokenizerSupport.TT_EOL && tokenReturn != StreamTokenizerSupport.TT_EOF)
 				{
 					tokenReturn = symbolStreamTokenizer.NextToken();
 				}
@@ -285,7 +285,7 @@ namespace com.renvonix.engineering
 			try
 			{
 				int tokenReturnType = symbolStreamTokenizer.NextToken();
-				while (tokenReturnType != StreamTokenizerSupport.TT_EOL)
+				while (tokenReturnType != StreamTokenizerSupport.TT_EOL && tokenReturnType != StreamTokenizerSupport.TT_EOF)
 				{
 					tokenReturnType = symbolStreamTokenizer.NextToken();
 				}
