@@ -784,7 +784,7 @@ namespace com.renvonix.engineering {
 
 
         public override int GetHashCode() {
-            return base.GetHashCode();
+            return unchecked((name == null ? 0 : name.ToUpper().GetHashCode()) * 31 + (threadClass == null ? 0 : threadClass.ToUpper().GetHashCode()));
         }
 
         /// <summary>
