@@ -831,9 +831,9 @@ namespace com.renvonix.engineering
                 if (rowData.internalThread != null && rowData.internalThread.Valid)
                 {
                     internalThreadDesignation = $"{rowData.designation}-{rowData.internalThread.ClassName}";
-                    // The lookup here uses the bare designation, while the insertion below stores
-                    // "designation-class".
-                    TappedThread thread = (TappedThread)internalThreadNameMap.get(rowData.designation);
+                    // The lookup here uses the same "designation-class" key that the insertion
+                    // below stores.
+                    TappedThread thread = (TappedThread)internalThreadNameMap.get(internalThreadDesignation);
                     if (thread == null)
                     {
                         TappedThread tappedThread = createTappedThread(rowData, true);
