@@ -84,12 +84,13 @@ namespace com.renvonix.engineering
 		}
 
 		/// <summary>
-		/// Moves the anchor without clearing the cached extents, so extents read earlier keep the
-		/// old position.
+		/// Moves the anchor and clears the cached extents, so the next read recomputes them at the
+		/// new position.
 		/// </summary>
 		public virtual void  applyTransform(TransformUV transform)
 		{
 			anchorPoint = transform.transform(anchorPoint);
+			extents = null;
 		}
 
 		/// <summary>
