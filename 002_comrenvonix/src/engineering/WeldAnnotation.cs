@@ -680,6 +680,7 @@ namespace com.renvonix.engineering
 			copy.setAnchorPoint(new PointHolderXYZ(shoulder));
 			copy.Leaders = leadersCopyTransform(roots, shoulder, false);
 
+			copy.isPreV14Annotation = isPreV14Annotation;
 			copy.finishNearIndex = finishNearIndex;
 			copy.finishFarIndex = finishFarIndex;
 			copy.weldNearIndex = weldNearIndex;
