@@ -45,6 +45,25 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void SavedObjectsGetTheChecksumOfTheirBytes()
+        {
+            string file = Path.Combine(CoreTestEnvironment.Root, "checksum-a.prf");
+            string other = Path.Combine(CoreTestEnvironment.Root, "checksum-b.prf");
+            Profile profile = new Profile();
+            profile.setValue("General\\Name", "Anna");
+            long checksum = FileHelper.writeObjectToFile(profile, file);
+            profile.setValue("General\\Name", "Bert");
+            long otherChecksum = FileHelper.writeObjectToFile(profile, other);
+
+            long[] readChecksum = new long[1];
+            FileHelper.readObjectFromFile(file, readChecksum);
+
+            Assert.NotEqual(checksum, otherChecksum);
+            Assert.Equal(FileHelper.getFileChecksum(file), checksum);
+            Assert.Equal(checksum, readChecksum[0]);
+        }
+
+        [Fact]
         public void ProfileOfAMissingFilePrintsTheException()
         {
             string output = runMain("Profile", "", Path.Combine(CoreTestEnvironment.Root, "none.prf"));
@@ -59,6 +78,35 @@ namespace Core.Tests
             Assert.Equal(4, pairs.Count);
             foreach (Match pair in pairs)
                 Assert.Equal(pair.Groups[1].Value.Trim(), pair.Groups[2].Value.Replace("...", "").Trim());
+        }
+
+        private class RecordedChange : ChangeItem
+        {
+            protected override object implementApply()
+            {
+                return null;
+            }
+
+            protected override object implementUnapply()
+            {
+                return null;
+            }
+        }
+
+        [Fact]
+        public void ChangeResetKeepsTheChangesUpToTheTarget()
+        {
+            ChangeContext context = new ChangeContext();
+            ChangeItem first = new RecordedChange(), second = new RecordedChange(), third = new RecordedChange();
+            context.recordChange(first);
+            context.recordChange(second);
+            context.recordChange(third);
+
+            context.reset(true, second);
+
+            Assert.Same(second, context.CurrentUndo);
+            context.undo();
+            Assert.Same(first, context.CurrentUndo);
         }
 
         [Fact]
