@@ -65,6 +65,20 @@ namespace Core.Tests
             Assert.Contains("context test line", log);
         }
 
+        [Fact]
+        public void MonitorReportsThePhysicalMemory()
+        {
+            ApplicationContext.initializeClass(new ProblemReporter(), false);
+            try
+            {
+                Assert.True(ApplicationMonitor.Singleton.querySystemInfo().memory > 0);
+            }
+            finally
+            {
+                ApplicationContext.terminate();
+            }
+        }
+
         /// <summary>
         /// A loopback SMTP server: answers every command, records the lines it gets, replies with
         /// rcptReply to RCPT (550 to nobody@) and 503 to MAIL inside an open transaction.
