@@ -123,6 +123,37 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void SelectionAddAllSkipsWhatIsAlreadySelected()
+        {
+            Selection selection = new Selection();
+            selection.add("a");
+            com.objectspace.jgl.Array more = new com.objectspace.jgl.Array();
+            more.add("a");
+            more.add("b");
+
+            selection.addAll(more);
+
+            Assert.Equal(2, selection.countSelectedElements());
+        }
+
+        [Fact]
+        public void DeserializedReplicatorRecordsSubtreeEdits()
+        {
+            string file = Path.Combine(CoreTestEnvironment.Root, "tree.bin");
+            PropertyTree tree = new PropertyTree("root", "Root", PropertyTree.REPLICATOR);
+            tree.addSubtree("part", "Part");
+            FileHelper.writeObjectToFile(tree, file);
+            PropertyTree loaded = (PropertyTree) FileHelper.readObjectFromFile(file, null);
+
+            loaded.getSubTree("part").setProperty("colour", "red");
+            PropertyTree replica = new PropertyTree("root", "Root", PropertyTree.REPLICA);
+            replica.addSubtree("part", "Part");
+            replica.applyPropertyTreeChanges(loaded.PropertyTreeChanges);
+
+            Assert.Equal("red", replica.getSubTree("part").getProperty("colour"));
+        }
+
+        [Fact]
         public void IntMatrixSelfTestRunsThrough()
         {
             TextWriter oldError = Console.Error;
@@ -206,6 +237,18 @@ namespace Core.Tests
             Assert.Equal((int) System.Windows.Forms.HorizontalAlignment.Center, RichTextHelper.getHorizontalAlignment(rtf));
             Assert.Equal("Hello there", RichTextHelper.getTextFromRTF(rtf));
             Assert.Equal("Hello World\r\nSecond line", RtfToPlainText.decode(@"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}{\*\generator Some Writer;}\f0\fs20 Hello \b World\b0\par Second line}"));
+            Assert.Equal("", RtfToPlainText.decode(@"{\rtf1}"));
+        }
+
+        [Fact]
+        public void StringSearchConsortMatchesWildcards()
+        {
+            StringSearchConsort search = new StringSearchConsort();
+
+            Assert.True(search.isPatternMatched("bracket.prt", "*"));
+            Assert.True(search.isPatternMatched("abc", "?*"));
+            Assert.True(search.isPatternMatched("axb", "a*b"));
+            Assert.False(search.isPatternMatched("a", "a*b"));
         }
 
         [Fact]
