@@ -95,6 +95,11 @@ namespace Core.Tests
 			CircularArcUV arc = new CircularArcUV(new PointUV(0, 0), new PointUV(1, 0), new PointUV(0, 1));
 			Near(Math.PI / 2, arc.getLength());
 			Near(new PointUV(Math.Sqrt(0.5), Math.Sqrt(0.5)), arc.getParametricPoint(0.5));
+			// A quarter-turn rotation (exact zeros on the diagonal) keeps the sweep.
+			CircularArcUV turned = (CircularArcUV)arc.copy();
+			turned.applyTransform(new TransformUV(0, 1, -1, 0, 0, 0));
+			Near(Math.PI / 2, turned.getLength());
+			Near(new PointUV(-Math.Sqrt(0.5), Math.Sqrt(0.5)), turned.getParametricPoint(0.5));
 
 			EllipseUV ellipse = new EllipseUV(new PointUV(0, 0), 2, 1, AngleUV.ZERO);
 			Near(new PointUV(0, 1), ellipse.getParametricPoint(0.25));
@@ -103,6 +108,11 @@ namespace Core.Tests
 			PolyLineUV square = new PolyLineUV(new PointUV[] { new PointUV(0, 0), new PointUV(2, 0), new PointUV(2, 2), new PointUV(0, 2), new PointUV(0, 0) });
 			Near(8, square.getLength());
 			Near(4, Math.Abs(square.Area));
+			// Picking near an axis-aligned edge.
+			Assert.True(new PointUV(1, 0.05).isWithinDistance(square, 0.1));
+			Assert.False(new PointUV(1, 0.5).isWithinDistance(square, 0.1));
+			// An open outline has no closing edge back to its first point.
+			Assert.False(new PointUV(1, 1).isWithinDistance(new PolyLineUV(new PointUV[] { new PointUV(0, 0), new PointUV(2, 0), new PointUV(2, 2) }), 0.1));
 
 			BSplineCurveUV spline = FigureBSplineTransformer.convertToBSpline(line);
 			Near(new PointUV(1, 0), spline.getParametricPoint(0.25));
@@ -122,6 +132,10 @@ namespace Core.Tests
 			Sequence crossing = first.getIntersections(second);
 			Assert.Equal(1, crossing.size());
 			Near(new PointUV(1, 1), (PointUV)crossing.front());
+			// Two segments of one outline crossing as an X, with equal boxes; corners do not count.
+			Sequence selfCrossings = new PolyLineUV(new PointUV[] { new PointUV(0, 0), new PointUV(2, 2), new PointUV(0, 2), new PointUV(2, 0) }).SelfIntersections;
+			Assert.Equal(1, selfCrossings.size());
+			Near(new PointUV(1, 1), (PointUV)selfCrossings.front());
 
 			CircleUV circle = new CircleUV(new PointUV(0, 0), 1);
 			Sequence onCircle = circle.getInfiniteLineIntersections(new LineUV(new PointUV(-5, 0.5), new PointUV(5, 0.5)), 1e-6);
@@ -165,6 +179,14 @@ namespace Core.Tests
 			range = spline.ParametricRange;
 			Near(new PointUV(0, 1), spline.getParametricPoint(range[0]));
 			Near(new PointUV(Math.Sqrt(0.5), Math.Sqrt(0.5)), spline.getParametricPoint(range[1]));
+
+			// Dragging a rational curve at its end moves only the last control point.
+			BSplineCurveUV dragged = FigureBSplineTransformer.convertToBSpline(arc);
+			Assert.True(dragged.Rational);
+			range = dragged.ParametricRange;
+			dragged.movePoint(range[1], new PointUV(0, 2));
+			Near(new PointUV(1, 0), dragged.getParametricPoint(range[0]));
+			Assert.True(dragged.getParametricPoint(range[1]).v > 1);
 		}
 
 		[Fact]
