@@ -117,6 +117,15 @@ namespace Renvonix.Tests
 				HolePresetsManager reread = new HolePresetsManager(file, null);
 				Assert.Equal(new object[] { "Drill 4", "M6 bore" }, ToList(reread.getPresetNames()));
 				Assert.Equal(118, reread.getHolePreset("Drill 4", 1.0).DefiningHole.getAngleTraitValue(Hole.AngleTrait.DrillAngle).Degrees, 6);
+
+				// A second save in the same session writes each line once, and an offset preset
+				// keeps its offset.
+				manager.addPreset(new HolePreset("Spot 3", new SimpleHole(
+					new List<KeyValuePair<Hole.DoubleTrait, double>> { new KeyValuePair<Hole.DoubleTrait, double>(Hole.DoubleTrait.Diam, 3) }, null),
+					HolePreset.BOUNDARY_TYPE_OFFSET_FROM_TOPOLOGY, 0, 2, 1.0));
+				manager.writeHolePresetsFile(file);
+				Assert.Equal(5, File.ReadAllLines(file).Length);
+				Assert.Equal(2, new HolePresetsManager(file, null).getHolePreset("Spot 3", 1.0).getBoundaryOffset(), 6);
 			}
 			finally
 			{
@@ -196,6 +205,9 @@ namespace Renvonix.Tests
 			Assert.Equal(118, hole.getAngleTraitValue(Hole.AngleTrait.DrillAngle).Degrees, 6);
 			AngleUV none;
 			Assert.False(hole.tryGetAngleTraitValue(Hole.AngleTrait.CDrillAngle, out none));
+			// The value-defined copy gives the same callout as the parameter-defined hole.
+			Assert.Equal(ToList(counterBoredDrilled(blind(10)).getDefaultCalloutStructure(1, new AnnotationOptions())),
+				ToList(hole.getDefaultCalloutStructure(1, new AnnotationOptions())));
 		}
 
 		// Job 2: names, numbers and equations through ParametricsHelper.
@@ -409,6 +421,9 @@ namespace Renvonix.Tests
 			ContourFlangeHelper helper = new ContourFlangeHelper(new Mock<IDesignWorkspace> { DefaultValue = DefaultValue.Mock }.Object,
 				sketch.Object, 2, 0, 0.1, 0.1, false, false, tab, 0.5, 0, false);
 			Assert.Null(helper.getFeatureTree());
+			Assert.Equal("CONTOUR_FLANGE_INVALID_SKETCH_ERROR", helper.getError());
+			// Asking again after the failure refuses the same way.
+			Assert.Null(helper.getAllFlanges());
 			Assert.Equal("CONTOUR_FLANGE_INVALID_SKETCH_ERROR", helper.getError());
 		}
 
