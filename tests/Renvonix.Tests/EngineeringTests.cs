@@ -335,7 +335,7 @@ namespace Renvonix.Tests
 		}
 
 		// Rules of the custom property keys ("id~type~name"): a non-vault id makes a user property,
-		// any other id a vault property; a key without its parts makes none.
+		// any other id a vault property; a name may hold the separator; a key without its parts makes none.
 		[Fact]
 		public void CustomPropertyKeyRules()
 		{
@@ -345,6 +345,7 @@ namespace Renvonix.Tests
 			EngineeringProperty vault = CustomItemProperties.makeCustomProperty("ID_V_CP_7~0~Weight");
 			Assert.Equal(EngineeringProperty.RENVONIX_PROPERTY_TYPE, vault.PropertyType);
 			Assert.Equal("ID_V_CP_7~0~Weight", CustomItemProperties.makeProfileKey(vault));
+			Assert.Equal("Weight~net", CustomItemProperties.makeCustomProperty("ID_V_CP_8~0~Weight~net").DisplayName);
 			Assert.Null(CustomItemProperties.makeCustomProperty("Weight"));
 		}
 
