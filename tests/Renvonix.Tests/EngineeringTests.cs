@@ -229,7 +229,8 @@ namespace Renvonix.Tests
 			Assert.Null(note.getVisibleAnnotationFigure());
 		}
 
-		// Job 3: a linear dimension measures its points, writes the value and draws its figure.
+		// Job 3: a linear dimension measures its points, writes the value and draws its figure;
+		// a new text font takes effect.
 		[Fact]
 		public void DimensionsGiveValueTextAndFigure()
 		{
@@ -248,6 +249,8 @@ namespace Renvonix.Tests
 			Assert.Equal(30, dimension.DoubleValue, 6);
 			Assert.Contains("30.00", ((Text)annotation.TextObjects.front()).String);
 			Assert.False(dimension.getFigure(1.0, new Array()).Extents.Empty);
+			annotation.TextFont = new FontDescription(2f);
+			Assert.Equal(24f, annotation.getFont().Size);
 		}
 
 		// Job 6: standard properties list and sort; custom properties put the vault ones first;
