@@ -84,6 +84,15 @@ namespace Renvonix.Tests
 			public override MeasurementFactory Factory { get { return factory; } }
 		}
 
+		/// <summary>Reads material lines as the manager reads its files.</summary>
+		private sealed class Materials : PhysicalMaterialManager
+		{
+			public void read(string text)
+			{
+				retrievePropertiesData(text);
+			}
+		}
+
 		private readonly IResourceEditor previousEditor = Localizer.ResourceEditor;
 		private readonly System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
 
@@ -195,6 +204,17 @@ namespace Renvonix.Tests
 			Assert.Equal(10, library.getAllItems().size());
 			Assert.Equal(3, library.getFolders().size());
 		}
+
+		// Job 5: a quoted material name may hold commas; the fields after it are read as usual.
+		[Fact]
+		public void MaterialWithQuotedNameIsRead()
+		{
+			Materials materials = new Materials();
+			materials.read("*\"Steel, cast\",7200,kg,m,Metal,ANSI32\n");
+			PhysicalMaterial cast = (PhysicalMaterial)materials.PhysicalMaterials.back();
+			Assert.Equal("Steel, cast", cast.Name);
+			Assert.Equal(7200, cast.Density, 6);
+		}
 			// Job 5 (symbols): the symbol libraries are read from the home folder.
 		[Fact]
 		public void SymbolManagerLoadsTheShippedLibraries()
@@ -229,6 +249,17 @@ namespace Renvonix.Tests
 			Assert.Null(note.getVisibleAnnotationFigure());
 		}
 
+		// Job 2: a text moved by a transform gives its box at the new place.
+		[Fact]
+		public void TextExtentsFollowItsTransform()
+		{
+			Text text = new Text(PointUV.ORIGIN_UV, new TextBundle(new FontDescription()), "AB");
+			ExtentUV before = text.Extents;
+			text.applyTransform(TransformUV.newTranslation(10, 5));
+			Assert.Equal(before.lower.u + 10, text.Extents.lower.u, 6);
+			Assert.Equal(before.lower.v + 5, text.Extents.lower.v, 6);
+		}
+
 		// Job 3: a linear dimension measures its points, writes the value and draws its figure;
 		// a new text font takes effect.
 		[Fact]
@@ -251,6 +282,22 @@ namespace Renvonix.Tests
 			Assert.False(dimension.getFigure(1.0, new Array()).Extents.Empty);
 			annotation.TextFont = new FontDescription(2f);
 			Assert.Equal(24f, annotation.getFont().Size);
+		}
+
+		// Job 3: a plane measured against a crossing axis gives the angle between them, whichever
+		// way the axis points.
+		[Fact]
+		public void PlaneAgainstTiltedAxisMeasuresTheirAngle()
+		{
+			MeasurementFormat format = new MeasurementFactory(new DistanceDelimiterSet(DelimiterSet.MILLIMETERS_STRING)).newFormat();
+			PlaneXYZ plane = new PlaneXYZ(PointXYZ.ORIGIN_XYZ, VectorXYZ.UNIT_NORMAL_Z);
+			foreach (double z in new[] { 1.0, -1.0 })
+			{
+				MeasurementConsort consort = new MeasurementConsort(format, format);
+				consort.setTarget(plane, TransformXYZ.IDENTITY_TRANSFORM, true);
+				consort.setTarget(new AxisXYZ(PointXYZ.ORIGIN_XYZ, new VectorXYZ(1, 0, z)), TransformXYZ.IDENTITY_TRANSFORM, false);
+				Assert.Equal(45, consort.getMeasurement().Value, 6);
+			}
 		}
 
 		// Job 6: standard properties list and sort; custom properties put the vault ones first;
