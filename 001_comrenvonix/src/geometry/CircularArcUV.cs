@@ -199,11 +199,8 @@ public sealed class CircularArcUV : CircularFigureUV, IHandedness
 	public override void applyTransform(TransformUV transform)
 	{
 		// The sweep direction is kept when the transform preserves orientation and is inverted
-		// when it mirrors. The images of the unit axes are compared, so rotations keep it.
-		PointUV origin = transform.transform(new PointUV(0, 0));
-		VectorUV axisU = transform.transform(new PointUV(1, 0)).subtract(origin).asVector();
-		VectorUV axisV = transform.transform(new PointUV(0, 1)).subtract(origin).asVector();
-		bool flip = (axisU.u * axisV.v - axisU.v * axisV.u) > 0 ? rightHandRule : !rightHandRule;
+		// when it mirrors, as told by the sign of the determinant, so rotations keep it.
+		bool flip = (transform.m00 * transform.m11 - transform.m01 * transform.m10) > 0 ? rightHandRule : !rightHandRule;
 		modifyCircularArc(transform.transform(Center), transform.transform(Start), transform.transform(End), flip);
 	}
 

@@ -203,15 +203,15 @@ namespace com.renvonix.geometry
 			}
 			
 			SplineUV s = (SplineUV) figure;
-			com.objectspace.jgl.Sequence thisPoints = getPointHolders();
-			com.objectspace.jgl.Sequence figurePoints = s.getPointHolders();
-			int thisSize = thisPoints.size();
+			PointUV[] thisPoints = asPoints();
+			PointUV[] figurePoints = s.asPoints();
+			int thisSize = thisPoints.Length;
 			int start = 0;
 			int end = thisSize - 1;
 			bool thisMatches = true;
 			bool thatMatches = true;
 			
-			if (thisSize != figurePoints.size())
+			if (thisSize != figurePoints.Length)
 			{
 				return false;
 			}
@@ -220,9 +220,9 @@ namespace com.renvonix.geometry
 			// the other figure reversed. start walks forward while end walks backward.
 			while (start < thisSize)
 			{
-				PointUV thisPoint = holderPoint(thisPoints.at(start));
-				PointUV thatPoint = holderPoint(figurePoints.at(start));
-				PointUV thatPoint2 = holderPoint(figurePoints.at(end));
+				PointUV thisPoint = thisPoints[start];
+				PointUV thatPoint = figurePoints[start];
+				PointUV thatPoint2 = figurePoints[end];
 				
 				if (thisPoint.Equals(thatPoint) == false)
 				{
@@ -240,15 +240,6 @@ namespace com.renvonix.geometry
 			// The two figures are equivalent if either the forward or the reversed order matches
 			// completely.
 			return thisMatches | thatMatches;
-		}
-		
-		private static PointUV holderPoint(Object holder)
-		{
-			if (holder is PointUV)
-			{
-				return (PointUV) holder;
-			}
-			return ((OwnedPointHolderUV) holder).getPoint();
 		}
 		
 		/// <returns> the instance of class <code>DisplayInterval</code>
