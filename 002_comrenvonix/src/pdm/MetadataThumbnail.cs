@@ -61,8 +61,10 @@ namespace com.renvonix.pdm
             get
             {
                 List<ProfileKeyValuePair<string, object>> keysWithValues = new List<ProfileKeyValuePair<string, object>>();
-                // Reads the field and not the Profile property, so this throws if no profile has
-                // been created or assigned yet.
+                // Reads the field and not the Profile property, so an empty list is returned if no
+                // profile has been created or assigned yet.
+                if (this.properties == null)
+                    return keysWithValues;
                 System.Collections.IEnumerator keys = this.properties.getKeys();
                 while (keys.MoveNext())
                 {
