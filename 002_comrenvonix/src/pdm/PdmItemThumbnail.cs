@@ -83,8 +83,12 @@ namespace com.renvonix.pdm
                     var qpath = pathElements.Skip(3);
                     reference = String.Join("/", qpath);
                 }
-                // Replace acts on every occurrence of Name in the path, folder segments included.
-                reference = reference.Replace(Name, FileName);
+                // Only the last occurrence of Name in the path, the item itself, is replaced.
+                int nameIndex = reference.LastIndexOf(Name, StringComparison.Ordinal);
+                if (nameIndex >= 0)
+                {
+                    reference = reference.Substring(0, nameIndex) + FileName + reference.Substring(nameIndex + Name.Length);
+                }
                 return repositoryName + "://" + reference;
             }
         }
