@@ -19,11 +19,10 @@ namespace com.renvonix.pdm {
 
         /// <summary>
         /// Two definitions are equal when the base says so or their encoded names match ignoring
-        /// case. This instance's encoded name must be non-null when obj is a
-        /// PropertyDefinitionThumbnail.
+        /// case. A null encoded name on this instance matches no other encoded name.
         /// </summary>
         public override bool Equals( object obj ) {
-            bool flag = obj is PropertyDefinitionThumbnail
+            bool flag = obj is PropertyDefinitionThumbnail && encodedDefinitionName != null
                 && encodedDefinitionName.Equals( ((PropertyDefinitionThumbnail) obj).EncodedDefinitionName, StringComparison.OrdinalIgnoreCase );
 
             return base.Equals( obj ) | flag;
