@@ -460,14 +460,14 @@ namespace com.renvonix.repository
                                 // 155.
                                 size += constituentSize;
                                 sizeMap.add(constituent, constituentSize);
+                                // queue into the next set of constituents
+                                queue.add(constituent);
                             }
-                            // queue into the next set of constituents
-                            queue.add(constituent);
                         }
                     }
                 }
                 // set the size of the root in the size map for next time and return the size.
-                sizeMap.add(rootReference, size);
+                sizeMap.put(rootReference, size);
                 return size;
             }
 
