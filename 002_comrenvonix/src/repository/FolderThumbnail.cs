@@ -211,7 +211,7 @@ namespace com.renvonix.repository
                     FolderId = folderInfo.FolderId,
                     FolderProperties = profile,
                     OriginalFolderPath = folderInfo.OriginalItemPath,
-                    ContentsModifiedTime = ModifiedTime
+                    ContentsModifiedTime = folderInfo.ModifiedTime.ToLocalTime()
                 };
 
                 addFolder(subFolder);
