@@ -223,7 +223,7 @@ namespace com.renvonix.repository{
 			this.hasNotesInternal = serializationInfo.GetBoolean(SERIALIZATION_ID_HAS_NOTES);
 			this.history = (SList) serializationInfo.GetValue(SERIALIZATION_ID_HISTORY, (new SList()).GetType());
 			long epoch = serializationInfo.GetInt64(SERIALIZATION_ID_LOCK_TIME_STAMP);
-			this.lockTimestamp = new System.DateTime(epoch);
+			this.lockTimestamp = (epoch == 0L) ? (System.Nullable<System.DateTime>) null : new System.DateTime(epoch);
 			this.name = serializationInfo.GetString(SERIALIZATION_ID_NAME);
 			this.repositoryReference = (RepositoryReference) serializationInfo.GetValue(SERIALIZATION_ID_REPOSITORY_REFERENCE, System.Type.GetType("com.renvonix.repository.RepositoryReference"));
 			this.totalSizeInBytes = serializationInfo.GetInt64(SERIALIZATION_ID_TOTAL_SIZE_IN_BYTES);
@@ -243,7 +243,7 @@ namespace com.renvonix.repository{
 			serializationInfo.AddValue(SERIALIZATION_ID_CURRENT_VERSION_ID, currentVersionID);
 			serializationInfo.AddValue(SERIALIZATION_ID_HAS_NOTES, hasNotesInternal);
 			serializationInfo.AddValue(SERIALIZATION_ID_HISTORY, history);
-            serializationInfo.AddValue(SERIALIZATION_ID_LOCK_TIME_STAMP, lockTimestamp.Value.Ticks);
+            serializationInfo.AddValue(SERIALIZATION_ID_LOCK_TIME_STAMP, lockTimestamp.HasValue ? lockTimestamp.Value.Ticks : 0L);
 			serializationInfo.AddValue(SERIALIZATION_ID_NAME, name);
             serializationInfo.AddValue(SERIALIZATION_ID_REPOSITORY_REFERENCE, repositoryReference);
 			serializationInfo.AddValue(SERIALIZATION_ID_TOTAL_SIZE_IN_BYTES, totalSizeInBytes);
@@ -367,7 +367,7 @@ namespace com.renvonix.repository{
 		
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return Guid.GetHashCode();
 		}
 		
 		protected internal override void buildNameComponent(System.Text.StringBuilder nameBuffer)
