@@ -213,7 +213,9 @@ namespace com.renvonix.repository
                 bw = new BinaryWriter(stream, System.Text.Encoding.UTF8);
 
                 //this should be the new format
-                bw.Write(ToString());
+                bw.Write((byte)'<');
+                bw.Write((byte)'R');
+                bw.Write(ToString().Substring(2));
             }
             finally
             {
