@@ -496,9 +496,8 @@ namespace com.renvonix.repository
         /// <returns> a hashcode for this <code>Object</code>. </returns>
         public override int GetHashCode()
         {
-            // Adds the version number to the base hash, so references that differ only in version
-            // usually hash apart.
-            return base.GetHashCode() + versionNumber;
+            // Uses only the Guid, since every pair that Equals accepts, temporary or not, shares it.
+            return Guid.GetHashCode();
         }
 
 
