@@ -24,8 +24,8 @@ namespace com.renvonix.repository
         }
 
         /// <summary>
-        /// Two thumbnails are equal when their built references match. GetHashCode still uses the
-        /// base object hash, so equal thumbnails may hash differently.
+        /// Two thumbnails are equal when their built references match. GetHashCode uses the
+        /// same reference, so equal thumbnails hash alike.
         /// </summary>
         public override bool Equals(System.Object that)
         {
@@ -67,7 +67,7 @@ namespace com.renvonix.repository
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Reference.GetHashCode();
         }
 
         public Thumbnail()
