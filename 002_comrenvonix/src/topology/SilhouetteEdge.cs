@@ -50,9 +50,9 @@ namespace com.renvonix.topology
 		public override int GetHashCode()
 		{
 			System.Console.WriteLine("!!!!!!!!!! ---> Calling Overloaed SilhouetteEdge.GetHashCode() <--- !!!!!!!!!");
-			// The base hash is based on identity, so two equal edges usually hash differently, and
-			// hashed collections may fail to match them. Every call also writes to the console.
-			return base.GetHashCode();
+			// The hash combines the key and the factory, matching Equals.
+			// Every call also writes to the console.
+			return key ^ factory.GetHashCode();
 		}
 	}
 
