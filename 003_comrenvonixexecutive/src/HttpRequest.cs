@@ -52,7 +52,7 @@ namespace com.renvonix.executive
                 try
                 {
                     lpInt = Marshal.AllocHGlobal(4);
-                    Marshal.WriteInt32(lpInt, 0, connectTimeout);
+                    Marshal.WriteInt32(lpInt, 0, connectTimeout * 1000);
                     Wininet.InternetSetOption(IntPtr.Zero, Wininet.INTERNET_OPTION_CONNECT_TIMEOUT, lpInt, 4);
                 }
                 finally
@@ -223,6 +223,10 @@ namespace com.renvonix.executive
                                     Marshal.Copy(lpBuffer, transferBuffer, 0, lpdwNumberOfBytesRead[0]);
                                     baos.Write(transferBuffer, 0, lpdwNumberOfBytesRead[0]);
                                     bytesToRead -= lpdwNumberOfBytesRead[0];
+                                }
+                                else
+                                {
+                                    throw new HttpRequestException("InternetReadFile returned no data before end of content");
                                 }
                             }
                             // check for no more bytes
@@ -511,7 +515,7 @@ namespace com.renvonix.executive
                                 }
                             case Wininet.HTTP_STATUS_DENIED:
                                 {
-                                    if (!authorizeUser())
+                                    if (noUI || !authorizeUser())
                                         throw new HttpRequestException("Not authorized.", -1);
                                     break;
                                 }
@@ -548,6 +552,8 @@ namespace com.renvonix.executive
                                 }
                             case Wininet.HTTP_STATUS_PROXY_AUTH_REQ:
                                 {
+                                    if (noUI)
+                                        throw new HttpRequestException(httpStatus[0]);
                                     // get the error code
                                     int errorCode = Wininet.GetLastError();
                                     Form noUIWindow = new Form();
