@@ -29,7 +29,7 @@ namespace com.renvonix.executive.locale {
 			// A null slot means this image has not been loaded since the last reset; a reference
 			// whose target has been collected is handled the same way.
 			System.WeakReference wReference = (System.WeakReference) weakImages[index];
-			Bitmap bitmap = wReference == null?null:(Bitmap) wReference.Target;
+			Bitmap bitmap = wReference == null?null:wReference.Target as Bitmap;
 			
 			if (Localizer.isDisposed(bitmap)) {
 				bitmap = null;
@@ -48,16 +48,20 @@ namespace com.renvonix.executive.locale {
 		
 		public Icon getIcon(int index) {
 			System.WeakReference wReference = (System.WeakReference) weakImages[index];
-			Icon icon = wReference == null?null:(Icon) wReference.Target;
+			Icon icon = wReference == null?null:wReference.Target as Icon;
 			
 			if (Localizer.isDisposed(icon)) {
 				icon = null;
 			}
 			
 			if (icon == null) {
-				// The icon wraps an HICON taken from a temporary Bitmap, and this method never
+				// The icon is a copy of an HICON taken from a temporary Bitmap, and this method never
 				// disposes that Bitmap.
-				icon = Icon.FromHandle(new Bitmap(pImageList.Images[index]).GetHicon());
+				System.IntPtr hIcon = new Bitmap(pImageList.Images[index]).GetHicon();
+				using (Icon tempIcon = Icon.FromHandle(hIcon)) {
+					icon = (Icon) tempIcon.Clone();
+				}
+				com.renvonix.utils.windows.User32.DestroyIcon(hIcon);
 				weakImages[index] = new System.WeakReference(icon);
 			}
 			
@@ -66,7 +70,7 @@ namespace com.renvonix.executive.locale {
 		
 		public Image getImage(int index) {
 			System.WeakReference wReference = (System.WeakReference) weakImages[index];
-			Image image = wReference == null?null:(Image) wReference.Target;
+			Image image = wReference == null?null:wReference.Target as Image;
 			
 			if (Localizer.isDisposed(image)) {
 				image = null;

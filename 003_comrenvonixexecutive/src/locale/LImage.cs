@@ -286,9 +286,14 @@ namespace com.renvonix.executive.locale
 				g.DrawImage(img, x, y, width, height);
 				g.Flush();
 				IntPtr HIcon = square.GetHicon();
-				// The Bitmap is disposed in the finally block, but the HICON stays alive, because
-				// Icon.FromHandle does not take ownership of it.
-				return Icon.FromHandle(HIcon);
+				// Icon.FromHandle does not own the HICON, so a copy is returned and the HICON destroyed.
+				Icon icon;
+				using (Icon tempIcon = Icon.FromHandle(HIcon))
+				{
+					icon = (Icon) tempIcon.Clone();
+				}
+				User32.DestroyIcon(HIcon);
+				return icon;
 			}
 			catch (System.Exception) 
 			{
