@@ -293,9 +293,9 @@ namespace com.renvonix.executive.locale
 		public System.String getBaseConstructorMessage()
 		{
 			System.String result = base.Message;
-			// When no message is given, Exception falls back to the SystemException default text;
-			// matching that text is treated as meaning no message.
-			System.String message = new System.SystemException().Message;
+			// When no message is given, Exception falls back to a default text naming this exception's
+			// type; matching that text is treated as meaning no message.
+			System.String message = new System.Exception().Message.Replace(typeof(System.Exception).ToString(), GetType().ToString());
 			if (result.Equals(message))
 			{
 				return null;
