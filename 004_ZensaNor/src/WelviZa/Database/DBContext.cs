@@ -1135,12 +1135,12 @@ namespace WelviZa.Database
         }
 
         /// <summary>
-        /// Locks with NULL Expires never lapse. Date() gives only the day, so a lock expiring later
-        /// today still counts as live.
+        /// Locks with NULL Expires never lapse. Expires is compared with the current date and time,
+        /// so a lock counts as live only until its expiry moment.
         /// </summary>
         public string GetLockByItemByDate()
         {
-            return "SELECT Token, Shared, Deep, Expires, Owner, LockedFrom \r\n                                                                FROM Lock\r\n                                                                WHERE ItemID = @ItemID AND Deep = @Deep AND (Expires IS NULL OR Expires > Date())";
+            return "SELECT Token, Shared, Deep, Expires, Owner, LockedFrom \r\n                                                                FROM Lock\r\n                                                                WHERE ItemID = @ItemID AND Deep = @Deep AND (Expires IS NULL OR Expires > STRFTIME('%Y-%m-%d %H:%M:%f', 'NOW'))";
         }
 
         /// <summary>
@@ -1148,7 +1148,7 @@ namespace WelviZa.Database
         /// </summary>
         public string GetTokenByItemByDate()
         {
-            return "SELECT Token, Shared, Deep, Expires, Owner, LockedFrom \r\n                                                                FROM Lock\r\n                                                                WHERE ItemID = @ItemID AND (Expires IS NULL OR Expires > Date())";
+            return "SELECT Token, Shared, Deep, Expires, Owner, LockedFrom \r\n                                                                FROM Lock\r\n                                                                WHERE ItemID = @ItemID AND (Expires IS NULL OR Expires > STRFTIME('%Y-%m-%d %H:%M:%f', 'NOW'))";
         }
 
         public string UpdateItemModifiedDate() {
