@@ -62,8 +62,7 @@ namespace ZensaNor.Data
             string folder = CONSTITUENTS_PATH + '/';
             // command to get all constituents recursively for given item
             string command = "WITH ITM AS\r\n                                                                (\r\n                                                                SELECT Constituents.ItemId, Constituents.ItemRvrVersion, ConstituentId, Constituents.ConstituentRvrVersion,\r\n                                                                        Item.ParentItemId, Guid, ItemDefinition.ItemCategoryId , Date() as Created, Date() as Modified, Item.Name, Item.FileAttributes\r\n\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\tfrom Constituents\r\n                                                                INNER JOIN Item ON Constituents.ConstituentId = Item.ItemId \r\n                                                                INNER JOIN ItemDefinition ON Item.ItemDefinitionId = ItemDefinition.ItemDefinitionId \r\n                                                                WHERE Constituents.ItemId = @ItemId AND ItemRvrVersion = @RvrVersion\r\n                                                                UNION ALL\r\n                                                                SELECT c.ItemId, c.ItemRvrVersion, c.ConstituentId, c.ConstituentRvrVersion, \r\n                                                                        i.ParentItemId, c.Guid, ItemDefinition.ItemCategoryId , Date() as Created, Date() as Modified, i.Name, i.FileAttributes\r\n\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\tfrom Constituents c\r\n                                                                INNER JOIN Item i ON c.ConstituentId = i.ItemId \r\n                                                                INNER JOIN ItemDefinition ON i.ItemDefinitionId = ItemDefinition.ItemDefinitionId \r\n                                                                INNER JOIN ITM ON c.ItemId = ITM.ConstituentId AND c.ItemRvrVersion = ITM.ConstituentRvrVersion\r\n                                                                )\r\n                                                                select * from ITM";
-            // With no target item no query runs and the page holds no children, but its total
-            // still comes from the global constituent count.
+            // With no target item no query runs and the page holds no children.
             if (TargetItem != null)
             {
                 long target = await Context.ExecuteScalarAsync<long>("Select RvrVersion from Item where ItemId = @ItemId", new object[] { "@ItemId", TargetItem });
@@ -83,9 +82,8 @@ namespace ZensaNor.Data
                 string relativePath = await Context.calculateItemPathAsync(constituent.ConstituentItem.ItemId);
                 constituent.RelativePath = relativePath;
             }
-            // The total is the count of all constituents in the database, not the number returned
-            // for this item, so it can differ from children.Count.
-            var page = new PageResults(children, await Context.ExecuteScalarAsync<long>(Context.DBContext.GetAllConstituentsCount()));
+            // The total is the number of constituents returned for this item.
+            var page = new PageResults(children, children.Count);
             return page;
         }
 
