@@ -116,7 +116,10 @@ namespace ZensaNor.Data
         {
             try
             {
-                await output.WriteAsync(this.ItemDefinitionImage, 0, this.ItemDefinitionImage.Length);
+                if (this.ItemDefinitionImage != null)
+                {
+                    await output.WriteAsync(this.ItemDefinitionImage, 0, this.ItemDefinitionImage.Length);
+                }
             }
             catch (System.IO.IOException)
             {
