@@ -225,11 +225,12 @@ namespace ZensaNor.Data
             {
                 string sqlItemNameToFirstParentItemIdMapped = "SELECT EXISTS(SELECT 1 FROM Item WHERE Name=@ItemId AND ParentItemId=@instanceId)";
                 long count = await Context.ExecuteScalarAsync<long>(sqlItemNameToFirstParentItemIdMapped, new Object[] { "@instanceId", parentItemIdFolder, "@ItemId", name });
-                // An existing instance with the same name does not stop creation, so a duplicate
-                // row is still inserted.
+                // An existing instance with the same name stops creation, so no duplicate
+                // row is inserted.
                 if (count == 1)
                 {
                     // The requested folder is already available.
+                    return;
                 }
 
             }
