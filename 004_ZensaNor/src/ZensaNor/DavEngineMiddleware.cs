@@ -145,6 +145,10 @@ namespace ZensaNor
                         safeName = EncodeUtil.DecodeUrlPart(safeName);
 
                         string jsonString = await getJsonStringFromRequest(davContext);
+                        if (jsonString == null)
+                        {
+                            throw new DavException("Request body is empty.", DavStatus.BAD_REQUEST);
+                        }
 
                         // The body must deserialize as a KeyValuePair<bool, string>: Key selects
                         // whether the template safe is used, and Value is passed on as the safe
