@@ -109,9 +109,9 @@ namespace ZensaNor
                 for (int i = 0; i < data.Count; i++)
                 {
                     string val      = data[i].second.ToString();
-                    // An empty value, or one containing "NULL" in any case (so "Annulled" too), is
+                    // An empty value, or one equal to "NULL" in any case, is
                     // stored as SQL NULL and gets no parameter.
-                    val             = (val == string.Empty || val.ToUpper().Contains("NULL")) ? null : val;
+                    val             = (val == string.Empty || val.ToUpper() == "NULL") ? null : val;
                     string paramName = "@Value" + i;
                     paramstring    += data[i].first.ToString();
                     valuesstring   += (val == null) ? ("NULL") : paramName;
