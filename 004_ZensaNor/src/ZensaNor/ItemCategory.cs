@@ -97,7 +97,7 @@ namespace ZensaNor
                 string query = Context.DBContext.RenameItemCategory();
                 await Context.ExecuteNonQueryAsync(query, new object[] { "@NewName", destName, "@ItemCategoryId", ItemCategoryId });
             }
-            await Context.socketService.NotifyMovedAsync(Path, destFolder.Path);
+            await Context.socketService.NotifyMovedAsync(Path, destFolder.Path + EncodeUtil.EncodeUrlPart(destName));
         }
 
         public async Task UpdatePropertiesAsync(IList<PropertyValue> setProps, IList<PropertyName> delProps, MultistatusException multistatus)
@@ -127,9 +127,9 @@ namespace ZensaNor
                     for (int i = 0; i < data.Count; i++)
                     {
                         string val    = data[i].second.ToString();
-                        // As when creating a category, an empty value or one containing "NULL" in
-                        // any case becomes SQL NULL.
-                        val           = (val == string.Empty || val.ToUpper().Contains("NULL")) ? null : val;
+                        // An empty value, or one that is exactly "NULL" in any case, becomes SQL
+                        // NULL.
+                        val           = (val == string.Empty || val.ToUpper() == "NULL") ? null : val;
                         string paramName = "@Value" + i;
 
                         // This builds a SET list. For example, "Bolts" gives
