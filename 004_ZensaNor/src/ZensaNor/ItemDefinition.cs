@@ -116,7 +116,7 @@ namespace ZensaNor
                 await Context.ExecuteNonQueryAsync(sqlQuery, "@NewName", destName, "@ItemDefinitionId", ItemDefinitionId);
                 await UpdateParentModifiedAsync();
             }
-            await Context.socketService.NotifyMovedAsync(Path, destFolder.Path);
+            await Context.socketService.NotifyMovedAsync(Path, destFolder.Path + EncodeUtil.EncodeUrlPart(destName));
         }
 
         /// <summary>
@@ -171,9 +171,8 @@ namespace ZensaNor
                     for (int i = 0; i < lstItemDef.Count; i++)
                     {
                         string value = lstItemDef[i].second.ToString();
-                        // An empty value, or any value containing "null" in any case, is written
-                        // as SQL NULL, so a name such as "Nullable" is cleared too.
-                        value = value == string.Empty || value.ToUpper().Contains("NULL") ? null : value;
+                        // An empty value, or the value "null" in any case, is written as SQL NULL.
+                        value = value == string.Empty || value.ToUpper() == "NULL" ? null : value;
                         // Builds the SET list, for example
                         // "ItemDefinitionName=@Value0,ItemCategoryId=NULL"; a NULL column adds no
                         // parameter, so parameter numbers follow the list index and may skip.
