@@ -119,15 +119,15 @@ namespace ZensaNor
                 for (int i = 0; i < list_ItemDef.Count; i++)
                 {
                     string value = list_ItemDef[i].second.ToString();
-                    value = value == string.Empty || value.ToUpper().Contains("NULL") ? null : value;
+                    value = value == string.Empty || value.ToUpper() == "NULL" ? null : value;
                     // Without a category in the request, each column gets ItemCategoryId with the
                     // literal '1' after it, for example columns
                     // "ItemDefinitionName,ItemCategoryId" and values "@Value0,'1'". A NULL name
-                    // adds no '1', so the column and value counts differ.
+                    // still gets the '1', so the column and value counts match.
                     if (!isCategorySet)
                     {
                         concateCol += list_ItemDef[i].first.ToString() + ",ItemCategoryId";
-                        concateValue += value == null ? "NULL" : "@Value" + i + ",'1'";  // category 
+                        concateValue += (value == null ? "NULL" : "@Value" + i) + ",'1'";  // category 
                     }
                     else
                     {
