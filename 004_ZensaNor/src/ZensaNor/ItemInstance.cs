@@ -178,17 +178,20 @@ namespace ZensaNor
         public override async Task MoveToAsync(IItemCollectionAsync destFolder, string destName, MultistatusException multistatus)
         {
             // A null destName skips the rename and the timestamp updates, but clients are still
-            // notified of a move. Only the name is written; destFolder is used for the
-            // notification alone.
+            // notified of a move. When destFolder is a folder, the parent is written as well.
             if(destName != null) {
                 string query = Context.DBContext.UpdateItemName();            
                 await Context.ExecuteNonQueryAsync(query, "@NewName", destName, "@ItemID", ItemId);
+                if (destFolder is PDMFolder destDavFolder)
+                {
+                    await Context.ExecuteNonQueryAsync(Context.DBContext.UpdateItemParent(), "@ItemID", ItemId, "@Name", destName, "@Parent", destDavFolder.ItemId);
+                }
                 await UpdateModifiedAsync();
                 await UpdateParentModifiedAsync();
              
             }
             
-            await Context.socketService.NotifyMovedAsync(Path, destFolder.Path);
+            await Context.socketService.NotifyMovedAsync(Path, destFolder.Path + EncodeUtil.EncodeUrlPart(destName));
         }
 
         /// <summary>
@@ -232,10 +235,9 @@ namespace ZensaNor
                 for (int j = 0; j < catList.Count; j++)
                 {
                     string value = catList[j].second.ToString();
-                    // An empty value, or one containing "NULL" in any letter case, is written as
-                    // SQL NULL rather than passed as a parameter. Both "null" and "Nullable"
-                    // become NULL.
-                    value = value == string.Empty || value.ToUpper().Contains("NULL") ? null : value;
+                    // An empty value, or the value "NULL" in any letter case, is written as
+                    // SQL NULL rather than passed as a parameter.
+                    value = value == string.Empty || value.ToUpper() == "NULL" ? null : value;
                     string paramName = "@CatValue" + j;
                     // Parameter names follow the list index, so NULL entries leave gaps. With two
                     // entries where the first is empty, this builds
@@ -395,7 +397,7 @@ namespace ZensaNor
                     await parent.UpdateModifiedAsync();
                     await destDavFolder.UpdateModifiedAsync();
 
-                    await Context.socketService.NotifyMovedAsync(this.Path, destDavFolder.Path);
+                    await Context.socketService.NotifyMovedAsync(this.Path, destDavFolder.Path + EncodeUtil.EncodeUrlPart(Name));
                 }
             }
 
