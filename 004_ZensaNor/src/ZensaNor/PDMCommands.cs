@@ -144,13 +144,11 @@ namespace ZensaNor
         /// <returns></returns>
         public static PDMCommands getSingleton(PDMContext contextIn)
         {
-            // The singleton is created lazily without locking. It keeps the context from the first
-            // call, and later contextIn arguments are ignored.
-            if (singleton == null)
-            {
-                singleton = new PDMCommands(contextIn);
-            }
-            return singleton;
+            // A new instance is created for each call so that it uses the given context. The
+            // static field only records the most recent instance.
+            PDMCommands commands = new PDMCommands(contextIn);
+            singleton = commands;
+            return commands;
         }
 
         public static string COMMANDS_NAME = ".commands";
@@ -912,7 +910,7 @@ namespace ZensaNor
                 List<string> items = JsonSerializer.Deserialize<List<string>>(jsonStr);
 
                 // One MultistatusException collects the per-item failures reported by DeleteAsync.
-                // It is never thrown or returned, so the client does not see them.
+                // It is thrown after the loop when any failure was collected.
                 MultistatusException multistatusException = new MultistatusException();
                 
                 foreach (string item in items)
@@ -925,12 +923,18 @@ namespace ZensaNor
                             await targetItem.DeleteAsync(multistatusException);
                         }
                     }
-                    catch (DavException)
+                    catch (DavException ex)
                     {
+                        multistatusException.AddInnerException(item, ex);
                     }
                 }
 
-                // Always returns true, whatever the individual deletes did.
+                if (multistatusException.InnerExceptions.Count > 0)
+                {
+                    throw multistatusException;
+                }
+
+                // Returns true when no failure was collected.
                 return true;
             });
         }
@@ -1111,7 +1115,7 @@ namespace ZensaNor
         #endregion
 
         /// <summary>
-        /// Shared across all requests once set; see getSingleton.
+        /// Most recently created instance; see getSingleton.
         /// </summary>
         private static PDMCommands singleton = null;
     }
