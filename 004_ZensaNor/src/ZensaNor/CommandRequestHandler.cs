@@ -46,7 +46,7 @@ namespace ZensaNor
                     write(response, "application/octet-stream", result as byte[] ?? new byte[0]);
                     break;
                 case PDMCommand.PDMCommandReturnType.File:
-                    // The command names the file by its path in the safe ("<safe>/Tmp/ad.AD_PKG").
+                    // The command names the file by its path in the safe ("<safe>/Tmp/ad_<id>.AD_PKG").
                     string filePath = result as string;
                     if (!string.IsNullOrEmpty(filePath) && !Path.IsPathRooted(filePath))
                     {
@@ -57,7 +57,10 @@ namespace ZensaNor
                         throw new DavException("The command gave no file.", DavStatus.NOT_FOUND);
                     }
                     response.AddHeader("Content-Disposition", "attachment; filename=\"" + Path.GetFileName(filePath) + "\"");
-                    write(response, "application/octet-stream", await File.ReadAllBytesAsync(filePath));
+                    byte[] package = await File.ReadAllBytesAsync(filePath);
+                    // Each download writes its own package, so it is removed once read.
+                    File.Delete(filePath);
+                    write(response, "application/octet-stream", package);
                     break;
                 default:
                     response.StatusCode = 204;

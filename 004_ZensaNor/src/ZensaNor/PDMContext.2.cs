@@ -379,9 +379,9 @@ namespace ZensaNor
 
         internal async Task<string> bulkDownloadFiles(IList<Tuple<string, int>> itemPaths, bool useRvrVersions = true)
         {
-            // The package path is fixed per vault, so each call deletes and rewrites the same
-            // file; two downloads running at once on one vault write to the same zip.
-            var packageFilePath = this.PDMSafe.Guid + "/Tmp/ad.AD_PKG";
+            // Each call gets its own package file under the vault's Tmp folder, so downloads
+            // running at once on one vault write to separate zips.
+            var packageFilePath = this.PDMSafe.Guid + "/Tmp/ad_" + System.Guid.NewGuid().ToString("N") + ".AD_PKG";
             var zipFile = new PDMFileStorage(this, (PDMFile)null, packageFilePath, 0);
             var fileInfo = zipFile.fileInfo;
 
