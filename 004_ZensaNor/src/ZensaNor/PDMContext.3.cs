@@ -325,9 +325,9 @@ namespace ZensaNor
                 Dictionary<string, IList<string>> failedItems = result.Failed;
                 IList<PDMFile> filesToDelete = result.ProcessedItems;
 
-                if ( !(nextItem is PDMFolder) )
+                if (nextItem is PDMFolder || nextItem is PDMFile)
                 {
-                    if (nextItem is PDMFile)
+                    if (nextItem is PDMFile || nextItem is PDMFolder)
                     {
 
 
@@ -442,10 +442,15 @@ namespace ZensaNor
             {
                 IList<PDMFile> filesToMove = result.ProcessedItems;
                 Dictionary<string, IList<string>> failedItems = result.Failed;
-                int itemCount = filesToMove.Count;
+                int itemCount = instruction.ItemPath.Length;
+                int fileIndex = 0;
                 for (int i = 0; i < itemCount; i++)
                 {
-                    PDMFile nextFile = result.ProcessedItems[i];
+                    if (!(await this.getItemByPathAsync(getPathWithoutSafeId(instruction.ItemPath[i])) is PDMFile))
+                    {
+                        continue;
+                    }
+                    PDMFile nextFile = filesToMove[fileIndex++];
                     string targetItemPath = instruction.TargetItemPath[i];
                     IHierarchyItemAsync destItem = await this.getItemByPathAsync(targetItemPath);
 
