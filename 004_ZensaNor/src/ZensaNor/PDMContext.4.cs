@@ -324,10 +324,10 @@ namespace ZensaNor
         private void addLockTokenToRequest(string lockenToken)
         {
             String ifHeader = null;
-            // The token is only appended when an If header is already present, even an empty one.
-            // Without the header the request is left unchanged. Tagged lists are joined with
+            // The token is appended to an existing If header, even an empty one. Without the
+            // header, a new one holding only the token is added. Tagged lists are joined with
             // commas, for example "(<a>),(<b>)".
-            if (Request.Headers.TryGetValue("If", out ifHeader))
+            if (Request.Headers.TryGetValue("If", out ifHeader) || ifHeader == null)
             {
                 string lockInfo = "(<"+lockenToken+">)";
                 if (String.IsNullOrEmpty(ifHeader))
@@ -731,8 +731,8 @@ namespace ZensaNor
             {
                 while (await reader.ReadAsync())
                 {
-                    int ID = (int)reader["ItemID"];
-                    int parentItemID = (int)reader["ParentItemID"];
+                    long ID = (long)reader["ItemID"];
+                    long parentItemID = (long)reader["ParentItemID"];
 
                     ItemType nItemType = (ItemType)reader.GetInt32(reader.GetOrdinal("ItemType"));
 
