@@ -177,14 +177,14 @@ namespace ZensaNor
 					var vr = RepositoryVersionReference.fromString(guid);
 					Guid olvGuid = new Guid(vr.Guid.ToString());
 					PDMFile ownerfile = new PDMFile(this, ownerItemId, ownerParentItemId,
-						ownerName, parentPath + EncodeUtil.EncodeUrlPart(ownerName),
+						ownerName, (parentPath + '/' + EncodeUtil.EncodeUrlPart(ownerName)).TrimStart('/'),
 						created, modified, attributes,
 						olvGuid, templateId);
 
 					// The child file takes the constituent id but reuses the owner's name, parent,
 					// path and attributes.
 					PDMFile childfile = new PDMFile(this, constituentItemId, ownerParentItemId,
-						ownerName, parentPath + EncodeUtil.EncodeUrlPart(ownerName),
+						ownerName, (parentPath + '/' + EncodeUtil.EncodeUrlPart(ownerName)).TrimStart('/'),
 						created, modified, attributes,
 						olvGuid, templateId);
 
@@ -257,7 +257,7 @@ namespace ZensaNor
 					var guidObject = new Guid(guid);
 
 					PDMFile owner = new PDMFile(this, ownerItemId, ownerParentItemId,
-						ownerName, parentPath + EncodeUtil.EncodeUrlPart(ownerName),
+						ownerName, (parentPath + '/' + EncodeUtil.EncodeUrlPart(ownerName)).TrimStart('/'),
 						created, modified, attributes,
 						guidObject, templateId);
 
