@@ -107,6 +107,10 @@ namespace ZensaNor
 
             //get the first active level
             active_level = levels_list2.FirstOrDefault();
+            if (active_level == null)
+            {
+                return null;
+            }
 
             //get property
             PDMProperty pdm_prop = await active_level.GetPropertyWithDisplayNameAsync(propertyName);
@@ -125,6 +129,11 @@ namespace ZensaNor
                 //Level < propert
                 //Level < property < property
                 //Level < property < property < property < property
+
+                if (iteration_item == null)
+                {
+                    return null;
+                }
 
                 PDMProperty prpOf = await iteration_item.GetPropertyWithNameAsync(propertyName);
 
@@ -298,8 +307,8 @@ namespace ZensaNor
 
             propertyIndex = 0;
             // Each segment is looked up under the property found for the previous one, starting at
-            // parent id 0 under the properties root. Once a segment finds no match, later lookups
-            // fall back to parent 0 and the root path.
+            // parent id 0 under the properties root. Once a segment finds no match, the lookup
+            // stops and returns null.
             while (propertyIndex < segments.Length)
             {
                 // Segments are URL-decoded one at a time, after splitting, so an encoded '/'
@@ -313,6 +322,10 @@ namespace ZensaNor
 
                 IList<PDMProperty> prop_list = await ExecutePropertyAsync<PDMProperty>(currentDir, active_item_query, "@PropertyName", tempTargetItem, "@ParentId", parentId);
                 pdm_proper = prop_list.FirstOrDefault();
+                if (pdm_proper == null)
+                {
+                    return null;
+                }
 
                 propertyIndex++;
             }
@@ -836,9 +849,13 @@ namespace ZensaNor
                 string targetItemPath = activePath2.Substring(activePath2.IndexOf(queryPart) + queryPart.Length);
 
                 IHierarchyItemAsync hier_item = await getItemByPathAsync(targetItemPath);
-                // If the item path does not resolve to a PDMFile, file_item is null and reading
-                // ItemId throws.
+                // If the item path does not resolve to a PDMFile, file_item is null and nothing is
+                // returned.
                 PDMFile file_item = hier_item as PDMFile;
+                if (file_item == null)
+                {
+                    return null;
+                }
 
                 string itemId = file_item.ItemId.ToString();
                 ZensaNor.Data.Constituents constituents = new ZensaNor.Data.Constituents(this, itemId, rvrVersion);
