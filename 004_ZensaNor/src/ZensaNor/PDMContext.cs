@@ -420,8 +420,8 @@ namespace ZensaNor
                     };
                     itemLock.ItemInfo = itemInfo;   // add the item info to each item
 
-                    // The parent is read after the restore, so this is the folder the file now
-                    // sits in. List.Contains stops the same folder instance from being added
+                    // The restore does not update ParentId, so this is the bin holder the file
+                    // left. List.Contains stops the same folder instance from being added
                     // twice.
                     PDMFolder newParent = await item.GetParentAsync();
                     if (!parentFolders.Contains(newParent))
@@ -460,14 +460,14 @@ namespace ZensaNor
                     }
                 }
             }
-            // Every collected parent has its database row and its folder storage deleted once all
-            // restores are done. This runs even when the parent still holds the restored items.
+            // Every collected parent (the bin holder the item left) that is left empty has its
+            // database row and its folder storage deleted once all restores are done.
             foreach (PDMFolder parent in parentFolders)
             {
-                folderItem = parent;
-                string qry = dbContext.DeleteItem();
-                await ExecuteNonQueryAsync(qry, "@ItemID", folderItem.ItemId);
-                await folderItem.FolderStorage.DeleteAsync();
+                if (await isFolderEmptyAsync(parent))
+                {
+                    await PDMFile.RemoveBinHolderAsync(this, parent);
+                }
             }
             itemLockList.ItemLocks = itemLocks.ToArray();
             result.Locks = itemLockList;
@@ -572,14 +572,14 @@ namespace ZensaNor
                     }
                 }
             }
-            // As in restore, each parent of a purged item loses its database row and storage after
-            // all purges are done.
+            // As in restore, each bin holder of a purged item that is left empty loses its
+            // database row and storage after all purges are done.
             foreach (PDMFolder parent in parentFolders)
             {
-                folderItem = parent;
-                string qry = dbContext.DeleteItem();
-                await ExecuteNonQueryAsync(qry, "@ItemID", folderItem.ItemId);
-                await folderItem.FolderStorage.DeleteAsync();
+                if (await isFolderEmptyAsync(parent))
+                {
+                    await PDMFile.RemoveBinHolderAsync(this, parent);
+                }
             }
             itemLockList.ItemLocks = itemLocks.ToArray();
             result.Locks = itemLockList;
@@ -587,6 +587,12 @@ namespace ZensaNor
 
             return result;
 
+        }
+
+        private async Task<bool> isFolderEmptyAsync(PDMFolder folder)
+        {
+            var children = await folder.GetChildrenAsync(Array.Empty<PropertyName>(), null, null, null);
+            return !children.Page.Any();
         }
 
         internal async Task<PdmServerUpdateInfo> getItemOriginalPath(IList<Tuple<String, String>> itemPaths, String user, String clientName)
