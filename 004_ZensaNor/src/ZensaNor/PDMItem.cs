@@ -132,10 +132,11 @@ namespace ZensaNor
             {
                 try
                 {
-                    // The overwrite target is treated as a PDMFile and checked out before it is
+                    // If the overwrite target is a PDMFile, it is checked out before it is
                     // deleted. Any other item type gives null here.
                     PDMFile file = destItem as PDMFile;
-                    await file.CheckOutAsync(false);
+                    if (file != null)
+                        await file.CheckOutAsync(false);
                     // Overwrite it
                     await destItem.DeleteAsync(multistatus);
                 }
@@ -149,10 +150,10 @@ namespace ZensaNor
             }
             // The old parent is passed so the move can be recorded against the folder the item is
             // leaving.
+            string oldPath = Path;
             await MoveThisItemAsync(destDavFolder, destName, parent);
-            // Path is read after the move, so the notification carries whatever value
-            // MoveThisItemAsync leaves on this object.
-            await Context.socketService.NotifyMovedAsync(Path, destDavFolder.Path);
+            // The notification carries the path from before the move and the new full path.
+            await Context.socketService.NotifyMovedAsync(oldPath, destDavFolder.Path + EncodeUtil.EncodeUrlPart(destName));
         }
 
         /// <summary>
