@@ -185,9 +185,9 @@ namespace ZensaNor
                 {
                     string value = sets[i].second.ToString();
 
-                    // Empty text, or any text containing "null" in any case, is stored as SQL
-                    // NULL; a name like "Nullable" therefore becomes NULL too.
-                    value = (value == string.Empty || value.ToUpper().Contains("NULL") ? null : value);
+                    // Empty text, or text that is exactly "null" in any case, is stored as SQL
+                    // NULL.
+                    value = (value == string.Empty || value.ToUpper() == "NULL" ? null : value);
 
                     string param = "@Value" + i;
 
