@@ -142,7 +142,7 @@ namespace ZensaNor
 
 
             // Clients are notified even when destName is null and nothing was changed.
-            await Context.socketService.NotifyMovedAsync(Path, destFolder.Path);
+            await Context.socketService.NotifyMovedAsync(Path, destFolder.Path + EncodeUtil.EncodeUrlPart(destName));
         }
 
         public async Task UpdatePropertiesAsync(IList<PropertyValue> setProps, IList<PropertyName> delProps, MultistatusException multistatus)
@@ -198,9 +198,9 @@ namespace ZensaNor
 
                         string value = sets[i].second.ToString();
 
-                        // Same rule as on create: empty text or any text containing "null" clears
+                        // Empty text or the text "null" (any case) clears
                         // the column.
-                        value = (value == string.Empty || value.ToUpper().Contains("NULL") ? null : value);
+                        value = (value == string.Empty || value.ToUpper() == "NULL" ? null : value);
 
                         string param = "@Value" + i;
 
