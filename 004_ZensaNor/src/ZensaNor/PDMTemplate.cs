@@ -76,9 +76,8 @@ namespace ZensaNor
 
             IEnumerable<IHierarchyItemAsync> retChildren = children;
 
-            // The total is read with parent 0 rather than this template's id, so it need not match
-            // the number of levels returned above.
-            long? totalCount = await Context.ExecuteScalarAsync<long>(Context.DBContext.GetMTDTemplateCount(), "@Parent", 0);
+            // The total is the number of levels returned above.
+            long? totalCount = children.Count;
             return new PageResults(retChildren, totalCount);
         }
 
@@ -159,9 +158,9 @@ namespace ZensaNor
                     for (int i = 0; i < pS.Count; ++i)
                     {
                         var v = pS[i].second.ToString();
-                        // Empty values and any value containing "null" in any letter case become
-                        // SQL NULL, so a name such as "Nullable" is also stored as NULL.
-                        v = (v == string.Empty || v.ToUpper().Contains("NULL")) ? null : v;
+                        // Empty values and the exact value "null" in any letter case become
+                        // SQL NULL.
+                        v = (v == string.Empty || string.Equals(v, "NULL", StringComparison.OrdinalIgnoreCase)) ? null : v;
                         pValues = pValues + pS[i].first.ToString();
                         // Placeholders keep the list index, so gaps can appear: for values "A",
                         // "", "B" the lists become "@Value0,NULL,@Value2" and only @Value0 and
