@@ -88,7 +88,7 @@ namespace ZensaNor
             }
 
             // Sent whether or not a rename happened.
-            await Context.socketService.NotifyMovedAsync(Path, destFolder.Path);
+            await Context.socketService.NotifyMovedAsync(Path, destFolder.Path + EncodeUtil.EncodeUrlPart(destName));
         }
 
         /// <summary>
@@ -121,9 +121,9 @@ namespace ZensaNor
 
                         string value = sets[i].second.ToString();
 
-                        // Empty text, or any text containing "null" in any case, is written as
+                        // Empty text, or the text "null" in any case, is written as
                         // NULL.
-                        value = (value == string.Empty || value.ToUpper().Contains("NULL") ? null : value);
+                        value = (value == string.Empty || value.ToUpper() == "NULL" ? null : value);
 
                         string param = "@Value" + i;
 

@@ -105,7 +105,7 @@ namespace ZensaNor
 
                     string value = sets[i].second.ToString();
 
-                    value = (value == string.Empty || value.ToUpper().Contains("NULL") ? null : value);
+                    value = (value == string.Empty || value.ToUpper() == "NULL" ? null : value);
 
                     string param = "@Value" + i;
 
