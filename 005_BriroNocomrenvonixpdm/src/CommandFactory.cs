@@ -413,6 +413,10 @@ namespace BriroNo.com.renvonix.pdm {
                         int currentPortNumber = managementPage.PortNumber;
                         IPGlobalProperties property = IPGlobalProperties.GetIPGlobalProperties();
                         TcpConnectionInformation[] connections = property.GetActiveTcpConnections();
+                        // Listeners are not in the connection list (Mono lists every socket in both).
+                        if (property.GetActiveTcpListeners().Any(x => x.Port == currentPortNumber && !connections.Any(c => c.LocalEndPoint.Equals(x)))) {
+                            isValid = false;
+                        }
                         foreach (TcpConnectionInformation connection in connections) {
                             if (connection.LocalEndPoint.Port == currentPortNumber) {
                                 // TimeWait, FinWait1, FinWait2, CloseWait and Closing are all
@@ -634,7 +638,7 @@ namespace BriroNo.com.renvonix.pdm {
                         ProcessStartInfo processInfo = new ProcessStartInfo() {
                             WindowStyle =  ProcessWindowStyle.Hidden,
                             FileName = "CMD.EXE",
-                            Arguments = String.Format("/C sc {0} {1} {2}", "config", service.ServiceName, "start=demand"),
+                            Arguments = String.Format("/C sc {0} {1} {2}", "config", service.ServiceName, "start= demand"),
                             UseShellExecute = true,
                             CreateNoWindow = true
                         };
