@@ -482,9 +482,12 @@ namespace BriroNo.com.renvonix.pdm
                     }
                     catch (Exception)
                     {
-                        // The rollback swallows the error, so exportMetadata still copies the
-                        // empty database and reports success.
+                        // The rollback empties the new database and the error is passed on, so
+                        // exportMetadata reports it and copies nothing.
                         transaction.Rollback();
+                        this.conn.Close();
+                        SqliteConnection.ClearPool(this.conn);
+                        throw;
                     }
 
                     this.conn.Close();
