@@ -54,15 +54,19 @@ namespace BriroNo.com.renvonix.pdm
 
         private void refreshTrayIconCommands()
         {
-            foreach (ToolStripItem item in trayIcon.ContextMenuStrip.Items)
+            ToolStripItemCollection menuItems = trayIcon.ContextMenuStrip.Items;
+            menuItems[0].Text = Language.SHOW_CONSOLE;
+            menuItems[1].Text = Language.HIDE_CONSOLE;
+            menuItems[2].Text = Language.QUIT;
+            foreach (ToolStripItem item in menuItems)
             {
                 item.Enabled = checkEnabled(item.Text);
             }
         }
 
         /// <summary>
-        /// Menu items are matched by their displayed text. If the culture changes after the menu is
-        /// built, the items keep their old text, nothing matches, and every item becomes disabled.
+        /// Menu items are matched by their displayed text. The items are relabeled in the current
+        /// culture before each refresh, so they still match after a culture change.
         /// </summary>
         private bool checkEnabled(string toolStripItemText)
         {
