@@ -78,10 +78,10 @@ namespace BriroNo.com.renvonix.pdm
 			// manifest order. Stored policies for safes no longer listed are dropped. Safes
 			// without a stored policy get a new BackupPolicy.
 			backupPolicyPairs = getDefaultPoliciesForSafes(backupPolicyPairs);
-			// This requires at least one safe in the manifest. With none, the list is empty and
-			// indexing entry 0 throws.
-			targetBackupPolicy = (BackupPolicy)backupPolicyPairs[0].Value;
-			targetSafeID = backupPolicyPairs[0].Key.ToString();
+			// With no safe in the manifest, the list is empty and a blank policy that belongs to
+			// no safe is shown instead.
+			targetBackupPolicy = backupPolicyPairs.Count > 0 ? (BackupPolicy)backupPolicyPairs[0].Value : new BackupPolicy();
+			targetSafeID = backupPolicyPairs.Count > 0 ? backupPolicyPairs[0].Key.ToString() : Guid.Empty.ToString();
 
 			this.owner = owner;
 			InitializeComponent();
@@ -627,7 +627,8 @@ namespace BriroNo.com.renvonix.pdm
 
 		private void okBtn_MouseClick(object sender, MouseEventArgs e)
 		{
-			persistsBackupLocation();
+			if (!persistsBackupLocation())
+				return;
 			persistBackupPolicies();
 			// The scheduler is refreshed after both stores are written, so it reads the new
 			// location and policies.
