@@ -20,7 +20,7 @@ namespace BriroNo.com.renvonix.pdm
 
         /// <summary>
         /// Each timer first fires at the next occurrence of the policy's backup time, then its
-        /// interval is reset to one day in the elapsed handler.
+        /// interval is reset to the following occurrence in the elapsed handler.
         /// </summary>
         private class BackupTimer: System.Timers.Timer
         {
@@ -54,7 +54,7 @@ namespace BriroNo.com.renvonix.pdm
             }
             /// <summary>
             /// When true, the elapsed handler leaves the interval alone instead of resetting it to
-            /// one day.
+            /// the next backup time.
             /// </summary>
             public Boolean TimerUpdated { get; set; } = false;
 
@@ -331,7 +331,13 @@ namespace BriroNo.com.renvonix.pdm
             if (safeBackupTimer != null)
             {
                 if (!safeBackupTimer.TimerUpdated)
-                    safeBackupTimer.Interval = BACKUP_TIMER_INTERVAL;
+                {
+                    DateTime localNow = DateTime.Now;
+                    DateTime nextBackup = localNow.Date + safeBackupTimer.BackupPolicy.BackupTime;
+                    if (nextBackup <= localNow)
+                        nextBackup = nextBackup.AddDays(1);
+                    safeBackupTimer.Interval = (nextBackup.ToUniversalTime() - localNow.ToUniversalTime()).TotalMilliseconds;
+                }
                 DateTime dateTimeNow = e.SignalTime;
                 // Treating the ticks as a TimeSpan makes Hours and Minutes the time of day, for
                 // example 14:30 on any date gives Hours 14 and Minutes 30.
