@@ -134,6 +134,23 @@ namespace Executive.Tests
             Assert.Equal(new string[] { "-X", "My Class", "dll", "x" }, arguments);
             Assert.Equal(true, call[1]);
         }
+
+        [Fact]
+        public void LExceptionWithOnlyAnInnerExceptionTakesItsMessage()
+        {
+            Assert.Equal("inner text", new com.renvonix.executive.locale.LException(new Exception("inner text")).Message);
+        }
+
+        [Fact]
+        public void CachedImageListGivesAnIconForAnImageAlreadyTakenAsBitmap()
+        {
+            com.renvonix.executive.locale.CachedImageList images = (com.renvonix.executive.locale.CachedImageList)Activator.CreateInstance(
+                typeof(com.renvonix.executive.locale.CachedImageList), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { null }, null);
+            images.setImages(new System.Drawing.Image[] { new System.Drawing.Bitmap(16, 16) });
+            System.Drawing.Bitmap bitmap = images.getBitmap(0);
+            Assert.Equal(16, images.getIcon(0).Width);
+            GC.KeepAlive(bitmap);
+        }
     }
 
     /// <summary>The class the -X job runs: writes its arguments to the file named first.</summary>
