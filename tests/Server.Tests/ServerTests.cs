@@ -46,6 +46,7 @@ namespace Server.Tests
             Assert.Equal(HttpStatusCode.OK, await Status("POST", "CreateNewSafe?safeName=Second", body));
             Assert.Contains("\"Second\"", await s.Client.GetStringAsync("Manifest"));
             Assert.Equal(HttpStatusCode.Conflict, await Status("POST", "CreateNewSafe?safeName=second", body));
+            Assert.Equal(HttpStatusCode.BadRequest, await Status("POST", "CreateNewSafe?safeName=Third"));
         }
 
         [Fact]
@@ -196,6 +197,24 @@ namespace Server.Tests
             HttpResponseMessage part = await s.SendAsync("GET", s.Url("Current/Libraries/r.txt"), null, ("Range", "bytes=2-4"));
             Assert.Equal(HttpStatusCode.PartialContent, part.StatusCode);
             Assert.Equal("234", await part.Content.ReadAsStringAsync());
+        }
+
+        [Fact]
+        public async Task Lock_LapsesWhenItsTimeoutHasPassed()
+        {
+            await s.SendAsync("MKCOL", s.Url("Current/Projects/T/"));
+            await s.SendAsync("PUT", s.Url("Current/Projects/T/t.txt"), "1");
+            Assert.Equal(HttpStatusCode.OK, (await s.SendAsync("LOCK", s.Url("Current/Projects/T/t.txt"), LockBody, ("Timeout", "Second-1"))).StatusCode);
+            await Task.Delay(1500);
+            Assert.Equal(HttpStatusCode.NoContent, await Status("PUT", s.Url("Current/Projects/T/t.txt"), "2"));
+        }
+
+        [Fact]
+        public async Task Metadata_NewCategoryKeepsANameContainingNull()
+        {
+            string category = "<d:propertyupdate xmlns:d=\"DAV:\" xmlns:m=\"Metadata\"><d:set><d:prop><m:ItemCategoryName>Annulled</m:ItemCategoryName></d:prop></d:set></d:propertyupdate>";
+            await s.SendAsync("PROPPATCH", s.Url(".system/.metadata/.itemcategories"), category);
+            Assert.Contains("Annulled", await (await s.SendAsync("PROPFIND", s.Url(".system/.metadata/.itemcategories"), null, ("Depth", "1"))).Content.ReadAsStringAsync());
         }
     }
 }
