@@ -216,5 +216,51 @@ namespace Server.Tests
             await s.SendAsync("PROPPATCH", s.Url(".system/.metadata/.itemcategories"), category);
             Assert.Contains("Annulled", await (await s.SendAsync("PROPFIND", s.Url(".system/.metadata/.itemcategories"), null, ("Depth", "1"))).Content.ReadAsStringAsync());
         }
+
+        // Check-in, purge and move cases of the PDMContext/PDMItem mends.
+
+        [Fact]
+        public async Task CheckIn_WithoutIfHeader_LocksAndChecksInTheNewFile()
+        {
+            string package = "pkg" + Guid.NewGuid().ToString("N") + ".zip";
+            var zip = new MemoryStream();
+            using (var output = new ZipOutputStream(zip) { IsStreamOwner = false })
+            {
+                byte[] data = Encoding.UTF8.GetBytes("noif");
+                output.PutNextEntry(new ZipEntry("Current/Projects/N/n.txt") { Size = data.Length });
+                output.Write(data, 0, data.Length);
+            }
+            var upload = new HttpRequestMessage(HttpMethod.Post, s.Url(".system/.commands/PdmFileUploadCommand")) { Content = new ByteArrayContent(zip.ToArray()) };
+            upload.Headers.Add("FileName", package);
+            upload.Headers.Add("FileSize", zip.Length.ToString());
+            Assert.Equal(HttpStatusCode.OK, (await s.Client.SendAsync(upload)).StatusCode);
+            Assert.Contains("\"Success\":true", await Command("PdmBulkUploadCommand", null, ("fileAttached", package), ("ClientName", "tests")));
+            Assert.Equal("noif", await s.Client.GetStringAsync(s.Url("Current/Projects/N/n.txt")));
+        }
+
+        [Fact]
+        public async Task Purge_OneFileOfADeletedFolder_KeepsItsSibling()
+        {
+            await s.SendAsync("MKCOL", s.Url("Current/Projects/PG/"));
+            await s.SendAsync("PUT", s.Url("Current/Projects/PG/a.txt"), "a");
+            await s.SendAsync("PUT", s.Url("Current/Projects/PG/b.txt"), "b");
+            Assert.Equal(HttpStatusCode.NoContent, await Status("DELETE", s.Url("Current/Projects/PG/")));
+            string folder = "Current/Recycle%20Bin/PG%20" + await ItemId("PG") + "/PG/";
+
+            await Command("PdmPurgeItemsCommand", "[{\"Item1\":\"/" + s.Url(folder + "a.txt") + "\",\"Item2\":null}]");
+            Assert.Equal(HttpStatusCode.NotFound, await Status("GET", s.Url(folder + "a.txt")));
+            Assert.Equal("b", await s.Client.GetStringAsync(s.Url(folder + "b.txt")));
+        }
+
+        [Fact]
+        public async Task Move_FolderOntoAnExistingFolder_ReplacesIt()
+        {
+            await s.SendAsync("MKCOL", s.Url("Current/Projects/M1/"));
+            await s.SendAsync("PUT", s.Url("Current/Projects/M1/m.txt"), "m");
+            await s.SendAsync("MKCOL", s.Url("Current/Projects/M2/"));
+            string dest = "http://127.0.0.1:" + s.Port + "/" + s.Url("Current/Projects/M2/");
+            Assert.Equal(HttpStatusCode.NoContent, await Status("MOVE", s.Url("Current/Projects/M1/"), null, ("Destination", dest)));
+            Assert.Equal("m", await s.Client.GetStringAsync(s.Url("Current/Projects/M2/m.txt")));
+        }
     }
 }
