@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using com.objectspace.jgl;
 using com.renvonix.admin;
 using com.renvonix.drawing;
@@ -8,6 +9,7 @@ using com.renvonix.geometry;
 using com.renvonix.pdm;
 using com.renvonix.repository;
 using com.renvonix.utils;
+using Moq;
 using Xunit;
 using Guid = com.renvonix.utils.Guid;
 
@@ -72,6 +74,10 @@ namespace Renvonix.Tests
 			Assert.Equal("b", parser.FolderName);
 			Assert.Equal(id, parser.RepositoryIdentifier);
 			Assert.Equal(id.ToString() + ":/a/b/part.AD_PRT?3", parser.Reference);
+
+			MemoryStream stream = new MemoryStream();
+			id.toStream(stream);
+			Assert.Equal(id.ToString(), RepositoryIdentifier.fromStream(new MemoryStream(stream.ToArray())).ToString());
 		}
 
 		[Fact]
@@ -82,6 +88,28 @@ namespace Renvonix.Tests
 			Assert.Throws<RepositoryException>(() => new ReferenceParser("no repository delimiter"));
 			Assert.False(ReferenceParser.isValidFolderReference("id:/a?b/"));
 			Assert.Throws<FormatException>(() => RepositoryVersionReference.fromString("ref|guid||1|x"));
+		}
+
+		// A constituent that refers back to the root is counted once, and the total is kept.
+		[Fact]
+		public void ConstituentSizesAddUpOnceAndStay()
+		{
+			RepositoryIdentifier id = new RepositoryIdentifier(Guid.NewGuid(), "Sizes");
+			RepositoryVersionReference root = new RepositoryVersionReference(id, "/a.AD_ASM", Guid.NewGuid(), 1);
+			RepositoryVersionReference part = new RepositoryVersionReference(id, "/b.AD_PRT", Guid.NewGuid(), 1);
+			Mock<IRepository> repository = new Mock<IRepository>();
+			repository.Setup(r => r.getItem(It.IsAny<UserContext>(), It.IsAny<RepositoryReference>()))
+				.Returns((UserContext c, RepositoryReference r) => new ItemThumbnail("x", null, null, 1, new Profile(), false, r, 10, 10));
+			Mock<IRepositoryProvider> provider = new Mock<IRepositoryProvider>();
+			provider.Setup(p => p.getRepository(It.IsAny<UserContext>(), id)).Returns(repository.Object);
+			ensureContext();
+			RepositoryProviderManager.Singleton.registerProvider(provider.Object, false);
+
+			ConstituentMap map = new ConstituentMap(root);
+			map.addConstituents(root, new com.objectspace.jgl.Array(part));
+			map.addConstituents(part, new com.objectspace.jgl.Array(root));
+			Assert.True(Task.Run(() => map.getTotalSizeInBytes(null)).Wait(10000));
+			Assert.Equal(20, map.getTotalSizeInBytes(null));
 		}
 
 		// Job 4: a folder is packed into one file, verified and restored.
