@@ -34,6 +34,8 @@ namespace Manager.Tests
             m.Drive(() => Click(m.Page, "restartServerBtn"), () => m.StatusText == "Running" && !Field<Button>(m.Page, "startServerBtn").Enabled);
             m.Drive(() => Click(m.Page, "stopServerBtn"), () => m.StatusText == "Offline");
             Assert.Equal(ServiceControllerStatus.Stopped, m.Status);
+            // a stopped server is set to start on demand (sc config WelviZa start= demand)
+            Assert.Equal("demand", File.ReadAllText(Path.Combine(m.Root, "services", "WelviZa", "start")).Trim());
         }
 
         [Fact]
@@ -116,6 +118,36 @@ namespace Manager.Tests
             // the scheduler stops the server, backs up, keeps today's and two older days, restarts
             m.Drive(() => { }, () => Directory.GetFiles(location).Length == 3 && m.Status == ServiceControllerStatus.Running, seconds: 150);
             Assert.Single(Directory.GetFiles(location, "Backup_Schedule_*-*.AD_PDM_BKP"));
+        }
+
+        [Fact]
+        public void ScheduleBackupsOpensWithNoSafeAndStaysOpenWithoutALocation()
+        {
+            string manifest = ServerUtility.GetSafeManifestPath();
+            string saved = File.Exists(manifest) ? File.ReadAllText(manifest) : null;
+            if (saved != null)
+                File.Delete(manifest);
+            try
+            {
+                int before = m.Messages.Count;
+                m.Drive(() =>
+                {
+                    try { new ScheduleBackupPage(m.Page).Show(); }
+                    catch (Exception e) { m.Messages.Add(e.Message); }
+                }, () => m.Messages.Count > before, form =>
+                {
+                    Field<TextBox>(form, "backupLocationTextBox").Text = "";
+                    Click(form, "okBtn");
+                });
+                Assert.Equal("Please select a valid location.", m.Messages.Last());
+                Assert.True(m.Ui(() => IsOpen<ScheduleBackupPage>()));
+            }
+            finally
+            {
+                m.Ui(() => { foreach (ScheduleBackupPage page in Application.OpenForms.OfType<ScheduleBackupPage>().ToArray()) page.Close(); });
+                if (saved != null)
+                    File.WriteAllText(manifest, saved);
+            }
         }
 
         [Fact]
