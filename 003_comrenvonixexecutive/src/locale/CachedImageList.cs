@@ -57,11 +57,7 @@ namespace com.renvonix.executive.locale {
 			if (icon == null) {
 				// The icon is a copy of an HICON taken from a temporary Bitmap, and this method never
 				// disposes that Bitmap.
-				System.IntPtr hIcon = new Bitmap(pImageList.Images[index]).GetHicon();
-				using (Icon tempIcon = Icon.FromHandle(hIcon)) {
-					icon = (Icon) tempIcon.Clone();
-				}
-				com.renvonix.utils.windows.User32.DestroyIcon(hIcon);
+				icon = LImage.iconFromBitmap(new Bitmap(pImageList.Images[index]));
 				weakImages[index] = new System.WeakReference(icon);
 			}
 			

@@ -240,6 +240,19 @@ namespace com.renvonix.executive.locale
 			return makeIcon(img, img.Height, false);
 		}
 		
+		/// Icon.FromHandle does not own the HICON, so a copy is returned and the HICON destroyed.
+		internal static Icon iconFromBitmap(Bitmap bitmap)
+		{
+			IntPtr HIcon = bitmap.GetHicon();
+			Icon icon;
+			using (Icon tempIcon = Icon.FromHandle(HIcon))
+			{
+				icon = (Icon) tempIcon.Clone();
+			}
+			User32.DestroyIcon(HIcon);
+			return icon;
+		}
+		
 		private static Icon makeIcon(Image img, int size, bool keepAspectRatio)
 		{
 			Bitmap square = new Bitmap(size, size); // create new bitmap
@@ -285,15 +298,7 @@ namespace com.renvonix.executive.locale
 				// appearance by using correct interpolation..
 				g.DrawImage(img, x, y, width, height);
 				g.Flush();
-				IntPtr HIcon = square.GetHicon();
-				// Icon.FromHandle does not own the HICON, so a copy is returned and the HICON destroyed.
-				Icon icon;
-				using (Icon tempIcon = Icon.FromHandle(HIcon))
-				{
-					icon = (Icon) tempIcon.Clone();
-				}
-				User32.DestroyIcon(HIcon);
-				return icon;
+				return iconFromBitmap(square);
 			}
 			catch (System.Exception) 
 			{
