@@ -26,9 +26,9 @@ build() {
   dotnet build "$ROOT/$1" -c "$CONFIGURATION" --artifacts-path "$ART" -nologo -v q -clp:NoSummary > "$RUN_DIR/build-$(basename "$1" .csproj).log" 2>&1
 }
 if [ "$RENVONIX_NO_BUILD" != 1 ]; then
-  build 003_comrenvonixexecutive/RenvonixDesign.csproj || { cat "$RUN_DIR/build-RenvonixDesign.log" >&2; exit 1; }
-  build 001_comrenvonix/renvonix-core.csproj || echo "start-launcher: renvonix-core does not build; starting without it (see $RUN_DIR/build-renvonix-core.log)" >&2
-  build 002_comrenvonix/renvonix.csproj || echo "start-launcher: renvonix does not build; starting without it (see $RUN_DIR/build-renvonix.log)" >&2
+  build RenvonixDesign/RenvonixDesign.csproj || { cat "$RUN_DIR/build-RenvonixDesign.log" >&2; exit 1; }
+  build renvonix-core/renvonix-core.csproj || echo "start-launcher: renvonix-core does not build; starting without it (see $RUN_DIR/build-renvonix-core.log)" >&2
+  build renvonix/renvonix.csproj || echo "start-launcher: renvonix does not build; starting without it (see $RUN_DIR/build-renvonix.log)" >&2
 fi
 CONF_DIR="$(echo "$CONFIGURATION" | tr A-Z a-z)"
 EXE_OUT="$ART/bin/RenvonixDesign/$CONF_DIR"

@@ -18,10 +18,10 @@ MANAGER_OUT="$MANAGER_ART/bin/PDMServerManager/debug"
 INSTALL="${PDM_INSTALL:-/tmp/pdm-server-install}"
 
 if [ ! -f "$SERVER_OUT/WelviZa.dll" ] || [ "${REBUILD:-0}" = "1" ]; then
-    dotnet build "$ROOT/004_ZensaNor/WelviZa.csproj" --artifacts-path "$SERVER_ART" -nologo -v q
+    dotnet build "$ROOT/WelviZa/WelviZa.csproj" --artifacts-path "$SERVER_ART" -nologo -v q
 fi
 if [ ! -f "$MANAGER_OUT/PDMServerManager.exe" ] || [ "${REBUILD:-0}" = "1" ]; then
-    dotnet build "$ROOT/005_BriroNocomrenvonixpdm/PDMServerManager.csproj" --artifacts-path "$MANAGER_ART" -nologo -v q
+    dotnet build "$ROOT/PDMServerManager/PDMServerManager.csproj" --artifacts-path "$MANAGER_ART" -nologo -v q
 fi
 
 mkdir -p "$INSTALL/Manager"

@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Starts the PDM WebDAV server (004_ZensaNor, WelviZa) on this machine.
+# Starts the PDM WebDAV server (WelviZa, WelviZa) on this machine.
 # Usage: scripts/start-server.sh [port] [https: true|false]
 # Builds the server when its output is missing, then runs it from the output folder (the content
 # root: appsettings.webdav.production.json, Database/*.sql and the data folder WelviZaData live there).
@@ -10,7 +10,7 @@ ROOT="$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)"
 ART="${ARTIFACTS_PATH:-/tmp/art-welviza}"
 OUT="$ART/bin/WelviZa/debug"
 if [ ! -f "$OUT/WelviZa.dll" ] || [ "${REBUILD:-0}" = "1" ]; then
-    dotnet build "$ROOT/004_ZensaNor/WelviZa.csproj" --artifacts-path "$ART" -nologo -v q
+    dotnet build "$ROOT/WelviZa/WelviZa.csproj" --artifacts-path "$ART" -nologo -v q
 fi
 cd "$OUT"
 echo "WelviZa on http$([ "$HTTPS" = "true" ] && echo s)://localhost:$PORT/ (data: $OUT/WelviZaData)"
