@@ -207,7 +207,7 @@ namespace ZensaNor
                             string columnName = mapValueTypeToColumnName.get(valueType) as string;
 
                             string sqlQueryIfItemDefinitionPropDefIsExisting = "SELECT COUNT(*) FROM ItemDefPropertyDef WHERE PropertyDefinitionId = @PropertyId AND ItemDefinitionId = @ItemDefinitionId";
-                            long existingIndex = (long)await Context.ExecuteScalarAsync<long>(sqlQueryIfItemDefinitionPropDefIsExisting, "@PropertyId", defPropertyId, "@ItemDefinitionId", ItemDefinitionId);
+                            long existingIndex = await Context.ExecuteScalarAsync<long>(sqlQueryIfItemDefinitionPropDefIsExisting, "@PropertyId", defPropertyId, "@ItemDefinitionId", ItemDefinitionId);
                             if (existingIndex > 0)
                             {
                                 string sqlUpdateQuery = Context.DBContext.UpdateItemDefPropDefValues();
@@ -281,7 +281,7 @@ namespace ZensaNor
                         {
                             //update all the values to false
                             string sqlQueryIfItemPropDefIsExisting = "SELECT COUNT(*) FROM ItemDefPropertyDef WHERE SetAsDisplayName = @displayNameVal AND ItemDefinitionId = @ItemDefinitionId";
-                            long displayNameIndex = (long)await Context.ExecuteScalarAsync<long>(sqlQueryIfItemPropDefIsExisting,
+                            long displayNameIndex = await Context.ExecuteScalarAsync<long>(sqlQueryIfItemPropDefIsExisting,
                                 "@displayNameVal", 1,
                                 "@ItemDefinitionId", ItemDefinitionId);
                             if (displayNameIndex > 0)
@@ -309,7 +309,7 @@ namespace ZensaNor
 
                             //update for specific property
                             string sqlQueryIfItemPropDefIsExisting = "SELECT COUNT(*) FROM ItemDefPropertyDef WHERE PropertyDefinitionId = @PropertyId AND ItemDefinitionId = @ItemDefinitionId";
-                            long existingIndex = (long)await Context.ExecuteScalarAsync<long>(sqlQueryIfItemPropDefIsExisting, "@PropertyId", defPropertyId, "@ItemDefinitionId", ItemDefinitionId);
+                            long existingIndex = await Context.ExecuteScalarAsync<long>(sqlQueryIfItemPropDefIsExisting, "@PropertyId", defPropertyId, "@ItemDefinitionId", ItemDefinitionId);
                             if (existingIndex > 0)
                             {
                                 // This sets only the chosen link; other links that were already

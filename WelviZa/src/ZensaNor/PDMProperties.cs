@@ -96,7 +96,7 @@ namespace ZensaNor
 
                 // A name with no matching instance is not caught here; the scalar result is cast
                 // straight to long and used as the instance id.
-                long itemInstanceId = (long)await Context.ExecuteScalarAsync<long>(getId, "@ItemInstanceName", filterInstanceName);
+                long itemInstanceId = await Context.ExecuteScalarAsync<long>(getId, "@ItemInstanceName", filterInstanceName);
                     
                 string cmdText = Context.DBContext.FindPropertyByInstance();
 
@@ -107,7 +107,7 @@ namespace ZensaNor
 
                 // The since-time query only decides whether anything changed; when the count is
                 // positive the whole list is returned, and when it is zero the result is empty.
-                long recCount = (long)await Context.ExecuteScalarAsync<long>(countCmd, "@ItemId", ItemId, "@sinceTime", sinceTime);
+                long recCount = await Context.ExecuteScalarAsync<long>(countCmd, "@ItemId", ItemId, "@sinceTime", sinceTime);
 
                 if (recCount > 0)
                 {
@@ -129,7 +129,7 @@ namespace ZensaNor
 
             // The total is always the count of all definitions, not of the filtered rows, so with
             // a filter the count can exceed the number of items returned.
-            long count = (long)await Context.ExecuteScalarAsync<long>(Context.DBContext.GetPDMPropertyCount());
+            long count = await Context.ExecuteScalarAsync<long>(Context.DBContext.GetPDMPropertyCount());
 
             return new PageResults(items, count); ;
 

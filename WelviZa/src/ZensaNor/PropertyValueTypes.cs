@@ -66,7 +66,7 @@ namespace ZensaNor
             IEnumerable<IHierarchyItemAsync> items = children;
 
             // Total count of all value types, matching the unfiltered list above.
-            long count = (long)await Context.ExecuteScalarAsync<long>(Context.DBContext.GetPropertyValueTypeCount());
+            long count = await Context.ExecuteScalarAsync<long>(Context.DBContext.GetPropertyValueTypeCount());
 
             return new PageResults(items, count); ;
         }
