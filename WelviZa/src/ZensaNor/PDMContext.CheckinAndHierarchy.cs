@@ -166,12 +166,12 @@ namespace ZensaNor
                     PDMFile nextFile = item as PDMFile;
                     if (nextFile == null)
                     {
-                        string parentPath2 = Path.GetDirectoryName (relativePath).Replace ('\\', '/');
-                        IHierarchyItemAsync parentItem = await getItemByPathAsync(parentPath2);
+                        string parentItemPath = Path.GetDirectoryName (relativePath).Replace ('\\', '/');
+                        IHierarchyItemAsync parentItem = await getItemByPathAsync(parentItemPath);
                         PDMFolder parentFolder = parentItem as PDMFolder;
                         if (parentFolder == null)
                         {
-                            parentFolder = await createFolderForPath(parentPath2);
+                            parentFolder = await createFolderForPath(parentItemPath);
                         }
                         IFileAsync checkInFile = await parentFolder.CreateFileAsync(fileName);
                         nextFile = checkInFile as PDMFile;

@@ -201,16 +201,16 @@ namespace ZensaNor
 
                     if (nextChild is PDMFile)
                     {
-                        PDMFile item0 = (PDMFile)nextChild;
-                        string itemPath = "/" + EncodeUtil.DecodeUrlPart(item0.Path);
+                        PDMFile childFile = (PDMFile)nextChild;
+                        string itemPath = "/" + EncodeUtil.DecodeUrlPart(childFile.Path);
                         // A file without a version history is reported as version 1.
                         int currentVersion = 1;
-                        if (item0.VersionHistory != null)
+                        if (childFile.VersionHistory != null)
                         {
-                            Version version = (Version)await item0.VersionHistory.GetCurrentVersionAsync();
+                            Version version = (Version)await childFile.VersionHistory.GetCurrentVersionAsync();
                             currentVersion = version.VersionNumber;
                         }
-                        var locks = await item0.GetActiveLocksAsync();
+                        var locks = await childFile.GetActiveLocksAsync();
                         // Only the first active lock is reported; any further locks are left out
                         // of the index.
                         LockInfo lockInfo = locks.Count() > 0 ? locks.First<LockInfo>() : null;
@@ -219,27 +219,27 @@ namespace ZensaNor
                         string originalPath = string.Empty;
                         // The original path is looked up only for deleted items inside the bin
                         // folder; every other item reports an empty string.
-                        if (itemPath.Contains(BIN_FOLDER_PATH) && item0.IsDelete)
+                        if (itemPath.Contains(BIN_FOLDER_PATH) && childFile.IsDelete)
                         {
-                            var originalItemPath = await item0.GetItemOriginalPathAsync();
+                            var originalItemPath = await childFile.GetItemOriginalPathAsync();
                             originalPath = originalItemPath;
                         }
                         files.Add(new PdmIndexFileInfo { 
-                            Name = item0.Name, 
-                            Guid = item0.Guid.ToString(), 
+                            Name = childFile.Name, 
+                            Guid = childFile.Guid.ToString(), 
                             LockUser = lockedById, 
                             LockTimestamp = DateTime.Now,
                             LockedFrom = lockedFrom, 
                             CurrentVersion = currentVersion, 
                             Reference = itemPath, 
                             Cached = true,
-                            RvrVersion = (int)item0.RvrVersion, 
+                            RvrVersion = (int)childFile.RvrVersion, 
                             CachedVersion = 1, 
                             LocallyModified =  false, 
-                            ModifiedTime = item0.Modified, 
+                            ModifiedTime = childFile.Modified, 
                             NewFile = false, 
                             PropertiesSyncedWithWorkingCopy = false,
-                            FileSize = item0.ContentLength,
+                            FileSize = childFile.ContentLength,
                             Properties = string.Empty, 
                             RawProperties = serializedProperties,  
                             OriginalItemPath = originalPath 

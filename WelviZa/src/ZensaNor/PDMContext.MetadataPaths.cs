@@ -43,16 +43,16 @@ namespace ZensaNor
             }
 
             string tempTargetPath = Path.GetFileName(path);
-            string innerPath2 = path.Remove(0, templatesPathLength);
+            string innerPath = path.Remove(0, templatesPathLength);
 
 
-            innerPath2 = innerPath2.Trim(' ', '/');
-            if (innerPath2 == null)
+            innerPath = innerPath.Trim(' ', '/');
+            if (innerPath == null)
             {
                 return null;
             }
 
-            string[] segments = innerPath2.Split('/');
+            string[] segments = innerPath.Split('/');
 
 
             //if one segment, get a template by template name
@@ -62,8 +62,8 @@ namespace ZensaNor
                 // is the same as segments[0].
                 string templateName = tempTargetPath;
                 string template_sql = DBContext.GetTemplateByName();
-                IList<PDMTemplate> templates_list1 = await ExecuteTemplateAsync<PDMTemplate>(PDMTemplates.TEMPLATES_PATH, template_sql, "@TemplateName", templateName);
-                return templates_list1.FirstOrDefault();
+                IList<PDMTemplate> templates_list = await ExecuteTemplateAsync<PDMTemplate>(PDMTemplates.TEMPLATES_PATH, template_sql, "@TemplateName", templateName);
+                return templates_list.FirstOrDefault();
             }//https://server/renvonix/dav/#/Explorer/Templates/{date}/PN_ULTRA_BASIC
 
 
@@ -291,15 +291,15 @@ namespace ZensaNor
 
             string tempTargetPath = System.IO.Path.GetFileName(path);
 
-            string innerPath2 = path.Remove(0, propsPathLength);
-            innerPath2 = innerPath2.Trim(' ', '/');
+            string innerPath = path.Remove(0, propsPathLength);
+            innerPath = innerPath.Trim(' ', '/');
 
-            if (innerPath2 == null)
+            if (innerPath == null)
             {
                 return null;
             }
 
-            string[] segments = innerPath2.Split('/');
+            string[] segments = innerPath.Split('/');
 
             int propertyIndex = 0;
 
@@ -350,10 +350,10 @@ namespace ZensaNor
 
             string nameOrId = ITHit.WebDAV.Server.EncodeUtil.DecodeUrlPart(System.IO.Path.GetFileName(path));
 
-            string innerPath2 = path.Remove(0, itemCategoriesPathLength);
+            string innerPath = path.Remove(0, itemCategoriesPathLength);
 
-            innerPath2 = innerPath2.Trim(' ', '/');
-            if (innerPath2 == null)
+            innerPath = innerPath.Trim(' ', '/');
+            if (innerPath == null)
             {
                 return null;
             }
@@ -361,9 +361,9 @@ namespace ZensaNor
             //sql
             string item_cat_sql = DBContext.GetItemCategoryDefintion();
 
-            IList<IHierarchyItemAsync> item_cats_names_list1 = await ExecuteItemCategoryAsync<IHierarchyItemAsync>(ItemCategories.ITEM_CATEGORIES_PATH, item_cat_sql, "@ItemCategoryName", nameOrId);
+            IList<IHierarchyItemAsync> item_cats_names_list = await ExecuteItemCategoryAsync<IHierarchyItemAsync>(ItemCategories.ITEM_CATEGORIES_PATH, item_cat_sql, "@ItemCategoryName", nameOrId);
 
-            IHierarchyItemAsync result = item_cats_names_list1.FirstOrDefault();
+            IHierarchyItemAsync result = item_cats_names_list.FirstOrDefault();
 
             return result;
         }

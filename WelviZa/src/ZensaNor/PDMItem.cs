@@ -118,8 +118,8 @@ namespace ZensaNor
             }
             // A move changes three places: the item, its old parent and the new folder. The client
             // must hold a token for all three, and checks stop at the first one that fails.
-            bool result1 = !await ClientHasTokenAsync() || !await destDavFolder.ClientHasTokenAsync() || !await parent.ClientHasTokenAsync();
-            if (result1)
+            bool lacksToken = !await ClientHasTokenAsync() || !await destDavFolder.ClientHasTokenAsync() || !await parent.ClientHasTokenAsync();
+            if (lacksToken)
             {
                 error = PDMErrors.ZENSANOR_E_ITEM_LOCKED_EXCEPTION;
                 DavException exception = new DavException(error.ToString());

@@ -215,15 +215,15 @@ namespace ZensaNor
 
                 createNewRevision = true;
                 string sql = Context.DBContext.GetRevisionByRevisionId();
-                IList<IHierarchyItemAsync> resultList2 = await Context.ExecuteRevisionAsync<IHierarchyItemAsync>(Path, sql, new Object[] {"@RevisionId", 
+                IList<IHierarchyItemAsync> matchingRevisions = await Context.ExecuteRevisionAsync<IHierarchyItemAsync>(Path, sql, new Object[] {"@RevisionId", 
                                                                                                                                            newRevisionId });
-                if (resultList2.Count > 0)
+                if (matchingRevisions.Count > 0)
                 {
-                    string sql2 = Context.DBContext.GetVersionByRevisionID();
-                    IList<IHierarchyItemAsync> resultList3 = await Context.ExecuteVersionAsync<IHierarchyItemAsync>(Path, sql2,
+                    string versionsSql = Context.DBContext.GetVersionByRevisionID();
+                    IList<IHierarchyItemAsync> revisionVersions = await Context.ExecuteVersionAsync<IHierarchyItemAsync>(Path, versionsSql,
                     new object[] {
                     "@RevisionId", newRevisionId });
-                    if (resultList3.Count == 0)
+                    if (revisionVersions.Count == 0)
                     {
                         // An existing revision that has no versions yet is reused. Any other case
                         // makes a new revision, so filing the same revision a second time moves
@@ -238,8 +238,8 @@ namespace ZensaNor
                 // The ids are formatted into the SQL text and are not passed as parameters. They
                 // have already been parsed as Int64, so only digits and a minus sign reach the
                 // query.
-                string sql3 = string.Format(Context.DBContext.UpdateVersionByRevisionId(), string.Join(",", argVersionIds));
-                await Context.ExecuteNonQueryAsync(sql3, new Object[] {
+                string updateSql = string.Format(Context.DBContext.UpdateVersionByRevisionId(), string.Join(",", argVersionIds));
+                await Context.ExecuteNonQueryAsync(updateSql, new Object[] {
                              "@RevisionId", newRevisionId
                          });
             }
@@ -262,25 +262,25 @@ namespace ZensaNor
                         Int64 versionId = -1;
                         if (Int64.TryParse(strVersionId, out versionId))
                         {
-                            string sql5 = Context.DBContext.GetVersionByRevisionByVersion();
-                            IList<Version> resultList4 = await Context.ExecuteVersionAsync<Version>(strItemPath, sql5,
+                            string versionSql = Context.DBContext.GetVersionByRevisionByVersion();
+                            IList<Version> versions = await Context.ExecuteVersionAsync<Version>(strItemPath, versionSql,
                                                   new object[] {
                                                    "@RevisionId", newRevisionId
                                                 ,  "@VersionId", versionId });
-                            if (resultList4.Count > 0)
+                            if (versions.Count > 0)
                             {
 
-                                int itemId = resultList4[0].ItemId;
-                                int versionNumber = resultList4[0].VersionNumber;
+                                int itemId = versions[0].ItemId;
+                                int versionNumber = versions[0].VersionNumber;
 
 
 
-                                string sql7 = Context.DBContext.GetItemByItemID();
-                                IList<PDMHierarchyItem> resultList5 = await Context.ExecuteItemAsync<PDMHierarchyItem>(strItemPath + "/", sql7,
+                                string itemSql = Context.DBContext.GetItemByItemID();
+                                IList<PDMHierarchyItem> items = await Context.ExecuteItemAsync<PDMHierarchyItem>(strItemPath + "/", itemSql,
                                         new object[] { "@ItemId", itemId });
-                                if (resultList5.Count > 0)
+                                if (items.Count > 0)
                                 {
-                                    PDMFile file = resultList5[0] as PDMFile;
+                                    PDMFile file = items[0] as PDMFile;
                                     // Only files are copied. Any other item type is skipped
                                     // without notice.
                                     if (file != null)
@@ -311,8 +311,8 @@ namespace ZensaNor
         public async Task<long> makeNewRevision(string description)
         {
             Int64 newRev = -1;
-            string sql4 = Context.DBContext.AddNewRevision();
-            await Context.ExecuteNonQueryAsync(sql4, new object[] {
+            string sql = Context.DBContext.AddNewRevision();
+            await Context.ExecuteNonQueryAsync(sql, new object[] {
                                               "@Name", description
                                           });
             newRev = Context.ExecuteScalar<Int64>(Context.DBContext.GetLastInsertedRowId(), new object[] { });
