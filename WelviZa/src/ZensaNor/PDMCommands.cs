@@ -859,9 +859,7 @@ namespace ZensaNor
                 }
 
                 // A path that matches no known section yields an empty JSON array, not an error.
-                string resultStrLocal = JsonSerializer.Serialize((new List<IHierarchyItemAsync>()).ToArray());
-
-                return resultStrLocal;
+                return JsonSerializer.Serialize((new List<IHierarchyItemAsync>()).ToArray());
             });
         }
 

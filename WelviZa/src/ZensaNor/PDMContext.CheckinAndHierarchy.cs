@@ -434,8 +434,7 @@ namespace ZensaNor
             }
             if (path == "")
             {
-                IHierarchyItemAsync s = await getRootFolderAsync();
-                return s;
+                return await getRootFolderAsync();
             }
             IHierarchyItemAsync item = await getItemByPathAsync(path);
             return item;

@@ -221,8 +221,7 @@ namespace ZensaNor
                         // folder; every other item reports an empty string.
                         if (itemPath.Contains(BIN_FOLDER_PATH) && childFile.IsDelete)
                         {
-                            var originalItemPath = await childFile.GetItemOriginalPathAsync();
-                            originalPath = originalItemPath;
+                            originalPath = await childFile.GetItemOriginalPathAsync();
                         }
                         files.Add(new PdmIndexFileInfo { 
                             Name = childFile.Name, 
@@ -250,8 +249,7 @@ namespace ZensaNor
                         string originalPath = string.Empty;
                         if (folder.Path.Contains(BIN_FOLDER_PATH) && folder.IsDelete)
                         {
-                            var originalItemPath = await folder.GetItemOriginalPathAsync();
-                            originalPath = originalItemPath;
+                            originalPath = await folder.GetItemOriginalPathAsync();
                         }
                         folders.Add(new PdmIndexFolderInfo 
                         { 

@@ -845,8 +845,7 @@ namespace ZensaNor
                     path = path.Remove(rvrVersionQueryParamIndex);
                 }
 
-                string activePath2 = path;
-                string targetItemPath = activePath2.Substring(activePath2.IndexOf(queryPart) + queryPart.Length);
+                string targetItemPath = path.Substring(path.IndexOf(queryPart) + queryPart.Length);
 
                 IHierarchyItemAsync hier_item = await getItemByPathAsync(targetItemPath);
                 // If the item path does not resolve to a PDMFile, file_item is null and nothing is
@@ -900,8 +899,7 @@ namespace ZensaNor
                     path = path.Remove(rvrVersionQueryParamIndex);
                 }
 
-                string activePath2 = path;
-                string targetItemPath = activePath2.Substring(activePath2.IndexOf(queryPart) + queryPart.Length);
+                string targetItemPath = path.Substring(path.IndexOf(queryPart) + queryPart.Length);
 
                 IHierarchyItemAsync hier_item = await getItemByPathAsync(targetItemPath);
                 PDMFile file_item = hier_item as PDMFile;

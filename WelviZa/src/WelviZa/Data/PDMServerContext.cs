@@ -331,8 +331,7 @@ namespace WelviZa.Data
                 {
                     // The status is CREATED because the vault already exists at this point; only
                     // the metadata import failed.
-                    DavException dPrime = new DavException("Unable to seed metadata.", e, DavStatus.CREATED);
-                    throw dPrime;
+                    throw new DavException("Unable to seed metadata.", e, DavStatus.CREATED);
                 }
             }
         }
@@ -429,9 +428,7 @@ namespace WelviZa.Data
             }
             catch (System.Exception e)
             {
-                DavException dPrime = new DavException(PDMErrors.ZENSANOR_E_NOT_FOUND.ToString(), e);
-                
-                throw dPrime;
+                throw new DavException(PDMErrors.ZENSANOR_E_NOT_FOUND.ToString(), e);
             }
         }
 
@@ -578,8 +575,7 @@ namespace WelviZa.Data
             catch (System.Exception e)
             {
                 System.Console.WriteLine(e);
-                DavException dPrime = new DavException(PDMErrors.ZENSANOR_E_READ_CONTENT_FAILED.ToString(), e);
-                throw dPrime;
+                throw new DavException(PDMErrors.ZENSANOR_E_READ_CONTENT_FAILED.ToString(), e);
             }
         }
     }

@@ -25,8 +25,7 @@ namespace ZensaNor.Data
         /// </summary>
         public async override Task<PageResults> GetChildrenAsync(IList<PropertyName> propNames, long? offset, long? nResults, IList<OrderProperty> orderProps)
         {
-            PageResults constituents = await this.getConstituentsRecursive();
-            return constituents;
+            return await this.getConstituentsRecursive();
         }
 
         /// <summary>
