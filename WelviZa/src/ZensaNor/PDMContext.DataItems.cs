@@ -174,8 +174,8 @@ namespace ZensaNor
 					
 					// The Guid column holds a version reference string, and only its Guid part is
 					// kept for both files.
-					var vr = RepositoryVersionReference.fromString(guid);
-					Guid olvGuid = new Guid(vr.Guid.ToString());
+					var versionReference = RepositoryVersionReference.fromString(guid);
+					Guid olvGuid = new Guid(versionReference.Guid.ToString());
 					PDMFile ownerfile = new PDMFile(this, ownerItemId, ownerParentItemId,
 						ownerName, (parentPath + '/' + EncodeUtil.EncodeUrlPart(ownerName)).TrimStart('/'),
 						created, modified, attributes,

@@ -27,8 +27,8 @@ namespace ZensaNor
                             // HTTPS is chosen only when the second argument equals "true" in any
                             // letter case.
                             bSecure = args.Length >= 2 && args[1].ToLower().Equals(true.ToString().ToLower());
-                            string bIP = (bSecure ? "https://" : "http://");    
-                            urls = new string[]{ bIP+"*:"+port.ToString()};
+                            string scheme = (bSecure ? "https://" : "http://");    
+                            urls = new string[]{ scheme+"*:"+port.ToString()};
                         }
                     }
                     webBuilder.UseStartup<Startup>().UseUrls(urls)
