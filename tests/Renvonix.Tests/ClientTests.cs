@@ -18,7 +18,7 @@ namespace Renvonix.Tests
 	{
 		public const string CONTEXT = "ApplicationContext";
 
-		// Job 1: the client start sets up context, log, orb and calculators, then takes them down.
+		// The client start sets up context, log, orb and calculators, then takes them down.
 		[Fact]
 		public void ClientStartsAndTerminates()
 		{

@@ -65,7 +65,7 @@ namespace Renvonix.Tests
 				bc);
 		}
 
-		// Job 1: a counterbored drilled hole gives shaft, bore and drill tip steps and its callout.
+		// A counterbored drilled hole gives shaft, bore and drill tip steps and its callout.
 		[Fact]
 		public void CounterBoredDrilledHoleGivesStepsAndCallout()
 		{
@@ -90,7 +90,7 @@ namespace Renvonix.Tests
 			Assert.Equal(Hole.DoubleTrait.CBoreDepth, callout.at(callout.size() - 1));
 		}
 
-		// Job 1: presets are written to the presets file and read back, comments kept in place.
+		// Presets are written to the presets file and read back, comments kept in place.
 		[Fact]
 		public void HolePresetsAreSavedAndReadBack()
 		{
@@ -210,7 +210,7 @@ namespace Renvonix.Tests
 				ToList(hole.getDefaultCalloutStructure(1, new AnnotationOptions())));
 		}
 
-		// Job 2: names, numbers and equations through ParametricsHelper.
+		// Names, numbers and equations through ParametricsHelper.
 		[Fact]
 		public void ParametricsHelperValidatesParsesAndInvertsEquations()
 		{
@@ -241,7 +241,7 @@ namespace Renvonix.Tests
 			public override MeasurementFactory Factory { get { return factory; } }
 		}
 
-		// Job 2: an angle with its unit is parsed into radians; a number alone is taken as it
+		// An angle with its unit is parsed into radians; a number alone is taken as it
 		// stands (the radians default here); a bad string gives null.
 		[Fact]
 		public void ParametricsHelperParsesAngles()
@@ -267,7 +267,7 @@ namespace Renvonix.Tests
 			return p.Object;
 		}
 
-		// Job 3: a three point plane asks for points until it has three, then commits unless they
+		// A three point plane asks for points until it has three, then commits unless they
 		// are collinear in world space (member transforms applied).
 		[Fact]
 		public void ThreePointPlaneReportsSelectionStatusAndCommit()
@@ -324,7 +324,7 @@ namespace Renvonix.Tests
 			Assert.False(none.canCommit());
 		}
 
-		// Job 4: a new STEP product carries its default owner, category and version, and a clone
+		// A new STEP product carries its default owner, category and version, and a clone
 		// shares no list or record with it.
 		[Fact]
 		public void StepProductDefaultsAndDeepClone()
@@ -357,7 +357,7 @@ namespace Renvonix.Tests
 			return primitive.Object;
 		}
 
-		// Job 5: a U shaped contour splits into a tab with a 90 degree flange at each end. The
+		// A U shaped contour splits into a tab with a 90 degree flange at each end. The
 		// sketch and block definition are kernel-side objects and stand in here as mocks.
 		[Fact]
 		public void ContourFlangeSplitsUProfile()
@@ -427,7 +427,7 @@ namespace Renvonix.Tests
 			Assert.Equal("CONTOUR_FLANGE_INVALID_SKETCH_ERROR", helper.getError());
 		}
 
-		// Job 5: a sketch bend's tab direction points away from the figure that adjoins the bend line.
+		// A sketch bend's tab direction points away from the figure that adjoins the bend line.
 		[Fact]
 		public void SketchBendTabPointsAwayFromAdjoiningFigure()
 		{
@@ -438,7 +438,7 @@ namespace Renvonix.Tests
 			Assert.Equal(-1, down.y, 6);
 		}
 
-		// Job 6: printer settings, check descriptions and check icons.
+		// Printer settings, check descriptions and check icons.
 		[Fact]
 		public void PrinterDataDescriptionsAndIcons()
 		{

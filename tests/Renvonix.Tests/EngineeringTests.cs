@@ -118,7 +118,7 @@ namespace Renvonix.Tests
 			return parser.OutputValue;
 		}
 
-		// Job 1: distances and angles are parsed with their units, fractions included, formatted
+		// Distances and angles are parsed with their units, fractions included, formatted
 		// back in decimal, fractional and scientific notation; expressions go through the
 		// calculator; bad text is refused.
 		[Fact]
@@ -151,7 +151,7 @@ namespace Renvonix.Tests
 			Assert.Equal("50.8+6", MeasurementParser.convertToModelUnits("2" + inch + "+2*3", mm, factory.newFormat()));
 		}
 
-		// Job 4: the shipped workbook is read through ExcelThreadReader; threads are answered by
+		// The shipped workbook is read through ExcelThreadReader; threads are answered by
 		// series and size.
 		[Fact]
 		public void TappedThreadManagerLoadsTheShippedWorkbook()
@@ -175,7 +175,7 @@ namespace Renvonix.Tests
 			Assert.Equal(8, text.getAllExternalThreads().size());
 		}
 
-		// Job 5: materials, line types, hatch patterns and the built-in material library load
+		// Materials, line types, hatch patterns and the built-in material library load
 		// from the shipped data.
 		[Fact]
 		public void LibrariesLoadTheirShippedData()
@@ -205,7 +205,7 @@ namespace Renvonix.Tests
 			Assert.Equal(3, library.getFolders().size());
 		}
 
-		// Job 5: a quoted material name may hold commas; the fields after it are read as usual.
+		// A quoted material name may hold commas; the fields after it are read as usual.
 		[Fact]
 		public void MaterialWithQuotedNameIsRead()
 		{
@@ -215,7 +215,7 @@ namespace Renvonix.Tests
 			Assert.Equal("Steel, cast", cast.Name);
 			Assert.Equal(7200, cast.Density, 6);
 		}
-			// Job 5 (symbols): the symbol libraries are read from the home folder.
+			// The symbol libraries are read from the home folder.
 		[Fact]
 		public void SymbolManagerLoadsTheShippedLibraries()
 		{
@@ -228,7 +228,7 @@ namespace Renvonix.Tests
 			Assert.IsType<CircularArcUV>(symbols.getSymbol("WELD", "CONTOUR").SymbolFigure.Figures.front());
 		}
 
-		// Job 2: annotations build their text and figure from their options; a hidden one shows
+		// Annotations build their text and figure from their options; a hidden one shows
 		// neither.
 		[Fact]
 		public void AnnotationsBuildTheirTextAndFigures()
@@ -249,7 +249,7 @@ namespace Renvonix.Tests
 			Assert.Null(note.getVisibleAnnotationFigure());
 		}
 
-		// Job 2: a text moved by a transform gives its box at the new place.
+		// A text moved by a transform gives its box at the new place.
 		[Fact]
 		public void TextExtentsFollowItsTransform()
 		{
@@ -260,7 +260,7 @@ namespace Renvonix.Tests
 			Assert.Equal(before.lower.v + 5, text.Extents.lower.v, 6);
 		}
 
-		// Job 3: a linear dimension measures its points, writes the value and draws its figure;
+		// A linear dimension measures its points, writes the value and draws its figure;
 		// a new text font takes effect.
 		[Fact]
 		public void DimensionsGiveValueTextAndFigure()
@@ -284,7 +284,7 @@ namespace Renvonix.Tests
 			Assert.Equal(24f, annotation.getFont().Size);
 		}
 
-		// Job 3: a plane measured against a crossing axis gives the angle between them, whichever
+		// A plane measured against a crossing axis gives the angle between them, whichever
 		// way the axis points.
 		[Fact]
 		public void PlaneAgainstTiltedAxisMeasuresTheirAngle()
@@ -300,7 +300,7 @@ namespace Renvonix.Tests
 			}
 		}
 
-		// Job 6: standard properties list and sort; custom properties put the vault ones first;
+		// Standard properties list and sort; custom properties put the vault ones first;
 		// the non-vault definitions come from their XML file.
 		[Fact]
 		public void ItemPropertiesListSortAndReadDefinitions()
@@ -329,7 +329,7 @@ namespace Renvonix.Tests
 			Assert.Same(vault, sorted.front());
 		}
 
-		// Job 7: a product-4 (Atom) licence lists what a part uses that it cannot open; other
+		// A product-4 (Atom) licence lists what a part uses that it cannot open; other
 		// licences list nothing.
 		[Fact]
 		public void AtomLicenceListsUnsupportedFeatures()
@@ -350,7 +350,7 @@ namespace Renvonix.Tests
 			Assert.True(BaseFileCompatabilityVisitor.isFileCompatible(workspace.Object, 3).IsCompatible);
 		}
 
-		// Job 8: standard shapes give their outline; the offset visitor offsets sketch figures.
+		// Standard shapes give their outline; the offset visitor offsets sketch figures.
 		[Fact]
 		public void StandardShapesAndOffsets()
 		{

@@ -38,7 +38,7 @@ namespace Renvonix.Tests
 			}
 		}
 
-		// Job 2: the tool Main prints each identifier before and after its string round trip.
+		// The tool Main prints each identifier before and after its string round trip.
 		[Fact]
 		public void RepositoryIdentifierSelfTestPrintsIdenticalRoundTrips()
 		{
@@ -55,7 +55,7 @@ namespace Renvonix.Tests
 			Assert.Contains("V3Name=\"The v3 name\"", lines[3]);
 		}
 
-		// Job 3: references format and parse their strings.
+		// References format and parse their strings.
 		[Fact]
 		public void ReferencesSurviveTheirStringForms()
 		{
@@ -112,7 +112,7 @@ namespace Renvonix.Tests
 			Assert.Equal(20, map.getTotalSizeInBytes(null));
 		}
 
-		// Job 4: a folder is packed into one file, verified and restored.
+		// A folder is packed into one file, verified and restored.
 		[Fact]
 		public void SingleFilePackageRestoresTheFolder()
 		{
@@ -151,7 +151,7 @@ namespace Renvonix.Tests
 			Assert.Equal(SFC_HELPER_RESULT.SFC_MISSING_MANIFEST_ERROR, SingleFileContainerHelper.RestoreAD_PKG(zip, work.CreateSubdirectory("r"), true, out rootFile, out errorInfo));
 		}
 
-		// Job 5: PDM path rules, value-type names and the index JSON.
+		// PDM path rules, value-type names and the index JSON.
 		[Fact]
 		public void PdmPathRulesClassifyReferences()
 		{
@@ -211,7 +211,7 @@ namespace Renvonix.Tests
 			Assert.Equal(true, ((Profile)back.getValue("custom")).getValue("checked"));
 		}
 
-		// Job 6: drawing annotations build their text objects; cosmetic threads build their lines.
+		// Drawing annotations build their text objects; cosmetic threads build their lines.
 		[Fact]
 		public void CalloutBuildsItsTexts()
 		{
@@ -241,7 +241,7 @@ namespace Renvonix.Tests
 			Assert.Null(end.getConstituentLine(0));
 		}
 
-		// Job 7: rights tables are retired; licence flags come only from a key.
+		// Rights tables are retired; licence flags come only from a key.
 		[Fact]
 		public void RightsAreObsoleteAndNoKeyGrantsNothing()
 		{
@@ -254,7 +254,7 @@ namespace Renvonix.Tests
 			Assert.True(adapter.ShowAdvertisements);
 		}
 
-		// Job 8: the version string and preview image come from the file's PROP_DATA stream.
+		// The version string and preview image come from the file's PROP_DATA stream.
 		private string writeNativeFile(bool withSnapshot)
 		{
 			RenvonixMemoryStream props = new RenvonixMemoryStream();
