@@ -217,7 +217,7 @@ namespace Server.Tests
             Assert.Contains("Annulled", await (await s.SendAsync("PROPFIND", s.Url(".system/.metadata/.itemcategories"), null, ("Depth", "1"))).Content.ReadAsStringAsync());
         }
 
-        // Check-in, purge and move cases of the PDMContext/PDMItem mends.
+        // Check-in, purge and move cases of PDMContext and PDMItem.
 
         [Fact]
         public async Task CheckIn_WithoutIfHeader_LocksAndChecksInTheNewFile()
