@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
-# Starts the PDM server manager (005, PDMServerManager.exe) with mono under the display (Xvfb when
-# no DISPLAY is set), managing the PDM server (004, WelviZa) on this machine.
+# Starts the PDM server manager (PDMServerManager.exe) with mono under the display (Xvfb when
+# no DISPLAY is set), managing the PDM server (WelviZa) on this machine.
 # Usage: scripts/start-manager.sh
 # Lays out the installed form the manager expects (as an installer would):
 #   $PDM_INSTALL/            the server output, WelviZa.exe (the server assembly under the name the

@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Starts the PDM WebDAV server (WelviZa, WelviZa) on this machine.
+# Starts the PDM WebDAV server (WelviZa) on this machine.
 # Usage: scripts/start-server.sh [port] [https: true|false]
 # Builds the server when its output is missing, then runs it from the output folder (the content
 # root: appsettings.webdav.production.json, Database/*.sql and the data folder WelviZaData live there).

@@ -18,7 +18,7 @@ namespace Manager.Tests
     /// Lays out the installed form the manager expects (server in the folder above the manager's,
     /// with WelviZa.exe and the service scripts), gives it its own settings, data and service
     /// folders, and opens the tray context with the server management page on a UI thread.
-    /// The server is the 004 build that this test project builds first (its output folder is
+    /// The server is the WelviZa build that this test project builds first (its output folder is
     /// recorded in the assembly's WelviZaDir metadata).
     /// </summary>
     public sealed class ManagerFixture : IDisposable
@@ -43,7 +43,7 @@ namespace Manager.Tests
             InstallDir = Path.GetDirectoryName(managerDir);
             string server = typeof(ManagerFixture).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().Single(x => x.Key == "WelviZaDir").Value;
             if (!File.Exists(Path.Combine(server, "WelviZa.dll")))
-                throw new FileNotFoundException("the PDM server (004) is not built in " + server);
+                throw new FileNotFoundException("the PDM server (WelviZa) is not built in " + server);
             foreach (string file in Directory.GetFiles(server))
                 File.Copy(file, Path.Combine(InstallDir, Path.GetFileName(file)), true);
             foreach (string dir in Directory.GetDirectories(server))

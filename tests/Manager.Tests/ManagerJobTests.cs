@@ -12,7 +12,7 @@ using static Manager.Tests.ManagerFixture;
 
 namespace Manager.Tests
 {
-    /// <summary>One test per job of the manager, run against the real server (004).</summary>
+    /// <summary>One test per job of the manager, run against the real server (WelviZa).</summary>
     [Collection("Manager")]
     public class ManagerJobTests
     {
