@@ -142,7 +142,7 @@ public class BrokenOutSectionAnnotation : global::com.renvonix.engineering.Annot
 	{
 		if (viewDefinitionFigure != null)
 		{
-			((global::com.renvonix.geometry.FigureUV)viewDefinitionFigure).applyTransform(transform);
+			viewDefinitionFigure.applyTransform(transform);
 		}
 		base.applyTransform(transform);
 	}
@@ -153,7 +153,7 @@ public class BrokenOutSectionAnnotation : global::com.renvonix.engineering.Annot
 	/// </summary>
 	public override global::com.renvonix.engineering.Annotation copyTransform(global::com.objectspace.jgl.Sequence roots, global::com.renvonix.geometry.PointXYZ shoulder)
 	{
-		return new BrokenOutSectionAnnotation(getAnnotationOptions(), HeaderProperties.copy(), ((global::com.renvonix.geometry.FigureUV)ViewDefinitionFigure).copy(), depthType, sectionDepth, annotationID, OwningView)
+		return new BrokenOutSectionAnnotation(getAnnotationOptions(), HeaderProperties.copy(), ViewDefinitionFigure.copy(), depthType, sectionDepth, annotationID, OwningView)
 		{
 			ViewDefinitionPrimitives = ViewDefinitionPrimitives
 		};
@@ -165,7 +165,7 @@ public class BrokenOutSectionAnnotation : global::com.renvonix.engineering.Annot
 	public virtual global::com.renvonix.geometry.CompositeFigureUV getTransformedFigure(global::com.renvonix.geometry.TransformUV figureTransform)
 	{
 		global::com.renvonix.geometry.CompositeFigureUV anchoredViewDefinitionFigure = getAnchoredViewDefinitionFigure();
-		((global::com.renvonix.geometry.FigureUV)anchoredViewDefinitionFigure).applyTransform(figureTransform);
+		anchoredViewDefinitionFigure.applyTransform(figureTransform);
 		return anchoredViewDefinitionFigure;
 	}
 
@@ -209,7 +209,7 @@ public class BrokenOutSectionAnnotation : global::com.renvonix.engineering.Annot
 
 	public void updateAnchorPoint()
 	{
-		setAnchorPoint(new global::com.renvonix.geometry.PointHolderXYZ(((global::com.renvonix.geometry.FigureUV)ViewDefinitionFigure).Centroid.asXYZ()));
+		setAnchorPoint(new global::com.renvonix.geometry.PointHolderXYZ(ViewDefinitionFigure.Centroid.asXYZ()));
 	}
 
 	/// <summary>
@@ -225,27 +225,27 @@ public class BrokenOutSectionAnnotation : global::com.renvonix.engineering.Annot
 		{
 			foreach (global::com.renvonix.engineering.IBlockPrimitive primitive in (System.Collections.IEnumerable)viewDefinitionPrimitives)
 			{
-				global::com.renvonix.geometry.FigureUV primitiveFigure = ((global::com.renvonix.engineering.IBlockComponent)primitive).Figure.copy();
+				global::com.renvonix.geometry.FigureUV primitiveFigure = primitive.Figure.copy();
 				// Each piece is tagged with its primitive's ID, so a piece of the outline can be
 				// traced back to the primitive it came from.
-				primitiveFigure.Signature = ((global::com.renvonix.design.IPrimitive)primitive).ID.ToString();
+				primitiveFigure.Signature = primitive.ID.ToString();
 				updatedFigure.addFigure(primitiveFigure);
 			}
 		}
 		else
 		{
 			// This path assumes both the outline and an owning view exist.
-			updatedFigure = (global::com.renvonix.geometry.CompositeFigureUV)(object)((global::com.renvonix.geometry.FigureUV)ViewDefinitionFigure).copy();
-			((global::com.renvonix.geometry.FigureUV)updatedFigure).applyTransform(((ISheetInhabitant)owningView).viewToSheet().invert());
+			updatedFigure = (global::com.renvonix.geometry.CompositeFigureUV)(object)ViewDefinitionFigure.copy();
+			updatedFigure.applyTransform(owningView.viewToSheet().invert());
 		}
-		((global::com.renvonix.geometry.FigureUV)updatedFigure).applyTransform(((ISheetInhabitant)owningView).viewToSheet());
+		updatedFigure.applyTransform(owningView.viewToSheet());
 		ViewDefinitionFigure = updatedFigure;
 		updateAnchorPoint();
 	}
 
 	protected internal override global::com.objectspace.jgl.Sequence createTextObjects()
 	{
-		return (global::com.objectspace.jgl.Sequence)new global::com.objectspace.jgl.Array();
+		return new global::com.objectspace.jgl.Array();
 	}
 
 	/// <summary>
@@ -262,7 +262,7 @@ public class BrokenOutSectionAnnotation : global::com.renvonix.engineering.Annot
 			IDrawingView view = OwningView;
 			if (view != null)
 			{
-				return global::com.renvonix.geometry.CompositeFigureUV.makeCompositeFigure(view.clipAndTransformByClipperSet(centeredViewDefinitionFigure, (bool?)false));
+				return global::com.renvonix.geometry.CompositeFigureUV.makeCompositeFigure(view.clipAndTransformByClipperSet(centeredViewDefinitionFigure, false));
 			}
 		}
 		return centeredViewDefinitionFigure;
@@ -286,10 +286,10 @@ public class BrokenOutSectionAnnotation : global::com.renvonix.engineering.Annot
 	/// </summary>
 	private global::com.renvonix.geometry.CompositeFigureUV getCenteredViewDefinitionFigure(global::com.renvonix.geometry.PointUV newCenter)
 	{
-		global::com.renvonix.geometry.CompositeFigureUV centeredFigure = (global::com.renvonix.geometry.CompositeFigureUV)(object)((global::com.renvonix.geometry.FigureUV)viewDefinitionFigure).copy();
-		global::com.renvonix.geometry.PointUV centroid = ((global::com.renvonix.geometry.FigureUV)centeredFigure).Centroid;
+		global::com.renvonix.geometry.CompositeFigureUV centeredFigure = (global::com.renvonix.geometry.CompositeFigureUV)(object)viewDefinitionFigure.copy();
+		global::com.renvonix.geometry.PointUV centroid = centeredFigure.Centroid;
 		global::com.renvonix.geometry.TransformUV translation = global::com.renvonix.geometry.TransformUV.newTranslation(newCenter.subtract(centroid));
-		((global::com.renvonix.geometry.FigureUV)centeredFigure).applyTransform(translation);
+		centeredFigure.applyTransform(translation);
 		return centeredFigure;
 	}
 }

@@ -297,7 +297,7 @@ namespace com.renvonix.drawing
                     return new CompositeFigureUV();
                 }
                 CompositeFigureUV fig = new CompositeFigureUV();
-                TransformUV viewToSheet = ((ISheetInhabitant)ownerView).viewToSheet();
+                TransformUV viewToSheet = ownerView.viewToSheet();
                 TransformUV sheetToView = viewToSheet.invert();
 
                 // The figures are copied and then trimmed in view space by the view's clippers, so
@@ -702,7 +702,7 @@ namespace com.renvonix.drawing
             {
                 // The extents are read from the owner view as a drafting component before the null
                 // check below, so a view must already be set here.
-                ExtentUV extentUV = ((IDraftingComponent)ownerView).TightExtents;
+                ExtentUV extentUV = ownerView.TightExtents;
                 // Projected views get a 0.1% margin and other views a 5% margin around their tight
                 // extents.
                 double ExpFactor = (ownerView != null && ownerView.IsProjected) ?

@@ -9,7 +9,7 @@ public class DrawingProperties : StandardDesignProperties
 {
 	public DrawingProperties()
 	{
-		properties.add((object)"ID_SHEET_NUMBER", (object)new DrawingProperty("ID_SHEET_NUMBER", 1, 4));
-		properties.add((object)"ID_SHEET_SCALE", (object)new DrawingProperty("ID_SHEET_SCALE", 1, 2));
+		properties.add("ID_SHEET_NUMBER", new DrawingProperty("ID_SHEET_NUMBER", 1, 4));
+		properties.add("ID_SHEET_SCALE", new DrawingProperty("ID_SHEET_SCALE", 1, 2));
 	}
 }

@@ -15,7 +15,7 @@ public class DrawingTableHelper
 
 	public static double getHeight(ITableCell tableCell)
 	{
-		return getHeight(tableCell, (Sequence)null);
+		return getHeight(tableCell, null);
 	}
 
 	/// <summary>
@@ -29,10 +29,10 @@ public class DrawingTableHelper
 		if (resizeTableCellData != null)
 		{
 			ITableCell rowLabelCell = (tableCell is ITableDataCell) ? ((ITableDataCell)tableCell).getRowLabelCell() : tableCell;
-			ForwardIterator iterator = ((Container)resizeTableCellData).start();
-			while (!((InputIterator)iterator).atEnd())
+			ForwardIterator iterator = resizeTableCellData.start();
+			while (!iterator.atEnd())
 			{
-				Pair entry = (Pair)((Enumeration)iterator).nextElement();
+				Pair entry = (Pair)iterator.nextElement();
 				if (entry.first == rowLabelCell)
 				{
 					extraHeight = ((VectorUV)entry.second).v;
@@ -45,7 +45,7 @@ public class DrawingTableHelper
 
 	public static VectorUV getOffset(IDrawingTable drgTable, ITableCell tableCell, int corner)
 	{
-		return getOffset(drgTable, tableCell, corner, (Sequence)null);
+		return getOffset(drgTable, tableCell, corner, null);
 	}
 
 	/// <summary>
@@ -125,7 +125,7 @@ public class DrawingTableHelper
 
 	public static double getWidth(ITableCell tableCell)
 	{
-		return getWidth(tableCell, (Sequence)null);
+		return getWidth(tableCell, null);
 	}
 
 	/// <summary>
@@ -137,10 +137,10 @@ public class DrawingTableHelper
 		if (resizeTableCellData != null)
 		{
 			ITableCell columnLabelCell = (tableCell is ITableDataCell) ? ((ITableDataCell)tableCell).getColumnLabelCell() : tableCell;
-			ForwardIterator iterator = ((Container)resizeTableCellData).start();
-			while (!((InputIterator)iterator).atEnd())
+			ForwardIterator iterator = resizeTableCellData.start();
+			while (!iterator.atEnd())
 			{
-				Pair entry = (Pair)((Enumeration)iterator).nextElement();
+				Pair entry = (Pair)iterator.nextElement();
 				if (entry.first == columnLabelCell)
 				{
 					extraWidth = ((VectorUV)entry.second).u;

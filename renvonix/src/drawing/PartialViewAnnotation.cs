@@ -161,7 +161,7 @@ namespace com.renvonix.drawing
 					// Moves the figure in place from view to sheet coordinates, only when
 					// primitives exist and the owner is a drawing view; the anchor is then moved
 					// to follow it.
-					ViewDefinitionFigure.applyTransform(((ISheetInhabitant) drawingView).viewToSheet());
+					ViewDefinitionFigure.applyTransform(drawingView.viewToSheet());
 					updateAnchorPoint();
 				}
 			}

@@ -29,7 +29,7 @@ public class ViewScaleNote : global::com.renvonix.engineering.Annotation
 	{
 		if (anchorPointUV != null)
 		{
-			PointXYZ anchorPointXYZ = ((PlaneXYZ)PlaneXYZ.PLANE_XY).mapUVtoXYZ(anchorPointUV);
+			PointXYZ anchorPointXYZ = PlaneXYZ.PLANE_XY.mapUVtoXYZ(anchorPointUV);
 			PointHolderXYZ point = new PointHolderXYZ(anchorPointXYZ);
 			setAnchorPoint((IPointProducerXYZ)(object)point);
 		}
@@ -37,12 +37,12 @@ public class ViewScaleNote : global::com.renvonix.engineering.Annotation
 
 	public override object Clone()
 	{
-		return new ViewScaleNote((global::com.renvonix.engineering.AnnotationOptions)(object)getAnnotationOptions().Clone(), ((global::com.renvonix.engineering.Annotation)this).HeaderProperties.copy(), getAnchorPoint().getPoint().get2DPoint());
+		return new ViewScaleNote((global::com.renvonix.engineering.AnnotationOptions)getAnnotationOptions().Clone(), this.HeaderProperties.copy(), getAnchorPoint().getPoint().get2DPoint());
 	}
 
 	public override global::com.renvonix.engineering.Annotation copyTransform(Sequence roots, PointXYZ shoulder)
 	{
-		ViewScaleNote viewScaleNote = new ViewScaleNote((global::com.renvonix.engineering.AnnotationOptions)(object)getAnnotationOptions().Clone(), ((global::com.renvonix.engineering.Annotation)this).HeaderProperties.copy(), shoulder.get2DPoint());
+		ViewScaleNote viewScaleNote = new ViewScaleNote((global::com.renvonix.engineering.AnnotationOptions)getAnnotationOptions().Clone(), this.HeaderProperties.copy(), shoulder.get2DPoint());
 		superCopy(viewScaleNote);
 		return viewScaleNote;
 	}
@@ -57,7 +57,7 @@ public class ViewScaleNote : global::com.renvonix.engineering.Annotation
 
 	protected internal override Sequence createTextObjects()
 	{
-		Sequence textObjects = (Sequence)new global::com.objectspace.jgl.Array();
+		Sequence textObjects = new global::com.objectspace.jgl.Array();
 		string text = getRichTextString();
 		if (text != null)
 		{
@@ -65,7 +65,7 @@ public class ViewScaleNote : global::com.renvonix.engineering.Annotation
 			if (owningView != null)
 			{
 				TextBundle textProperties = new TextBundle(owningView.getDetailingOptions().viewScaleNoteFont);
-				((Container)textObjects).add((object)new global::com.renvonix.engineering.Text(PointUV.ORIGIN_UV, textProperties, text));
+				textObjects.add(new global::com.renvonix.engineering.Text(PointUV.ORIGIN_UV, textProperties, text));
 			}
 		}
 		return textObjects;
@@ -103,7 +103,7 @@ public class ViewScaleNote : global::com.renvonix.engineering.Annotation
 				// Setting 3 means a comma and 1, the default, means the current culture's
 				// separator; any other value gives a period.
 				int decimalSeparator = 1;
-				if (((IWorkspace)((ISheetInhabitant)owningView).Sheet.Owner.Owner).getProperty("Drawing Decimal Separator") is int separatorSetting)
+				if (owningView.Sheet.Owner.Owner.getProperty("Drawing Decimal Separator") is int separatorSetting)
 				{
 					decimalSeparator = separatorSetting;
 				}
@@ -115,7 +115,7 @@ public class ViewScaleNote : global::com.renvonix.engineering.Annotation
 				};
 				// Both numbers are formatted invariantly first, so localizeNumber starts from a
 				// known format before it applies the chosen separator.
-				text = text + Localizer.localizeNumber(((IDraftingComponent)owningView).ScaleNumerator.ToString((System.IFormatProvider)CultureInfo.InvariantCulture), separatorText) + detailingOptions.viewScaleNoteSeparator + Localizer.localizeNumber(((IDraftingComponent)owningView).ScaleDenominator.ToString((System.IFormatProvider)CultureInfo.InvariantCulture), separatorText);
+				text = text + Localizer.localizeNumber(owningView.ScaleNumerator.ToString(CultureInfo.InvariantCulture), separatorText) + detailingOptions.viewScaleNoteSeparator + Localizer.localizeNumber(owningView.ScaleDenominator.ToString(CultureInfo.InvariantCulture), separatorText);
 				richTextString = RichTextHelper.makeRichText(text, HORIZONTAL_ALIGNMENT, detailingOptions.viewScaleNoteFont);
 			}
 		}

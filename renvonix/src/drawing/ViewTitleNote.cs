@@ -115,19 +115,19 @@ public class ViewTitleNote : global::com.renvonix.engineering.Annotation
 		setFont(viewTitleFontDesc);
 		setFontColor(viewTitleFontColor);
 		this.horizontalAlignment = horizontalAlignment;
-		PointXYZ anchorPointXYZ = ((PlaneXYZ)PlaneXYZ.PLANE_XY).mapUVtoXYZ(anchorPointUV);
+		PointXYZ anchorPointXYZ = PlaneXYZ.PLANE_XY.mapUVtoXYZ(anchorPointUV);
 		PointHolderXYZ point = new PointHolderXYZ(anchorPointXYZ);
 		setAnchorPoint((IPointProducerXYZ)(object)point);
 	}
 
 	public override object Clone()
 	{
-		return new ViewTitleNote((global::com.renvonix.engineering.AnnotationOptions)(object)getAnnotationOptions().Clone(), ((global::com.renvonix.engineering.Annotation)this).HeaderProperties.copy(), getAnchorPoint().getPoint().get2DPoint(), owningView, getFont().copy(), getFontColor(), horizontalAlignment);
+		return new ViewTitleNote((global::com.renvonix.engineering.AnnotationOptions)getAnnotationOptions().Clone(), this.HeaderProperties.copy(), getAnchorPoint().getPoint().get2DPoint(), owningView, getFont().copy(), getFontColor(), horizontalAlignment);
 	}
 
 	public override global::com.renvonix.engineering.Annotation copyTransform(Sequence roots, PointXYZ shoulder)
 	{
-		ViewTitleNote viewTitleNote = new ViewTitleNote((global::com.renvonix.engineering.AnnotationOptions)(object)getAnnotationOptions().Clone(), ((global::com.renvonix.engineering.Annotation)this).HeaderProperties.copy(), shoulder.get2DPoint(), owningView, getFont().copy(), getFontColor(), horizontalAlignment);
+		ViewTitleNote viewTitleNote = new ViewTitleNote((global::com.renvonix.engineering.AnnotationOptions)getAnnotationOptions().Clone(), this.HeaderProperties.copy(), shoulder.get2DPoint(), owningView, getFont().copy(), getFontColor(), horizontalAlignment);
 		superCopy(viewTitleNote);
 		return viewTitleNote;
 	}
@@ -157,12 +157,12 @@ public class ViewTitleNote : global::com.renvonix.engineering.Annotation
 
 	protected internal override Sequence createTextObjects()
 	{
-		Sequence textObjects = (Sequence)new global::com.objectspace.jgl.Array();
+		Sequence textObjects = new global::com.objectspace.jgl.Array();
 		string text = getRichTextString();
 		if (text != null)
 		{
 			TextBundle textProperties = new TextBundle(getFont());
-			((Container)textObjects).add((object)new global::com.renvonix.engineering.Text(PointUV.ORIGIN_UV, textProperties, text));
+			textObjects.add(new global::com.renvonix.engineering.Text(PointUV.ORIGIN_UV, textProperties, text));
 		}
 		return textObjects;
 	}
