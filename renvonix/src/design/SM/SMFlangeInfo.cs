@@ -208,7 +208,7 @@ namespace com.renvonix.design.SM
                 if (this.localParameterDefinition.UnfoldLength != null)
                 {
                     // Access is by local value
-                    return (double)((Nullable<double>)this.localParameterDefinition.UnfoldLength);
+                    return (double)this.localParameterDefinition.UnfoldLength;
                 }
                 else
                 {
@@ -226,7 +226,7 @@ namespace com.renvonix.design.SM
                 if (this.localParameterDefinition.UseUnfoldLength != null)
                 {
                     // Access is by local value
-                    return (bool)((Nullable<bool>)this.localParameterDefinition.UseUnfoldLength);
+                    return (bool)this.localParameterDefinition.UseUnfoldLength;
                 }
                 else
                 {
@@ -243,7 +243,7 @@ namespace com.renvonix.design.SM
                 if (this.localParameterDefinition.TrimSideBends != null)
                 {
                     // Access is by local value
-                    return (bool)((Nullable<bool>)this.localParameterDefinition.TrimSideBends);
+                    return (bool)this.localParameterDefinition.TrimSideBends;
                 }
                 else
                 {
@@ -260,7 +260,7 @@ namespace com.renvonix.design.SM
                 if (this.localParameterDefinition.BendCornerType1 != null)
                 {
                     // Access is by local value
-                    return (int)((Nullable<int>)this.localParameterDefinition.BendCornerType1);
+                    return (int)this.localParameterDefinition.BendCornerType1;
                 }
                 else
                 {
@@ -283,7 +283,7 @@ namespace com.renvonix.design.SM
                 if (this.localParameterDefinition.BendCornerType2 != null)
                 {
                     // Access is by local value
-                    return (int)((Nullable<int>)this.localParameterDefinition.BendCornerType2);
+                    return (int)this.localParameterDefinition.BendCornerType2;
                 }
                 else
                 {
@@ -304,7 +304,7 @@ namespace com.renvonix.design.SM
                 // Access is by local value
                 if (this.localParameterDefinition.ReverseBend != null)
                 {
-                    return (bool)((Nullable<bool>)this.localParameterDefinition.ReverseBend);
+                    return (bool)this.localParameterDefinition.ReverseBend;
                 }
                 else
                 {
@@ -320,7 +320,7 @@ namespace com.renvonix.design.SM
                 // local value
                 if (this.localParameterDefinition.ReliefWidth != null)
                 {
-                    return (double)((Nullable<double>)this.localParameterDefinition.ReliefWidth);
+                    return (double)this.localParameterDefinition.ReliefWidth;
                 }
                 // global value
                 else
@@ -337,7 +337,7 @@ namespace com.renvonix.design.SM
                 // local value
                 if (this.localParameterDefinition.ReliefType != null)
                 {
-                    return (int)((Nullable<int>)this.localParameterDefinition.ReliefType);
+                    return (int)this.localParameterDefinition.ReliefType;
                 }
                 // global value
                 else
@@ -354,7 +354,7 @@ namespace com.renvonix.design.SM
                 if (this.localParameterDefinition.ReliefDepth != null)
                 {
                     // Use local value
-                    return (double)((Nullable<double>)this.localParameterDefinition.ReliefDepth);
+                    return (double)this.localParameterDefinition.ReliefDepth;
                 }
                 else
                 {
@@ -398,7 +398,7 @@ namespace com.renvonix.design.SM
                 if (this.localParameterDefinition.MatchTaper != null)
                 {
                     // Access is by local value
-                    return (bool)((Nullable<bool>)this.localParameterDefinition.MatchTaper);
+                    return (bool)this.localParameterDefinition.MatchTaper;
                 }
                 else
                 {
@@ -415,7 +415,7 @@ namespace com.renvonix.design.SM
                 if (this.localParameterDefinition.LengthType != null)
                 {
                     // Access is by local value
-                    return (int)((Nullable<int>)this.localParameterDefinition.LengthType);
+                    return (int)this.localParameterDefinition.LengthType;
                 }
                 else
                 {
@@ -432,7 +432,7 @@ namespace com.renvonix.design.SM
                 if (this.localParameterDefinition.LegLength != null)
                 {
                     // Access is by local value
-                    return (double)((Nullable<double>)this.localParameterDefinition.LegLength);
+                    return (double)this.localParameterDefinition.LegLength;
                 }
                 else
                 {
@@ -449,7 +449,7 @@ namespace com.renvonix.design.SM
                 if (this.localParameterDefinition.KFactor != null)
                 {
                     // Access is by local value
-                    return (double)((Nullable<double>)this.localParameterDefinition.KFactor);
+                    return (double)this.localParameterDefinition.KFactor;
                 }
                 else
                 {
@@ -467,7 +467,7 @@ namespace com.renvonix.design.SM
                 if (this.localParameterDefinition.BendOnly != null)
                 {
                     // Access is by local value
-                    return (bool)((Nullable<bool>)this.localParameterDefinition.BendOnly);
+                    return (bool)this.localParameterDefinition.BendOnly;
                 }
                 else
                 {
@@ -486,12 +486,12 @@ namespace com.renvonix.design.SM
                 if (this.localParameterDefinition.Angle != null)
                 {
                     // Access is by local value
-                    return (AngleUV) this.localParameterDefinition.Angle;
+                    return this.localParameterDefinition.Angle;
                 }
                 else
                 {
                     // Access is by global value
-                    return (AngleUV) this.GlobalParameterDefinition.Angle;
+                    return this.GlobalParameterDefinition.Angle;
                 }
             }
         }
@@ -503,7 +503,7 @@ namespace com.renvonix.design.SM
                 // local value
                 if (this.localParameterDefinition.Alignment != null)
                 {
-                    return (int)((Nullable<int>)this.localParameterDefinition.Alignment);
+                    return (int)this.localParameterDefinition.Alignment;
 
                 } // global value
                 else
@@ -525,13 +525,13 @@ namespace com.renvonix.design.SM
                 if (this.localParameterDefinition.Offset1 != null)
                 {
                     // Access is by local value
-                    return (double)((Nullable<double>)this.localParameterDefinition.Offset1);
+                    return (double)this.localParameterDefinition.Offset1;
                 }
                 else
                 {
                     if (this.GlobalParameterDefinition.Offset1 != null)
                     {
-                        return (double)((Nullable<double>)this.GlobalParameterDefinition.Offset1);
+                        return (double)this.GlobalParameterDefinition.Offset1;
                     }
                 }
 
@@ -549,13 +549,13 @@ namespace com.renvonix.design.SM
                 if (this.localParameterDefinition.Offset2 != null)
                 {
                     // Access is by local value
-                    return (double)((Nullable<double>)this.localParameterDefinition.Offset2);
+                    return (double)this.localParameterDefinition.Offset2;
                 }
                 else
                 {
                     if (this.GlobalParameterDefinition.Offset2 != null)
                     {
-                        return (double)((Nullable<double>)this.GlobalParameterDefinition.Offset2);
+                        return (double)this.GlobalParameterDefinition.Offset2;
                     }
                 }
 

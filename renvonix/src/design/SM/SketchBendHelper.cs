@@ -33,7 +33,7 @@ namespace com.renvonix.design.SM
                     // The bend line itself is skipped, and it is compared by reference.
                     if (primitive != bendLine)
                     {
-                        FigureUV figure = ((IBlockPrimitive)primitive).Figure;
+                        FigureUV figure = primitive.Figure;
                         PointUV testPt = null;
                         PointUV testEndPt = null;
                         // Check relationship between bendLine Edge and the Figure, if we are below
