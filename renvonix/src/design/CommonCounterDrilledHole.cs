@@ -49,7 +49,7 @@ namespace com.renvonix.design{
 		public override com.objectspace.jgl.Sequence getDefaultCalloutStructure(int numberOfHoles, 
 								com.renvonix.engineering.AnnotationOptions annotationOptions)
 		{
-			com.objectspace.jgl.Sequence structureArray = ( com.objectspace.jgl.Sequence ) base.getDefaultCalloutStructure(numberOfHoles, annotationOptions);
+			com.objectspace.jgl.Sequence structureArray = base.getDefaultCalloutStructure(numberOfHoles, annotationOptions);
 
 			base.addCarriageReturnToStructure(structureArray);
 			this.addCDrillDataToStructure(structureArray);

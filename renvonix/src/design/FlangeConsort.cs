@@ -80,7 +80,7 @@ namespace com.renvonix.design
         /// </summary>
         public IFace getLayerFace(IEdge edge)
         {
-            objectspace.jgl.ForwardIterator it = ((objectspace.jgl.Container)((IFaceSource)edge).getFaces()).start();
+            objectspace.jgl.ForwardIterator it = edge.getFaces().start();
             while (!it.atEnd())
             {
                 IFace face = (IFace)it.nextElement();

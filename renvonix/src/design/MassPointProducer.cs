@@ -25,7 +25,7 @@ namespace com.renvonix.design
                 // The mass properties are computed with a value of 0.1 for the active
                 // configuration. The cast throws InvalidCastException if the design does not
                 // implement IDesignConfigurationsHost.
-                return design.getMassProperties(0.1, ((IDesignConfigurationsHost)design).ActiveConfiguration.Id).CenterofGravity;
+                return design.getMassProperties(0.1, design.ActiveConfiguration.Id).CenterofGravity;
             }
             catch (TopologyException e) // thrown by getMassProperties
             {

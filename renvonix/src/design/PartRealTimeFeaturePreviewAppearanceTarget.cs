@@ -20,7 +20,7 @@ namespace com.renvonix.design
 		{
 			// The cast requires every face passed in to also implement ITopologyObject, or it
 			// throws InvalidCastException.
-			int stateID = ((ITopologyObject) face).getStateID();
+			int stateID = face.getStateID();
 			if (targetStateIDsProvider.targetsStateID(stateID))
 			{
 				return true;

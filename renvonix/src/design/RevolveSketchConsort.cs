@@ -106,7 +106,7 @@ namespace com.renvonix.design
         /// </summary>
         public void updateDimensions()
         {
-            IDesignSketch sketch = (IDesignSketch)producer.Sketch;
+            IDesignSketch sketch = producer.Sketch;
             AxisXYZ axis = producer.RevolveAxis;
             if (sketch != null && axis != null)
             {
@@ -164,9 +164,9 @@ namespace com.renvonix.design
                         if (dimStyle.showDualDimensions)
                         {
                             DimensionAnnotation dualAnnotation = null;
-                            dualAnnotation = angularAnnotation.createDualDimensionAnnotation(angularAnnotation.getUnitOptions(), (DimensionUV)revolveDimensionUV);
+                            dualAnnotation = angularAnnotation.createDualDimensionAnnotation(angularAnnotation.getUnitOptions(), revolveDimensionUV);
                             revolveDimensionUV.setDualAnnotation(dualAnnotation);
-                            dualAnnotation.updateForModifiedDimensionStyle((DimensionUV)revolveDimensionUV, (DimensionStyle)null, false);
+                            dualAnnotation.updateForModifiedDimensionStyle(revolveDimensionUV, null, false);
                         }
                         // Revolve angles may exceed 180 degrees, so the dimension must not fold
                         // them into the smaller arc.
@@ -261,10 +261,10 @@ namespace com.renvonix.design
             // rectangle.
             LineUV line = new LineUV(sketchCentroid, sketchCentroid.offset(direction.scale(d)));
             RectangleUV rectangle = new RectangleUV(sketchExtents);
-            Sequence seq = ((FigureUV)line).getIntersections(rectangle);
+            Sequence seq = line.getIntersections(rectangle);
             if (!seq.isEmpty())
             {
-                PointUV nearestIntersection = (PointUV)(object)((FigureUV)line).getIntersections(rectangle).front();
+                PointUV nearestIntersection = (PointUV)line.getIntersections(rectangle).front();
                 d = sketchCentroid.distance(nearestIntersection);
             }
 
@@ -287,9 +287,9 @@ namespace com.renvonix.design
             if (dimStyle.showDualDimensions)
             {
                 DimensionAnnotation dualAnnotation = null;
-                dualAnnotation = angularAnnotation.createDualDimensionAnnotation(angularAnnotation.getUnitOptions(), (DimensionUV)reverseRevolveDimensionUV);
+                dualAnnotation = angularAnnotation.createDualDimensionAnnotation(angularAnnotation.getUnitOptions(), reverseRevolveDimensionUV);
                 reverseRevolveDimensionUV.setDualAnnotation(dualAnnotation);
-                dualAnnotation.updateForModifiedDimensionStyle((DimensionUV)reverseRevolveDimensionUV, (DimensionStyle)null, false);
+                dualAnnotation.updateForModifiedDimensionStyle(reverseRevolveDimensionUV, null, false);
             }
             reverseRevolveDimensionUV.AllowAngleGreaterThan180 = true;
             reverseRevolveDimensionUV.setDriver(producer.ReverseRevolveAngle, false);

@@ -162,15 +162,15 @@ namespace com.renvonix.design
 		/// </summary>
 		private bool noTwoPlanesAreParallel()
 		{
-			com.renvonix.geometry.PlaneXYZ plane1Ws = ((com.renvonix.geometry.IPlaneProducerXYZ) this.plane1Remote).getPlane();
+			com.renvonix.geometry.PlaneXYZ plane1Ws = this.plane1Remote.getPlane();
 			if (this.plane1Member != null)
 				plane1Ws = this.plane1Member.getTransform().transform(plane1Ws);
 			
-			com.renvonix.geometry.PlaneXYZ plane2Ws = ((com.renvonix.geometry.IPlaneProducerXYZ) this.plane2Remote).getPlane();
+			com.renvonix.geometry.PlaneXYZ plane2Ws = this.plane2Remote.getPlane();
 			if (this.plane2Member != null)
 				plane2Ws = this.plane2Member.getTransform().transform(plane2Ws);
 			
-			com.renvonix.geometry.PlaneXYZ plane3Ws = ((com.renvonix.geometry.IPlaneProducerXYZ) this.plane3Remote).getPlane();
+			com.renvonix.geometry.PlaneXYZ plane3Ws = this.plane3Remote.getPlane();
 			if (this.plane3Member != null)
 				plane3Ws = this.plane3Member.getTransform().transform(plane3Ws);
 			
@@ -184,15 +184,15 @@ namespace com.renvonix.design
 		/// </summary>
 		private bool intersectionAxisParallelToThirdPlane()
 		{
-			com.renvonix.geometry.PlaneXYZ plane1Ws = ((com.renvonix.geometry.IPlaneProducerXYZ) this.plane1Remote).getPlane();
+			com.renvonix.geometry.PlaneXYZ plane1Ws = this.plane1Remote.getPlane();
 			if (this.plane1Member != null)
 				plane1Ws = this.plane1Member.getTransform().transform(plane1Ws);
 			
-			com.renvonix.geometry.PlaneXYZ plane2Ws = ((com.renvonix.geometry.IPlaneProducerXYZ) this.plane2Remote).getPlane();
+			com.renvonix.geometry.PlaneXYZ plane2Ws = this.plane2Remote.getPlane();
 			if (this.plane2Member != null)
 				plane2Ws = this.plane2Member.getTransform().transform(plane2Ws);
 			
-			com.renvonix.geometry.PlaneXYZ plane3Ws = ((com.renvonix.geometry.IPlaneProducerXYZ) this.plane3Remote).getPlane();
+			com.renvonix.geometry.PlaneXYZ plane3Ws = this.plane3Remote.getPlane();
 			if (this.plane3Member != null)
 				plane3Ws = this.plane3Member.getTransform().transform(plane3Ws);
 			

@@ -25,7 +25,7 @@ namespace com.renvonix.design
 		{
 			// Equal UV positions cannot define an axis direction; the casts make Object.Equals run
 			// through the virtual override.
-			return !((System.Object) point1.Point).Equals((System.Object) point2.Point);
+			return !point1.Point.Equals(point2.Point);
 		}
 		
 		/// <summary> A hook for the refernce point of the 1st point involved in

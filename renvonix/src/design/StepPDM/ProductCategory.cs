@@ -138,7 +138,7 @@ namespace com.renvonix.design.StepPDM
 			{
 				// The iterator is cast to Enumeration because nextElement both returns the element
 				// and advances the iterator.
-				rel = (ProductCategoryRelationship) ((Enumeration) iterator).nextElement();
+				rel = (ProductCategoryRelationship) iterator.nextElement();
 				if(rel.Subcategory == replaced)
 				{
 					rel.Subcategory = replacing;

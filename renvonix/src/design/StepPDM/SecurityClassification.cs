@@ -119,7 +119,7 @@ namespace com.renvonix.design.StepPDM
 		{
 			Sequence approvers = new Array();
 			ApprovalRole securityApprovalRole = new ApprovalRole("security_approval");
-			Person person = new Person(IStepPDMDefaultValues.SECURITYCLASS_APPROVER_ID, IStepPDMDefaultValues.SECURITYCLASS_APPROVER_LASTNAME, IStepPDMDefaultValues.SECURITYCLASS_APPROVER_FIRSTNAME, (string[]) null, (string[]) null, (string[]) null);
+			Person person = new Person(IStepPDMDefaultValues.SECURITYCLASS_APPROVER_ID, IStepPDMDefaultValues.SECURITYCLASS_APPROVER_LASTNAME, IStepPDMDefaultValues.SECURITYCLASS_APPROVER_FIRSTNAME, null, null, null);
 			Organization organization = new Organization(IStepPDMDefaultValues.SECURITYCLASS_APPROVER_ORG_ID, IStepPDMDefaultValues.SECURITYCLASS_APPROVER_ORG_NAME, IStepPDMDefaultValues.SECURITYCLASS_APPROVER_ORG_FIRSTNAME);
 			PersonOrganization personOrganization = new PersonOrganization(person, organization);
 			// The approver pairs the security approval role with the default person and
@@ -134,7 +134,7 @@ namespace com.renvonix.design.StepPDM
 			PersonOrganizationRole personOrganizationRole = new PersonOrganizationRole("classification_officer");
 			// Reuses the person and organization locals for the classifier, after the approver has
 			// already captured the earlier instances.
-			person = new Person(IStepPDMDefaultValues.SECURITYCLASS_CLASSIFIER_ID, IStepPDMDefaultValues.SECURITYCLASS_CLASSIFIER_LASTNAME, IStepPDMDefaultValues.SECURITYCLASS_CLASSIFIER_FIRSTNAME, (string[]) null, (string[]) null, (string[]) null);
+			person = new Person(IStepPDMDefaultValues.SECURITYCLASS_CLASSIFIER_ID, IStepPDMDefaultValues.SECURITYCLASS_CLASSIFIER_LASTNAME, IStepPDMDefaultValues.SECURITYCLASS_CLASSIFIER_FIRSTNAME, null, null, null);
 			organization = new Organization(IStepPDMDefaultValues.SECURITYCLASS_CLASSIFIER_ORG_ID, IStepPDMDefaultValues.SECURITYCLASS_CLASSIFIER_ORG_NAME, IStepPDMDefaultValues.SECURITYCLASS_CLASSIFIER_ORG_DESCR);
 			personOrganization = new PersonOrganization(person, organization);
 			PersonOrganizationAssignment personOrganizationAssignment = new PersonOrganizationAssignment(personOrganizationRole, personOrganization);
