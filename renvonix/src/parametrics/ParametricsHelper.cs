@@ -109,7 +109,7 @@ namespace com.renvonix.parametrics
 			{
 				while (inputStringTokenizer.NextToken() != SupportClass.StreamTokenizerSupport.TT_EOF)
 				{
-					((System.Object) inputStringTokenizer).ToString(); // DEBUG
+					inputStringTokenizer.ToString(); // DEBUG
 				}
 			}
 			catch (System.Exception e)
@@ -118,7 +118,7 @@ namespace com.renvonix.parametrics
 			
 			if (parser.InputStringValid)
 			{
-				outputObject = (System.Double) (parser.OutputValue / displayToPhysicsFactor);
+				outputObject = parser.OutputValue / displayToPhysicsFactor;
 			}
 			else
 			{
