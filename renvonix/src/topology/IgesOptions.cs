@@ -337,7 +337,7 @@ namespace com.renvonix.topology
 			}
 		}
 
-		private double readDicontinousToleranceAngle = (double)0.0;
+		private double readDicontinousToleranceAngle = 0.0;
 
 		public virtual double ReadDicontinousToleranceAngle
 		{
