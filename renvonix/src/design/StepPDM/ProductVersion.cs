@@ -227,8 +227,7 @@ namespace com.renvonix.design.StepPDM
 			{
 			    // Only the first classification is returned. Classifications are not null-checked,
 			    // unlike Product.ProductVersion.
-			    var x = (SecurityClassification)this.classifications.front();
-                return x;
+			    return (SecurityClassification)this.classifications.front();
 			}
 		}
 
