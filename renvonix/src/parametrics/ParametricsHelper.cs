@@ -135,8 +135,7 @@ namespace com.renvonix.parametrics
         {
             try
             {
-                int x = Int32.Parse(inputString);
-                return x;
+                return Int32.Parse(inputString);
             }
             catch (System.FormatException e)
             {
