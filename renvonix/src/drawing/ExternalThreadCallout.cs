@@ -1043,14 +1043,14 @@ namespace com.renvonix.drawing
         /// </summary>
         private double convertToModelUnits(double value, TappedThread thread)
         {
-            int unitType = 200;
+            int unitType = IRenvonixUnitsConstants.MILLIMETERS;
             if (thread.English)
             {
-                unitType = 203;
+                unitType = IRenvonixUnitsConstants.INCHES;
             }
             else
             { // Default to Metric.
-                unitType = 200;
+                unitType = IRenvonixUnitsConstants.MILLIMETERS;
             }
 
             if (UnitOptions != null)
