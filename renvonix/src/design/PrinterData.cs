@@ -328,8 +328,8 @@ namespace com.renvonix.design
         //-- additional option
 
         //unit & criteria default unit
-        public readonly int volumeBoxSizeUnit = 203;
-        public readonly int checkCriteriaUnit = 203;
+        public readonly int volumeBoxSizeUnit = com.renvonix.engineering.IRenvonixUnitsConstants.INCHES;
+        public readonly int checkCriteriaUnit = com.renvonix.engineering.IRenvonixUnitsConstants.INCHES;
 
         private static SeparateNorvirexPrinterProvider separateNorvirexPrinterProvider = new SeparateNorvirexPrinterProvider();
         public class SeparateNorvirexPrinterProvider
