@@ -9,6 +9,6 @@ namespace com.renvonix.topology
 		public static readonly int AUTOSURFACE_IN_PROGRESS = 1;
 		public static readonly int AUTOSURFACE_COMPLETE = 2;
 		
-		public static readonly int DEFAULT_MESH_UNITS = 202;
+		public static readonly int DEFAULT_MESH_UNITS = com.renvonix.engineering.IRenvonixUnitsConstants.METERS;
 	}
 }
