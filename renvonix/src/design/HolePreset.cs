@@ -230,11 +230,11 @@ namespace com.renvonix.design
 			persistString = persistString + holeType.ToString(invariantCultureInfo) + ",";
 			// Stored one higher than the constant, so blind is written as 1 and through all as 3.
 			persistString = persistString + (BoundaryConditionType + 1).ToString(invariantCultureInfo) + ",";
-			persistString = persistString + ((depth * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo)) + ",";
+			persistString = persistString + ((depth * lengthFactor).ToString(invariantCultureInfo)) + ",";
 			
 			// The offset column is written for every type, including offset-from-topology, the
 			// type that uses an offset.
-			persistString = persistString + ((boundaryOffset * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo)) + ",";
+			persistString = persistString + ((boundaryOffset * lengthFactor).ToString(invariantCultureInfo)) + ",";
 			
 			double diameterValue;
 			double boreDiameterValue;
@@ -251,7 +251,7 @@ namespace com.renvonix.design
 				case 1:  
 					diameterValue = ((SimpleHole) definingHole).getDiameter(internalUnitsToMMFactor);
 					// Diameter, then four blank columns.
-					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + ", , , , ,";
+					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo) + ", , , , ,";
 					break;
 				
 				
@@ -274,7 +274,7 @@ namespace com.renvonix.design
 					boreDiameterValue = ((CounterBoredHole) definingHole).getDoubleTraitValue(Hole.DoubleTrait.CBoreDiam);
 					boreDepthValue = ((CounterBoredHole) definingHole).getCBoreDepth();
 					
-					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + "," + (boreDiameterValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + "," + (boreDepthValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + ", , ,";
+					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo) + "," + (boreDiameterValue * lengthFactor).ToString(invariantCultureInfo) + "," + (boreDepthValue * lengthFactor).ToString(invariantCultureInfo) + ", , ,";
 					break;
 				
 				
@@ -286,7 +286,7 @@ namespace com.renvonix.design
 					boreDepthValue = ((CounterBoredDrilledHole) definingHole).getCBoreDepth();
 					drillAngle = ((CounterBoredDrilledHole) definingHole).getAngleTraitValue(Hole.AngleTrait.DrillAngle).Degrees;
 					
-					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + "," + (boreDiameterValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + "," + (boreDepthValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + "," + drillAngle.ToString(invariantCultureInfo) + ", ,";
+					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo) + "," + (boreDiameterValue * lengthFactor).ToString(invariantCultureInfo) + "," + (boreDepthValue * lengthFactor).ToString(invariantCultureInfo) + "," + drillAngle.ToString(invariantCultureInfo) + ", ,";
 					break;
 				
 				
@@ -297,7 +297,7 @@ namespace com.renvonix.design
 					counterDiameterValue = ((CounterDrilledHole) definingHole).CounterDiameter;
 					// Column order is diameter, counter diameter, counter depth, blank drill
 					// angle, counter drill angle.
-					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + "," + (counterDiameterValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + "," + (counterDepthValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + ", ," + cDrillAngle.ToString(invariantCultureInfo) + ",";
+					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo) + "," + (counterDiameterValue * lengthFactor).ToString(invariantCultureInfo) + "," + (counterDepthValue * lengthFactor).ToString(invariantCultureInfo) + ", ," + cDrillAngle.ToString(invariantCultureInfo) + ",";
 					
 					break;
 				
@@ -310,7 +310,7 @@ namespace com.renvonix.design
 					drillAngle = ((CounterDrilledDrilledHole) definingHole).getAngleTraitValue(Hole.AngleTrait.DrillAngle).Degrees;
 					counterDiameterValue = ((CounterDrilledDrilledHole) definingHole).CounterDiameter;
 					
-					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + "," + (counterDiameterValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + "," + (counterDepthValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + "," + drillAngle.ToString(invariantCultureInfo) + "," + cDrillAngle.ToString(invariantCultureInfo) + ",";
+					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo) + "," + (counterDiameterValue * lengthFactor).ToString(invariantCultureInfo) + "," + (counterDepthValue * lengthFactor).ToString(invariantCultureInfo) + "," + drillAngle.ToString(invariantCultureInfo) + "," + cDrillAngle.ToString(invariantCultureInfo) + ",";
 					break;
 				
 				
@@ -320,7 +320,7 @@ namespace com.renvonix.design
 					double counterSunkAngle = ((CounterSunkHole) definingHole).getCounterSinkAngle().Degrees;
 					
 					// Countersink angle sits in the fifth column, after two blanks.
-					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + "," + (counterDiameterValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + ", , ," + counterSunkAngle.ToString(invariantCultureInfo) + ",";
+					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo) + "," + (counterDiameterValue * lengthFactor).ToString(invariantCultureInfo) + ", , ," + counterSunkAngle.ToString(invariantCultureInfo) + ",";
 					break;
 				
 				
@@ -330,7 +330,7 @@ namespace com.renvonix.design
 					drillAngle = ((CounterSunkDrilledHole) definingHole).getAngleTraitValue(Hole.AngleTrait.DrillAngle).Degrees;
 					counterSunkAngle = ((CounterSunkDrilledHole) definingHole).getCounterSinkAngle().Degrees;
 					
-					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + "," + (counterDiameterValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + ", ," + drillAngle.ToString(invariantCultureInfo) + "," + counterSunkAngle.ToString(invariantCultureInfo) + ",";
+					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo) + "," + (counterDiameterValue * lengthFactor).ToString(invariantCultureInfo) + ", ," + drillAngle.ToString(invariantCultureInfo) + "," + counterSunkAngle.ToString(invariantCultureInfo) + ",";
 					break;
 				
 				
@@ -339,7 +339,7 @@ namespace com.renvonix.design
 					diameterValue = ((TaperedHole) definingHole).getDiameter(internalUnitsToMMFactor);
 					boreDiameterValue = ((TaperedHole) definingHole).getDoubleTraitValue(Hole.DoubleTrait.CBoreDiam);
 					
-					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + "," + (boreDiameterValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + ", , , ,";
+					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo) + "," + (boreDiameterValue * lengthFactor).ToString(invariantCultureInfo) + ", , , ,";
 					break;
 				
 				
@@ -351,7 +351,7 @@ namespace com.renvonix.design
 					boreDiameterValue = ((TaperedDrilledHole) definingHole).getDoubleTraitValue(Hole.DoubleTrait.CBoreDiam);
 					drillAngle = ((TaperedDrilledHole) definingHole).getAngleTraitValue(Hole.AngleTrait.DrillAngle).Degrees;
 					
-					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + "," + (boreDiameterValue * lengthFactor).ToString(invariantCultureInfo).ToString(invariantCultureInfo) + ", ," + drillAngle.ToString(invariantCultureInfo) + ", ,";
+					persistString = persistString + (diameterValue * lengthFactor).ToString(invariantCultureInfo) + "," + (boreDiameterValue * lengthFactor).ToString(invariantCultureInfo) + ", ," + drillAngle.ToString(invariantCultureInfo) + ", ,";
 					break;
 				
 				
