@@ -409,8 +409,7 @@ namespace com.renvonix.drawing
 		/// <summary>
 		/// True if hidden edges are to be hidden (Attributes will be hidden, too). Do not honor hidden line projection.
 		/// <P>
-		/// making changes to hide tangents flag (23786).
-		/// Two separate flags to hide tangents and hidden edges(23673).
+		/// Tangent edges and hidden edges have separate flags.
 		/// True if both tangent and hidden edges are to be hidden (Both the attributes will be hidden). Do not honor hidden line projection.
 		/// </P>
 		/// </summary>
