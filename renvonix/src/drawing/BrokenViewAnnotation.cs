@@ -434,10 +434,10 @@ namespace com.renvonix.drawing
 
             // Start values far below any real distance, so the first corner always sets each
             // maximum.
-            double max = -1.0E+9;
-            double max1 = -1.0E+9;
-            double max2 = -1.0E+9;
-            double max3 = -1.0E+9;
+            double maxUp = -1.0E+9;
+            double maxDown = -1.0E+9;
+            double maxRight = -1.0E+9;
+            double maxLeft = -1.0E+9;
 
             PointUV[] points = viewBoundingBox.asPoints();
             for (int i = 0; i < points.Length; i++)
@@ -447,25 +447,25 @@ namespace com.renvonix.drawing
                 double distanceRight = axisRight.getPointProjection(points[i]).distance(center);
                 double distanceLeft = axisLeft.getPointProjection(points[i]).distance(center);
 
-                if (distanceUp > max)
-                    max = distanceUp;
+                if (distanceUp > maxUp)
+                    maxUp = distanceUp;
 
-                if (distanceDown > max1)
-                    max1 = distanceDown;
+                if (distanceDown > maxDown)
+                    maxDown = distanceDown;
 
-                if (distanceRight > max2)
-                    max2 = distanceRight;
+                if (distanceRight > maxRight)
+                    maxRight = distanceRight;
 
-                if (distanceLeft > max3)
-                    max3 = distanceLeft;
+                if (distanceLeft > maxLeft)
+                    maxLeft = distanceLeft;
             }
 
-            this.maxDistanceInCtlDirection = max;
+            this.maxDistanceInCtlDirection = maxUp;
             // The reach in the reverse direction is stored as a negative value, so the allowed
             // range is (min, max) around the centroid.
-            this.minDistanceInCtlDirection = -max1;
-            this.maxDistanceInCtlVerticalDirection = max2;
-            this.minDistanceInCtlVerticalDirection = -max3;
+            this.minDistanceInCtlDirection = -maxDown;
+            this.maxDistanceInCtlVerticalDirection = maxRight;
+            this.minDistanceInCtlVerticalDirection = -maxLeft;
 
         }
 
