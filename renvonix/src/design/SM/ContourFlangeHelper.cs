@@ -659,7 +659,7 @@ namespace com.renvonix.design.SM {
 			VectorXYZ depthVector = sketchPlane.normal.normalize().scale(depth);
 	
 			/* Handle symmetric depth - shift the base point back by half the depth */
-			if ( depthType == 1 ) {
+			if ( depthType == IContourFlangeOperationConstants.MID_PLANE ) {
 				VectorXYZ offsetVector = depthVector.scale(-0.5);
 				flangeBasePoint = flangeBasePoint.add(offsetVector.asPoint());
 			}
