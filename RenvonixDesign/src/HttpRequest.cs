@@ -77,25 +77,25 @@ namespace com.renvonix.executive
         {
             Wininet.URL_COMPONENTS components = new Wininet.URL_COMPONENTS();
             components.dwStructSize = (uint)Marshal.SizeOf(typeof(Wininet.URL_COMPONENTS));
-            components.szScheme = new string(' ', (int)32);
-            components.dwSchemeLength = (uint)32;
-            components.szHostName = new string(' ', (int)256);
-            components.dwHostNameLength = (uint)256;
-            components.szUserName = new string(' ', (int)128);
-            components.dwUserNameLength = (uint)128;
-            components.szPassword = new string(' ', (int)128);
-            components.dwPasswordLength = (uint)128;
-            components.szUrlPath = new string(' ', (int)2048);
-            components.dwUrlPathLength = (uint)2048;
-            components.szExtraInfo = new string(' ', (int)2083);
-            components.dwExtraInfoLength = (uint)2083;
+            components.szScheme = new string(' ', 32);
+            components.dwSchemeLength = 32;
+            components.szHostName = new string(' ', 256);
+            components.dwHostNameLength = 256;
+            components.szUserName = new string(' ', 128);
+            components.dwUserNameLength = 128;
+            components.szPassword = new string(' ', 128);
+            components.dwPasswordLength = 128;
+            components.szUrlPath = new string(' ', 2048);
+            components.dwUrlPathLength = 2048;
+            components.szExtraInfo = new string(' ', 2083);
+            components.dwExtraInfoLength = 2083;
             if (!Wininet.InternetCrackUrl(URL, URL.Length, Wininet.ICU_ESCAPE, ref components))
                 throw new HttpRequestException("InternetCrackUrl failed", Wininet.GetLastError());
             protocolOut[0] = components.nScheme;
             if (null != hostOut)
                 hostOut[0] = components.szHostName;
             if (null != portOut)
-                portOut[0] = (int)components.nPort;
+                portOut[0] = components.nPort;
             if (null != pathOut)
                 pathOut[0] = components.szUrlPath;
 
