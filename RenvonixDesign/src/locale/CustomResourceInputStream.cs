@@ -19,7 +19,7 @@ namespace com.renvonix.executive.locale {
 			this.stream = new System.IO.BinaryReader(stream, System.Text.Encoding.UTF8);
 			// The first Int32 is the version that CustomResourceOutputStream wrote. Reading it
 			// here lines the stream up on the first field.
-			version = (int) this.stream.ReadInt32();
+			version = this.stream.ReadInt32();
 		}
 		
 		/// <summary>
@@ -33,7 +33,7 @@ namespace com.renvonix.executive.locale {
 		public LCustom[] readLCustoms(string collectionTagName, string customTagName, System.Type customClass) {
 			// An element count comes first, matching writeLCustoms; a count of zero gives an empty
 			// array.
-			int size = (int) stream.ReadInt32();
+			int size = stream.ReadInt32();
 			LCustom[] result = (LCustom[]) System.Array.CreateInstance(customClass, size);
 
 			for (int i = 0; i < size; i++) {
