@@ -1074,10 +1074,10 @@ namespace com.renvonix.executive
 
 		private void launch()
 		{
-			Assembly executiveAssembly = Assembly.LoadFrom(
+			Assembly clientAssembly = Assembly.LoadFrom(
 			  programDir.FullName + "\\" + RENVONIX_DLL_NAME); 
 			  
-			Type clientType = executiveAssembly.GetType("com.renvonix.app.Client");
+			Type clientType = clientAssembly.GetType("com.renvonix.app.Client");
 
 			MethodInfo main = clientType.GetMethod("Main");
 
@@ -1131,9 +1131,9 @@ namespace com.renvonix.executive
 			try
 			{
 				Type productVersionType = getCoreAssembly().GetType("com.renvonix.utils.ProductVersion");
-				MethodInfo shortVersionNumberMethod = productVersionType.GetMethod("get_VersionQuad");
+				MethodInfo versionQuadMethod = productVersionType.GetMethod("get_VersionQuad");
 				Object productVersionObject = productVersionType.GetConstructor(System.Type.EmptyTypes).Invoke(null);
-				productVersion = (string)shortVersionNumberMethod.Invoke(productVersionObject, null);
+				productVersion = (string)versionQuadMethod.Invoke(productVersionObject, null);
 			}
 			catch (Exception xException)
 			{
