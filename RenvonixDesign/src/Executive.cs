@@ -1298,7 +1298,7 @@ namespace com.renvonix.executive
 					{
 						ArrayList paramArr = ArrayList.Synchronized(new ArrayList(10));
 						bool hasQuote = false;
-						String ss = "";
+						String parameter = "";
 						int len = argument.Length;
 						char[] chrArray = new char[len];
 
@@ -1311,14 +1311,14 @@ namespace com.renvonix.executive
 							{
 								if (hasQuote)
 								{
-									ss = ss + c.ToString();
+									parameter = parameter + c.ToString();
 								}
 								else
 								{
-									if (ss.Length != 0)
+									if (parameter.Length != 0)
 									{
-										paramArr.Add(ss);
-										ss = "";
+										paramArr.Add(parameter);
+										parameter = "";
 									}
 								}
 							}
@@ -1335,20 +1335,20 @@ namespace com.renvonix.executive
 										// A closing quote always adds the collected text, even
 										// when it is empty. So "" produces an empty parameter,
 										// while whitespace outside quotes never does.
-										paramArr.Add(ss);
-										ss = "";
+										paramArr.Add(parameter);
+										parameter = "";
 										hasQuote = false;
 									}
 								}
 								else
 								{
-									ss = ss + c.ToString();
+									parameter = parameter + c.ToString();
 								}
 							}
 						}
-						if (ss.Length != 0)
+						if (parameter.Length != 0)
 						{
-							paramArr.Add(ss);
+							paramArr.Add(parameter);
 						}
 						String[] paramStr = new String[paramArr.Count];
 						paramArr.CopyTo(paramStr);
@@ -1368,11 +1368,11 @@ namespace com.renvonix.executive
 			String sResultStr;
 			if (nPos >= 0)
 			{
-				String s1, s2 = "";
-				s1 = source.Substring(0, nPos);
-				s2 = source.Substring(nPos + stringToBeReplaced.Length, source.Length - (nPos + stringToBeReplaced.Length));
-				sResultStr = stringReplace(s2, stringToBeReplaced, replaceWithString);
-				sResultStr = s1 + replaceWithString + sResultStr;
+				String before, after = "";
+				before = source.Substring(0, nPos);
+				after = source.Substring(nPos + stringToBeReplaced.Length, source.Length - (nPos + stringToBeReplaced.Length));
+				sResultStr = stringReplace(after, stringToBeReplaced, replaceWithString);
+				sResultStr = before + replaceWithString + sResultStr;
 
 				return sResultStr;
 			}
