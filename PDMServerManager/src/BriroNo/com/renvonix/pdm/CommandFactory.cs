@@ -208,10 +208,10 @@ namespace BriroNo.com.renvonix.pdm {
                     DirectoryInfo folder = new DirectoryInfo(ServerUtility.PDM_EXECUTABLE_PATH);
                     // The name must match exactly, case included. If the batch file is not in the
                     // executable folder, nothing happens and nothing is reported.
-                    FileInfo filename = folder.GetFiles("*.bat").Where(x => x.Name.Equals("Pdm_Create_WindowsService.bat")).FirstOrDefault();
-                    if (filename != null) {
+                    FileInfo batchFile = folder.GetFiles("*.bat").Where(x => x.Name.Equals("Pdm_Create_WindowsService.bat")).FirstOrDefault();
+                    if (batchFile != null) {
                         ProcessStartInfo processInfo = new ProcessStartInfo() {
-                            FileName = filename.FullName,
+                            FileName = batchFile.FullName,
                             UseShellExecute = true,
                             CreateNoWindow = true,
                             WindowStyle = ProcessWindowStyle.Hidden
@@ -283,10 +283,10 @@ namespace BriroNo.com.renvonix.pdm {
                     string filedir = ServerUtility.PDM_EXECUTABLE_PATH;
                     if (!string.IsNullOrEmpty(filedir)) {
                         DirectoryInfo folder = new DirectoryInfo(filedir);
-                        FileInfo filename = folder.GetFiles("*.bat").Where(x => x.Name.Equals("Pdm_Delete_WindowsService.bat")).FirstOrDefault();
-                        if (filename != null) {
+                        FileInfo batchFile = folder.GetFiles("*.bat").Where(x => x.Name.Equals("Pdm_Delete_WindowsService.bat")).FirstOrDefault();
+                        if (batchFile != null) {
                             ProcessStartInfo processInfo = new ProcessStartInfo() {
-                                FileName = filename.FullName,
+                                FileName = batchFile.FullName,
                                 UseShellExecute = true,
                                 CreateNoWindow = true,
                                 WindowStyle = ProcessWindowStyle.Hidden
@@ -594,8 +594,8 @@ namespace BriroNo.com.renvonix.pdm {
                     if (!string.IsNullOrEmpty(host)) {
                         // The host string is used with "Manifest" appended directly, so it is
                         // expected to end with a separator.
-                        string gettingManifest = host + "Manifest";
-                        var response = await client.GetAsync(gettingManifest);
+                        string manifestUrl = host + "Manifest";
+                        var response = await client.GetAsync(manifestUrl);
                     }
                 } catch (Exception e) {
                 }
@@ -868,9 +868,9 @@ namespace BriroNo.com.renvonix.pdm {
                         // ReStartServerCommand is available only when the service is not Stopped.
                         // So if the service stopped in the meantime, the success message is shown
                         // but no restart happens.
-                        Command startServerCommand = CommandFactory.Singleton.newReStartServerCommand(ownerForm);
-                        if (startServerCommand.isAvailable()) {
-                            startServerCommand.execute();
+                        Command restartServerCommand = CommandFactory.Singleton.newReStartServerCommand(ownerForm);
+                        if (restartServerCommand.isAvailable()) {
+                            restartServerCommand.execute();
                         }
                     }
                 } else {
@@ -923,9 +923,9 @@ namespace BriroNo.com.renvonix.pdm {
                     MessageBox.Show(Language.REACTIVATE_SAFE_SUCCESS_RESTART_MSG, Language.REACTIVATE_SAFE_PAGE_TITLE, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     ServerManagementPage ownerForm = Owner as ServerManagementPage;
                     if (ownerForm != null) {
-                        Command startServerCommand = CommandFactory.Singleton.newReStartServerCommand(ownerForm);
-                        if (startServerCommand.isAvailable()) {
-                            startServerCommand.execute();
+                        Command restartServerCommand = CommandFactory.Singleton.newReStartServerCommand(ownerForm);
+                        if (restartServerCommand.isAvailable()) {
+                            restartServerCommand.execute();
                         }
                     }
                 } else {

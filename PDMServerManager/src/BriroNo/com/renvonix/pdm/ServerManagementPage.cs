@@ -626,8 +626,8 @@ namespace BriroNo.com.renvonix.pdm
                                 {
                                     // The list allows a single selection, so the first selected
                                     // item is the one the commands act on.
-                                    var item2 = selectedItems[0];
-                                    var safeInfo = item2.Tag as PdmSafeInfo;
+                                    var selectedItem = selectedItems[0];
+                                    var safeInfo = selectedItem.Tag as PdmSafeInfo;
                                     if (null != safeInfo)
                                     {
                                         cmd.SafeInfo = safeInfo;
