@@ -595,7 +595,7 @@ namespace BriroNo.com.renvonix.pdm {
                         // The host string is used with "Manifest" appended directly, so it is
                         // expected to end with a separator.
                         string manifestUrl = host + "Manifest";
-                        var response = await client.GetAsync(manifestUrl);
+                        await client.GetAsync(manifestUrl);
                     }
                 } catch (Exception e) {
                 }

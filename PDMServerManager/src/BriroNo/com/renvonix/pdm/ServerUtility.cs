@@ -107,8 +107,7 @@ namespace BriroNo.com.renvonix.pdm
 
         internal static ServiceController GetPDMService(string serviceName)
         {
-            var services = ServiceController.GetServices().Where(x => x.ServiceName == serviceName);
-            return services.FirstOrDefault();
+            return ServiceController.GetServices().Where(x => x.ServiceName == serviceName).FirstOrDefault();
         }
 
         /// <summary>
@@ -330,9 +329,7 @@ namespace BriroNo.com.renvonix.pdm
                         BackupPolicy pairValueBackup = BackupPolicy.fromStringTokens(version, backupPolicyElements, index, out nextIndex);
                         index = nextIndex;
 
-                        KeyValuePair<Guid, BackupPolicy> pair_nt = new KeyValuePair<Guid, BackupPolicy>(pairKeyGuid, pairValueBackup);
-
-                        result.Add(pair_nt);
+                        result.Add(new KeyValuePair<Guid, BackupPolicy>(pairKeyGuid, pairValueBackup));
                     }
                 }
             }
@@ -370,9 +367,7 @@ namespace BriroNo.com.renvonix.pdm
                 result = result + backupPolicyPair.Key.ToString() + ",";
 
                 // safe's policy
-                string backup_policy_string = backupPolicyPair.Value.toCommaDelimitedString(version);
-
-                result = result + backup_policy_string;
+                result = result + backupPolicyPair.Value.toCommaDelimitedString(version);
             }
 
             return result;
@@ -665,8 +660,7 @@ namespace BriroNo.com.renvonix.pdm
             if (configFileInfo != null && configFileInfo.Exists)
             {
                 string json = File.ReadAllText(configFileInfo.FullName);
-                SystemServerConfiguration systemServerConfiguration = JsonConvert.DeserializeObject<SystemServerConfiguration>(json);
-                return systemServerConfiguration;
+                return JsonConvert.DeserializeObject<SystemServerConfiguration>(json);
             }
             return null;
         }
@@ -731,8 +725,7 @@ namespace BriroNo.com.renvonix.pdm
             if (configFileInfo != null && configFileInfo.Exists)
             {
                 string json = File.ReadAllText(configFileInfo.FullName);
-                Configuration serverConfig = JsonConvert.DeserializeObject<Configuration>(json);
-                return serverConfig;
+                return JsonConvert.DeserializeObject<Configuration>(json);
             }
             return null;
         }
@@ -760,8 +753,7 @@ namespace BriroNo.com.renvonix.pdm
             var serverConfig = ReadServerConfig(GetServerEnvironmentConfigFile());
             if (serverConfig != null)
             {
-                var manifestFilePath = serverConfig.Context.ManifestFilePath;
-                return manifestFilePath;
+                return serverConfig.Context.ManifestFilePath;
             }
 
             return null;
