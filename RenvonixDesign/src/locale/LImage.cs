@@ -278,14 +278,14 @@ namespace com.renvonix.executive.locale
 						width = size; //
 						// Example: a 64x32 image into a 32 square has aspect 2, so height is 16
 						// and y is 8.
-						height = (int)((float)size / aspect);
+						height = (int)(size / aspect);
 						x = 0;
 						y = (size - height) / 2; //  centre vertically
 					}
 					else
 					{
 						// height larger, so centre horizontally
-						width = (int)((float)size * aspect);
+						width = (int)(size * aspect);
 						height = size;
 						y = 0;
 						x = (size - width) / 2; //  centre horizontally

@@ -11,7 +11,7 @@ namespace com.renvonix.executive.locale
         // Constants
         //**************************************************
 
-        private const long serialVersionUID = (long)1;
+        private const long serialVersionUID = 1;
 
 
         //**************************************************

@@ -234,8 +234,8 @@ namespace com.renvonix.executive.locale
                         if( SHGetFolderPath( 
                             0, 
                             CSIDL_COMMON_APPDATA, 
-                            (int) 0, 
-                            (int) 0,
+                            0, 
+                            0,
                             szPath) == 0)
                         {
                             PathStr = szPath.ToString();
