@@ -192,7 +192,7 @@ namespace com.renvonix.executive
                         lpdwXContentLength = (int)Marshal.AllocHGlobal(4);
                         if (0 == lpdwXContentLength)
                             throw new HttpRequestException("Error allocating content-length buffer");
-                        MemoryStream baos = new MemoryStream();
+                        MemoryStream contentStream = new MemoryStream();
                         lpBuffer = Marshal.AllocHGlobal(READ_BLOCK_SIZE);
                         byte[] transferBuffer = new byte[READ_BLOCK_SIZE];
                         if (lpBuffer == IntPtr.Zero)
@@ -221,7 +221,7 @@ namespace com.renvonix.executive
                                 if (0 != lpdwNumberOfBytesRead[0])
                                 {
                                     Marshal.Copy(lpBuffer, transferBuffer, 0, lpdwNumberOfBytesRead[0]);
-                                    baos.Write(transferBuffer, 0, lpdwNumberOfBytesRead[0]);
+                                    contentStream.Write(transferBuffer, 0, lpdwNumberOfBytesRead[0]);
                                     bytesToRead -= lpdwNumberOfBytesRead[0];
                                 }
                                 else
@@ -254,7 +254,7 @@ namespace com.renvonix.executive
                                 if (0 == lpdwNumberOfBytesRead[0])
                                     break;
                                 Marshal.Copy(lpBuffer, transferBuffer, 0, lpdwNumberOfBytesRead[0]);
-                                baos.Write(transferBuffer, 0, lpdwNumberOfBytesRead[0]);
+                                contentStream.Write(transferBuffer, 0, lpdwNumberOfBytesRead[0]);
                             }
                             // check for no more bytes
                             if (!Wininet.InternetReadFile(handleRequest, lpBuffer, 1,
@@ -265,7 +265,7 @@ namespace com.renvonix.executive
                                     errorCode.ToString(), errorCode);
                             }
                         }
-                        return (sbyte[])(Array)baos.ToArray();
+                        return (sbyte[])(Array)contentStream.ToArray();
                     }
                     finally
                     {
@@ -389,10 +389,10 @@ namespace com.renvonix.executive
             {
                 if (IntPtr.Zero == handleRequest)
                 {
-                    int iflags = ignoreCertificateErrors ?
+                    int certificateFlags = ignoreCertificateErrors ?
                         (Wininet.INTERNET_FLAG_IGNORE_CERT_CN_INVALID |
                          Wininet.INTERNET_FLAG_IGNORE_CERT_DATE_INVALID) : 0;
-                    int dwFlags = secure ? (iflags
+                    int dwFlags = secure ? (certificateFlags
                            | Wininet.INTERNET_FLAG_IGNORE_REDIRECT_TO_HTTP // allow redirects from HTTPS to HTTP
                            | Wininet.INTERNET_FLAG_IGNORE_REDIRECT_TO_HTTPS // allow redirects from HTTP to HTTPS
                            | Wininet.INTERNET_FLAG_KEEP_CONNECTION // do not terminate the connection
