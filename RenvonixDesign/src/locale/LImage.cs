@@ -227,11 +227,11 @@ namespace com.renvonix.executive.locale
 	        // A zero handle means the load failed. Win32Exception with no arguments picks up the
 	        // last Win32 error.
 	        if (hCurs == System.IntPtr.Zero) throw new System.ComponentModel.Win32Exception();
-	        var curs = new Cursor(hCurs);
+	        var cursor = new Cursor(hCurs);
 	        // Note: force the cursor to own the handle so it gets released properly
-	        var fi = typeof(Cursor).GetField("ownHandle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-	        fi.SetValue(curs, true);
-	        return curs;
+	        var ownHandleField = typeof(Cursor).GetField("ownHandle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+	        ownHandleField.SetValue(cursor, true);
+	        return cursor;
 	    }
 
 	    private static Icon makeIcon(Image img)
