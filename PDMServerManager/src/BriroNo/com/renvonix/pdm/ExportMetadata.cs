@@ -470,11 +470,11 @@ namespace BriroNo.com.renvonix.pdm
 
                             ///Retreive Version...
                             cmd.CommandText = "PRAGMA ZensaNorDBSource.user_version";
-                            long? fkVersion = cmd.ExecuteScalar() as long?;
-                            if (fkVersion != null)
+                            long? userVersion = cmd.ExecuteScalar() as long?;
+                            if (userVersion != null)
                             {
                                 ///Assert version is the same as Renvonix
-                                cmd.CommandText = "PRAGMA user_version = " + fkVersion;
+                                cmd.CommandText = "PRAGMA user_version = " + userVersion;
                                 cmd.ExecuteNonQuery();
                             }
                         }

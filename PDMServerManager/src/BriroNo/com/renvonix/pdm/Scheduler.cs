@@ -132,13 +132,13 @@ namespace BriroNo.com.renvonix.pdm
                     List<FileInfo> retainedList = new List<FileInfo>();
                     for (int j = 0; j < retainedDays.Count; j++)
                     {
-                        DateTime dateTimeX = retainedDays.ElementAt(j);
+                        DateTime retainedDay = retainedDays.ElementAt(j);
                         foreach (FileInfo file in backupFiles)
                         {
                             DateTime fileDate = file.LastWriteTime;
-                            if (fileDate.Year == dateTimeX.Year &&
-                                fileDate.Month == dateTimeX.Month &&
-                                fileDate.Date == dateTimeX.Date)
+                            if (fileDate.Year == retainedDay.Year &&
+                                fileDate.Month == retainedDay.Month &&
+                                fileDate.Date == retainedDay.Date)
                             {
                                 retainedList.Add(file);
                                 break;

@@ -240,8 +240,8 @@ namespace BriroNo.com.renvonix.pdm
                 systemServerConfiguration.BackupLocation = value;
 
                 // convert back to json and save.
-                string manifestJsonString = JsonConvert.SerializeObject(systemServerConfiguration, Newtonsoft.Json.Formatting.Indented);
-                File.WriteAllText(configFile.FullName, manifestJsonString);
+                string configJsonString = JsonConvert.SerializeObject(systemServerConfiguration, Newtonsoft.Json.Formatting.Indented);
+                File.WriteAllText(configFile.FullName, configJsonString);
             }
         }
 
@@ -283,8 +283,8 @@ namespace BriroNo.com.renvonix.pdm
                 systemServerConfiguration.BackupPolicies = backupPoliciesString;
 
                 // convert back to json and save.
-                string manifestJsonString = JsonConvert.SerializeObject(systemServerConfiguration, Newtonsoft.Json.Formatting.Indented);
-                File.WriteAllText(configFile.FullName, manifestJsonString);
+                string configJsonString = JsonConvert.SerializeObject(systemServerConfiguration, Newtonsoft.Json.Formatting.Indented);
+                File.WriteAllText(configFile.FullName, configJsonString);
             }
         }
 
@@ -675,8 +675,8 @@ namespace BriroNo.com.renvonix.pdm
                 configFileInfo.Directory.Create();
 
             // convert back to json and save.
-            string manifestJsonString = JsonConvert.SerializeObject(systemServerConfiguration, Newtonsoft.Json.Formatting.Indented);
-            File.WriteAllText(configFileInfo.FullName, manifestJsonString);
+            string configJsonString = JsonConvert.SerializeObject(systemServerConfiguration, Newtonsoft.Json.Formatting.Indented);
+            File.WriteAllText(configFileInfo.FullName, configJsonString);
         }
 
         /// <summary>
@@ -891,8 +891,8 @@ namespace BriroNo.com.renvonix.pdm
             }
 
             // convert back to json and save.
-            string manifestJsonString = JsonConvert.SerializeObject(config, Newtonsoft.Json.Formatting.Indented);
-            File.WriteAllText(configFileInfo.FullName, manifestJsonString);
+            string configJsonString = JsonConvert.SerializeObject(config, Newtonsoft.Json.Formatting.Indented);
+            File.WriteAllText(configFileInfo.FullName, configJsonString);
 
             PDMServerDataLocation = dataPath;
         }
@@ -976,8 +976,8 @@ namespace BriroNo.com.renvonix.pdm
                 systemServerConfiguration.ExportMetadataLocation = value;
 
                 // convert back to json and save.
-                string manifestJsonString = JsonConvert.SerializeObject(systemServerConfiguration, Newtonsoft.Json.Formatting.Indented);
-                File.WriteAllText(configFile.FullName, manifestJsonString);
+                string configJsonString = JsonConvert.SerializeObject(systemServerConfiguration, Newtonsoft.Json.Formatting.Indented);
+                File.WriteAllText(configFile.FullName, configJsonString);
             }
         }
 

@@ -140,8 +140,8 @@ namespace BriroNo.com.renvonix.pdm
                 // The total counts every file, including those in skipped folders, so the reported
                 // percentage may end below 100.
                 int numberOfAllFiles = Directory.GetFiles(sourceDirectory, "*.*", SearchOption.AllDirectories).Length;
-                int pc = 0;
-                AddDirectoryToZip(sourceDirectory, zip, dirName, ref pc, numberOfAllFiles, cancellationToken);
+                int progress = 0;
+                AddDirectoryToZip(sourceDirectory, zip, dirName, ref progress, numberOfAllFiles, cancellationToken);
 
                 var page = this.ownerPage as IPDMServerBackup;
                 if (page != null)
