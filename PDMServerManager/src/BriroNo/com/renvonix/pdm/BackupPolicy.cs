@@ -378,9 +378,8 @@ namespace BriroNo.com.renvonix.pdm
         public static BackupPolicy fromCommaDelimitedString(int backupPolicySchemaVersion, string backupPoliciesString)
         {
             int nextTokenIndex;
-            String[] deviceTokens = backupPoliciesString.Split(',');
-            BackupPolicy policy = BackupPolicy.fromStringTokens(backupPolicySchemaVersion, deviceTokens, 0, out nextTokenIndex);
-            return policy;
+            String[] tokens = backupPoliciesString.Split(',');
+            return BackupPolicy.fromStringTokens(backupPolicySchemaVersion, tokens, 0, out nextTokenIndex);
         }
 
         /// <summary>
