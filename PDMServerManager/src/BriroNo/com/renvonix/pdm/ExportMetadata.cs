@@ -313,7 +313,7 @@ namespace BriroNo.com.renvonix.pdm
 
                         // Everything except the copied source database is removed, so a leftover
                         // export file from an earlier run is never reused.
-                        if (fileName.ToLower().ToLower() != "ZensaNorDB.db".ToLower())
+                        if (fileName.ToLower() != "ZensaNorDB.db".ToLower())
                         {
                             File.Delete(file);
                         }
