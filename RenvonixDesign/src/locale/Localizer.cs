@@ -562,8 +562,8 @@ namespace com.renvonix.executive.locale
                 // goes to the image managers.
                 value =
                     (localizable is LString) ?
-                        (Object)getStringResourceManager(resourceID).GetObject(resourceID) :
-                        (Object)getImageResourceManager(resourceID).GetObject(resourceID);
+                        getStringResourceManager(resourceID).GetObject(resourceID) :
+                        getImageResourceManager(resourceID).GetObject(resourceID);
 
                 // Serialized image lists are rebuilt into a new ImageList, and ImageData into a
                 // new Image, so each cache miss returns a fresh object.
