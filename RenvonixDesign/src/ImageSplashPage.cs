@@ -123,19 +123,19 @@ namespace com.renvonix.executive {
 
 		protected static Image GetRandomSplashImage() {
 			Image image = null;
-			FileInfo[] fInfo = SplashImagesDirectory.GetFiles("ADSplash_*.png");
-			Random rgen = new Random();
+			FileInfo[] splashFiles = SplashImagesDirectory.GetFiles("ADSplash_*.png");
+			Random random = new Random();
 			// Makes at most as many random picks as there are files, so the same file may be tried
 			// twice and a good one missed; with no files the loop never runs and null is returned.
-			for(int tries = fInfo.Length; (image == null) && (tries > 0); tries--) {
-				int imageIndex = rgen.Next(fInfo.Length);
+			for(int tries = splashFiles.Length; (image == null) && (tries > 0); tries--) {
+				int imageIndex = random.Next(splashFiles.Length);
 				try {
-					Bitmap rightImage = new Bitmap(fInfo[imageIndex].FullName);
+					Bitmap candidateImage = new Bitmap(splashFiles[imageIndex].FullName);
 					// Only a 750 by 485 non-indexed bitmap is accepted, since Graphics.FromImage
 					// throws for indexed pixel formats and the overlay and caption are drawn onto
 					// this image.
-					if( requiredSplashImageSize.Equals(rightImage.Size) && (rightImage.PixelFormat & System.Drawing.Imaging.PixelFormat.Indexed) != System.Drawing.Imaging.PixelFormat.Indexed ) {
-						image = rightImage;
+					if( requiredSplashImageSize.Equals(candidateImage.Size) && (candidateImage.PixelFormat & System.Drawing.Imaging.PixelFormat.Indexed) != System.Drawing.Imaging.PixelFormat.Indexed ) {
+						image = candidateImage;
 						break;
 					}
 					// else... maybe corrupt file or bad npc settings
