@@ -183,8 +183,7 @@ namespace com.renvonix.executive {
 
 		protected static Image SplashOverlayImage {
 			get {
-				Image image = new Bitmap(SplashImagesDirectory.FullName + Path.DirectorySeparatorChar + SPLASH_OVERLAY_FILENAME);
-				return image;
+				return new Bitmap(SplashImagesDirectory.FullName + Path.DirectorySeparatorChar + SPLASH_OVERLAY_FILENAME);
 			}
 		}
 
@@ -280,8 +279,8 @@ namespace com.renvonix.executive {
 			this.BackColor = Color.White;
 			this.ClientSize = new Size(600, 450);
 			this.ControlBox = false;
-			this.Controls.Add((Control)this.workingLabel);
-			this.Controls.Add((Control)this.pbxSplashImage);
+			this.Controls.Add(this.workingLabel);
+			this.Controls.Add(this.pbxSplashImage);
 			this.FormBorderStyle = FormBorderStyle.None;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
