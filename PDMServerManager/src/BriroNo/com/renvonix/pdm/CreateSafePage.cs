@@ -161,7 +161,7 @@ namespace BriroNo.com.renvonix.pdm
             {
                 // The name is appended without URL encoding; validation only strips spaces before
                 // the XML-name check, so spaces reach the query string unchanged.
-                string getUrl = host + "CreateNewSafe?safeName=" + newSafeName;
+                string createSafeUrl = host + "CreateNewSafe?safeName=" + newSafeName;
 
                 // - setup the server with which app to run (keep it simple by just passing the path to the selecting metadata file)
                 var content = new StringContent(JsonSerializer.Serialize(
@@ -173,9 +173,9 @@ namespace BriroNo.com.renvonix.pdm
                 System.Net.HttpStatusCode exitStatus = System.Net.HttpStatusCode.OK;
                 try
                 {
-                    HttpResponseMessage createNewSafe = await client.PostAsync(getUrl, content);
-                    exitStatus = createNewSafe.StatusCode;
-                    safeCreated = createNewSafe.IsSuccessStatusCode;
+                    HttpResponseMessage response = await client.PostAsync(createSafeUrl, content);
+                    exitStatus = response.StatusCode;
+                    safeCreated = response.IsSuccessStatusCode;
                 }
                 catch (Exception)
                 {

@@ -107,10 +107,10 @@ namespace BriroNo.com.renvonix.pdm
                 {
                     try
                     {
-                        DirectoryInfo installLocationDir = new DirectoryInfo(backupLocation);
-                        if (installLocationDir.Exists)
+                        DirectoryInfo backupLocationDir = new DirectoryInfo(backupLocation);
+                        if (backupLocationDir.Exists)
                         {
-                            initialPath = installLocationDir.FullName;
+                            initialPath = backupLocationDir.FullName;
                             isValidPath = true;
                         }
                     }
@@ -122,19 +122,19 @@ namespace BriroNo.com.renvonix.pdm
                 }
             }
 
-            OpenFileDialog fbDiag = new OpenFileDialog();
-            fbDiag.Title = Language.BACKUP_LOCATION_PAGE_LOCATION_DESCRIPTION;
-            fbDiag.DefaultExt = ".AD_PDM_BKP";
-            fbDiag.Filter = "Renvonix Design PDM Backup File|*.AD_PDM_BKP";
-            fbDiag.InitialDirectory = isValidPath ? initialPath : string.Empty;
+            OpenFileDialog fileDialog = new OpenFileDialog();
+            fileDialog.Title = Language.BACKUP_LOCATION_PAGE_LOCATION_DESCRIPTION;
+            fileDialog.DefaultExt = ".AD_PDM_BKP";
+            fileDialog.Filter = "Renvonix Design PDM Backup File|*.AD_PDM_BKP";
+            fileDialog.InitialDirectory = isValidPath ? initialPath : string.Empty;
 
             // The keys are queued before ShowDialog, so they are processed by the file dialog once
             // it has focus.
             System.Windows.Forms.SendKeys.Send("{TAB}{TAB}{RIGHT}");
 
-            if (fbDiag.ShowDialog() == DialogResult.OK)
+            if (fileDialog.ShowDialog() == DialogResult.OK)
             {
-                this.backupLocationTextBox.Text = fbDiag.FileName;
+                this.backupLocationTextBox.Text = fileDialog.FileName;
             }
         }
 
