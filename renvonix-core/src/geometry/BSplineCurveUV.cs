@@ -59,7 +59,7 @@ namespace com.renvonix.geometry
 				this.knotVector = computeKnotVector(degree, numControlPoints, controlPoints, weights);
 			else
 				this.knotVector = knotVector;
-			if (weights == null || (int)weights.Length != numControlPoints)
+			if (weights == null || weights.Length != numControlPoints)
 			{
 				this.rational = false;
 			}
@@ -85,7 +85,7 @@ namespace com.renvonix.geometry
 				this.knotVector = computeKnotVector(spline.degree, spline.numControlPoints, spline.controlPoints, spline.weights);
 			else
 				this.knotVector = (double[])spline.knotVector.Clone();
-			if (spline.weights == null || (int)spline.weights.Length != spline.numControlPoints)
+			if (spline.weights == null || spline.weights.Length != spline.numControlPoints)
 			{
 				this.rational = false;
 			}
@@ -110,7 +110,7 @@ namespace com.renvonix.geometry
 				this.closed = value.isClosed();
 				this.knotVector = value.KnotVector;
 				this.weights = value.Weights;
-				if (this.weights == null || (int)this.weights.Length != this.numControlPoints)
+				if (this.weights == null || this.weights.Length != this.numControlPoints)
 				{
 					this.rational = false;
 				}
@@ -402,10 +402,10 @@ namespace com.renvonix.geometry
 				}
 				else
 				{
-					this.numControlPoints = (int)value.Length / 2;
+					this.numControlPoints = value.Length / 2;
 					PointUV pointUV = new PointUV(value[0], value[1]);
 					PointUV pointUV1 = new PointUV(value[(this.numControlPoints - 1) * 2], value[(this.numControlPoints - 1) * 2 + 1]);
-					this.closed = (bool)(pointUV.Equals(pointUV1) ? true : false);
+					this.closed = pointUV.Equals(pointUV1);
 				}
 				this.resetCachedData();
 			}
@@ -477,7 +477,7 @@ namespace com.renvonix.geometry
 			set
 			{
 				this.weights = value;
-				if (value == null || (int)value.Length != this.numControlPoints)
+				if (value == null || value.Length != this.numControlPoints)
 				{
 					this.rational = false;
 				}
@@ -718,11 +718,11 @@ namespace com.renvonix.geometry
 			Console.Out.WriteLine(string.Concat(prefix, "Periodic\t", this.periodic.ToString()));
 			Console.Out.WriteLine(string.Concat(prefix, "Rational\t", this.rational.ToString()));
 			Console.Out.WriteLine(string.Concat(prefix, "Closed\t\t", this.closed.ToString()));
-			int num = (this.controlPoints == null ? 0 : (int)this.controlPoints.Length / 2);
+			int num = (this.controlPoints == null ? 0 : this.controlPoints.Length / 2);
 			Console.Out.WriteLine(string.Concat(prefix, "CtrlPts Sz\t", num.ToString()));
-			int num1 = (this.knotVector == null ? 0 : (int)this.knotVector.Length);
+			int num1 = (this.knotVector == null ? 0 : this.knotVector.Length);
 			Console.Out.WriteLine(string.Concat(prefix, "KnotVector Sz\t", num1.ToString()));
-			int num2 = (this.weights == null ? 0 : (int)this.weights.Length);
+			int num2 = (this.weights == null ? 0 : this.weights.Length);
 			Console.Out.WriteLine(string.Concat(prefix, "Weights Sz\t", num2.ToString()));
 			if (num > 0)
 			{
@@ -834,7 +834,7 @@ namespace com.renvonix.geometry
 				double totalLength = this.TotalLength;
 				double item1 = 0;
 				double item2 = percentAlong / 100 * totalLength;
-				for (int i = 0; i < (int)this.lengthData.Length; i++)
+				for (int i = 0; i < this.lengthData.Length; i++)
 				{
 					double single = item1;
 					item1 = item1 + this.lengthData[i];
@@ -934,7 +934,7 @@ namespace com.renvonix.geometry
 				{
 					double item = 0;
 					double item1 = paramAt * totalLength;
-					for (int i = 0; i < (int)this.lengthData.Length; i++)
+					for (int i = 0; i < this.lengthData.Length; i++)
 					{
 						double single = item;
 						item = item + this.lengthData[i];
@@ -1718,7 +1718,7 @@ namespace com.renvonix.geometry
 			this.numControlPoints = numControlPoints;
 			this.controlPoints = controlPoints;
 			this.knotVector = knotVector;
-			if (weights == null || (int)weights.Length != numControlPoints)
+			if (weights == null || weights.Length != numControlPoints)
 			{
 				this.rational = false;
 				weights = null;
@@ -2389,7 +2389,7 @@ namespace com.renvonix.geometry
 			}
 			for (int i = 0; i < 2; i++)
 			{
-				double single = (double)0;
+				double single = 0;
 				try
 				{
 					single = uV.parameterNearPoint(endPoints[i]);
@@ -2418,14 +2418,14 @@ namespace com.renvonix.geometry
 				if (i == 0)
 				{
 					addEnds[0] = true;
-					startParams[0] = (checkFigure1Ends ? single : (double)figure2.ParametricRange[0]);
-					startParams[1] = (checkFigure1Ends ? (double)figure1.ParametricRange[0] : single);
+					startParams[0] = (checkFigure1Ends ? single : figure2.ParametricRange[0]);
+					startParams[1] = (checkFigure1Ends ? figure1.ParametricRange[0] : single);
 				}
 				else
 				{
 					addEnds[1] = true;
-					endParams[0] = (checkFigure1Ends ? single : (double)figure2.ParametricRange[1]);
-					endParams[1] = (checkFigure1Ends ? (double)figure1.ParametricRange[1] : single);
+					endParams[0] = (checkFigure1Ends ? single : figure2.ParametricRange[1]);
+					endParams[1] = (checkFigure1Ends ? figure1.ParametricRange[1] : single);
 				}
 			}
 		}

@@ -31,7 +31,7 @@ namespace com.renvonix.geometry
         }
         public BSplineCurveXYZ(int degree) : base()
         {
-            this.degree = (int)degree;
+            this.degree = degree;
         }
         public BSplineCurveXYZ(int degree, bool closed, int numControlPoints, double[] controlPoints, double[] weights) : this(degree, /*False*/false, closed, numControlPoints, controlPoints, weights, null)
         {
@@ -50,7 +50,7 @@ namespace com.renvonix.geometry
 
             if (knotVector == null)
             {
-                this.knotVector = computeKnotVector(degree, (int)numControlPoints, controlPoints, weights);
+                this.knotVector = computeKnotVector(degree, numControlPoints, controlPoints, weights);
             }
             else
             {
@@ -140,7 +140,7 @@ namespace com.renvonix.geometry
         {
             get
             {
-                return BSplineHelper.getParametricRange(degree, (int)numControlPoints, knotVector);
+                return BSplineHelper.getParametricRange(degree, numControlPoints, knotVector);
             }
         }
         public virtual Sequence SelfIntersections
@@ -624,7 +624,7 @@ namespace com.renvonix.geometry
         }
         public virtual void insertKnots(int numKnots, double[] knots)
         {
-            BSplineHelper.insertKnots((int)numKnots, knots, this);
+            BSplineHelper.insertKnots(numKnots, knots, this);
         }
         /// <summary>
         /// Takes the arrays by reference. Mismatched weights make the curve non-rational, but the
@@ -632,10 +632,10 @@ namespace com.renvonix.geometry
         /// </summary>
         public virtual void modifyBSplineCurve(int degree, bool periodic, bool closed, int numControlPoints, double[] controlPoints, double[] weights, double[] knotVector)
         {
-            this.degree = (int)degree;
+            this.degree = degree;
             this.periodic = periodic;
             this.closed = closed;
-            this.numControlPoints = (int)numControlPoints;
+            this.numControlPoints = numControlPoints;
             this.controlPoints = controlPoints;
             this.knotVector = knotVector;
 
@@ -675,7 +675,7 @@ namespace com.renvonix.geometry
             double param = knotVector[degree];
             double currDistance = double.MaxValue;
             double[] results = new double[3];
-            for (int i = degree; i <= (int)numControlPoints - 1; i++)
+            for (int i = degree; i <= numControlPoints - 1; i++)
             {
                 double intervalDx = (knotVector[i + 1] - knotVector[i]) / 10;
                 for (int j = (i == degree ? /*0*/0 : /*1*/1); j <= /*10*/10; j++)
@@ -798,7 +798,7 @@ namespace com.renvonix.geometry
         }
         public virtual int removeKnots(double knotParam, int numRemovals)
         {
-            return BSplineHelper.removeKnots(knotParam, (int)numRemovals, this);
+            return BSplineHelper.removeKnots(knotParam, numRemovals, this);
         }
         public virtual int removeRedundantKnots()
         {
@@ -835,7 +835,7 @@ namespace com.renvonix.geometry
         {
             if (this.degree != degree)
             {
-                this.degree = (int)degree;
+                this.degree = degree;
                 resetCachedData();
             }
         }
@@ -846,7 +846,7 @@ namespace com.renvonix.geometry
             {
                 // A null knot vector is regenerated from the current degree and control points, so
                 // those should be set first.
-                this.knotVector = computeKnotVector(degree, (int)numControlPoints, controlPoints, weights);
+                this.knotVector = computeKnotVector(degree, numControlPoints, controlPoints, weights);
             }
             resetCachedData();
         }
