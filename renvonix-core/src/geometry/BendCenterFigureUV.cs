@@ -140,8 +140,8 @@ namespace com.renvonix.geometry
 		{
 			com.objectspace.jgl.Array EndPoints = new com.objectspace.jgl.Array();
 
-			EndPoints.add( (PointUV)lineStart );
-			EndPoints.add( (PointUV)lineEnd );
+			EndPoints.add( lineStart );
+			EndPoints.add( lineEnd );
 
 			return EndPoints;
 		}

@@ -71,7 +71,7 @@ namespace com.renvonix.geometry
 		{
 			get
 			{
-				return (AngleUV) direction;
+				return direction;
 			}
 			
 			set

@@ -602,8 +602,8 @@ namespace com.renvonix.geometry
 					openFiguresLinkedList.add(figure);
 
 					findFirstFigure = false;
-					pStart = (PointXYZ)figure.getStart();
-					pEnd = (PointXYZ)figure.getEnd();
+					pStart = figure.getStart();
+					pEnd = figure.getEnd();
 
 					findEnd = true;
 					findStart = true;
@@ -622,14 +622,14 @@ namespace com.renvonix.geometry
 
 						// A figure joined at the chain start must end at pStart. If it starts
 						// there, it is reversed in place, which changes the child's direction.
-						if (pStart.Equals((PointXYZ)((FigureXYZ)figure).getStart()))
+						if (pStart.Equals(figure.getStart()))
 							figure.reverse();
 
-						pStart = (PointXYZ)figure.getStart();
+						pStart = figure.getStart();
 
 						// When the new start reaches the current end, the chain has closed and
 						// both searches stop.
-						if (pStart.Equals((PointXYZ)pEnd))
+						if (pStart.Equals(pEnd))
 						{
 							findStart = false;
 							findEnd = false;
@@ -651,12 +651,12 @@ namespace com.renvonix.geometry
 
 						// A figure joined at the chain end must start at pEnd. If it ends there,
 						// it is reversed in place.
-						if (pEnd.Equals((PointXYZ)figure.getEnd()))
+						if (pEnd.Equals(figure.getEnd()))
 							figure.reverse();
 
-						pEnd = (PointXYZ)figure.getEnd();
+						pEnd = figure.getEnd();
 
-						if (pStart.Equals((PointXYZ)pEnd))
+						if (pStart.Equals(pEnd))
 						{
 							findStart = false;
 							findEnd = false;
@@ -682,7 +682,7 @@ namespace com.renvonix.geometry
 							(Sequence)openFiguresLinkedList.Clone());
 						// A chain counts as closed only when its ends meet. A single figure is
 						// always kept as open, even if its own start equals its end.
-						if (pEnd.Equals((PointXYZ)pStart))
+						if (pEnd.Equals(pStart))
 							composites.add(composite);
 						else
 							otherFigures.add(composite);

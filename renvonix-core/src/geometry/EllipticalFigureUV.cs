@@ -476,7 +476,7 @@ namespace com.renvonix.geometry
 			double rawMinRad = MinorRadius;
 			ret = new PointUV (rawMajRad * System.Math.Cos (fr), rawMinRad * System.Math.Sin (fr));
 			ret = TransformUV.newRotation (MajorAxisAngle).transform (ret);
-			ret = ((PointUV)ret.add (Center));
+			ret = ret.add (Center);
 			return ret;
 		}
 		/// <summary>This is an accessor for all point holders on the figure. Useful in relink operations.</summary>
@@ -1168,7 +1168,7 @@ namespace com.renvonix.geometry
 			PointUV pt2 = getNearestPointOnEllipticalFigureAtOrigin (relcenpoint);
 			// 3: Rotate and translate the result back
 			pt2 = rev.invert().transform (pt2);
-			pt2 = ((PointUV)pt2.add (center));
+			pt2 = pt2.add (center);
 
 			return pt2;
 		}

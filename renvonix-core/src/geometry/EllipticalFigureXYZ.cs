@@ -373,9 +373,9 @@ namespace com.renvonix.geometry
 		{
 			// This leaves an empty vertex and normal set with a single edge-visibility entry, so
 			// nothing is drawn from this mesh.
-			float[] vertices = new float[(int) Constants.ZERO];
-			float[] normals = new float[(int) Constants.ZERO];
-			int[] edgeVisibility = new int[(int) Constants.ONE];
+			float[] vertices = new float[Constants.ZERO];
+			float[] normals = new float[Constants.ZERO];
+			int[] edgeVisibility = new int[Constants.ONE];
 			setMeshData(vertices, normals, edgeVisibility);
 		}
 		

@@ -53,7 +53,7 @@ namespace com.renvonix.geometry
 				while (!fIt.atEnd())
 				{
 					IntersectionTriplet triplet = (IntersectionTriplet)fIt.@get();
-					parameters.add((double) triplet.FirstParameter);
+					parameters.add(triplet.FirstParameter);
 					fIt.advance();
 				}
 				return (Sequence) parameters.Clone();

@@ -862,7 +862,7 @@ namespace com.renvonix.geometry
 					child.copy();
 					child.reverse();
 
-					pathCompositeFigure = (CompositeFigureUV)child;
+					pathCompositeFigure = child;
 				}
 				else
 					pathCompositeFigure.reverse();    // do the reverse on the original
@@ -1141,7 +1141,7 @@ namespace com.renvonix.geometry
 					TextLine lineText = (TextLine) textLines.at(i);
 					TransformUV lineTextScale = (TransformUV) transforms.at(i);
 					TransformUV transform = TransformUV.newConcatenation(new TransformUV[]
-					{lineTextScale, (TransformUV)angleTransform });
+					{lineTextScale, angleTransform });
 
 					String glyphSigniture = baseSigniture + "." + i;
 
