@@ -237,7 +237,7 @@ namespace com.renvonix.utils
             {
                 // A null source gives null instead of throwing, since no type can be taken from
                 // it.
-                Type clazz = source == null ? null : (Type)source.GetType();
+                Type clazz = source == null ? null : source.GetType();
                 // Lookup is by exact runtime type, so an adapter stored under a subclass is not
                 // found for a base-class instance.
                 HashMap adapterMap = clazz == null ? null : (HashMap)adapterMaps.get(clazz) as HashMap;
@@ -400,7 +400,7 @@ namespace com.renvonix.utils
             lock (this)
             {
                 object source = adapter.Source;
-                Type clazz = source == null ? null : (Type)source.GetType();
+                Type clazz = source == null ? null : source.GetType();
                 HashMap adapterMap = clazz == null ? null : (HashMap)adapterMaps.get(clazz);
 
                 // Removes the entry only if it still maps to this exact adapter, so a newer

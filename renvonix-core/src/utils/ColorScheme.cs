@@ -1055,9 +1055,9 @@ namespace com.renvonix.utils
 			// Shifting left first pushes out the higher bytes, and the unsigned right shift then
 			// brings the wanted byte down with zero fill. For example, 0x80FF8821 gives A=128,
 			// R=255, G=136, B=33.
-			int R = (int) SupportClass.URShift((colorInt << 8), 24);
-			int G = (int) SupportClass.URShift((colorInt << 16), 24);
-			int B = (int) SupportClass.URShift((colorInt << 24), 24);
+			int R = SupportClass.URShift((colorInt << 8), 24);
+			int G = SupportClass.URShift((colorInt << 16), 24);
+			int B = SupportClass.URShift((colorInt << 24), 24);
 			return new int[] {A, R, G, B};
 		}
 
@@ -1083,9 +1083,9 @@ namespace com.renvonix.utils
 		{
 			// Only the low three bytes are read, so the alpha of the packed value is ignored and
 			// the returned Color is fully opaque.
-			int R = (int) SupportClass.URShift((colorInt << 8), 24);
-			int G = (int) SupportClass.URShift((colorInt << 16), 24);
-			int B = (int) SupportClass.URShift((colorInt << 24), 24);
+			int R = SupportClass.URShift((colorInt << 8), 24);
+			int G = SupportClass.URShift((colorInt << 16), 24);
+			int B = SupportClass.URShift((colorInt << 24), 24);
 			return System.Drawing.Color.FromArgb(R, G, B);
 		}
 

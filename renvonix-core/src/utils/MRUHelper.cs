@@ -38,7 +38,7 @@ namespace com.renvonix.utils
 							object value = othersKey.GetValue(DRAWING_BLANK_INDEX);
 							if (value is int)
 							{
-								return (int)((System.Int32)value);
+								return (int)value;
 							}
 						}
                     }

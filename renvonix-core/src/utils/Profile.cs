@@ -944,7 +944,7 @@ namespace com.renvonix.utils
 		private void setValueAndPath(NameValuePair pair, SList anscestorProfileStack)
 		{
 			anscestorProfileStack.pushBack(this);
-			string nameString = (string) pair.Name;
+			string nameString = pair.Name;
 			int firstSeparator = nameString.IndexOf(PATH_SEPARATOR);
 			// A leaf key is stored at this level. A Profile value is checked first, so a cycle
 			// throws before the map changes.
@@ -1002,7 +1002,7 @@ namespace com.renvonix.utils
 		private void checkModifedKey(NameValuePair pair, SList anscestorProfileStack, Sequence modifedKeys, bool checkForNewKeys, Sequence exclusionList, Sequence internalValueTypesToIgnore, Sequence internalKeysToIgnore)
 		{
 			anscestorProfileStack.pushBack(this);
-			string nameString = (string) pair.Name;
+			string nameString = pair.Name;
 			// Ignored keys return before the separator check, so they only match whole names at
 			// this level.
 			if (internalKeysToIgnore.contains(nameString))

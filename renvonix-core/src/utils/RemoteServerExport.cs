@@ -238,11 +238,11 @@ namespace com.renvonix.utils
  
             hRemoteServerWindow = IntPtr.Zero;
             // try to use the piRemoteServerMap instead of process ID since that should be valid
-            if (s_piRemoteServerMap.TryGetValue((uint)ulProcessKey, out piRemoteServer))
+            if (s_piRemoteServerMap.TryGetValue(ulProcessKey, out piRemoteServer))
             {
                 if (piRemoteServer.hProcess != IntPtr.Zero)
                 {
-                    s_hRemoteServerWindowHandleMap.TryGetValue((uint)ulProcessKey, out hRemoteServerWindow);
+                    s_hRemoteServerWindowHandleMap.TryGetValue(ulProcessKey, out hRemoteServerWindow);
                     return false;//ALCOR 374099 - do not return a bad window handle
                 }
             }
@@ -311,7 +311,7 @@ namespace com.renvonix.utils
                 if (hRemoteServerWindow == IntPtr.Zero || !User32.IsWindow(hRemoteServerWindow))
                 {
                     Kernel32.TerminateProcess(piRemoteServer.hProcess, 0);
-                    DestroyServerProcess((uint)ulProcessKey);
+                    DestroyServerProcess(ulProcessKey);
                     return false;
                 }
             }

@@ -67,7 +67,7 @@ namespace com.renvonix.utils
 
 
         // This value is determined by testing when the RTF becomes corrupted. There is a poor method of finding extents from metafiles in the RTF, and this value is a work around. Yet not very clever!!
-        public const float RTF_MAX_FONTSIZE_POINTS = (float) 1600f;
+        public const float RTF_MAX_FONTSIZE_POINTS = 1600f;
 
         /// <summary>
         /// Placeholders: {0} code page, {1} font family keyword, {2} charset, {3} font name, {4}

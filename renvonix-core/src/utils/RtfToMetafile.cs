@@ -284,7 +284,7 @@ namespace com.renvonix.utils
 				int[] rowHeights = new int[length];
 				for (int i = 0; i < length; i++)
 				{
-					int rowHeight = (int) ((int) lineLocations.at(i));
+					int rowHeight = (int) lineLocations.at(i);
 					// Values are divided by the zoom used for rendering, which includes
 					// POINTS_TO_HIMETRIC, so they come back in the caller's units instead of
 					// scaled units.
@@ -1278,7 +1278,7 @@ namespace com.renvonix.utils
 				StringBuilder buffer = new StringBuilder(6);
 				// Asks for the locale's default ANSI code page as digits; if the lookup or parsing
 				// fails, the exception is swallowed and the current code page is kept.
-				win32.Kernel32.GetLocaleInfo((uint) param, LOCALE_IDEFAULTANSICODEPAGE, buffer, (int) buffer.Capacity);
+				win32.Kernel32.GetLocaleInfo((uint) param, LOCALE_IDEFAULTANSICODEPAGE, buffer, buffer.Capacity);
 				long codepage = (buffer.ToString().Length > 0 ? long.Parse(buffer.ToString()) : 0);
 				if (codepage != 0)
 				{
@@ -1490,7 +1490,7 @@ namespace com.renvonix.utils
 		private void  foregroundColor(long param, bool useParam)
 		{
 			// \cfN is an index into the colour table in the order the entries were read.
-			System.Drawing.Color color = (System.Drawing.Color)((System.Drawing.Color) colorTableInternal.at((int)param));
+			System.Drawing.Color color = (System.Drawing.Color) colorTableInternal.at((int)param);
 			if (!color.IsEmpty)
 			{
 				currentFormat.foregroundColor = color;
@@ -1499,7 +1499,7 @@ namespace com.renvonix.utils
 
 		private void  backgroundColor(long param, bool useParam)
 		{
-			System.Drawing.Color color = (System.Drawing.Color)((System.Drawing.Color) colorTableInternal.at((int)param));
+			System.Drawing.Color color = (System.Drawing.Color) colorTableInternal.at((int)param);
 
 			if (!color.IsEmpty)
 			{

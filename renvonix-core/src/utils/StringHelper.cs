@@ -311,7 +311,7 @@ namespace com.renvonix.utils
 					}
 					else if (c > 0xff)
 					{
-						System.Int32 unicode = (System.Int32) System.BitConverter.ToInt32(new UTF32Encoding().GetBytes(c + ""), 0);
+						System.Int32 unicode = System.BitConverter.ToInt32(new UTF32Encoding().GetBytes(c + ""), 0);
 						buf.Append("\\u");
 						buf.Append(unicode);
 						//dialog would crash if there are no symblols at the end - need to put in something.

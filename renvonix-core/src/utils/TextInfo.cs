@@ -57,7 +57,7 @@ namespace com.renvonix.utils
 
                 // The HDC must be released before the Graphics is used again, so each native call
                 // takes and releases its own handle.
-                IntPtr displayHandle = (IntPtr) graphics.GetHdc();
+                IntPtr displayHandle = graphics.GetHdc();
                 int size = (int) Gdi32.GetCharacterPlacement(displayHandle, text, textLength, 0, ref gcpResults,
                     (uint) (((int) GCPFlags.Fit | (int) GCPFlags.NoReorder |
                              (int) GCPFlags.NoLigate | (int) GCPFlags.Glyphs)));
@@ -85,7 +85,7 @@ namespace com.renvonix.utils
                 if (0 == totalCharacterWidth)
                 {
                     SIZE extent = new SIZE();
-                    IntPtr displayHandle2 = (IntPtr) graphics.GetHdc();
+                    IntPtr displayHandle2 = graphics.GetHdc();
                     bool result = Gdi32.GetTextExtentPoint32(displayHandle2, text, textLength, ref extent);
                     if (result)
                     {
@@ -111,7 +111,7 @@ namespace com.renvonix.utils
             ABC[] abcArray = new ABC[1];
             // The first and last characters are measured separately; for single-character text
             // both calls use the same character.
-            IntPtr displayHandle3 = (IntPtr) graphics.GetHdc();
+            IntPtr displayHandle3 = graphics.GetHdc();
             try
             {
                 bool result = Gdi32.GetCharABCWidths(displayHandle3, text[0], text[0], abcArray);

@@ -147,7 +147,7 @@ namespace com.renvonix.utils
 			for (int i = 0; i < invalidUserNameCharacters.Length; i++)
 			{
 				char curChar = invalidUserNameCharacters[i];
-				if (userName.IndexOf((char) curChar) >= 0)
+				if (userName.IndexOf(curChar) >= 0)
 				{
 					throw new InvalidUserNameException(userName);
 				}

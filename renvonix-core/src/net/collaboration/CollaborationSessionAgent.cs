@@ -476,7 +476,7 @@ namespace com.renvonix.net.collaboration
 				    long[] checksumAndSize = calculateChecksumAndSize();
 				    if (checksumOut != null)
 				    {
-					    checksumOut.Argument = (Int64) checksumAndSize[0];
+					    checksumOut.Argument = checksumAndSize[0];
 				    }
 				    if (sizeOut != null)
 				    {
