@@ -3,8 +3,8 @@ using System;
 namespace com.renvonix.objectWeb
 {
 	/// <summary>
-	/// A link from one WebObject to another. Obsolete: kept so that the
-	/// object web classes compile.
+	/// A link from one WebObject to another. Obsolete: a type without members that the
+	/// object web classes refer to.
 	/// </summary>
 	public class ObjectLink
 	{

@@ -3,8 +3,8 @@ using System;
 namespace com.renvonix.objectWeb
 {
 	/// <summary>
-	/// The web that WebObjectClasses belong to. Obsolete: kept so that the
-	/// object web classes compile.
+	/// The web that WebObjectClasses belong to. Obsolete: a type without members that the
+	/// object web classes refer to.
 	/// </summary>
 	public class ObjectWeb
 	{
