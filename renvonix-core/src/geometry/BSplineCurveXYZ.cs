@@ -147,8 +147,7 @@ namespace com.renvonix.geometry
         {
             get
             {
-                Sequence seq = new Array();
-                return seq;
+                return new Array();
             }
         }
 

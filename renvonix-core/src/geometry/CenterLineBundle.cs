@@ -63,8 +63,7 @@ namespace com.renvonix.geometry
 		{
 			// Direction is passed as is, so the copy and the original hold the same AngleUV
 			// reference.
-			CenterLineBundle retVal = new CenterLineBundle(centerMarkStyle, direction, extension, gap, shortDash, longDash);
-			return retVal;
+			return new CenterLineBundle(centerMarkStyle, direction, extension, gap, shortDash, longDash);
 		}
 		
 		public virtual AngleUV Direction

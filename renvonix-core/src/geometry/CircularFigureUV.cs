@@ -152,8 +152,7 @@ namespace com.renvonix.geometry
             {
 				// Lies on the +u axis from the center, so the distance from the center gives the
 				// radius after a transform.
-				PointUV radiusPt = centerHolder.getPoint().add(new PointUV(Radius, 0.0));
-				return radiusPt;
+				return centerHolder.getPoint().add(new PointUV(Radius, 0.0));
             }
         }
 

@@ -83,8 +83,7 @@ namespace com.renvonix.geometry
         {
             get
             {
-				PointXYZ radiusPt = centerHolder.getPoint().add(new PointXYZ(Radius, 0.0, 0.0));
-				return radiusPt;
+				return centerHolder.getPoint().add(new PointXYZ(Radius, 0.0, 0.0));
             }
         }
 

@@ -753,8 +753,7 @@ namespace com.renvonix.geometry
 		{
 			get
 			{
-				double total = 0;
-				return total;
+				return 0;
 			}
 		}
 

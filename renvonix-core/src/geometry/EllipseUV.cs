@@ -72,16 +72,14 @@ namespace com.renvonix.geometry
 		{
 			get
 			{
-				com.objectspace.jgl.Array result = new com.objectspace.jgl.Array(1, this);
-				return result;
+				return new com.objectspace.jgl.Array(1, this);
 			}
 		}
 		public override com.objectspace.jgl.Sequence ReferencePoints
 		{
 			get
 			{
-				com.objectspace.jgl.Array result = new com.objectspace.jgl.Array(1, Center);
-				return result;
+				return new com.objectspace.jgl.Array(1, Center);
 			}
 		}
 		public override PointUV Start

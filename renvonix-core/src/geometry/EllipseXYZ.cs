@@ -34,8 +34,7 @@ namespace com.renvonix.geometry
 		{
 			get
 			{
-				com.objectspace.jgl.Array result = new com.objectspace.jgl.Array(1, this);
-				return result;
+				return new com.objectspace.jgl.Array(1, this);
 			}
 		}
 		

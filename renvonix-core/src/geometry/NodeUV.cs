@@ -41,8 +41,7 @@ namespace com.renvonix.geometry
 			get
 			{
 				// Both ends of the parametric range are zero.
-				double[] empty = new double[2];
-				return empty;
+				return new double[2];
 			}
 			
 		}

@@ -246,8 +246,7 @@ namespace com.renvonix.geometry
 			double inX = dataStream.ReadDouble();
 			double inY = dataStream.ReadDouble();
 			double inZ = dataStream.ReadDouble();
-			VectorXYZ vector = new VectorXYZ(inX, inY, inZ);
-			return vector;
+			return new VectorXYZ(inX, inY, inZ);
 		}
 	}
 }

@@ -977,8 +977,7 @@ namespace com.renvonix.net
 					urlMaskMap.remove(specificPeerEndPoint);
 					// Returns true when no end point masks remain, so the publisher can drop the
 					// whole subscriber.
-					System.Boolean result = urlMaskMap.isEmpty();
-					return result;
+					return urlMaskMap.isEmpty();
 				}
 			}
 			internal readonly IOrbEventSubscriber subscriber;

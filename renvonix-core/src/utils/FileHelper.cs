@@ -473,8 +473,7 @@ namespace com.renvonix.utils
         /// </param>
         static public bool isArchiveSet( FileInfo file )
         {
-            bool retVal = ( file.Attributes & FileAttributes.Archive ) != 0;
-            return retVal;
+            return ( file.Attributes & FileAttributes.Archive ) != 0;
         }
 
         /// <summary>

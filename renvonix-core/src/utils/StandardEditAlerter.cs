@@ -466,8 +466,7 @@ namespace com.renvonix.utils
 		
 		private object filterSketchDeletableObject(object original)
 		{
-			object filteredCandidate = sketchFilter.newPossibleInstance(original);
-			return filteredCandidate;
+			return sketchFilter.newPossibleInstance(original);
 		}
 	}
 }
