@@ -83,31 +83,31 @@ namespace com.renvonix.os
 		/// </summary>
 		public Credential(int handle)
 			{
-			int num = Marshal.ReadInt32((IntPtr)handle, 0);
-			Console.Out.WriteLine("flags = " + num);
-			userNameTarget = (num & CredentialManager.CRED_FLAGS_USERNAME_TARGET) != 0;
-			promptNow = (num & CredentialManager.CRED_FLAGS_PROMPT_NOW) != 0;
+			int flags = Marshal.ReadInt32((IntPtr)handle, 0);
+			Console.Out.WriteLine("flags = " + flags);
+			userNameTarget = (flags & CredentialManager.CRED_FLAGS_USERNAME_TARGET) != 0;
+			promptNow = (flags & CredentialManager.CRED_FLAGS_PROMPT_NOW) != 0;
 			// The type value read here is printed and stored in the type field.
-			int num2 = Marshal.ReadInt32((IntPtr)handle, 4);
-			Console.Out.WriteLine("type = " + num2);
-			type = num2;
+			int credentialType = Marshal.ReadInt32((IntPtr)handle, 4);
+			Console.Out.WriteLine("type = " + credentialType);
+			type = credentialType;
 			int ptr = Marshal.ReadInt32((IntPtr)handle, 8);
 			targetName = Marshal.PtrToStringAuto((IntPtr)ptr);
 			ptr = Marshal.ReadInt32((IntPtr)handle, 12);
 			comment = Marshal.PtrToStringAuto((IntPtr)ptr);
-			long num3 = Marshal.ReadInt64((IntPtr)handle, 16);
+			long lastWrittenFileTime = Marshal.ReadInt64((IntPtr)handle, 16);
 			// The 64-bit value is a Win32 file time and is converted to a UTC DateTime.
-			dateLastWritten = DateTime.FromFileTimeUtc(num3);
-			int num4 = Marshal.ReadInt32((IntPtr)handle, 24);
-			Console.Out.WriteLine("credBlobSize = " + num4);
-			int num5 = 28;
-			Marshal.ReadInt32((IntPtr)handle, num5);
-			int num6 = Marshal.ReadInt32((IntPtr)handle, num5 + 4);
-			Console.Out.WriteLine("attributeCount = " + num6);
-			int num7 = num5 + 16;
-			ptr = Marshal.ReadInt32((IntPtr)handle, num7);
+			dateLastWritten = DateTime.FromFileTimeUtc(lastWrittenFileTime);
+			int credBlobSize = Marshal.ReadInt32((IntPtr)handle, 24);
+			Console.Out.WriteLine("credBlobSize = " + credBlobSize);
+			int credBlobOffset = 28;
+			Marshal.ReadInt32((IntPtr)handle, credBlobOffset);
+			int attributeCount = Marshal.ReadInt32((IntPtr)handle, credBlobOffset + 4);
+			Console.Out.WriteLine("attributeCount = " + attributeCount);
+			int targetAliasOffset = credBlobOffset + 16;
+			ptr = Marshal.ReadInt32((IntPtr)handle, targetAliasOffset);
 			targetAlias = Marshal.PtrToStringAuto((IntPtr)ptr);
-			ptr = Marshal.ReadInt32((IntPtr)handle, num7 + 4);
+			ptr = Marshal.ReadInt32((IntPtr)handle, targetAliasOffset + 4);
 			userName = Marshal.PtrToStringAuto((IntPtr)ptr);
 			}
 		/// <summary>
@@ -122,9 +122,9 @@ namespace com.renvonix.os
 			targetAlias = credential.TargetAlias;
 			persistence = credential.Persist;
 			comment = credential.Comment;
-			SYSTEMTIME sYSTEMTIME = default(SYSTEMTIME);
-			Kernel32.FileTimeToSystemTime(ref credential.LastWritten, ref sYSTEMTIME);
-			DateTime dateTime = new DateTime((int)sYSTEMTIME.Year, (int)sYSTEMTIME.Month, (int)sYSTEMTIME.Day, (int)sYSTEMTIME.Hour, (int)sYSTEMTIME.Minute, (int)sYSTEMTIME.Second, (int)sYSTEMTIME.Milliseconds);
+			SYSTEMTIME systemTime = default(SYSTEMTIME);
+			Kernel32.FileTimeToSystemTime(ref credential.LastWritten, ref systemTime);
+			DateTime dateTime = new DateTime((int)systemTime.Year, (int)systemTime.Month, (int)systemTime.Day, (int)systemTime.Hour, (int)systemTime.Minute, (int)systemTime.Second, (int)systemTime.Milliseconds);
 			dateLastWritten = dateTime;
 			userNameTarget = (credential.Flags & CredentialManager.CRED_FLAGS_USERNAME_TARGET) != 0;
 			promptNow = (credential.Flags & CredentialManager.CRED_FLAGS_PROMPT_NOW) != 0;

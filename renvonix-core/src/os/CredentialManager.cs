@@ -131,41 +131,41 @@ namespace com.renvonix.os
 		/// </summary>
 		public virtual Credential[] getCredentials(string filter)
 			{
-			IntPtr[] array = new IntPtr[1];
-			int[] array2 = new int[1];
-			Credential[] array3 = new Credential[0];
+			IntPtr[] credentialBuffer = new IntPtr[1];
+			int[] count = new int[1];
+			Credential[] credentials = new Credential[0];
 			try
 				{
-				int num = 0;
-				if (!CredEnumerate(filter, num, array2, array))
+				int flags = 0;
+				if (!CredEnumerate(filter, flags, count, credentialBuffer))
 					{
 					// ERROR_NOT_FOUND means nothing matched; any other failure becomes a
 					// Win32Exception.
 					if (Marshal.GetLastWin32Error() == ERROR_NOT_FOUND)
 						{
-						return array3;
+						return credentials;
 						}
 					throw new Win32Exception(Marshal.GetLastWin32Error());
 					}
-				array3 = new Credential[array2[0]];
-				for (int i = 0; i < array2[0]; i++)
+				credentials = new Credential[count[0]];
+				for (int i = 0; i < count[0]; i++)
 					{
 					// Entry i of the returned pointer array sits at offset i * IntPtr.Size. Each
 					// structure is copied to managed memory before the buffer is freed.
-					_CREDENTIAL credential = (_CREDENTIAL)Marshal.PtrToStructure(Marshal.ReadIntPtr(array[0], i * IntPtr.Size), typeof(_CREDENTIAL));
-					array3[i] = new Credential(credential);
+					_CREDENTIAL credential = (_CREDENTIAL)Marshal.PtrToStructure(Marshal.ReadIntPtr(credentialBuffer[0], i * IntPtr.Size), typeof(_CREDENTIAL));
+					credentials[i] = new Credential(credential);
 					}
 				}
 			finally
 				{
 				// The buffer is freed even if building a Credential throws. No entry may be read
 				// after CredFree.
-				if (array[0] != IntPtr.Zero)
+				if (credentialBuffer[0] != IntPtr.Zero)
 					{
-					CredFree(array[0]);
+					CredFree(credentialBuffer[0]);
 					}
 				}
-			return array3;
+			return credentials;
 			}
 		/// <summary>
 		/// Deletes by target name and type; flags must be 0. Failure, including an entry already
