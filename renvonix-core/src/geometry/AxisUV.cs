@@ -75,7 +75,7 @@ namespace com.renvonix.geometry
 			double num5 = num3 - num;
 			// Slopes closer than MIN_DETERMINANT count as parallel, so null also covers collinear
 			// axes.
-			if (Math.Abs(num5) <= 1E-10)
+			if (Math.Abs(num5) <= MIN_DETERMINANT)
 			{
 				return null;
 			}
@@ -129,7 +129,7 @@ namespace com.renvonix.geometry
 			VectorUV vectorUV = new VectorUV(origin, targetPoint);
 			double num = vectorUV.dotProduct(direction.normalize());
 			double length = direction.Length;
-			if (length > 1E-10)
+			if (length > MIN_DETERMINANT)
 			{
 				double num2 = num / length;
 				if (num2 >= 0.0 && num2 <= 1.0)
