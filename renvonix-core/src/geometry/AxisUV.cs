@@ -62,24 +62,24 @@ namespace com.renvonix.geometry
 				}
 				return null;
 			}
-			// Slope-intercept form v = num*u + num2 for the first axis; valid only because its
-			// direction.u is nonzero here.
-			double num = first.direction.v / first.direction.u;
-			double num2 = first.origin.v - num * first.origin.u;
+			// Slope-intercept form v = firstSlope*u + firstIntercept for the first axis; valid only
+			// because its direction.u is nonzero here.
+			double firstSlope = first.direction.v / first.direction.u;
+			double firstIntercept = first.origin.v - firstSlope * first.origin.u;
 			if (second.direction.u == 0.0)
 			{
-				return new PointUV(second.origin.u, num * second.origin.u + num2);
+				return new PointUV(second.origin.u, firstSlope * second.origin.u + firstIntercept);
 			}
-			double num3 = second.direction.v / second.direction.u;
-			double num4 = second.origin.v - num3 * second.origin.u;
-			double num5 = num3 - num;
+			double secondSlope = second.direction.v / second.direction.u;
+			double secondIntercept = second.origin.v - secondSlope * second.origin.u;
+			double slopeDifference = secondSlope - firstSlope;
 			// Slopes closer than MIN_DETERMINANT count as parallel, so null also covers collinear
 			// axes.
-			if (Math.Abs(num5) <= MIN_DETERMINANT)
+			if (Math.Abs(slopeDifference) <= MIN_DETERMINANT)
 			{
 				return null;
 			}
-			return new PointUV((num2 - num4) / num5, (num3 * num2 - num * num4) / num5);
+			return new PointUV((firstIntercept - secondIntercept) / slopeDifference, (secondSlope * firstIntercept - firstSlope * secondIntercept) / slopeDifference);
 		}
 
 		public AxisUV copy()
@@ -127,20 +127,20 @@ namespace com.renvonix.geometry
 		public double getParameterAtPoint(PointUV targetPoint)
 		{
 			VectorUV vectorUV = new VectorUV(origin, targetPoint);
-			double num = vectorUV.dotProduct(direction.normalize());
+			double distanceAlong = vectorUV.dotProduct(direction.normalize());
 			double length = direction.Length;
 			if (length > MIN_DETERMINANT)
 			{
-				double num2 = num / length;
-				if (num2 >= 0.0 && num2 <= 1.0)
+				double fraction = distanceAlong / length;
+				if (fraction >= 0.0 && fraction <= 1.0)
 				{
-					return num2;
+					return fraction;
 				}
-				if (num2 < 0.0)
+				if (fraction < 0.0)
 				{
-					return num;
+					return distanceAlong;
 				}
-				return num - length + 1.0;
+				return distanceAlong - length + 1.0;
 			}
 			// A direction no longer than MIN_DETERMINANT maps every point to 0.
 			return 0.0;
