@@ -341,9 +341,9 @@ namespace com.renvonix.net
 				switch (orbEvent.type)
 				{
 					
-					// 4 is the service-added event type and 8 is service-removed, the same codes
+					// Service-added and service-removed events, the same types
 					// that bind and unbind fire.
-					case 4: 
+					case OrbEvent.TYPE_ADD_SERVICE: 
 						urlInfo = (UrlInfo) peerOrbInfoMap.get(orbEvent.originPeerEndPoint.peerProcessEndPoint);
 						// Events from peers with no entry in peerOrbInfoMap are still republished
 						// below, but they do not update any table.
@@ -353,7 +353,7 @@ namespace com.renvonix.net
 						}
 						break;
 					
-					case 8: 
+					case OrbEvent.TYPE_REMOVE_SERVICE: 
 						urlInfo = (UrlInfo) peerOrbInfoMap.get(orbEvent.originPeerEndPoint.peerProcessEndPoint);
 						if (urlInfo != null)
 						{
@@ -396,10 +396,10 @@ namespace com.renvonix.net
 					service.setMarker(marker);
 					localUrlInfo.addService(marker, service);
 					// Private services are still bound and listed in Services; only the
-					// service-added event (type 4) is withheld.
+					// service-added event (TYPE_ADD_SERVICE) is withheld.
 					if (service.Public)
 					{
-						eventPublisher.fireEvent(new OrbEvent(4, selfPeerEndPoint, selfHostnameUrl, flags, this, marker, service, null));
+						eventPublisher.fireEvent(new OrbEvent(OrbEvent.TYPE_ADD_SERVICE, selfPeerEndPoint, selfHostnameUrl, flags, this, marker, service, null));
 					}
 				}
 				//
@@ -605,7 +605,7 @@ namespace com.renvonix.net
 					service.setMarker(null);
 					if (service.Public)
 					{
-						eventPublisher.fireEvent(new OrbEvent(8, selfPeerEndPoint, selfHostnameUrl, flags, this, marker, service, null));
+						eventPublisher.fireEvent(new OrbEvent(OrbEvent.TYPE_REMOVE_SERVICE, selfPeerEndPoint, selfHostnameUrl, flags, this, marker, service, null));
 					}
 				}
 			}
@@ -1175,7 +1175,7 @@ namespace com.renvonix.net
 								// Only public services produce events. Each event is stamped with
 								// the local end point, so fireEvent will not send it back through
 								// this orb.
-								OrbEvent event_Renamed = new OrbEvent(4, peerEndPoint, hostnameUrl, flags, orb, marker, service, null);
+								OrbEvent event_Renamed = new OrbEvent(OrbEvent.TYPE_ADD_SERVICE, peerEndPoint, hostnameUrl, flags, orb, marker, service, null);
 								event_Renamed.addUrlToTravelLog(Enclosing_Instance.selfPeerEndPoint);
 								result.add(event_Renamed);
 							}
