@@ -10,23 +10,23 @@ namespace com.renvonix.utils
 		public static void validateEmailAddress(string emailAddress)
 		{
 			if (emailAddress == null) {
-				throw new InvalidEmailAddressException(1);
+				throw new InvalidEmailAddressException(InvalidEmailAddressException.REASON_BLANK);
 			}
 			string address = emailAddress.Trim();
 			if (address.Length <= 0) {
-				throw new InvalidEmailAddressException(1);
+				throw new InvalidEmailAddressException(InvalidEmailAddressException.REASON_BLANK);
 			}
 			int index = address.IndexOf('@');
 			if (index < 0) {
-				throw new InvalidEmailAddressException(2);
+				throw new InvalidEmailAddressException(InvalidEmailAddressException.REASON_NO_AT_SIGN);
 			}
 			string addressComponent1 = address.Substring(0, index);
 			if (addressComponent1 == null || addressComponent1.Length <= 0) {
-				throw new InvalidEmailAddressException(3);
+				throw new InvalidEmailAddressException(InvalidEmailAddressException.REASON_NO_USER_NAME);
 			}
 			string addressComponent2 = address.Substring(index + 1, address.Length - (index + 1));
 			if (addressComponent2 == null || addressComponent2.Length <= 0) {
-				throw new InvalidEmailAddressException(4);
+				throw new InvalidEmailAddressException(InvalidEmailAddressException.REASON_NO_DOMAIN);
 			}
 		}
 	}
