@@ -20,12 +20,12 @@ namespace com.renvonix.utils
 			if (index < 0) {
 				throw new InvalidEmailAddressException(InvalidEmailAddressException.REASON_NO_AT_SIGN);
 			}
-			string addressComponent1 = address.Substring(0, index);
-			if (addressComponent1 == null || addressComponent1.Length <= 0) {
+			string userName = address.Substring(0, index);
+			if (userName == null || userName.Length <= 0) {
 				throw new InvalidEmailAddressException(InvalidEmailAddressException.REASON_NO_USER_NAME);
 			}
-			string addressComponent2 = address.Substring(index + 1, address.Length - (index + 1));
-			if (addressComponent2 == null || addressComponent2.Length <= 0) {
+			string domain = address.Substring(index + 1, address.Length - (index + 1));
+			if (domain == null || domain.Length <= 0) {
 				throw new InvalidEmailAddressException(InvalidEmailAddressException.REASON_NO_DOMAIN);
 			}
 		}
