@@ -128,7 +128,7 @@ namespace com.renvonix.geometry
         /// <returns>True if these values are semantically equal; false, otherwise.</returns>
         public override bool Equals(System.Object thatLineStyle)
         {
-            bool is_Renamed = false;
+            bool equal = false;
             if ((thatLineStyle is LineStyle))
             {
                 LineStyle that = (LineStyle)thatLineStyle;
@@ -137,10 +137,10 @@ namespace com.renvonix.geometry
                 // throws.
                 if ((this.color == that.color) && (this.lineScale == that.lineScale) && (this.isVisible == that.isVisible) && (this.weight  == that.weight) && (this.linePattern.getName().Equals(that.linePattern.getName())))
                 {
-                    is_Renamed = true;
+                    equal = true;
                 }
             }
-            return is_Renamed;
+            return equal;
         }
 
         /// <summary>This returns a short description of this line style.</summary>

@@ -1175,9 +1175,9 @@ namespace com.renvonix.net
 								// Only public services produce events. Each event is stamped with
 								// the local end point, so fireEvent will not send it back through
 								// this orb.
-								OrbEvent event_Renamed = new OrbEvent(OrbEvent.TYPE_ADD_SERVICE, peerEndPoint, hostnameUrl, flags, orb, marker, service, null);
-								event_Renamed.addUrlToTravelLog(Enclosing_Instance.selfPeerEndPoint);
-								result.add(event_Renamed);
+								OrbEvent serviceEvent = new OrbEvent(OrbEvent.TYPE_ADD_SERVICE, peerEndPoint, hostnameUrl, flags, orb, marker, service, null);
+								serviceEvent.addUrlToTravelLog(Enclosing_Instance.selfPeerEndPoint);
+								result.add(serviceEvent);
 							}
 							iterator.advance();
 						}

@@ -130,7 +130,7 @@ namespace com.renvonix.utils {
         private ThreadPool                  threadPool;
         private jgl.SList                   autoSingletons = new jgl.SList ();
         private string                      runOnExit;
-        private bool                        isTerminating_Renamed_Field;
+        private bool                        isTerminating;
         private static ProblemReporter      defaultProblemReporter = new ProblemReporter ();
 
         private ApplicationContext ()
@@ -575,7 +575,7 @@ namespace com.renvonix.utils {
            // terminating.
            get {
                 lock (typeof (ApplicationContext)) {
-                    return singleton == null || singleton.isTerminating_Renamed_Field;
+                    return singleton == null || singleton.isTerminating;
                 }
             }
         }
@@ -1582,7 +1582,7 @@ namespace com.renvonix.utils {
         /// restored before the reporter shuts down, so late output goes to the original console.
         /// </summary>
         private void destruct () {
-            isTerminating_Renamed_Field = true;
+            isTerminating = true;
 
             ApplicationContext.advise ("Application terminating");
 

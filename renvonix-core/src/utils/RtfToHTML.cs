@@ -1018,9 +1018,9 @@ namespace com.renvonix.utils
 			return ((formatFlags & flag) == flag);
 		}
 		
-		private void  setFlag(int flag, bool value_Renamed)
+		private void  setFlag(int flag, bool value)
 		{
-			if (value_Renamed)
+			if (value)
 				formatFlags |= flag;
 			else
 				formatFlags &= ~flag;
