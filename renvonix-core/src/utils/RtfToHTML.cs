@@ -843,7 +843,7 @@ namespace com.renvonix.utils
 		/// </summary>
 		private long parseNumeric()
 		{
-			string num = string.Empty;
+			string digits = string.Empty;
 			char ch = buffer[position];
 
 			// if the first character isn't numeric, return zero
@@ -853,11 +853,11 @@ namespace com.renvonix.utils
 			position++;
 			while (char.IsDigit(ch))
 			{
-				num = num + ch;
+				digits = digits + ch;
 				ch = buffer[position++];
 			}
 			position--;
-			return Int64.Parse(num.ToString());
+			return Int64.Parse(digits);
 		}
 
 		/// <summary>
