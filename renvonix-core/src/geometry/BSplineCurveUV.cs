@@ -502,32 +502,32 @@ namespace com.renvonix.geometry
 				{
 					return this.Extents;
 				}
-				double num = this.controlPoints[0];
-				double num1 = this.controlPoints[1];
-				double num2 = this.controlPoints[0];
-				double num3 = this.controlPoints[1];
+				double minU = this.controlPoints[0];
+				double minV = this.controlPoints[1];
+				double maxU = this.controlPoints[0];
+				double maxV = this.controlPoints[1];
 				for (int i = 1; i < this.numControlPoints; i++)
 				{
-					double num4 = this.controlPoints[i * 2];
-					double num5 = this.controlPoints[i * 2 + 1];
-					if (num4 < num)
+					double u = this.controlPoints[i * 2];
+					double v = this.controlPoints[i * 2 + 1];
+					if (u < minU)
 					{
-						num = num4;
+						minU = u;
 					}
-					if (num5 < num1)
+					if (v < minV)
 					{
-						num1 = num5;
+						minV = v;
 					}
-					if (num4 > num2)
+					if (u > maxU)
 					{
-						num2 = num4;
+						maxU = u;
 					}
-					if (num5 > num3)
+					if (v > maxV)
 					{
-						num3 = num5;
+						maxV = v;
 					}
 				}
-				return new ExtentUV(num, num1, num2, num3);
+				return new ExtentUV(minU, minV, maxU, maxV);
 			}
 		}
 
@@ -718,33 +718,33 @@ namespace com.renvonix.geometry
 			Console.Out.WriteLine(string.Concat(prefix, "Periodic\t", this.periodic.ToString()));
 			Console.Out.WriteLine(string.Concat(prefix, "Rational\t", this.rational.ToString()));
 			Console.Out.WriteLine(string.Concat(prefix, "Closed\t\t", this.closed.ToString()));
-			int num = (this.controlPoints == null ? 0 : this.controlPoints.Length / 2);
-			Console.Out.WriteLine(string.Concat(prefix, "CtrlPts Sz\t", num.ToString()));
-			int num1 = (this.knotVector == null ? 0 : this.knotVector.Length);
-			Console.Out.WriteLine(string.Concat(prefix, "KnotVector Sz\t", num1.ToString()));
-			int num2 = (this.weights == null ? 0 : this.weights.Length);
-			Console.Out.WriteLine(string.Concat(prefix, "Weights Sz\t", num2.ToString()));
-			if (num > 0)
+			int controlPointCount = (this.controlPoints == null ? 0 : this.controlPoints.Length / 2);
+			Console.Out.WriteLine(string.Concat(prefix, "CtrlPts Sz\t", controlPointCount.ToString()));
+			int knotCount = (this.knotVector == null ? 0 : this.knotVector.Length);
+			Console.Out.WriteLine(string.Concat(prefix, "KnotVector Sz\t", knotCount.ToString()));
+			int weightCount = (this.weights == null ? 0 : this.weights.Length);
+			Console.Out.WriteLine(string.Concat(prefix, "Weights Sz\t", weightCount.ToString()));
+			if (controlPointCount > 0)
 			{
 				Console.Out.Write(string.Concat(prefix, "CtrlPts :\t"));
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < controlPointCount; i++)
 				{
 					Console.Out.Write(string.Concat("(", this.controlPoints[2 * i].ToString(), " , ", this.controlPoints[2 * i + 1].ToString(), ")  "));
 				}
 			}
-			if (num1 > 0)
+			if (knotCount > 0)
 			{
 				Console.Out.Write(string.Concat(new string[] { "\n", prefix, "KnotVector\t :\t(" }));
-				for (int j = 0; j < num1; j++)
+				for (int j = 0; j < knotCount; j++)
 				{
 					Console.Out.Write(string.Concat(this.knotVector[j].ToString(), ","));
 				}
 				Console.Out.Write(")");
 			}
-			if (num2 > 0)
+			if (weightCount > 0)
 			{
 				Console.Out.Write(string.Concat(new string[] { "\n", prefix, "Weights\t :\t(" }));
-				for (int k = 0; k < num2; k++)
+				for (int k = 0; k < weightCount; k++)
 				{
 					Console.Out.Write(string.Concat(this.weights[k].ToString(), ","));
 				}
