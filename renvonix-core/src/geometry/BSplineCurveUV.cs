@@ -585,23 +585,23 @@ namespace com.renvonix.geometry
 				int[] faceData = this.FaceData.get();
 				float[] vertexData = this.VertexData.get();
 				this.resetCachedData();
-				PointUV[] pointUVArray1 = new PointUV[this.VertexCount];
-				int num = 0;
-				int num1 = 0;
-				for (; num < this.VertexCount; num++)
+				PointUV[] vertexPoints = new PointUV[this.VertexCount];
+				int readVertex = 0;
+				int readIndex = 0;
+				for (; readVertex < this.VertexCount; readVertex++)
 				{
-					pointUVArray1[num] = new PointUV((double)vertexData[num1++], (double)vertexData[num1++]);
-					num1++;
+					vertexPoints[readVertex] = new PointUV((double)vertexData[readIndex++], (double)vertexData[readIndex++]);
+					readIndex++;
 				}
-				pointUVArray1 = transform.transform(pointUVArray1);
-				int num2 = 0;
-				int num3 = 0;
-				while (num2 < this.VertexCount)
+				vertexPoints = transform.transform(vertexPoints);
+				int writeVertex = 0;
+				int writeIndex = 0;
+				while (writeVertex < this.VertexCount)
 				{
-					vertexData[num3++] = (float)pointUVArray1[num2].u;
-					vertexData[num3++] = (float)pointUVArray1[num2].v;
-					num2++;
-					num3++;
+					vertexData[writeIndex++] = (float)vertexPoints[writeVertex].u;
+					vertexData[writeIndex++] = (float)vertexPoints[writeVertex].v;
+					writeVertex++;
+					writeIndex++;
 				}
 				this.setMeshData(vertexData, faceData);
 			}
