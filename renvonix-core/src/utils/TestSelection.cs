@@ -35,69 +35,69 @@ namespace com.renvonix.utils
 		public static void  Main(System.String[] args)
 		{
 			TestSelectionContext context = new TestSelectionContext();
-			Selection o1 = new Selection(context, false);
-			Selection o2 = new Selection(context, false);
+			Selection selectionA = new Selection(context, false);
+			Selection selectionB = new Selection(context, false);
 			
 			// Observers are kept only through registration with their selection; the returned
 			// objects are not needed here.
-			new TestSelectionObserver(o1, "A");
-			new TestSelectionObserver(o2, "B");
+			new TestSelectionObserver(selectionA, "A");
+			new TestSelectionObserver(selectionB, "B");
 			
 			System.Console.Out.WriteLine("want");
 			System.Console.Out.WriteLine("    A: =");
 			System.Console.Out.WriteLine("get");
-			o1.activate();
+			selectionA.activate();
 			
 			System.Console.Out.WriteLine("want");
 			System.Console.Out.WriteLine("    A: =");
 			System.Console.Out.WriteLine("get");
 			// Deactivating twice checks that the second call is quiet, since only one expected
 			// line is printed before it.
-			o1.deactivate();
-			o1.deactivate();
+			selectionA.deactivate();
+			selectionA.deactivate();
 			
 			System.Console.Out.WriteLine("want");
 			System.Console.Out.WriteLine("    B: =");
 			System.Console.Out.WriteLine("get");
-			o2.activate();
+			selectionB.activate();
 			
 			System.Console.Out.WriteLine("want");
 			System.Console.Out.WriteLine("    B: =");
 			System.Console.Out.WriteLine("    A: =");
 			System.Console.Out.WriteLine("get");
 			// Activating A while B is current is expected to notify B first and then A.
-			o1.activate();
+			selectionA.activate();
 			
 			// Start and stop with nothing added is expected to produce no output.
-			o1.startSelecting();
-			o1.stopSelecting();
-			o1.startSelecting();
-			o1.add("A");
-			o1.add("B");
+			selectionA.startSelecting();
+			selectionA.stopSelecting();
+			selectionA.startSelecting();
+			selectionA.add("A");
+			selectionA.add("B");
 			System.String c = "C";
-			o1.add(c);
+			selectionA.add(c);
 			// Adding the same element twice is expected to report it only once.
-			o1.add(c);
+			selectionA.add(c);
 			
 			System.Console.Out.WriteLine("want");
 			System.Console.Out.WriteLine("    A: A B C =+A+B+C");
 			System.Console.Out.WriteLine("get");
-			o1.stopSelecting();
+			selectionA.stopSelecting();
 			
 			System.Console.Out.WriteLine("want");
 			System.Console.Out.WriteLine("    A: A B =-C");
 			System.Console.Out.WriteLine("get");
-			o1.toggle(c);
+			selectionA.toggle(c);
 			
 			System.Console.Out.WriteLine("want");
 			System.Console.Out.WriteLine("    A: A B C =+C");
 			System.Console.Out.WriteLine("get");
-			o1.toggle(c);
+			selectionA.toggle(c);
 			
 			System.Console.Out.WriteLine("want");
 			System.Console.Out.WriteLine("    A: =-A-B-C");
 			System.Console.Out.WriteLine("get");
-			o1.clear();
+			selectionA.clear();
 			
 			pause("...");
 		}
