@@ -93,9 +93,9 @@ namespace com.renvonix.engineering
     public static readonly string RENVONIX_STARTUP_DRAWING_UNITS = IRenvonixUnitsConstants.MILLIMETERS_STRING;
     public static int RENVONIX_STARTUP_DISPLAY_UNITS = INCHES;
     private static string RENVONIX_STARTUP_DISPLAY_UNITS_STRING = (string)DelimiterSet.SPECIAL_INCHES_STRING;
-    public static int RENVONIX_STARTUP_ANGLE_UNITS = 0; // DEGREE
-    public static int RENVONIX_STARTUP_DUAL_ANGLE_UNITS = 3; // RADIAN
-    public static int RENVONIX_STARTUP_DUAL_DISPLAY_UNITS = 0; // MILLIMETER
+    public static int RENVONIX_STARTUP_ANGLE_UNITS = DEGREES;
+    public static int RENVONIX_STARTUP_DUAL_ANGLE_UNITS = RADIANS;
+    public static int RENVONIX_STARTUP_DUAL_DISPLAY_UNITS = MILLIMETERS;
     private static string RENVONIX_STARTUP_DUAL_DISPLAY_UNITS_STRING = (string)DelimiterSet.MILLIMETERS_STRING;
     public const int SMART = 0;
     public const int SHOW = 1;
@@ -132,7 +132,7 @@ namespace com.renvonix.engineering
     public static readonly double DEFAULT_TEXT_SIZE = TextConstants.DEFAULT_TEXT_FONTSIZE;
     public static bool DEFAULT_SHOW_LEADING_ZERO = false;
     public const bool DEFAULT_TEXT_SIZE_IN_POINTS = false;
-    public static int DEFAULT_TRAILING_ZEROS_STATUS = 1; // true
+    public static int DEFAULT_TRAILING_ZEROS_STATUS = SHOW;
     public const int DEFAULT_SEGMENTS_PER_CIRCLE = 60;
     public const bool DEFAULT_USE_ADAPTIVE_MESHING = false;
 
