@@ -105,7 +105,7 @@ namespace com.renvonix.engineering
 			get
 			{
 				if (!segmentFormats.isEmpty())
-					return ((MeasurementSegmentFormat) (object) segmentFormats.at(0)).ConversionFactor;
+					return ((MeasurementSegmentFormat) segmentFormats.at(0)).ConversionFactor;
 				return 1;
 			}
 			set
@@ -123,12 +123,12 @@ namespace com.renvonix.engineering
 			get
 			{
 				if (!segmentFormats.isEmpty())
-					return ((MeasurementSegmentFormat) (object) segmentFormats.at(0)).DisplayUnitConversionFactor;
+					return ((MeasurementSegmentFormat) segmentFormats.at(0)).DisplayUnitConversionFactor;
 				return 1;
 			}
 			set
 			{
-				((MeasurementSegmentFormat)(object)segmentFormats.at(0)).DisplayUnitConversionFactor = value;
+				((MeasurementSegmentFormat)segmentFormats.at(0)).DisplayUnitConversionFactor = value;
 			}
 		}
 
@@ -136,11 +136,11 @@ namespace com.renvonix.engineering
 		{
 			get
 			{
-				return !segmentFormats.isEmpty() && ((MeasurementSegmentFormat) (object) segmentFormats.at(0)).ShowLeadingZero;
+				return !segmentFormats.isEmpty() && ((MeasurementSegmentFormat) segmentFormats.at(0)).ShowLeadingZero;
 			}
 			set
 			{
-				((MeasurementSegmentFormat)(object)segmentFormats.front()).ShowLeadingZero = value;
+				((MeasurementSegmentFormat)segmentFormats.front()).ShowLeadingZero = value;
 			}
 		}
 
@@ -149,12 +149,12 @@ namespace com.renvonix.engineering
 			get
 			{
 				if (!segmentFormats.isEmpty())
-					return ((MeasurementSegmentFormat) (object) segmentFormats.at(0)).LeadingPrecision;
+					return ((MeasurementSegmentFormat) segmentFormats.at(0)).LeadingPrecision;
 				return 0;
 			}
 			set
 			{
-				((MeasurementSegmentFormat)(object)segmentFormats.front()).LeadingPrecision = value;
+				((MeasurementSegmentFormat)segmentFormats.front()).LeadingPrecision = value;
 			}
 		}
 
@@ -173,14 +173,14 @@ namespace com.renvonix.engineering
 			get
 			{
 				if (!segmentFormats.isEmpty())
-					return ((MeasurementSegmentFormat) (object) segmentFormats.back()).TrailingPrecision;
+					return ((MeasurementSegmentFormat) segmentFormats.back()).TrailingPrecision;
 				// Trailing precision and zero status come from the last segment, because only the
 				// last segment shows a fraction.
 				return 1;
 			}
 			set
 			{
-				((MeasurementSegmentFormat)(object)segmentFormats.back()).TrailingPrecision = value;
+				((MeasurementSegmentFormat)segmentFormats.back()).TrailingPrecision = value;
 			}
 		}
 
@@ -189,12 +189,12 @@ namespace com.renvonix.engineering
 			get
 			{
 				if (!segmentFormats.isEmpty())
-					return ((MeasurementSegmentFormat) (object) segmentFormats.back()).TrailingZerosStatus;
+					return ((MeasurementSegmentFormat) segmentFormats.back()).TrailingZerosStatus;
 				return 1;
 			}
 			set
 			{
-				((MeasurementSegmentFormat)(object)segmentFormats.back()).TrailingZerosStatus = value;
+				((MeasurementSegmentFormat)segmentFormats.back()).TrailingZerosStatus = value;
 			}
 		}
 
@@ -227,7 +227,7 @@ namespace com.renvonix.engineering
 			get
 			{
 				if (!segmentFormats.isEmpty())
-					return ((MeasurementSegmentFormat) (object) segmentFormats.at(0)).TrailingPrecision;
+					return ((MeasurementSegmentFormat) segmentFormats.at(0)).TrailingPrecision;
 				return 3;
 			}
 		}
@@ -238,9 +238,9 @@ namespace com.renvonix.engineering
 			{
 				if (segmentFormats.size() >= 2)
 				{
-					if (((MeasurementSegmentFormat) (object) segmentFormats.at(1)).TrailingPrecision != 0)
+					if (((MeasurementSegmentFormat) segmentFormats.at(1)).TrailingPrecision != 0)
 					{
-						return ((MeasurementSegmentFormat) (object) segmentFormats.at(1)).TrailingPrecision;
+						return ((MeasurementSegmentFormat) segmentFormats.at(1)).TrailingPrecision;
 					}
 					return 3;
 				}
@@ -265,7 +265,7 @@ namespace com.renvonix.engineering
 			get
 			{
 				if (!segmentFormats.isEmpty())
-					return ((MeasurementSegmentFormat) (object) segmentFormats.at(0)).IntSegmentType;
+					return ((MeasurementSegmentFormat) segmentFormats.at(0)).IntSegmentType;
 				return 0;
 			}
 		}
@@ -275,12 +275,12 @@ namespace com.renvonix.engineering
 			get
 			{
 				if (!segmentFormats.isEmpty())
-					return ((MeasurementSegmentFormat) (object) segmentFormats.at(0)).UnitString;
+					return ((MeasurementSegmentFormat) segmentFormats.at(0)).UnitString;
 				return null;
 			}
 			set
 			{
-				((MeasurementSegmentFormat)(object)segmentFormats.at(0)).UnitString = value;
+				((MeasurementSegmentFormat)segmentFormats.at(0)).UnitString = value;
 			}
 		}
 
@@ -289,7 +289,7 @@ namespace com.renvonix.engineering
 			get
 			{
 				if (segmentFormats.size() >= 2)
-					return ((MeasurementSegmentFormat) (object) segmentFormats.at(1)).UnitString;
+					return ((MeasurementSegmentFormat) segmentFormats.at(1)).UnitString;
 				return null;
 			}
 		}
@@ -299,7 +299,7 @@ namespace com.renvonix.engineering
 			get
 			{
 				if (segmentFormats.size() >= 3)
-					return ((MeasurementSegmentFormat) (object) segmentFormats.back()).UnitString;
+					return ((MeasurementSegmentFormat) segmentFormats.back()).UnitString;
 				return null;
 			}
 		}
@@ -311,7 +311,7 @@ namespace com.renvonix.engineering
 				// Returns a shallow clone of the list, so adding or removing segments on the
 				// result leaves this format alone, but changing a segment object changes it here
 				// too.
-				return (Sequence) ((System.ICloneable) segmentFormats).Clone();
+				return (Sequence) segmentFormats.Clone();
 			}
 			set
 			{
@@ -369,8 +369,8 @@ namespace com.renvonix.engineering
 			{
 				if (segmentFormats.size() < 2)
 					return false;
-				MeasurementSegmentFormat primaryFormat = (MeasurementSegmentFormat) (object) segmentFormats.at(0);
-				MeasurementSegmentFormat secondaryFormat = (MeasurementSegmentFormat) (object) segmentFormats.at(1);
+				MeasurementSegmentFormat primaryFormat = (MeasurementSegmentFormat) segmentFormats.at(0);
+				MeasurementSegmentFormat secondaryFormat = (MeasurementSegmentFormat) segmentFormats.at(1);
 
 				return (primaryFormat.UnitString.Equals(DelimiterSet.SPECIAL_DEGREES_STRING) || primaryFormat.UnitString.Equals(DelimiterSet.SPECIAL_ENGLISH_DEGREES_STRING)) && secondaryFormat.UnitString.Equals(DelimiterSet.SPECIAL_MINUTES_STRING);
 			}
@@ -392,7 +392,7 @@ namespace com.renvonix.engineering
     		
 				while (!i.atEnd())
 				{
-					((MeasurementSegmentFormat)(object) i.nextElement()).SegmentType = value;
+					((MeasurementSegmentFormat)i.nextElement()).SegmentType = value;
 				}
 			}
 		}
@@ -413,7 +413,7 @@ namespace com.renvonix.engineering
 			ForwardIterator i = segmentFormats.start();
 			while (!i.atEnd())
 			{
-				fmt.segmentFormats.add(((MeasurementSegmentFormat)(object) i.nextElement()).copy());
+				fmt.segmentFormats.add(((MeasurementSegmentFormat)i.nextElement()).copy());
 			}
 
 			fmt.showParenthesis = showParenthesis;
@@ -434,7 +434,7 @@ namespace com.renvonix.engineering
 			ForwardIterator i = segmentFormats.start();
 			while (!i.atEnd())
 			{
-				fmt.segmentFormats.add(((MeasurementSegmentFormat)(object) i.nextElement()).copy());
+				fmt.segmentFormats.add(((MeasurementSegmentFormat)i.nextElement()).copy());
 			}
 
 			fmt.prefixString = prefixString;
@@ -464,7 +464,7 @@ namespace com.renvonix.engineering
 			// suffix and flags are ignored.
 			for (int index = 0;index < segmentFormats.size();)
 			{
-				if (!((object)segmentFormats.at(index)).Equals(otherFmt.segmentFormats.at(index++)))
+				if (!segmentFormats.at(index).Equals(otherFmt.segmentFormats.at(index++)))
 				{
 					return false;
 				}
@@ -481,7 +481,7 @@ namespace com.renvonix.engineering
 		{
 			if (segmentFormats.size() > 0)
 			{
-				MeasurementSegmentFormat ms = (MeasurementSegmentFormat) (object) segmentFormats.at(0);
+				MeasurementSegmentFormat ms = (MeasurementSegmentFormat) segmentFormats.at(0);
 				string str = ms.UnitString;
 				if (str.Equals(DelimiterSet.STANDARD_DEGREES_STRING) || str.Equals(LString.getLocalizedString("DOM_DEGREES")) || str.Equals(LString.getLocalizedString("DOM_DEGREE")) || str.Equals(LString.getLocalizedString("DOM_DEGREES_1")) || str.Equals(LString.getLocalizedString("DOM_DEGREE_1")) || str.Equals(LString.getLocalizedString("DOM_DEG_1")) || str.Equals(DelimiterSet.SPECIAL_DEGREES_STRING) || str.Equals(DelimiterSet.SPECIAL_ENGLISH_DEGREES_STRING))
 				{
@@ -493,9 +493,9 @@ namespace com.renvonix.engineering
 				}
 			}
 			if (segmentFormats.size() > 1)
-				((MeasurementSegmentFormat)(object)segmentFormats.at(1)).DisplayUnitConversionFactor = AngleDelimiterSet.RAD_PER_MIN;
+				((MeasurementSegmentFormat)segmentFormats.at(1)).DisplayUnitConversionFactor = AngleDelimiterSet.RAD_PER_MIN;
 			if (segmentFormats.size() > 2)
-				((MeasurementSegmentFormat)(object)segmentFormats.at(2)).DisplayUnitConversionFactor = AngleDelimiterSet.RAD_PER_SEC;
+				((MeasurementSegmentFormat)segmentFormats.at(2)).DisplayUnitConversionFactor = AngleDelimiterSet.RAD_PER_SEC;
 		}
 
 		/// <summary>
@@ -504,11 +504,11 @@ namespace com.renvonix.engineering
 		/// </summary>
 		public virtual MeasurementFormat getUnitlessFormat(string prefixString, string suffixString)
 		{
-			MeasurementFormat fmt = (MeasurementFormat)copy();
+			MeasurementFormat fmt = copy();
 			fmt.SuffixString = suffixString;
 			fmt.PrefixString = prefixString;
 
-			MeasurementSegmentFormat lastSegmentFormat = ((MeasurementSegmentFormat)(object) segmentFormats.back()).copy();
+			MeasurementSegmentFormat lastSegmentFormat = ((MeasurementSegmentFormat)segmentFormats.back()).copy();
 			lastSegmentFormat.UnitString = "";
 			lastSegmentFormat.ConversionFactor = 1;
 			lastSegmentFormat.DisplayUnitConversionFactor = 1;
@@ -525,11 +525,11 @@ namespace com.renvonix.engineering
 		/// </summary>
 		public virtual MeasurementFormat getToleranceMeasurementFormat(string prefixString, string suffixString)
 		{
-			MeasurementFormat fmt = (MeasurementFormat)copy();
+			MeasurementFormat fmt = copy();
 			fmt.SuffixString = suffixString;
 			fmt.PrefixString = prefixString;
 
-			MeasurementSegmentFormat lastSegmentFormat = ((MeasurementSegmentFormat)(object) segmentFormats.back()).copy();
+			MeasurementSegmentFormat lastSegmentFormat = ((MeasurementSegmentFormat)segmentFormats.back()).copy();
 			lastSegmentFormat.ConversionFactor = 1;
 
 			fmt.removeAllSegments();
@@ -549,7 +549,7 @@ namespace com.renvonix.engineering
 		/// </summary>
 		public virtual MeasurementFormat makeNewDistanceFormat(int newDisplayUnitIndex, bool showLeadingZero, int type, int precision, bool showDimTrailingZeros)
 		{
-			MeasurementSegmentFormat prototype = (MeasurementSegmentFormat)(object)segmentFormats.front();
+			MeasurementSegmentFormat prototype = (MeasurementSegmentFormat)segmentFormats.front();
 
 			double conversionFactor = 1;
 			string unitString = null;
@@ -613,14 +613,14 @@ namespace com.renvonix.engineering
 
 			for (int i = 0;i < segmentFormats.size();i++)
 			{
-				MeasurementSegmentFormat ms = (MeasurementSegmentFormat)(object) segmentFormats.at(i);
+				MeasurementSegmentFormat ms = (MeasurementSegmentFormat)segmentFormats.at(i);
 
 				if (destSegmentFormats.size() < i + 1)
 				{
 					destSegmentFormats.pushBack(ms.copy());
 				}
 
-				MeasurementSegmentFormat destSegmentFormat = (MeasurementSegmentFormat)(object) destSegmentFormats.at(i);
+				MeasurementSegmentFormat destSegmentFormat = (MeasurementSegmentFormat)destSegmentFormats.at(i);
 
 				MeasurementSegmentFormat.copySegmentStyle(ms, destSegmentFormat);
 			}
@@ -656,15 +656,15 @@ namespace com.renvonix.engineering
 			if (SecondaryUnitString != null)
 			{
 				d = delimiters.findDelimiter(SecondaryUnitString);
-				((MeasurementSegmentFormat)(object)segmentFormats.at(1)).DisplayUnitConversionFactor = (d.ConversionFactor * newConversionFactor);
-				((MeasurementSegmentFormat)(object)segmentFormats.at(1)).ConversionFactor = newConversionFactor;
+				((MeasurementSegmentFormat)segmentFormats.at(1)).DisplayUnitConversionFactor = (d.ConversionFactor * newConversionFactor);
+				((MeasurementSegmentFormat)segmentFormats.at(1)).ConversionFactor = newConversionFactor;
 			}
 
 			if (TertiaryUnitString != null)
 			{
 				d = delimiters.findDelimiter(TertiaryUnitString);
-				((MeasurementSegmentFormat)(object)segmentFormats.at(2)).DisplayUnitConversionFactor = (d.ConversionFactor * newConversionFactor);
-				((MeasurementSegmentFormat)(object)segmentFormats.at(2)).ConversionFactor = newConversionFactor;
+				((MeasurementSegmentFormat)segmentFormats.at(2)).DisplayUnitConversionFactor = (d.ConversionFactor * newConversionFactor);
+				((MeasurementSegmentFormat)segmentFormats.at(2)).ConversionFactor = newConversionFactor;
 			}
 			return this;
 		}
@@ -708,7 +708,7 @@ namespace com.renvonix.engineering
 				{
 					System.Console.WriteLine(prefix + "segmentFormats[" + com.renvonix.utils.ApplicationContext.padString(new int?(index), 3) + "]:");
 					System.Console.WriteLine(prefix + "--------------------");
-					((MeasurementSegmentFormat)(object) it.get()).debugDump(prefix + "   ");
+					((MeasurementSegmentFormat)it.get()).debugDump(prefix + "   ");
 					index++;
 					it.advance();
 				}
@@ -728,7 +728,7 @@ namespace com.renvonix.engineering
 			// a stored 2.0 against a standard 1.0 gives 2, so the primary display factor becomes
 			// 1.0 and ConversionFactor is divided by 2 to keep the same ratio.
 			oldFact = DisplayUnitConversionFactor / DelimiterSet.getUnitConversionFactor(internalUnitIndex);
-			((MeasurementSegmentFormat)(object)segmentFormats.at(0)).DisplayUnitConversionFactor = DelimiterSet.getUnitConversionFactor(internalUnitIndex);
+			((MeasurementSegmentFormat)segmentFormats.at(0)).DisplayUnitConversionFactor = DelimiterSet.getUnitConversionFactor(internalUnitIndex);
 			if (oldFact != 1)
 			{
 				ConversionFactor = ConversionFactor / oldFact;
@@ -745,7 +745,7 @@ namespace com.renvonix.engineering
 			}
 
 			oldFact = DisplayUnitConversionFactor / DelimiterSet.getUnitConversionFactor(internalUnitIndex);
-			((MeasurementSegmentFormat)(object)segmentFormats.at(0)).DisplayUnitConversionFactor = DelimiterSet.getUnitConversionFactor(internalUnitIndex);
+			((MeasurementSegmentFormat)segmentFormats.at(0)).DisplayUnitConversionFactor = DelimiterSet.getUnitConversionFactor(internalUnitIndex);
 			// Unlike the overload without arguments, this always replaces ConversionFactor,
 			// starting from the workspace factor.
 			ConversionFactor = workspaceConversionFactor / oldFact;

@@ -41,7 +41,7 @@ namespace com.renvonix.engineering
 			get
 			{
 				if (!segmentFormats.isEmpty())
-					return ((MeasurementSegmentFormat) (object) segmentFormats.at(0)).TrailingPrecision;
+					return ((MeasurementSegmentFormat) segmentFormats.at(0)).TrailingPrecision;
 				return 3;
 			}
 		}
@@ -51,9 +51,9 @@ namespace com.renvonix.engineering
 			{
 				if (segmentFormats.size() >= 2)
 				{
-					if (((MeasurementSegmentFormat) (object) segmentFormats.at(1)).TrailingPrecision != 0)
+					if (((MeasurementSegmentFormat) segmentFormats.at(1)).TrailingPrecision != 0)
 					{
-						return ((MeasurementSegmentFormat) (object) segmentFormats.at(1)).TrailingPrecision;
+						return ((MeasurementSegmentFormat) segmentFormats.at(1)).TrailingPrecision;
 					}
 					return 3;
 				}
@@ -65,7 +65,7 @@ namespace com.renvonix.engineering
 			get
 			{
 				if (!segmentFormats.isEmpty())
-					return ((MeasurementSegmentFormat) (object) segmentFormats.at(0)).IntSegmentType;
+					return ((MeasurementSegmentFormat) segmentFormats.at(0)).IntSegmentType;
 				return 0;
 			}
 		}
@@ -74,7 +74,7 @@ namespace com.renvonix.engineering
 			get
 			{
 				if (!segmentFormats.isEmpty())
-					return ((MeasurementSegmentFormat) (object) segmentFormats.at(0)).UnitString;
+					return ((MeasurementSegmentFormat) segmentFormats.at(0)).UnitString;
 				return null;
 			}
 		}
@@ -82,7 +82,7 @@ namespace com.renvonix.engineering
 		{
 			get
 			{
-				return (Sequence) ((System.ICloneable) segmentFormats).Clone();
+				return (Sequence) segmentFormats.Clone();
 			}
 		}
 		public virtual string SuffixString

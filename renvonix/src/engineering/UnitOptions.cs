@@ -92,11 +92,11 @@ namespace com.renvonix.engineering
     public static string RENVONIX_STARTUP_MODEL_UNITS;
     public static readonly string RENVONIX_STARTUP_DRAWING_UNITS = IRenvonixUnitsConstants.MILLIMETERS_STRING;
     public static int RENVONIX_STARTUP_DISPLAY_UNITS = INCHES;
-    private static string RENVONIX_STARTUP_DISPLAY_UNITS_STRING = (string)DelimiterSet.SPECIAL_INCHES_STRING;
+    private static string RENVONIX_STARTUP_DISPLAY_UNITS_STRING = DelimiterSet.SPECIAL_INCHES_STRING;
     public static int RENVONIX_STARTUP_ANGLE_UNITS = DEGREES;
     public static int RENVONIX_STARTUP_DUAL_ANGLE_UNITS = RADIANS;
     public static int RENVONIX_STARTUP_DUAL_DISPLAY_UNITS = MILLIMETERS;
-    private static string RENVONIX_STARTUP_DUAL_DISPLAY_UNITS_STRING = (string)DelimiterSet.MILLIMETERS_STRING;
+    private static string RENVONIX_STARTUP_DUAL_DISPLAY_UNITS_STRING = DelimiterSet.MILLIMETERS_STRING;
     public const int SMART = 0;
     public const int SHOW = 1;
     public const int SUPPRESS = 2;
@@ -915,19 +915,19 @@ namespace com.renvonix.engineering
     {
       switch (units)
       {
-        case (int)MILLIMETERS:
-          return (string)DelimiterSet.MILLIMETERS_STRING;
-        case (int)CENTIMETERS:
-          return (string)DelimiterSet.CENTIMETERS_STRING;
-        case (int)METERS:
-          return (string)DelimiterSet.METERS_STRING;
-        case (int)INCHES:
-          return (string)DelimiterSet.SPECIAL_INCHES_STRING;
-        case (int)FEET:
-        case (int)FEET_AND_INCHES:
-          return (string)DelimiterSet.SPECIAL_FEET_STRING;
+        case MILLIMETERS:
+          return DelimiterSet.MILLIMETERS_STRING;
+        case CENTIMETERS:
+          return DelimiterSet.CENTIMETERS_STRING;
+        case METERS:
+          return DelimiterSet.METERS_STRING;
+        case INCHES:
+          return DelimiterSet.SPECIAL_INCHES_STRING;
+        case FEET:
+        case FEET_AND_INCHES:
+          return DelimiterSet.SPECIAL_FEET_STRING;
         default:
-          return (string)RENVONIX_STARTUP_DISPLAY_UNITS_STRING;
+          return RENVONIX_STARTUP_DISPLAY_UNITS_STRING;
       }//switch
 
     }//getUnitStringFromUnitInteger
@@ -1002,7 +1002,7 @@ namespace com.renvonix.engineering
       double defaultDistanceIncrementvalue = (DEFAULT_DISTANCE_INCREMENT / modelToDistanceDelimConversion);
       defaultDistanceIncrement = getWorkspacePropertyDoubleValue(profile, DISTANCE_INCREMENTS_V7, defaultDistanceIncrementvalue);
 
-      currentMassUnits = getWorkspacePropertyIntValue(profile, MASS_UNIT, (int)KILOGRAMS);
+      currentMassUnits = getWorkspacePropertyIntValue(profile, MASS_UNIT, KILOGRAMS);
 
       defaultTextSize = getWorkspacePropertyDoubleValue(profile, TEXT_SIZE_KEY, DEFAULT_TEXT_SIZE);
       defaultTextSizeInPoints = getWorkspacePropertyBooleanValue(profile, TEXT_SIZE_IN_POINTS_KEY, DEFAULT_TEXT_SIZE_IN_POINTS);
@@ -1055,7 +1055,7 @@ namespace com.renvonix.engineering
       if (value is MeasurementFormat)
       {
         currentMassFactory.setCurrentFormat(((MeasurementFormat)value).exactCopy());
-        currentMassFactory.resetDelimiters(MassDelimiterSet.getInternalUnitIndexForUnitOptionsTerm((int)KILOGRAMS));
+        currentMassFactory.resetDelimiters(MassDelimiterSet.getInternalUnitIndexForUnitOptionsTerm(KILOGRAMS));
 
         int internalMassIndex = MassDelimiterSet.getInternalUnitIndexForUnitOptionsTerm(currentMassUnits);
         currentMassFactory.setCurrentFormat(internalMassIndex);
@@ -1208,7 +1208,7 @@ namespace com.renvonix.engineering
       profile.setValue(ANGLE_FORMAT, format);
 
 
-      profile.setValue(MASS_UNIT, (int)UnitOptions.KILOGRAMS);
+      profile.setValue(MASS_UNIT, UnitOptions.KILOGRAMS);
       profile.setValue(DENSITY, UnitOptions.DEFAULT_DENSITY);
       profile.setValue(MASS_PROPERTIES_ACCURACY, UnitOptions.DEFAULT_MASS_PROPERTIES_ACCURACY);
       profile.setValue(DENSITY_MASS_UNIT, UnitOptions.DEFAULT_DENSITY_MASS_UNIT);
