@@ -263,7 +263,7 @@ namespace com.renvonix.engineering
       DimensionAnnotation dimAnnotation1 = new DimensionAnnotation(transformedDimStyle, sourceDimAnnotation.getUnitOptions(), this.HeaderProperties.copy(), measurement1, new TextBundle(transformedDimStyle.dimTextFont));
       // A perpendicular or missing axis is rebuilt as a parallel dimension on the perpendicular of
       // the transformed axis; otherwise the transformed axis is reused as is.
-      OrdinateDimensionUV ordinateDimensionUv = transformedAxis != null && !this.AxisHolderLocal.Perpendicular ? OrdinateDimensionUV.newRotatedDimension(transformedDimStyle, dimAnnotation1, this.HeaderProperties.copy(), transformedStart, transformedEnd, transformedText, transformedAxis) : OrdinateDimensionUV.newParallelDimension(transformedDimStyle, dimAnnotation1, this.HeaderProperties.copy(), transformedStart, transformedEnd, transformedText, transformedAxis == null ? (AxisUV) null : transformedAxis.perpendicular());
+      OrdinateDimensionUV ordinateDimensionUv = transformedAxis != null && !this.AxisHolderLocal.Perpendicular ? OrdinateDimensionUV.newRotatedDimension(transformedDimStyle, dimAnnotation1, this.HeaderProperties.copy(), transformedStart, transformedEnd, transformedText, transformedAxis) : OrdinateDimensionUV.newParallelDimension(transformedDimStyle, dimAnnotation1, this.HeaderProperties.copy(), transformedStart, transformedEnd, transformedText, transformedAxis == null ? null : transformedAxis.perpendicular());
       ordinateDimensionUv.copyTransformGappedForeshortenedLineSuppressionStates(this, transform);
       ordinateDimensionUv.groupID = this.groupID;
       ordinateDimensionUv.bReversePositiveNegative = this.bReversePositiveNegative;
@@ -272,7 +272,7 @@ namespace com.renvonix.engineering
       {
         DimensionAnnotation dimAnnotation2 = dimAnnotation1.createDualDimensionAnnotation(dimAnnotation1.getUnitOptions(), ordinateDimensionUv);
         ordinateDimensionUv.setDualAnnotation(dimAnnotation2);
-        dimAnnotation2.updateForModifiedDimensionStyle(ordinateDimensionUv, (DimensionStyle) null, false);
+        dimAnnotation2.updateForModifiedDimensionStyle(ordinateDimensionUv, null, false);
       }
       // Text strings and unit display are copied after the dual annotation is set up, so they come
       // from the source rather than from style defaults.
@@ -286,7 +286,7 @@ namespace com.renvonix.engineering
       PointUV point = this.getClippedPoint(this.EndPoint);
       // The extents hold only the clipped end point and the text point; if the end point is
       // clipped away, the extents are empty.
-      return point == null ? ExtentUV.EMPTY_UV : ExtentUV.fromPoints((Sequence) new com.objectspace.jgl.Array((object[]) new PointUV[2]
+      return point == null ? ExtentUV.EMPTY_UV : ExtentUV.fromPoints(new com.objectspace.jgl.Array(new PointUV[2]
       {
         point,
         this.TextPoint
@@ -296,8 +296,8 @@ namespace com.renvonix.engineering
     public override Sequence getOwnedValueHolders()
     {
       Sequence target = new com.objectspace.jgl.Array();
-      target.add((object) this.getEndHolder());
-      Copying.copy((Container) this.AxisHolders, (Container) target);
+      target.add(this.getEndHolder());
+      Copying.copy(this.AxisHolders, target);
       return target;
     }
 
@@ -355,7 +355,7 @@ namespace com.renvonix.engineering
           // The interval from 3π/4 to 7π/4 radians counts as pointing in the negative direction.
           // This means an angle of about 2.36 to 5.50 along the axis from the start projection to
           // the end projection.
-          if ((double) angle.radians > 2.3561944901923448 && (double) angle.radians < 5.4977871437821382)
+          if (angle.radians > 2.3561944901923448 && angle.radians < 5.4977871437821382)
             flag = true;
           if (bReversePositiveNegative)
             flag = !flag;
@@ -383,15 +383,15 @@ namespace com.renvonix.engineering
     protected override void clearCachedFigureData()
     {
       base.clearCachedFigureData();
-      this.gapGeneratingChainArrowLines = (List<LineUV>) null;
-      this.gapGeneratingChainLine = (LineUV) null;
-      this.extensionLineEndPoint = (PointUV) null;
+      this.gapGeneratingChainArrowLines = null;
+      this.gapGeneratingChainLine = null;
+      this.extensionLineEndPoint = null;
     }
 
     public override FigureUV generateFigure(Sequence? clipperSet, bool checkForValidFigure)
     {
       this.ClipperSet = clipperSet;
-      return this.StartPoint == null || this.EndPoint == null ? (FigureUV) new CompositeFigureUV() : this.generateFigure();
+      return this.StartPoint == null || this.EndPoint == null ? new CompositeFigureUV() : this.generateFigure();
     }
 
     private FigureUV generateFigure()
@@ -399,13 +399,13 @@ namespace com.renvonix.engineering
       // Cached gap lines and the end point are cleared before rebuilding, because the getters
       // below read them.
       this.clearCachedFigureData();
-      this.chainArrowHeadFigures = (List<FigureUV>) null;
+      this.chainArrowHeadFigures = null;
       if (this.SuppressFirstExtensionLine)
-        return (FigureUV) new CompositeFigureUV();
+        return new CompositeFigureUV();
       CompositeFigureUV compositeFigureUv = new CompositeFigureUV();
       PointUV clippedPoint1 = this.getClippedPoint(this.StartPoint);
       if (clippedPoint1 == null || this.getClippedPoint(this.EndPoint) == null)
-        return (FigureUV) new CompositeFigureUV();
+        return new CompositeFigureUV();
       // Must be set before any use of the adjusted angle, since the base point and jog points all
       // depend on it.
       this.isTextBetweenStartAndEndPointInternal = this.TextBetweenStartAndEndPoint;
@@ -434,9 +434,9 @@ namespace com.renvonix.engineering
       // Marks alignment as consumed, so the setter will not accept a new status until this is
       // reset.
       this.extensionLineAlignmentStatus = 2;
-      compositeFigureUv.addFigure((FigureUV) lineUv4);
-      compositeFigureUv.addFigure((FigureUV) lineUv5);
-      compositeFigureUv.addFigure((FigureUV) lineUv6);
+      compositeFigureUv.addFigure(lineUv4);
+      compositeFigureUv.addFigure(lineUv5);
+      compositeFigureUv.addFigure(lineUv6);
       if (this.MeasurementAnnotation != null && this.MeasurementAnnotation.DimensionStyle.toleranceType == 3)
       {
         FigureUV basicToleranceGuideBox = this.BasicToleranceGuideBox;
@@ -450,14 +450,14 @@ namespace com.renvonix.engineering
       this.dimensionLine2 = lineUv6;
       this.dimensionLineJogRemainder = lineUv5;
       this.updateAssociativeEntityFiguresMap();
-      return (FigureUV) compositeFigureUv;
+      return compositeFigureUv;
     }
 
     private FigureUV? generateChainFigure()
     {
       if (this.OrdinateGroupID <= 0)
-        return (FigureUV) null;
-      CompositeFigureUV compositeFigureUv = (CompositeFigureUV) null;
+        return null;
+      CompositeFigureUV compositeFigureUv = null;
       if (this.BlockDefinition is IBlockDefinition blockDefinition)
       {
         List<OrdinateDimensionUV> ordinateDimensionGroup = blockDefinition.getOrdinateDimensionGroup(this, false, true);
@@ -477,7 +477,7 @@ namespace com.renvonix.engineering
           foreach (OrdinateDimensionUV ordinateDimensionUv in ordinateDimensionGroup)
           {
             PointUV? nullable1 = this.getClippedPoint(ordinateDimensionUv.StartPoint);
-            PointUV? nullable2 = (PointUV) null;
+            PointUV? nullable2 = null;
             if (nullable1 != null)
               nullable2 = this.getClippedPoint(ordinateDimensionUv.EndPoint);
             if (nullable1 != null && nullable2 != null)
@@ -494,17 +494,17 @@ namespace com.renvonix.engineering
             KeyValuePair<double, PointUV> keyValuePair = new KeyValuePair<double, PointUV>(0.0, this.TextPoint);
             keyValuePairList1.Add(keyValuePair);
             OrdinateDimensionUV.DistancePointPairComparer comparer = new OrdinateDimensionUV.DistancePointPairComparer();
-            keyValuePairList1.Sort((IComparer<KeyValuePair<double, PointUV>>) comparer);
+            keyValuePairList1.Sort(comparer);
             ArrowHead firstArrowHead = this.FirstArrowHead;
             double endpointOffsetLength = firstArrowHead.getEndpointOffsetLength(this.getPaperSpaceScale());
             double num1 = firstArrowHead.Width * this.getPaperSpaceScale();
             // The chain axis is offset one paper-space unit from this dimension's line end along
             // the normal.
             PointUV pointUv1 = this.extensionLineEndPoint.add(vectorUv1.scale(this.getPaperSpaceScale()).asPoint());
-            AxisUV? axisUv = (AxisUV) new AxisUV(pointUv1, vectorUv2);
+            AxisUV? axisUv = new AxisUV(pointUv1, vectorUv2);
             compositeFigureUv = new CompositeFigureUV();
-            PointUV? nullable1 = (PointUV) null;
-            PointUV? nullable2 = (PointUV) null;
+            PointUV? nullable1 = null;
+            PointUV? nullable2 = null;
             for (int index = 0; index < keyValuePairList1.Count - 1; ++index)
             {
               PointUV parameter1 = keyValuePairList1[index].Value;
@@ -545,18 +545,18 @@ namespace com.renvonix.engineering
               {
                 PointUV pointUv2 = pointProjection2.getRadialPoint(angle1, endpointOffsetLength);
                 LineUV lineUv = new LineUV(pointProjection1, pointUv2);
-                compositeFigureUv.addFigure((FigureUV) lineUv);
+                compositeFigureUv.addFigure(lineUv);
               }
             }
             // Marks this dimension's place on the chain with a circle half the arrowhead width in
             // radius.
             CircleUV circleUv = new CircleUV(pointUv1, num1 * 0.5);
-            compositeFigureUv.addFigure((FigureUV) circleUv);
+            compositeFigureUv.addFigure(circleUv);
             this.gapGeneratingChainLine = new LineUV(nullable1, nullable2);
           }
         }
       }
-      return (FigureUV) compositeFigureUv;
+      return compositeFigureUv;
     }
 
     public override List<LineUV> GapGeneratingLines
@@ -589,7 +589,7 @@ namespace com.renvonix.engineering
           {
             // Makes a copy, so later changes to the cached arrow lines do not change the chain
             // list.
-            this.gapGeneratingArrowLines = new List<LineUV>((IEnumerable<LineUV>) this.gapGeneratingChainArrowLines);
+            this.gapGeneratingArrowLines = new List<LineUV>(this.gapGeneratingChainArrowLines);
           }
         }
         return this.gapGeneratingArrowLines;
@@ -656,11 +656,11 @@ namespace com.renvonix.engineering
     {
       get
       {
-        IBlockDimension blockDimension = (IBlockDimension) null;
+        IBlockDimension blockDimension = null;
         if (this.BlockDefinition is IBlockDefinition blockDefinition)
           blockDimension = blockDefinition.getBaseOrdinateDimensionForID(Math.Abs(this.groupID));
         if (blockDimension != null)
-          this.previewBaseBlockDim = (IBlockDimension) null;
+          this.previewBaseBlockDim = null;
         return blockDimension;
       }
     }
@@ -677,10 +677,10 @@ namespace com.renvonix.engineering
         {
           IBlockDimension alignmentOrdinateDimensionForId = owningBlockDef.getBaseAlignmentOrdinateDimensionForID(Math.Abs(this.groupID));
           List<OrdinateDimensionUV> ordinateDimensionGroup;
-          OrdinateDimensionUV? ordinateDimensionUv1 = (OrdinateDimensionUV) null;
+          OrdinateDimensionUV? ordinateDimensionUv1 = null;
           // The alignment base moves every member of its group; any other member moves only
           // itself.
-          if ((object) this == (object) alignmentOrdinateDimensionForId.getDimension())
+          if (this == alignmentOrdinateDimensionForId.getDimension())
           {
             ordinateDimensionUv1 = this;
             ordinateDimensionGroup = owningBlockDef.getOrdinateDimensionGroup(this, false, false);
@@ -710,7 +710,7 @@ namespace com.renvonix.engineering
     {
       if (prefix == null)
         prefix = "";
-      Console.WriteLine(prefix + "OrdinateDimensionUV.debugDump(" + ApplicationContext.getShortClassNameAndHash((object) this) + ")");
+      Console.WriteLine(prefix + "OrdinateDimensionUV.debugDump(" + ApplicationContext.getShortClassNameAndHash(this) + ")");
       Console.WriteLine(prefix + "groupID                  = " + this.groupID.ToString());
       Console.WriteLine(prefix + "bReversePositiveNegative = " + this.bReversePositiveNegative.ToString());
       base.debugDump(prefix + "   ");
