@@ -184,17 +184,17 @@ namespace com.renvonix.engineering
         {
             if (selectedItem is RenvonixLibraryItemDefinition)
             {
-                RenvonixLibraryItemDefinition item = (RenvonixLibraryItemDefinition)(selectedItem as RenvonixLibraryItemDefinition);
+                RenvonixLibraryItemDefinition item = selectedItem as RenvonixLibraryItemDefinition;
                 object parent = item.Parent;
                 return getLibrary(parent);
             }
             else if (selectedItem is RenvonixLibraryDefinition)
             {
-                return (RenvonixLibraryDefinition)(selectedItem as RenvonixLibraryDefinition);
+                return selectedItem as RenvonixLibraryDefinition;
             }
             else if (selectedItem is RenvonixLibraryFolder)
             {
-                RenvonixLibraryFolder folder = (RenvonixLibraryFolder)(selectedItem as RenvonixLibraryFolder);
+                RenvonixLibraryFolder folder = selectedItem as RenvonixLibraryFolder;
                 object parent = folder.Parent;
                 return getLibrary(parent);
             }
@@ -258,7 +258,7 @@ namespace com.renvonix.engineering
                 while (keys.MoveNext())
                 {
                     String key = (String)keys.Current;
-                    object value = (object)getValue(key);
+                    object value = getValue(key);
                     if (value is RenvonixLibraryFolder)
                     {
                         RenvonixLibraryFolder folder = (RenvonixLibraryFolder)value;

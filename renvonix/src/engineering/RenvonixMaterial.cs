@@ -167,7 +167,7 @@ namespace com.renvonix.engineering
         {
             get {
                 var unit = (string)PhysicalProperties.getValue("DistanceUnit");
-                return unit == null ? string.Empty : (string)unit; ;
+                return unit == null ? string.Empty : unit; ;
             }
         }
         
@@ -179,7 +179,7 @@ namespace com.renvonix.engineering
             get 
             {
                 var hatchPatterns = (string)getItemValue("Patterns");
-                return hatchPatterns == null ? string.Empty : (string)hatchPatterns;
+                return hatchPatterns == null ? string.Empty : hatchPatterns;
             }
         }
 
