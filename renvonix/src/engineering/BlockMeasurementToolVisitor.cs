@@ -48,7 +48,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     if (num == 0)
     {
       // An empty selection clears the summary to null instead of making an empty list.
-      this.measurementSummary = (Sequence) null;
+      this.measurementSummary = null;
     }
     else
     {
@@ -81,7 +81,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     if (subject is FigureUV)
       figure = (FigureUV) subject;
     else if (subject is IBlockPrimitive)
-      figure = ((IBlockComponent) ((IBlockPrimitive) subject)).Figure;
+      figure = ((IBlockPrimitive) subject).Figure;
     else
       return;
     totalLength[0] += figure.getLength();
@@ -102,7 +102,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     double totalDistance = 0.0;
     AngleUV angle = AngleUV.ZERO;
     AngleUV totalAngle = AngleUV.ZERO;
-    BlockMeasurementToolVisitor.MeasurementData measurement = (BlockMeasurementToolVisitor.MeasurementData) null;
+    BlockMeasurementToolVisitor.MeasurementData measurement = null;
     bool hasDelta = false;
     double deltaU = 0.0;
     double deltaV = 0.0;
@@ -196,7 +196,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
       // Mode 1 chains each subject to the one before it. The first step pairs with null and yields
       // no measurement, but its length and area are still added.
       ForwardIterator forwardIterator = subjects.start();
-      object previousSubject = (object) null;
+      object previousSubject = null;
       while (forwardIterator.hasMoreElements())
       {
         object subject2 = forwardIterator.nextElement();
@@ -234,30 +234,30 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     // all pairs. The deltas are absolute u and v offsets between two point targets.
     if (this.type == 1)
     {
-      summary.add((object) new NameValuePair("DISTANCE", (object) distance));
-      summary.add((object) new NameValuePair("TOTAL_DISTANCE", (object) totalDistance));
+      summary.add(new NameValuePair("DISTANCE", distance));
+      summary.add(new NameValuePair("TOTAL_DISTANCE", totalDistance));
       if (hasDelta)
       {
-        summary.add((object) new NameValuePair("DOM_DELTA_U", (object) deltaU));
-        summary.add((object) new NameValuePair("DOM_DELTA_V", (object) deltaV));
+        summary.add(new NameValuePair("DOM_DELTA_U", deltaU));
+        summary.add(new NameValuePair("DOM_DELTA_V", deltaV));
       }
     }
     if (this.type == 2)
     {
-      summary.add((object) new NameValuePair("ANGLE", (object) angle));
-      summary.add((object) new NameValuePair("TOTAL_ANGLE", (object) totalAngle));
+      summary.add(new NameValuePair("ANGLE", angle));
+      summary.add(new NameValuePair("TOTAL_ANGLE", totalAngle));
     }
-    summary.add((object) new NameValuePair("TOTAL LENGTH", (object) totalLength[0]));
+    summary.add(new NameValuePair("TOTAL LENGTH", totalLength[0]));
     // The area is narrowed to float, matching the single-figure listings.
-    summary.add((object) new NameValuePair("SURFACE AREA", (object) (float) totalArea[0]));
-    return (Sequence) summary;
+    summary.add(new NameValuePair("SURFACE AREA", (float) totalArea[0]));
+    return summary;
   }
 
   private BlockMeasurementToolVisitor.MeasurementData getMeasurement(
     BlockMeasurementToolVisitor.MeasurementTarget primaryTarget,
     BlockMeasurementToolVisitor.MeasurementTarget secondaryTarget)
   {
-    BlockMeasurementToolVisitor.MeasurementData measurement = (BlockMeasurementToolVisitor.MeasurementData) null;
+    BlockMeasurementToolVisitor.MeasurementData measurement = null;
     // Axis targets are tried first, then point targets, and the figure pairing is the fallback. A
     // line target also carries its figure. If the axis branch finds no match (for example, a line
     // against a non-circular figure), the figure branch measures them instead.
@@ -333,7 +333,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     {
       BlockMeasurementToolVisitor.MeasurementData measurement1 = this.getCircularPointMeasurement(circle2, circle1.Start, false);
       BlockMeasurementToolVisitor.MeasurementData measurement2 = this.getCircularPointMeasurement(circle2, circle1.End, false);
-      return (double) measurement1.measureValue >= (double) measurement2.measureValue ? this.getCircularPointMeasurement(circle2, circle1.End, true) : this.getCircularPointMeasurement(circle2, circle1.Start, true);
+      return measurement1.measureValue >= measurement2.measureValue ? this.getCircularPointMeasurement(circle2, circle1.End, true) : this.getCircularPointMeasurement(circle2, circle1.Start, true);
     }
     // The same endpoint fallback applies to the second figure. It is only reached when the first
     // figure needs no fallback, so at most one figure switches to its endpoints.
@@ -341,7 +341,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     {
       BlockMeasurementToolVisitor.MeasurementData measurement3 = this.getCircularPointMeasurement(circle1, circle2.Start, false);
       BlockMeasurementToolVisitor.MeasurementData measurement4 = this.getCircularPointMeasurement(circle1, circle2.End, false);
-      return (double) measurement3.measureValue >= (double) measurement4.measureValue ? this.getCircularPointMeasurement(circle1, circle2.End, true) : this.getCircularPointMeasurement(circle1, circle2.Start, true);
+      return measurement3.measureValue >= measurement4.measureValue ? this.getCircularPointMeasurement(circle1, circle2.End, true) : this.getCircularPointMeasurement(circle1, circle2.Start, true);
     }
     return this.getPointPointMeasurement(nearest1, nearest2, true);
   }
@@ -364,7 +364,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     {
       BlockMeasurementToolVisitor.MeasurementData measurement1 = this.getAxisPointMeasurement(line, circle.Start, false);
       BlockMeasurementToolVisitor.MeasurementData measurement2 = this.getAxisPointMeasurement(line, circle.End, false);
-      return (double) measurement1.measureValue >= (double) measurement2.measureValue ? this.getAxisPointMeasurement(line, circle.End, true) : this.getAxisPointMeasurement(line, circle.Start, true);
+      return measurement1.measureValue >= measurement2.measureValue ? this.getAxisPointMeasurement(line, circle.End, true) : this.getAxisPointMeasurement(line, circle.Start, true);
     }
     // If the foot of the perpendicular lies beyond the segment, measure from whichever line
     // endpoint is closer to the circle instead.
@@ -372,7 +372,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     {
       BlockMeasurementToolVisitor.MeasurementData measurement3 = this.getCircularPointMeasurement(circle, line.Start, false);
       BlockMeasurementToolVisitor.MeasurementData measurement4 = this.getCircularPointMeasurement(circle, line.End, false);
-      return (double) measurement3.measureValue >= (double) measurement4.measureValue ? this.getCircularPointMeasurement(circle, line.End, true) : this.getCircularPointMeasurement(circle, line.Start, true);
+      return measurement3.measureValue >= measurement4.measureValue ? this.getCircularPointMeasurement(circle, line.End, true) : this.getCircularPointMeasurement(circle, line.Start, true);
     }
     return this.getPointPointMeasurement(projection, nearest, true);
   }
@@ -394,7 +394,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     {
       BlockMeasurementToolVisitor.MeasurementData measurement1 = this.getPointPointMeasurement(point, circle.Start, false);
       BlockMeasurementToolVisitor.MeasurementData measurement2 = this.getPointPointMeasurement(point, circle.End, false);
-      return (double) measurement1.measureValue >= (double) measurement2.measureValue ? this.getPointPointMeasurement(point, circle.End, addPreview) : this.getPointPointMeasurement(point, circle.Start, addPreview);
+      return measurement1.measureValue >= measurement2.measureValue ? this.getPointPointMeasurement(point, circle.End, addPreview) : this.getPointPointMeasurement(point, circle.Start, addPreview);
     }
     return this.getPointPointMeasurement(nearest, point, addPreview);
   }
@@ -437,9 +437,9 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     // start is the intersection itself, the end is used, so that the preview arm has length.
     PointUV srcMidPoint = point.midPoint(src.Start);
     PointUV dstMidPoint = point.midPoint(dst.Start);
-    if (srcMidPoint.Equals((object) point))
+    if (srcMidPoint.Equals(point))
       srcMidPoint = point.midPoint(src.End);
-    if (dstMidPoint.Equals((object) point))
+    if (dstMidPoint.Equals(point))
       dstMidPoint = point.midPoint(dst.End);
     // A negative dot product means the chosen arms open by more than 90 degrees, so the reported
     // angle is the obtuse one that matches the preview.
@@ -500,7 +500,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     {
       BlockMeasurementToolVisitor.MeasurementData measurement1 = this.getPointPointMeasurement(src.Start, dst, false);
       BlockMeasurementToolVisitor.MeasurementData measurement2 = this.getPointPointMeasurement(src.End, dst, false);
-      pointUv = (double) measurement1.measureValue < (double) measurement2.measureValue ? src.Start : src.End;
+      pointUv = measurement1.measureValue < measurement2.measureValue ? src.Start : src.End;
     }
     return this.getPointPointMeasurement(pointUv, dst, addPreview);
   }
@@ -551,17 +551,17 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
   static BlockMeasurementToolVisitor()
   {
     BlockMeasurementToolVisitor.propertyFactory = new SponsoredFactory();
-    BlockMeasurementToolVisitor.propertyFactory.registerSponsor((FactorySponsor) new BlockMeasurementToolVisitor.ReferencePointSponsor(typeof (IReferencePointUV)));
-    BlockMeasurementToolVisitor.propertyFactory.registerSponsor((FactorySponsor) new BlockMeasurementToolVisitor.BlockPrimitiveSponsor(typeof (IBlockPrimitive)));
-    BlockMeasurementToolVisitor.propertyFactory.registerSponsor((FactorySponsor) new BlockMeasurementToolVisitor.CompositeFigureSponsor(typeof (CompositeFigureUV)));
-    BlockMeasurementToolVisitor.propertyFactory.registerSponsor((FactorySponsor) new BlockMeasurementToolVisitor.LineSponsor(typeof (LineUV)));
-    BlockMeasurementToolVisitor.propertyFactory.registerSponsor((FactorySponsor) new BlockMeasurementToolVisitor.CircleSponsor(typeof (CircleUV)));
-    BlockMeasurementToolVisitor.propertyFactory.registerSponsor((FactorySponsor) new BlockMeasurementToolVisitor.CircularArcSponsor(typeof (CircularArcUV)));
-    BlockMeasurementToolVisitor.propertyFactory.registerSponsor((FactorySponsor) new BlockMeasurementToolVisitor.EllipseSponsor(typeof (EllipseUV)));
-    BlockMeasurementToolVisitor.propertyFactory.registerSponsor((FactorySponsor) new BlockMeasurementToolVisitor.EllipticalArcSponsor(typeof (EllipticalArcUV)));
-    BlockMeasurementToolVisitor.propertyFactory.registerSponsor((FactorySponsor) new BlockMeasurementToolVisitor.SplineSponsor(typeof (SplineUV)));
-    BlockMeasurementToolVisitor.propertyFactory.registerSponsor((FactorySponsor) new BlockMeasurementToolVisitor.BSplineCurveSponsor(typeof (BSplineCurveUV)));
-    BlockMeasurementToolVisitor.propertyFactory.registerSponsor((FactorySponsor) new BlockMeasurementToolVisitor.NodeSponsor(typeof (NodeUV)));
+    BlockMeasurementToolVisitor.propertyFactory.registerSponsor(new BlockMeasurementToolVisitor.ReferencePointSponsor(typeof (IReferencePointUV)));
+    BlockMeasurementToolVisitor.propertyFactory.registerSponsor(new BlockMeasurementToolVisitor.BlockPrimitiveSponsor(typeof (IBlockPrimitive)));
+    BlockMeasurementToolVisitor.propertyFactory.registerSponsor(new BlockMeasurementToolVisitor.CompositeFigureSponsor(typeof (CompositeFigureUV)));
+    BlockMeasurementToolVisitor.propertyFactory.registerSponsor(new BlockMeasurementToolVisitor.LineSponsor(typeof (LineUV)));
+    BlockMeasurementToolVisitor.propertyFactory.registerSponsor(new BlockMeasurementToolVisitor.CircleSponsor(typeof (CircleUV)));
+    BlockMeasurementToolVisitor.propertyFactory.registerSponsor(new BlockMeasurementToolVisitor.CircularArcSponsor(typeof (CircularArcUV)));
+    BlockMeasurementToolVisitor.propertyFactory.registerSponsor(new BlockMeasurementToolVisitor.EllipseSponsor(typeof (EllipseUV)));
+    BlockMeasurementToolVisitor.propertyFactory.registerSponsor(new BlockMeasurementToolVisitor.EllipticalArcSponsor(typeof (EllipticalArcUV)));
+    BlockMeasurementToolVisitor.propertyFactory.registerSponsor(new BlockMeasurementToolVisitor.SplineSponsor(typeof (SplineUV)));
+    BlockMeasurementToolVisitor.propertyFactory.registerSponsor(new BlockMeasurementToolVisitor.BSplineCurveSponsor(typeof (BSplineCurveUV)));
+    BlockMeasurementToolVisitor.propertyFactory.registerSponsor(new BlockMeasurementToolVisitor.NodeSponsor(typeof (NodeUV)));
   }
 
   private class MeasurementData
@@ -592,9 +592,9 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     /// </summary>
     internal MeasurementTarget(object original)
     {
-      LineUV lineUv = (LineUV) null;
-      PointUV pointUv = (PointUV) null;
-      FigureUV figureUv = (FigureUV) null;
+      LineUV lineUv = null;
+      PointUV pointUv = null;
+      FigureUV figureUv = null;
       bool valid = false;
       if (original is IReferencePointUV)
       {
@@ -603,7 +603,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
       }
       else if (original is IBlockPrimitive)
       {
-        figureUv = ((IBlockComponent) (IBlockPrimitive) original).Figure;
+        figureUv = ((IBlockPrimitive) original).Figure;
         if (figureUv is LineUV)
           lineUv = (LineUV) figureUv;
         else if (figureUv is NodeUV)
@@ -646,7 +646,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     public override object newInstance(object argument)
     {
       PointUV point = ((IReferencePointUV) argument).Point;
-      return (object) new Array((object) new NameValuePair("POINT", (object) point));
+      return new Array(new NameValuePair("POINT", point));
     }
   }
 
@@ -665,11 +665,11 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     public override object newInstance(object argument)
     {
       IBlockPrimitive blockPrimitive = (IBlockPrimitive) argument;
-      FigureUV figure = ((IBlockComponent) blockPrimitive).Figure;
-      Sequence sequence = (Sequence) BlockMeasurementToolVisitor.propertyFactory.newInstance((object) figure);
+      FigureUV figure = blockPrimitive.Figure;
+      Sequence sequence = (Sequence) BlockMeasurementToolVisitor.propertyFactory.newInstance(figure);
       NameValuePair nameValuePair = (NameValuePair) sequence.front();
-      sequence.put(0, (object) new NameValuePair(nameValuePair.Name, (object) blockPrimitive));
-      return (object) sequence;
+      sequence.put(0, new NameValuePair(nameValuePair.Name, blockPrimitive));
+      return sequence;
     }
   }
 
@@ -683,7 +683,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     public override object newInstance(object argument)
     {
       CompositeFigureUV compositeFigureUv = (CompositeFigureUV) argument;
-      return (object) new Array((object) new NameValuePair("COMPOSITE FIGURE", (object) compositeFigureUv), (object) new NameValuePair("LENGTH", (object) compositeFigureUv.getLength()));
+      return new Array(new NameValuePair("COMPOSITE FIGURE", compositeFigureUv), new NameValuePair("LENGTH", compositeFigureUv.getLength()));
     }
   }
 
@@ -697,7 +697,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     public override object newInstance(object argument)
     {
       LineUV lineUv = (LineUV) argument;
-      return (object) new Array((object) new NameValuePair("LINE", (object) lineUv), (object) new NameValuePair("START", (object) lineUv.Start), (object) new NameValuePair("END", (object) lineUv.End), (object) new NameValuePair("LENGTH", (object) lineUv.getLength()));
+      return new Array(new NameValuePair("LINE", lineUv), new NameValuePair("START", lineUv.Start), new NameValuePair("END", lineUv.End), new NameValuePair("LENGTH", lineUv.getLength()));
     }
   }
 
@@ -711,7 +711,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     public override object newInstance(object argument)
     {
       CircleUV circleUv = (CircleUV) argument;
-      return (object) new Array((object) new NameValuePair("CIRCLE", (object) circleUv), (object) new NameValuePair("CENTER", (object) circleUv.Center), (object) new NameValuePair("DIAMETER", (object) (circleUv.Radius * 2.0)), (object) new NameValuePair("CIRCUMFERENCE", (object) circleUv.getLength()), (object) new NameValuePair("SURFACE AREA", (object) (float) circleUv.Area));
+      return new Array(new NameValuePair("CIRCLE", circleUv), new NameValuePair("CENTER", circleUv.Center), new NameValuePair("DIAMETER", circleUv.Radius * 2.0), new NameValuePair("CIRCUMFERENCE", circleUv.getLength()), new NameValuePair("SURFACE AREA", (float) circleUv.Area));
     }
   }
 
@@ -725,7 +725,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     public override object newInstance(object argument)
     {
       CircularArcUV circularArcUv = (CircularArcUV) argument;
-      return (object) new Array((object) new NameValuePair("CIRCULARARC", (object) circularArcUv), (object) new NameValuePair("CENTER", (object) circularArcUv.Center), (object) new NameValuePair("RADIUS", (object) circularArcUv.Radius), (object) new NameValuePair("START", (object) circularArcUv.Start), (object) new NameValuePair("END", (object) circularArcUv.End), (object) new NameValuePair("LENGTH", (object) circularArcUv.getLength()));
+      return new Array(new NameValuePair("CIRCULARARC", circularArcUv), new NameValuePair("CENTER", circularArcUv.Center), new NameValuePair("RADIUS", circularArcUv.Radius), new NameValuePair("START", circularArcUv.Start), new NameValuePair("END", circularArcUv.End), new NameValuePair("LENGTH", circularArcUv.getLength()));
     }
   }
 
@@ -739,7 +739,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     public override object newInstance(object argument)
     {
       EllipseUV ellipseUv = (EllipseUV) argument;
-      return (object) new Array((object) new NameValuePair("ELLIPSE", (object) ellipseUv), (object) new NameValuePair("CENTER", (object) ellipseUv.Center), (object) new NameValuePair("MAJOR RADIUS", (object) ellipseUv.MajorRadius), (object) new NameValuePair("MINOR RADIUS", (object) ellipseUv.MinorRadius), (object) new NameValuePair("PERIMETER", (object) ellipseUv.getLength()), (object) new NameValuePair("SURFACE AREA", (object) (float) ellipseUv.Area));
+      return new Array(new NameValuePair("ELLIPSE", ellipseUv), new NameValuePair("CENTER", ellipseUv.Center), new NameValuePair("MAJOR RADIUS", ellipseUv.MajorRadius), new NameValuePair("MINOR RADIUS", ellipseUv.MinorRadius), new NameValuePair("PERIMETER", ellipseUv.getLength()), new NameValuePair("SURFACE AREA", (float) ellipseUv.Area));
     }
   }
 
@@ -753,8 +753,8 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     public override object newInstance(object argument)
     {
       EllipticalArcUV ellipticalArcUv = (EllipticalArcUV) argument;
-      double length = MeasurementToolVisitor.getHelperXYZ().getLength((FigureUV) ellipticalArcUv);
-      return (object) new Array((object) new NameValuePair("ELLIPTICALARC", (object) ellipticalArcUv), (object) new NameValuePair("CENTER", (object) ellipticalArcUv.Center), (object) new NameValuePair("MAJOR RADIUS", (object) ellipticalArcUv.MajorRadius), (object) new NameValuePair("MINOR RADIUS", (object) ellipticalArcUv.MinorRadius), (object) new NameValuePair("START", (object) ellipticalArcUv.Start), (object) new NameValuePair("END", (object) ellipticalArcUv.End), (object) new NameValuePair("LENGTH", (object) length));
+      double length = MeasurementToolVisitor.getHelperXYZ().getLength(ellipticalArcUv);
+      return new Array(new NameValuePair("ELLIPTICALARC", ellipticalArcUv), new NameValuePair("CENTER", ellipticalArcUv.Center), new NameValuePair("MAJOR RADIUS", ellipticalArcUv.MajorRadius), new NameValuePair("MINOR RADIUS", ellipticalArcUv.MinorRadius), new NameValuePair("START", ellipticalArcUv.Start), new NameValuePair("END", ellipticalArcUv.End), new NameValuePair("LENGTH", length));
     }
   }
 
@@ -768,7 +768,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     public override object newInstance(object argument)
     {
       SplineUV splineUv = (SplineUV) argument;
-      return (object) new Array((object) new NameValuePair("SPLINE", (object) splineUv), (object) new NameValuePair("START", (object) splineUv.Start), (object) new NameValuePair("END", (object) splineUv.End), (object) new NameValuePair("LENGTH", (object) MeasurementToolVisitor.getHelperXYZ().getLength((FigureUV) splineUv)));
+      return new Array(new NameValuePair("SPLINE", splineUv), new NameValuePair("START", splineUv.Start), new NameValuePair("END", splineUv.End), new NameValuePair("LENGTH", MeasurementToolVisitor.getHelperXYZ().getLength(splineUv)));
     }
   }
 
@@ -782,7 +782,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     public override object newInstance(object argument)
     {
       BSplineCurveUV bsplineCurveUv = (BSplineCurveUV) argument;
-      return (object) new Array((object) new NameValuePair("SPLINE", (object) bsplineCurveUv), (object) new NameValuePair("START", (object) bsplineCurveUv.Start), (object) new NameValuePair("END", (object) bsplineCurveUv.End), (object) new NameValuePair("LENGTH", (object) MeasurementToolVisitor.getHelperXYZ().getLength((FigureUV) bsplineCurveUv)));
+      return new Array(new NameValuePair("SPLINE", bsplineCurveUv), new NameValuePair("START", bsplineCurveUv.Start), new NameValuePair("END", bsplineCurveUv.End), new NameValuePair("LENGTH", MeasurementToolVisitor.getHelperXYZ().getLength(bsplineCurveUv)));
     }
   }
 
@@ -796,7 +796,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     public override object newInstance(object argument)
     {
       NodeUV nodeUv = (NodeUV) argument;
-      return (object) new Array((object) new NameValuePair("NODE", (object) nodeUv), (object) new NameValuePair("CENTER", (object) nodeUv.Centroid));
+      return new Array(new NameValuePair("NODE", nodeUv), new NameValuePair("CENTER", nodeUv.Centroid));
     }
   }
 }
