@@ -103,12 +103,12 @@ namespace com.renvonix.engineering
         }
 
         /// <summary>
-        /// Each pattern is a '*' line holding its ID, then a name line, a comma list line and
+        /// Each pattern is a '*' line holding its name, then an ID line, a comma list line and
         /// segment lines up to the next '*' or end of text. Lines outside a pattern are skipped.
         /// </summary>
         protected override void retrievePropertiesData(object fileString)
         {
-            // Name lookup is local to this read, so a name repeated within one read updates the
+            // ID lookup is local to this read, so an ID repeated within one read updates the
             // earlier pattern instead of adding a second one.
             HashMap hashMap = new HashMap(false);
             StringReader stringReader = new StringReader((string)fileString);
@@ -119,11 +119,11 @@ namespace com.renvonix.engineering
                 {
                     if (text.Length > 0 && text[0] == '*')
                     {
-                        string text2 = text.Substring(1);
+                        string name = text.Substring(1);
                         text = stringReader.ReadLine();
                         // A truncated pattern at the end of the text gives a null line here, which
                         // throws and is reported as a format error.
-                        string text3 = text.Trim();
+                        string id = text.Trim();
                         Sequence sequence = new com.objectspace.jgl.Array();
                         text = stringReader.ReadLine();
                         string[] array = text.Split(new string[1]
@@ -133,9 +133,9 @@ namespace com.renvonix.engineering
                         if (array != null && array.Length != 0)
                         {
                             string[] array2 = array;
-                            foreach (string text4 in array2)
+                            foreach (string category in array2)
                             {
-                                sequence.@add(text4.Trim());
+                                sequence.@add(category.Trim());
                             }
                         }
                         Sequence sequence2 = new com.objectspace.jgl.Array();
@@ -143,18 +143,18 @@ namespace com.renvonix.engineering
                         // it without reading another line.
                         text = retrieveHatchSegments(sequence2, stringReader);
                         // Patterns with an empty list or no valid segments are dropped.
-                        if (text2 != null && text3 != null && sequence.size() != 0 && sequence2.size() != 0)
+                        if (name != null && id != null && sequence.size() != 0 && sequence2.size() != 0)
                         {
-                            HatchPattern hatchPattern = (HatchPattern)hashMap.get(text3);
+                            HatchPattern hatchPattern = (HatchPattern)hashMap.get(id);
                             if (hatchPattern == null)
                             {
-                                HatchPattern hatchPattern2 = new HatchPattern(text2, text3, sequence2, sequence);
+                                HatchPattern hatchPattern2 = new HatchPattern(name, id, sequence2, sequence);
                                 hatchPatterns.@add(hatchPattern2);
-                                hashMap.@add(text3, hatchPattern2);
+                                hashMap.@add(id, hatchPattern2);
                             }
                             else
                             {
-                                hatchPattern.updateProperties(text2, sequence2, sequence);
+                                hatchPattern.updateProperties(name, sequence2, sequence);
                             }
                         }
                     }
