@@ -111,15 +111,15 @@ namespace com.renvonix.engineering
     {
       get
       {
-        double num1 = this.ShoulderLength * this.getPaperSpaceScale();
+        double shoulderLength = this.ShoulderLength * this.getPaperSpaceScale();
         // With no shoulder there is no jog, so both jog points collapse onto the extension line
         // end.
-        if (num1 == 0.0)
+        if (shoulderLength == 0.0)
           return this.extensionLineEndPoint;
         AngleUV extensionLineAngle = this.AdjustedExtensionLineAngle;
         // Goes twice the shoulder length along the line, then projects back onto the axis through
         // the end point, so the jog's inner corner lies on the straight part of the line.
-        PointUV endPoint = this.extensionLineEndPoint.getRadialPoint(extensionLineAngle, num1 * 2.0);
+        PointUV endPoint = this.extensionLineEndPoint.getRadialPoint(extensionLineAngle, shoulderLength * 2.0);
         AxisUV axis = new AxisUV(this.getClippedPoint(this.EndPoint), extensionLineAngle);
         return axis.getPointProjection(endPoint);
       }
@@ -163,12 +163,12 @@ namespace com.renvonix.engineering
         AngleUV extensionLineAngle = this.AdjustedExtensionLineAngle;
         // Scales the larger of the two distances by 20 so the assumed point lies well beyond both
         // points. For example, distances 3 and 5 put it 100 units from the text.
-        double num1 = this.TextPoint.distance(this.StartPoint) * 20.0;
-        double distance = this.TextPoint.distance(this.EndPoint) * 20.0;
-        double num2 = num1;
-        if (distance > num2)
-          num2 = distance;
-        return this.TextPoint.getRadialPoint(extensionLineAngle, num2);
+        double startDistance = this.TextPoint.distance(this.StartPoint) * 20.0;
+        double endDistance = this.TextPoint.distance(this.EndPoint) * 20.0;
+        double largerDistance = startDistance;
+        if (endDistance > largerDistance)
+          largerDistance = endDistance;
+        return this.TextPoint.getRadialPoint(extensionLineAngle, largerDistance);
       }
     }
     private bool TextBetweenStartAndEndPoint
@@ -464,57 +464,57 @@ namespace com.renvonix.engineering
         if (ordinateDimensionGroup.Count >= 1)
         {
           this.chainArrowHeadFigures = new List<FigureUV>();
-          List<KeyValuePair<double, PointUV>> keyValuePairList1 = new List<KeyValuePair<double, PointUV>>();
+          List<KeyValuePair<double, PointUV>> offsetTextPoints = new List<KeyValuePair<double, PointUV>>();
           AngleUV angle = this.getAxis(false).findAngle().add(AngleUV.HALF_PI);
           VectorUV v = new VectorUV(this.EndPoint, this.EndPoint.getRadialPoint(angle, 1.0));
           // Orients the normal to the axis so it points from the text toward the end point.
           if ((double) new VectorUV(this.TextPoint, this.EndPoint).dotProduct(v) < 0.0)
             v = v.reverse();
-          VectorUV vectorUv1 = v.normalize();
+          VectorUV unitNormal = v.normalize();
           // Rotates 90 degrees to get the chain direction; the dot product with it orders group
           // text points along the chain.
-          VectorUV vectorUv2 = new VectorUV(-vectorUv1.v, vectorUv1.u);
+          VectorUV chainDirection = new VectorUV(-unitNormal.v, unitNormal.u);
           foreach (OrdinateDimensionUV ordinateDimensionUv in ordinateDimensionGroup)
           {
-            PointUV? nullable1 = this.getClippedPoint(ordinateDimensionUv.StartPoint);
-            PointUV? nullable2 = null;
-            if (nullable1 != null)
-              nullable2 = this.getClippedPoint(ordinateDimensionUv.EndPoint);
-            if (nullable1 != null && nullable2 != null)
+            PointUV? clippedStart = this.getClippedPoint(ordinateDimensionUv.StartPoint);
+            PointUV? clippedEnd = null;
+            if (clippedStart != null)
+              clippedEnd = this.getClippedPoint(ordinateDimensionUv.EndPoint);
+            if (clippedStart != null && clippedEnd != null)
             {
               PointUV textPoint = ordinateDimensionUv.TextPoint;
-              double num = new VectorUV(this.TextPoint, textPoint).dotProduct(vectorUv2);
+              double num = new VectorUV(this.TextPoint, textPoint).dotProduct(chainDirection);
               KeyValuePair<double, PointUV> keyValuePair = new KeyValuePair<double, PointUV>(num, textPoint);
-              keyValuePairList1.Add(keyValuePair);
+              offsetTextPoints.Add(keyValuePair);
             }
           }
-          if (keyValuePairList1.Count > 0)
+          if (offsetTextPoints.Count > 0)
           {
             // This dimension sits at key 0, so sorting places it among its group by signed offset.
             KeyValuePair<double, PointUV> keyValuePair = new KeyValuePair<double, PointUV>(0.0, this.TextPoint);
-            keyValuePairList1.Add(keyValuePair);
+            offsetTextPoints.Add(keyValuePair);
             OrdinateDimensionUV.DistancePointPairComparer comparer = new OrdinateDimensionUV.DistancePointPairComparer();
-            keyValuePairList1.Sort(comparer);
+            offsetTextPoints.Sort(comparer);
             ArrowHead firstArrowHead = this.FirstArrowHead;
             double endpointOffsetLength = firstArrowHead.getEndpointOffsetLength(this.getPaperSpaceScale());
-            double num1 = firstArrowHead.Width * this.getPaperSpaceScale();
+            double arrowHeadWidth = firstArrowHead.Width * this.getPaperSpaceScale();
             // The chain axis is offset one paper-space unit from this dimension's line end along
             // the normal.
-            PointUV pointUv1 = this.extensionLineEndPoint.add(vectorUv1.scale(this.getPaperSpaceScale()).asPoint());
-            AxisUV? axisUv = new AxisUV(pointUv1, vectorUv2);
+            PointUV chainOrigin = this.extensionLineEndPoint.add(unitNormal.scale(this.getPaperSpaceScale()).asPoint());
+            AxisUV? axisUv = new AxisUV(chainOrigin, chainDirection);
             compositeFigureUv = new CompositeFigureUV();
-            PointUV? nullable1 = null;
-            PointUV? nullable2 = null;
-            for (int index = 0; index < keyValuePairList1.Count - 1; ++index)
+            PointUV? chainStart = null;
+            PointUV? chainEnd = null;
+            for (int index = 0; index < offsetTextPoints.Count - 1; ++index)
             {
-              PointUV parameter1 = keyValuePairList1[index].Value;
-              PointUV parameter2 = keyValuePairList1[index + 1].Value;
-              bool flag = false;
+              PointUV parameter1 = offsetTextPoints[index].Value;
+              PointUV parameter2 = offsetTextPoints[index + 1].Value;
+              bool swapped = false;
               // A negative key means the segment lies before this dimension, so its ends swap and
               // the arrow points back toward this dimension.
-              if ((double) keyValuePairList1[index].Key < 0.0)
+              if ((double) offsetTextPoints[index].Key < 0.0)
               {
-                flag = true;
+                swapped = true;
                 PointUV pointUv2 = parameter1;
                 parameter1 = parameter2;
                 parameter2 = pointUv2;
@@ -524,16 +524,16 @@ namespace com.renvonix.engineering
               // Records the outermost projected points so a single gap line can span the whole
               // chain.
               if (index == 0)
-                nullable1 = flag ? pointProjection2 : pointProjection1;
-              if (index == keyValuePairList1.Count - 2)
-                nullable2 = flag ? pointProjection1 : pointProjection2;
+                chainStart = swapped ? pointProjection2 : pointProjection1;
+              if (index == offsetTextPoints.Count - 2)
+                chainEnd = swapped ? pointProjection1 : pointProjection2;
               AngleUV angle1 = pointProjection2.findAngle(pointProjection1);
               FigureUV figure = firstArrowHead.getFigure(pointProjection2, angle1, this.getPaperSpaceScale());
               compositeFigureUv.addFigure(figure);
               // Extends each arrow's gap line beyond the arrowhead length by the expansion factor,
               // so crossing geometry is cut a bit past the tip.
-              double num2 = firstArrowHead.Length * this.getPaperSpaceScale() * ARROW_GAP_GENERATION_EXPANSION_FACTOR;
-              PointUV radialPoint = pointProjection2.getRadialPoint(angle1, num2);
+              double gapLineLength = firstArrowHead.Length * this.getPaperSpaceScale() * ARROW_GAP_GENERATION_EXPANSION_FACTOR;
+              PointUV radialPoint = pointProjection2.getRadialPoint(angle1, gapLineLength);
               LineUV line = new LineUV(pointProjection2, radialPoint);
               if (this.gapGeneratingChainArrowLines == null)
                 this.gapGeneratingChainArrowLines = new List<LineUV>();
@@ -550,9 +550,9 @@ namespace com.renvonix.engineering
             }
             // Marks this dimension's place on the chain with a circle half the arrowhead width in
             // radius.
-            CircleUV circleUv = new CircleUV(pointUv1, num1 * 0.5);
+            CircleUV circleUv = new CircleUV(chainOrigin, arrowHeadWidth * 0.5);
             compositeFigureUv.addFigure(circleUv);
-            this.gapGeneratingChainLine = new LineUV(nullable1, nullable2);
+            this.gapGeneratingChainLine = new LineUV(chainStart, chainEnd);
           }
         }
       }
