@@ -70,14 +70,14 @@ namespace com.renvonix.engineering {
           // compared consistently, whatever order the points were stored in.
           ExtentXYZ targetEdgeExtents = new ExtentXYZ(firstExtentPoint, secondExtentPoint);
           ExtentXYZ extents = ((ITopologyObject)targetEdge).Extents;
-          double num1 = targetEdgeExtents.lower.subtract(extents.lower).Length;
-          double num2 = targetEdgeExtents.upper.subtract(extents.upper).Length;
-          return new Pair(false, num1 + num2);
+          double lowerDist = targetEdgeExtents.lower.subtract(extents.lower).Length;
+          double upperDist = targetEdgeExtents.upper.subtract(extents.upper).Length;
+          return new Pair(false, lowerDist + upperDist);
         }
         ExtentXYZ extents1 = ((ITopologyObject)targetEdge).Extents;
-        double num3 = extents1.lower.subtract(firstExtentPoint).Length;
-        double num4 = extents1.upper.subtract(secondExtentPoint).Length;
-        return new Pair(false, num3 + num4);
+        double lowerCornerDist = extents1.lower.subtract(firstExtentPoint).Length;
+        double upperCornerDist = extents1.upper.subtract(secondExtentPoint).Length;
+        return new Pair(false, lowerCornerDist + upperCornerDist);
       }
     }
 
