@@ -78,9 +78,9 @@ namespace com.renvonix.engineering
 			BufferedStream fr = null;
 			try
 			{
-				System.String fr1 = com.renvonix.utils.ApplicationContext.HomeDirectoryPath;
+				System.String homeDirectory = com.renvonix.utils.ApplicationContext.HomeDirectoryPath;
 				char c = Path.DirectorySeparatorChar;
-				fr = new BufferedStream(new FileStream(fr1 + c + symbolFileName, FileMode.Open, FileAccess.Read));
+				fr = new BufferedStream(new FileStream(homeDirectory + c + symbolFileName, FileMode.Open, FileAccess.Read));
 				symbolStreamTokenizer = new StreamTokenizerSupport(fr);
 				// Settings: commas and spaces separate fields, ';' starts a comment, and character
 				// codes 22 to 255 form words, so the '*', '#' and '@' prefixes stay attached to
