@@ -935,8 +935,7 @@ namespace com.renvonix.pdm
             // "CD_31_Instance_4".
             long newInstanceIndex = highestIndex + increment;
             string ItemDefId = itemDefId.ToString();
-            string newInstanceNameFormatted = "CD_" + ItemDefId + "_Instance_" + newInstanceIndex;
-            return newInstanceNameFormatted;
+            return "CD_" + ItemDefId + "_Instance_" + newInstanceIndex;
         }
 
         public static string GetNewInstanceNameFormatted(string instanceNameWithHighestIndex, long itemDefId)
