@@ -786,8 +786,7 @@ namespace com.renvonix.engineering
 				}
 			}
 
-			FigureUV fret = generateFigure(checkForValidFigure);
-			return fret;
+			return generateFigure(checkForValidFigure);
 		}
 
 		private void calculateArcRadius()

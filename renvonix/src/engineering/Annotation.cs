@@ -224,8 +224,7 @@ public abstract class Annotation : AbstractAnnotation, IAssociativeEntity, IClon
                 return leaders;
             }
             // A fresh empty sequence each time, so adding to it never changes the stored leaders.
-            Sequence empty = new Array();
-            return empty;
+            return new Array();
         }
         set
         {
@@ -397,8 +396,7 @@ public abstract class Annotation : AbstractAnnotation, IAssociativeEntity, IClon
     {
         get
         {
-            Array strArray = new Array();
-            return strArray;
+            return new Array();
         }
     }
 

@@ -154,8 +154,7 @@ namespace com.renvonix.engineering
 			get
 			{
 				// A circular dimension exposes no axis holders, so this is always empty.
-				Array retVal = new Array();
-				return retVal;
+				return new Array();
 			}
 			
 		}

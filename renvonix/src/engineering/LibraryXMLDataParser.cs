@@ -368,8 +368,7 @@ namespace com.renvonix.engineering
             var distanceConvertFactor = DelimiterSet.getConversionFactor(material.DistanceUnitIndex, 202);
 
             var denominatorConvrsionFactor = (massConvertFactor / Math.Pow(distanceConvertFactor, 3));
-            var density = material.Density * denominatorConvrsionFactor;
-            return density;
+            return material.Density * denominatorConvrsionFactor;
         }
     }
 }

@@ -583,8 +583,7 @@ namespace com.renvonix.engineering
 				temp.add(msfSecondary);
 			}
 
-			MeasurementFormat newFormat = new MeasurementFormat(temp, prefixString, suffixString, showParenthesis);
-			return newFormat;
+			return new MeasurementFormat(temp, prefixString, suffixString, showParenthesis);
 		}
 
 		/// <summary>

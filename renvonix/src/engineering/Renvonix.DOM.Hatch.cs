@@ -403,8 +403,7 @@ namespace com.renvonix.engineering
             {
                 // Shallow copy: figure, primitive list and pattern are shared with the source,
                 // unlike the copy constructor.
-                Hatch hatch = (Hatch)MemberwiseClone();
-                return hatch;
+                return MemberwiseClone();
             }
             catch (Exception e)
             {

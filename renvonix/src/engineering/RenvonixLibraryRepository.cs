@@ -171,8 +171,7 @@ namespace com.renvonix.engineering
         public RenvonixLibraryItem getFavorite(string favKey)
         {
             string value = getFavoriteGUID(favKey);
-            RenvonixLibraryItem item = getItemForKey(value);
-            return item;
+            return getItemForKey(value);
         }
 
         private void pick(IEnumerator itemKeys, com.renvonix.utils.LinearMap itemValues)

@@ -64,8 +64,7 @@ namespace com.renvonix.engineering
 		{
 			// Reuses the options, header, anchor and leaders of this object and does not carry
 			// over the figure or the text.
-			SymbolAnnotation b = new SymbolAnnotation(AnnotationOptionsInternal, HeaderProperties, getAnchorPoint(), Leaders);
-			return b;
+			return new SymbolAnnotation(AnnotationOptionsInternal, HeaderProperties, getAnchorPoint(), Leaders);
 		}
 		
 		protected internal override Sequence createTextObjects()

@@ -219,8 +219,7 @@ namespace com.renvonix.engineering
             {
                 return threads;
             }
-            Sequence dummy = new Array();
-            return dummy;
+            return new Array();
         }
 
         /// <summary>
@@ -279,8 +278,7 @@ namespace com.renvonix.engineering
             {
                 return threads;
             }
-            Sequence dummy = new Array();
-            return dummy;
+            return new Array();
         }
 
         /// <summary>
