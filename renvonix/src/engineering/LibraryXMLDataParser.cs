@@ -364,8 +364,8 @@ namespace com.renvonix.engineering
         /// </summary>
         private double getDensity(PhysicalMaterial material)
         {
-            var massConvertFactor = DelimiterSet.getConversionFactor(material.MassUnitIndex, 400);
-            var distanceConvertFactor = DelimiterSet.getConversionFactor(material.DistanceUnitIndex, 202);
+            var massConvertFactor = DelimiterSet.getConversionFactor(material.MassUnitIndex, DelimiterSet.KILOGRAMS);
+            var distanceConvertFactor = DelimiterSet.getConversionFactor(material.DistanceUnitIndex, DelimiterSet.METERS);
 
             var denominatorConvrsionFactor = (massConvertFactor / Math.Pow(distanceConvertFactor, 3));
             return material.Density * denominatorConvrsionFactor;

@@ -767,7 +767,7 @@ namespace com.renvonix.engineering
 			{
 				return DelimiterSet.UU_FEET_INCHES_FRACTIONAL;
 			}
-			else if (units == 100)
+			else if (units == DelimiterSet.DEGREES)
 			{
 				if (segmentFormats.size() == 2)
 				{

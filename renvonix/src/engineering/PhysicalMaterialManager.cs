@@ -120,9 +120,9 @@ namespace com.renvonix.engineering
 						// line is silently dropped.
 						if (name != null && density > 0.0 && massUnitIndex != -1 && distanceUnitIndex != -1)
 						{
-							if (massUnitIndex == 400 || massUnitIndex == 401 || massUnitIndex == 402)
+							if (massUnitIndex == DelimiterSet.KILOGRAMS || massUnitIndex == DelimiterSet.GRAMS || massUnitIndex == DelimiterSet.LBM)
 							{
-								if (distanceUnitIndex == 200 || distanceUnitIndex == 201 || distanceUnitIndex == 202 || distanceUnitIndex == 203 || distanceUnitIndex == 204)
+								if (distanceUnitIndex == DelimiterSet.MILLIMETERS || distanceUnitIndex == DelimiterSet.CENTIMETERS || distanceUnitIndex == DelimiterSet.METERS || distanceUnitIndex == DelimiterSet.INCHES || distanceUnitIndex == DelimiterSet.FEET)
 								{
 									// duplicate names update the existing material
 									PhysicalMaterial dupMaterial = (PhysicalMaterial)materialNameMap.get(name);

@@ -1286,15 +1286,15 @@ namespace com.renvonix.engineering
       switch (renvonixUnitSystem)
       {
         case RenvonixLibrarySystemUnits.SI_KPa:
-          return isDistance ? 202 : DEFAULT_DENSITY_MASS_UNIT;
+          return isDistance ? DelimiterSet.METERS : DEFAULT_DENSITY_MASS_UNIT;
         case RenvonixLibrarySystemUnits.English:
-          return isDistance ? 203 : 402;
+          return isDistance ? DelimiterSet.INCHES : DelimiterSet.LBM;
         case RenvonixLibrarySystemUnits.Metric:
-          return isDistance ? 202 : DEFAULT_DENSITY_MASS_UNIT;
+          return isDistance ? DelimiterSet.METERS : DEFAULT_DENSITY_MASS_UNIT;
         case RenvonixLibrarySystemUnits.SI_MPa:
-          return isDistance ? 202 : DEFAULT_DENSITY_MASS_UNIT;
+          return isDistance ? DelimiterSet.METERS : DEFAULT_DENSITY_MASS_UNIT;
         default:
-          return isDistance ? 202 : DEFAULT_DENSITY_MASS_UNIT;
+          return isDistance ? DelimiterSet.METERS : DEFAULT_DENSITY_MASS_UNIT;
       }
     }
 
