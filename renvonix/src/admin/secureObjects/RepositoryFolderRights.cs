@@ -8,9 +8,9 @@ namespace com.renvonix.admin.secureObjects
 	{
 		// These are unique values not associated to the folder's secureObjectRights (static Rights).
 		// These values define the possible sets of access rights with regards to a folder's contents.
-		public const int READ = (int) RepositoryItemRights.READ;
-		public const int WRITE = (int) RepositoryItemRights.WRITE;
-		public const int DELETE = (int) RepositoryItemRights.DELETE;
-		public const int ADMIN = (int) RepositoryItemRights.ADMIN;
+		public const int READ = RepositoryItemRights.READ;
+		public const int WRITE = RepositoryItemRights.WRITE;
+		public const int DELETE = RepositoryItemRights.DELETE;
+		public const int ADMIN = RepositoryItemRights.ADMIN;
 	}
 }
