@@ -46,7 +46,7 @@ namespace com.renvonix.pdm
         public virtual Sequence getProperties()
         {
             com.objectspace.jgl.Array customEngProps = new com.objectspace.jgl.Array();
-            ForwardIterator it = ((Map)properties).start();
+            ForwardIterator it = properties.start();
             while (!it.atEnd())
             {
                 Pair p = (Pair)it.nextElement();
@@ -64,7 +64,7 @@ namespace com.renvonix.pdm
             Profile profile = new Profile();
             try
             {
-                ForwardIterator it = ((Map)properties).start();
+                ForwardIterator it = properties.start();
                 while (!it.atEnd())
                 {
                     EngineeringProperty prop = (EngineeringProperty)((Pair)it.nextElement()).second;

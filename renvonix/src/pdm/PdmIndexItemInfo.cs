@@ -124,13 +124,13 @@ namespace com.renvonix.pdm
                             if (propName.Equals("TotalSize"))
                             {
                                 var convertedValue = long.Parse(propValueAsString);
-                                profile.setValue("TotalSize", (double)convertedValue);
+                                profile.setValue("TotalSize", convertedValue);
                                 continue;
                             }
                             if (propName.Equals("TransferSize"))
                             {
                                 var convertedValue = long.Parse(propValueAsString);
-                                profile.setValue("TransferSize", (double)convertedValue);
+                                profile.setValue("TransferSize", convertedValue);
                                 continue;
                             }
                             // secureObjectType and subType are restored as int. Every other string
