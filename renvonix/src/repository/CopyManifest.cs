@@ -280,11 +280,11 @@ namespace com.renvonix.repository
 			// Null arrays are not accepted, because Length is read directly.
 			for (int i = 0; i < folderReferences.Length; i++)
 			{
-				this.unloadedSelectedFolders.put((System.Object) folderReferences[i], (System.Object) tempRepositoryLocation);
+				this.unloadedSelectedFolders.put(folderReferences[i], tempRepositoryLocation);
 			}
 			for (int i = 0; i < itemReferences.Length; i++)
 			{
-				this.unloadedSelectedItems.put((System.Object) itemReferences[i], (System.Object) tempRepositoryLocation);
+				this.unloadedSelectedItems.put(itemReferences[i], tempRepositoryLocation);
 			}
 		}
 		

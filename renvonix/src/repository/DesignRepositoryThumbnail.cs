@@ -37,7 +37,7 @@ namespace com.renvonix.repository
             {
                 // Looked up on every call rather than stored, so it reflects wherever the object
                 // is currently bound; the cast requires the repository to also implement IRemote.
-                return com.renvonix.net.Orb.Singleton.getPeerEndPointOfObject((com.renvonix.net.IRemote) repository);
+                return com.renvonix.net.Orb.Singleton.getPeerEndPointOfObject(repository);
             }
         }
         public virtual bool ReadOnly
@@ -102,7 +102,7 @@ namespace com.renvonix.repository
 		// ------------------------------------------------------------
 		public override int GetHashCode()
 		{
-			return (int) identifier.GetHashCode();
+			return identifier.GetHashCode();
 		}
 
 		// ------------------------------------------------------------

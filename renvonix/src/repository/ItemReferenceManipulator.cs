@@ -71,7 +71,7 @@ namespace com.renvonix.repository
 							int? tempAux_int = 0x02;
 							// Only subType 2 makes an assembly; a missing or other subType gives a
 							// part.
-							if (((int) temp_int.GetValueOrDefault() == tempAux_int) && temp_int.HasValue)
+							if ((temp_int.GetValueOrDefault() == tempAux_int) && temp_int.HasValue)
 							{
 								return ASSM_EXTENSION + MANGLE;
 							}

@@ -239,7 +239,7 @@ namespace com.renvonix.repository
 		/// <summary> Registers the file-based repositories (e.g. a single directory) into the RepositoryManger.</summary>
 		public void registerFileRepositories(UserContext userContext)
 		{
-			System.Collections.IEnumerator iter = ((Map)fileSystemRepositories).elements();
+			System.Collections.IEnumerator iter = fileSystemRepositories.elements();
 			while (iter.MoveNext())
 			{
 				IFileSystemRepository repo = (IFileSystemRepository)iter.Current;

@@ -54,7 +54,7 @@ namespace com.renvonix.repository
 		/// Passes GROUP_NOT_DEFINED explicitly. The array and sequence overloads without a group
 		/// rely on the field initializer, which gives the same -111.
 		/// </summary>
-		public StoreProperty(System.String name, System.Object discreteValue):this(name, GROUP_NOT_DEFINED, (Sequence) new Array(1, discreteValue))
+		public StoreProperty(System.String name, System.Object discreteValue):this(name, GROUP_NOT_DEFINED, new Array(1, discreteValue))
 		{
 		}
 		public StoreProperty(System.String name, System.Object[] arrayValues)
@@ -147,7 +147,7 @@ namespace com.renvonix.repository
 				values.add(originalProperty.values.at(i));
 			}
 			values.add(value_Renamed);
-			return new StoreProperty(originalProperty.name, originalProperty.group, (Sequence) values);
+			return new StoreProperty(originalProperty.name, originalProperty.group, values);
 		}
 		/// <summary>
 		/// An index out of range removes nothing and still returns a copy.
@@ -162,7 +162,7 @@ namespace com.renvonix.repository
 					values.add(originalProperty.values.at(i));
 				}
 			}
-			return new StoreProperty(originalProperty.name, originalProperty.group, (Sequence) values);
+			return new StoreProperty(originalProperty.name, originalProperty.group, values);
 		}
 		public override bool Equals(System.Object that)
 		{
