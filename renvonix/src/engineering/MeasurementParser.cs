@@ -200,7 +200,7 @@ namespace com.renvonix.engineering
 			initializeTokenizer(tokenizer[0]);
 		}
 
-        // Fix for Ticket 0005190
+        // A part added to a negative sum is made negative too, so "-1 3/4" stays negative.
         private double getValueAdjustedForSummation(double targetValue, double targetSummedValue)
         {
             if (targetSummedValue == 0) { return targetValue; }
@@ -345,9 +345,7 @@ namespace com.renvonix.engineering
 				case (SPACE): 
 					currentParsedNumericalValue = (double) tokenizer[0].nval;
 
-                    // Fix for Ticket 0005190
 					currentParsedNumericalValue = getValueAdjustedForSummation(currentParsedNumericalValue, summedOutputValue);
-                    // End Fix
 
 					return (previousToken = NUMBER);
 				// In "1 3/4", the 3 after "1 " is kept as a numerator until "/4" arrives.
@@ -362,18 +360,14 @@ namespace com.renvonix.engineering
 					// A zero denominator gives infinity or NaN here, and it is not rejected.
 					currentParsedNumericalValue = (numerator / denominator);
 
-                    // Fix for Ticket 0005190
                     currentParsedNumericalValue = getValueAdjustedForSummation(currentParsedNumericalValue, summedOutputValue);
-                    // End Fix for Ticket 0005190
 					
 					return (previousToken = FRACTIONAL_NUMBER);
 				case (NUMBER_SPACE_NUMBER_SLASH): 
 					denominator = tokenizer[0].nval;
 					double additionalNumber = (numerator / denominator);
 
-                    // Fix for Ticket 0005190
 					additionalNumber = getValueAdjustedForSummation(additionalNumber, currentParsedNumericalValue);
-                    // End Fix for Ticket 0005190
 
 					currentParsedNumericalValue += additionalNumber;
 					
