@@ -624,7 +624,7 @@ namespace com.renvonix.engineering
                 
                 if (delimiters.IndexOf(token) == -1)
                 {
-                    // Don't trust if IsNumber works for .123, figure out another way - ID 0002936(.) & SCT01521197
+                    // isADouble is used because IsNumber cannot be trusted with .123
                     if (isADouble(token) == false)
                     {
                         displayString += token;
@@ -637,14 +637,14 @@ namespace com.renvonix.engineering
                         }
                         catch (System.Exception e)
                         {
-                            // FIX for  Bug: 0003488 
+                            // A token that does not parse counts as 0.
                             value = 0;
                         }
                         
                         value *= conversionFactor;
                         
                         
-                        // TASK 00004517 - convert to string will screw formatting, we need to round and put raw string out
+                        // Converting to a string would spoil the formatting, so the value is rounded and put out raw
                         value = ((long) System.Math.Round(value * System.Math.Pow(10, trailingPrecision))) / System.Math.Pow(10, trailingPrecision);
                         
                         System.String destString = getInternalizedInputString(value.ToString());

@@ -77,7 +77,7 @@ namespace com.renvonix.engineering
 			PointUV end = (PointUV) angularsUV.at((position * 3) + 1);
 			PointUV center = (PointUV) angularsUV.at((position * 3) + 2);
 			
-			// Fix for Case# 000351 - Jagged Line in Measurements - "Jagged lines for curve tolerance -> = -> _B ->+ 1/rev in 2D model upon creation"
+			// Both ends are brought to the same radius, so the arc is drawn without a jagged line.
 			// Normalize distances
 			double startDist = start.distance(center);
 			double endDist = end.distance(center);
