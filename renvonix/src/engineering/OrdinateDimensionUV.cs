@@ -100,8 +100,8 @@ namespace com.renvonix.engineering
     private PointUV? getExtensionLineEndPoint()
     {
       // The far point is used only to give the line a direction toward the text.
-      LineUV lineUv1 = new LineUV(this.TextPoint, this.AssumedOuterJogPoint);
-      Sequence lineBreaks = this.getLineBreaks(lineUv1.Angle, true);
+      LineUV textToJogLine = new LineUV(this.TextPoint, this.AssumedOuterJogPoint);
+      Sequence lineBreaks = this.getLineBreaks(textToJogLine.Angle, true);
       // Uses the nearest break to the clipped end point; with no breaks the line ends at the text
       // point.
       return this.getClippedPoint(this.EndPoint).getClosestPoint(lineBreaks) ?? this.TextPoint;
@@ -175,16 +175,16 @@ namespace com.renvonix.engineering
     {
       get
       {
-        LineUV lineUv1 = new LineUV(this.TextPoint, this.AssumedOuterJogPoint);
-        LineUV lineUv2 = new LineUV(this.StartPoint, this.EndPoint);
+        LineUV textToJogLine = new LineUV(this.TextPoint, this.AssumedOuterJogPoint);
+        LineUV startToEndLine = new LineUV(this.StartPoint, this.EndPoint);
         // Projects start and end onto the axis through the text that is perpendicular to the
         // extension direction; if that projected segment crosses the start-end segment, the text
         // counts as between them.
-        AxisUV axisUv = new AxisUV(this.TextPoint, lineUv1.Angle.add(AngleUV.HALF_PI));
+        AxisUV axisUv = new AxisUV(this.TextPoint, textToJogLine.Angle.add(AngleUV.HALF_PI));
         PointUV parameterA = axisUv.getPointProjection(this.StartPoint);
         PointUV parameterB = axisUv.getPointProjection(this.EndPoint);
         LineUV b = new LineUV(parameterA, parameterB);
-        return lineUv2.findSegmentIntersection(b) != null;
+        return startToEndLine.findSegmentIntersection(b) != null;
       }
     }
 
@@ -260,24 +260,24 @@ namespace com.renvonix.engineering
       // The measurement starts at zero and takes its value when the new dimension regenerates;
       // only the format is carried over.
       DimensionAnnotation.updateForModifiedDimensionStyle(measurement1, 0, default(UnitOptions), false, transformedDimStyle, false);
-      DimensionAnnotation dimAnnotation1 = new DimensionAnnotation(transformedDimStyle, sourceDimAnnotation.getUnitOptions(), this.HeaderProperties.copy(), measurement1, new TextBundle(transformedDimStyle.dimTextFont));
+      DimensionAnnotation primaryAnnotation = new DimensionAnnotation(transformedDimStyle, sourceDimAnnotation.getUnitOptions(), this.HeaderProperties.copy(), measurement1, new TextBundle(transformedDimStyle.dimTextFont));
       // A perpendicular or missing axis is rebuilt as a parallel dimension on the perpendicular of
       // the transformed axis; otherwise the transformed axis is reused as is.
-      OrdinateDimensionUV ordinateDimensionUv = transformedAxis != null && !this.AxisHolderLocal.Perpendicular ? OrdinateDimensionUV.newRotatedDimension(transformedDimStyle, dimAnnotation1, this.HeaderProperties.copy(), transformedStart, transformedEnd, transformedText, transformedAxis) : OrdinateDimensionUV.newParallelDimension(transformedDimStyle, dimAnnotation1, this.HeaderProperties.copy(), transformedStart, transformedEnd, transformedText, transformedAxis == null ? null : transformedAxis.perpendicular());
+      OrdinateDimensionUV ordinateDimensionUv = transformedAxis != null && !this.AxisHolderLocal.Perpendicular ? OrdinateDimensionUV.newRotatedDimension(transformedDimStyle, primaryAnnotation, this.HeaderProperties.copy(), transformedStart, transformedEnd, transformedText, transformedAxis) : OrdinateDimensionUV.newParallelDimension(transformedDimStyle, primaryAnnotation, this.HeaderProperties.copy(), transformedStart, transformedEnd, transformedText, transformedAxis == null ? null : transformedAxis.perpendicular());
       ordinateDimensionUv.copyTransformGappedForeshortenedLineSuppressionStates(this, transform);
       ordinateDimensionUv.groupID = this.groupID;
       ordinateDimensionUv.bReversePositiveNegative = this.bReversePositiveNegative;
       ordinateDimensionUv.bIsNotAligned = this.bIsNotAligned;
       if (transformedDimStyle.showDualDimensions)
       {
-        DimensionAnnotation dimAnnotation2 = dimAnnotation1.createDualDimensionAnnotation(dimAnnotation1.getUnitOptions(), ordinateDimensionUv);
-        ordinateDimensionUv.setDualAnnotation(dimAnnotation2);
-        dimAnnotation2.updateForModifiedDimensionStyle(ordinateDimensionUv, null, false);
+        DimensionAnnotation dualAnnotation = primaryAnnotation.createDualDimensionAnnotation(primaryAnnotation.getUnitOptions(), ordinateDimensionUv);
+        ordinateDimensionUv.setDualAnnotation(dualAnnotation);
+        dualAnnotation.updateForModifiedDimensionStyle(ordinateDimensionUv, null, false);
       }
       // Text strings and unit display are copied after the dual annotation is set up, so they come
       // from the source rather than from style defaults.
-      dimAnnotation1.setTextStrings(sourceDimAnnotation);
-      dimAnnotation1.ShowDimensionUnits = sourceDimAnnotation.ShowDimensionUnits;
+      primaryAnnotation.setTextStrings(sourceDimAnnotation);
+      primaryAnnotation.ShowDimensionUnits = sourceDimAnnotation.ShowDimensionUnits;
       return ordinateDimensionUv;
     }
 
@@ -403,8 +403,8 @@ namespace com.renvonix.engineering
       if (this.SuppressFirstExtensionLine)
         return new CompositeFigureUV();
       CompositeFigureUV compositeFigureUv = new CompositeFigureUV();
-      PointUV clippedPoint1 = this.getClippedPoint(this.StartPoint);
-      if (clippedPoint1 == null || this.getClippedPoint(this.EndPoint) == null)
+      PointUV clippedStart = this.getClippedPoint(this.StartPoint);
+      if (clippedStart == null || this.getClippedPoint(this.EndPoint) == null)
         return new CompositeFigureUV();
       // Must be set before any use of the adjusted angle, since the base point and jog points all
       // depend on it.
@@ -417,8 +417,8 @@ namespace com.renvonix.engineering
       {
         // Status 1 moves the text half the gapped text-box width away from the start point and
         // pins the line end to the old text position.
-        VectorUV vectorUv1 = new VectorUV(clippedPoint1, this.TextPoint).normalize();
-        PointUV textPoint = this.TextPoint.offset(vectorUv1.scale(this.GappedTextBox.Width * 0.5));
+        VectorUV towardText = new VectorUV(clippedStart, this.TextPoint).normalize();
+        PointUV textPoint = this.TextPoint.offset(towardText.scale(this.GappedTextBox.Width * 0.5));
         this.extensionLineEndPoint = this.TextPoint;
         this.TextPoint = textPoint;
       }
@@ -507,20 +507,20 @@ namespace com.renvonix.engineering
             PointUV? chainEnd = null;
             for (int index = 0; index < offsetTextPoints.Count - 1; ++index)
             {
-              PointUV parameter1 = offsetTextPoints[index].Value;
-              PointUV parameter2 = offsetTextPoints[index + 1].Value;
+              PointUV segmentStart = offsetTextPoints[index].Value;
+              PointUV segmentEnd = offsetTextPoints[index + 1].Value;
               bool swapped = false;
               // A negative key means the segment lies before this dimension, so its ends swap and
               // the arrow points back toward this dimension.
               if ((double) offsetTextPoints[index].Key < 0.0)
               {
                 swapped = true;
-                PointUV pointUv2 = parameter1;
-                parameter1 = parameter2;
-                parameter2 = pointUv2;
+                PointUV pointUv2 = segmentStart;
+                segmentStart = segmentEnd;
+                segmentEnd = pointUv2;
               }
-              PointUV pointProjection1 = axisUv.getPointProjection(parameter1);
-              PointUV pointProjection2 = axisUv.getPointProjection(parameter2);
+              PointUV pointProjection1 = axisUv.getPointProjection(segmentStart);
+              PointUV pointProjection2 = axisUv.getPointProjection(segmentEnd);
               // Records the outermost projected points so a single gap line can span the whole
               // chain.
               if (index == 0)
@@ -610,8 +610,8 @@ namespace com.renvonix.engineering
       AxisUV axis = new AxisUV(parameter, axisUv.direction);
       PointUV textPoint = this.TextPoint;
       PointUV pointProjection1 = axis.getPointProjection(textPoint);
-      LineUV lineUv1 = new LineUV(baseDimension.TextPoint, baseDimension.AssumedOuterJogPoint);
-      Sequence lineBreaks = this.getLineBreaks(lineUv1.Angle, false);
+      LineUV textToJogLine = new LineUV(baseDimension.TextPoint, baseDimension.AssumedOuterJogPoint);
+      Sequence lineBreaks = this.getLineBreaks(textToJogLine.Angle, false);
       PointUV? firstBreakPoint = lineBreaks.front() as PointUV;
       // With no break, the text stays put and the move pair holds the same point twice.
       if (firstBreakPoint == null)
