@@ -44,8 +44,8 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     // The preview is cleared on every call, so it only ever holds segments from the current
     // selection.
     this.measurementPreviewData.removeAll();
-    int num = subjects.size();
-    if (num == 0)
+    int subjectCount = subjects.size();
+    if (subjectCount == 0)
     {
       // An empty selection clears the summary to null instead of making an empty list.
       this.measurementSummary = null;
@@ -53,7 +53,7 @@ public sealed class BlockMeasurementToolVisitor : MeasurementToolVisitor
     else
     {
       // A single subject gets a property listing from the factory rather than a measurement.
-      if (num == 1)
+      if (subjectCount == 1)
         this.measurementSummary = (Sequence) BlockMeasurementToolVisitor.propertyFactory.newInstance(subjects.front());
       else
         this.measurementSummary = this.getMeasurements(subjects);

@@ -206,10 +206,10 @@ namespace com.renvonix.engineering
         private int retrieveHatchSegment(string sourceString, HatchSegment hatchSegment, int linePatternName)
         {
             // Starts as invalid; only a line that parses all five required numbers becomes valid.
-            int num = 2;
+            int status = 2;
             if (sourceString.Length == 0)
             {
-                return num;
+                return status;
             }
             string[] array = sourceString.Split(new string[1]
             {
@@ -229,7 +229,7 @@ namespace com.renvonix.engineering
                 // origin and repeating every 3.175, with no dashes.
                 if (array == null || array.Length < 5)
                 {
-                    return num;
+                    return status;
                 }
                 // Invariant culture, so a decimal point is read the same whatever the locale.
                 double value = double.Parse(array[0], StringUtil.invariantCultureInfo);
@@ -241,7 +241,7 @@ namespace com.renvonix.engineering
                 hatchSegment.DeltaX = deltaX;
                 double deltaY = double.Parse(array[4], StringUtil.invariantCultureInfo);
                 hatchSegment.DeltaY = deltaY;
-                num = 1;
+                status = 1;
                 for (int i = 5; i < array.Length; i++)
                 {
                     double length = double.Parse(array[i], StringUtil.invariantCultureInfo);
@@ -258,11 +258,11 @@ namespace com.renvonix.engineering
             }
             // A bad dash length after the five fields leaves the segment valid but without a line
             // pattern, so it is drawn with none.
-            if (num == 1)
+            if (status == 1)
             {
                 hatchSegment.LinePattern = linePattern;
             }
-            return num;
+            return status;
         }
     }
 }

@@ -129,8 +129,8 @@ namespace com.renvonix.engineering
     {
       get
       {
-        double num = this.ShoulderLength * this.getPaperSpaceScale();
-        return num == 0.0 ? this.extensionLineEndPoint : this.extensionLineEndPoint.getRadialPoint(this.AdjustedExtensionLineAngle, num);
+        double shoulderLength = this.ShoulderLength * this.getPaperSpaceScale();
+        return shoulderLength == 0.0 ? this.extensionLineEndPoint : this.extensionLineEndPoint.getRadialPoint(this.AdjustedExtensionLineAngle, shoulderLength);
       }
     }
 
@@ -345,7 +345,7 @@ namespace com.renvonix.engineering
         bool bShowNegativeValues = false;
         bool bReversePositiveNegative = false;
         this.getNegativeDimProps(out bShowNegativeValues, out bReversePositiveNegative);
-        bool flag = false;
+        bool showNegative = false;
         if (bShowNegativeValues)
         {
           AxisUV axis = this.getAxis(false);
@@ -356,15 +356,15 @@ namespace com.renvonix.engineering
           // This means an angle of about 2.36 to 5.50 along the axis from the start projection to
           // the end projection.
           if (angle.radians > 2.3561944901923448 && angle.radians < 5.4977871437821382)
-            flag = true;
+            showNegative = true;
           if (bReversePositiveNegative)
-            flag = !flag;
+            showNegative = !showNegative;
           // Coincident projections give a zero-length vector with no meaningful angle, so a zero
           // value never gets a minus sign.
-          if (flag && pointProjection1.distance(pointProjection2) < 1.0 / 1000000.0)
-            flag = false;
+          if (showNegative && pointProjection1.distance(pointProjection2) < 1.0 / 1000000.0)
+            showNegative = false;
         }
-        if (flag)
+        if (showNegative)
           measurementAnnotation.ensureNegativePrefixedValue();
         else
           measurementAnnotation.cleanFormat();
@@ -483,8 +483,8 @@ namespace com.renvonix.engineering
             if (clippedStart != null && clippedEnd != null)
             {
               PointUV textPoint = ordinateDimensionUv.TextPoint;
-              double num = new VectorUV(this.TextPoint, textPoint).dotProduct(chainDirection);
-              KeyValuePair<double, PointUV> keyValuePair = new KeyValuePair<double, PointUV>(num, textPoint);
+              double offset = new VectorUV(this.TextPoint, textPoint).dotProduct(chainDirection);
+              KeyValuePair<double, PointUV> keyValuePair = new KeyValuePair<double, PointUV>(offset, textPoint);
               offsetTextPoints.Add(keyValuePair);
             }
           }
