@@ -294,13 +294,13 @@ namespace com.renvonix.repository
             CURRENT_TAG_VERSION = "4.0",
             INVALID_IDENTIFIER_STRING = "Invalid repository identifier string: ";
 
-        private String getAttribute(String string_Renamed, String attribute)
+        private String getAttribute(String text, String attribute)
         {
             // The leading space makes the search match whole attributes, so "Name" does not match
             // inside "V3Name".
             String cmp_str = " " + attribute + "=\"";
 
-            int startIdx = string_Renamed.IndexOf(cmp_str);
+            int startIdx = text.IndexOf(cmp_str);
             if (startIdx == -1)
             {
                 //special case -- since type field is the newest, it may not exist -- if this is the case then the type is TYPE_REPO_STORE
@@ -314,10 +314,10 @@ namespace com.renvonix.repository
             startIdx += cmp_str.Length;
 
             //search for closeing quote finds it at endIdx
-            int endIdx = string_Renamed.IndexOf('\"', startIdx);
+            int endIdx = text.IndexOf('\"', startIdx);
 
             // Everything up to the next double quote is returned.
-            return string_Renamed.Substring(startIdx, (endIdx) - (startIdx));
+            return text.Substring(startIdx, (endIdx) - (startIdx));
         }
 
         private int getTypeIntFromTypeString(String typeStr)

@@ -139,14 +139,14 @@ namespace com.renvonix.repository
 		/// Properties are never changed in place. A new property is returned with the value
 		/// appended, keeping the name and group.
 		/// </summary>
-		public static StoreProperty addValue(StoreProperty originalProperty, System.Object value_Renamed)
+		public static StoreProperty addValue(StoreProperty originalProperty, System.Object value)
 		{
 			Array values = new Array();
 			for (int i = 0; i < originalProperty.values.size(); i++)
 			{
 				values.add(originalProperty.values.at(i));
 			}
-			values.add(value_Renamed);
+			values.add(value);
 			return new StoreProperty(originalProperty.name, originalProperty.group, values);
 		}
 		/// <summary>
