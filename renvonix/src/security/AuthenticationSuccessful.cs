@@ -37,7 +37,7 @@ namespace com.renvonix.security
 		}
 
 		[Obsolete]
-		public AuthenticationSuccessful(NetDataInputStream in_Renamed):base(in_Renamed)
+		public AuthenticationSuccessful(NetDataInputStream input):base(input)
 		{
 			{
 				throw new ObsoleteException();
@@ -48,7 +48,7 @@ namespace com.renvonix.security
 		/// Writing this message to a stream always fails.
 		/// </summary>
 		[Obsolete]
-		public override void  toStream(NetDataOutputStream out_Renamed)
+		public override void  toStream(NetDataOutputStream output)
 		{
 			{
 				throw new ObsoleteException();
