@@ -59,7 +59,7 @@ namespace com.renvonix.engineering
 		/// Four corner reference points, so the rectangle need not be axis aligned, unlike the two
 		/// point overload.
 		/// </summary>
-		Sequence addRectangle( IReferencePointUV refPoint0, IReferencePointUV refPoint1, IReferencePointUV refPoint2, IReferencePointUV refPoint3, bool display, bool fixed_Renamed, EntityHeaderProperties headerProperties );
+		Sequence addRectangle( IReferencePointUV refPoint0, IReferencePointUV refPoint1, IReferencePointUV refPoint2, IReferencePointUV refPoint3, bool display, bool isFixed, EntityHeaderProperties headerProperties );
 		Sequence addRectangle( IReferencePointUV refPoint0, IReferencePointUV refPoint1, IReferencePointUV refCenter, bool display, bool isFixed, EntityHeaderProperties headerProperties );
 		Sequence addLinearSlot( IReferencePointUV refPoint0, IReferencePointUV refPoint1, double radius, bool display, bool isFixed, EntityHeaderProperties headerProperties );
 		Sequence addCenterPointArcCircularSlot( IReferencePointUV centerRefPoint, IReferencePointUV startRefPoint, IReferencePointUV endRefPoint, bool bIsRightHanded, double slotRadius, bool display, bool isFixed, EntityHeaderProperties headerProperties );
