@@ -70,9 +70,9 @@ public struct IFileFormatConstants {
 	public const int JT_95 = 57;
 	public const int OBJ = 65;
 	/// <summary>
-	/// Must equal the code of the newest ACIS release, currently the same value as ACISR33.
+	/// The code of the newest ACIS release.
 	/// </summary>
-	public const int CURRENT_ACIS_VERSION = 64;
+	public const int CURRENT_ACIS_VERSION = ACISR33;
 	/// <summary>
 	/// Document kinds use the 1000 range, away from the export format codes.
 	/// </summary>
