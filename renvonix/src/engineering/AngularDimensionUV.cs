@@ -139,7 +139,7 @@ namespace com.renvonix.engineering
 				value.Owner = this;
 				// The cached copy is the baseline that resetCachedData compares against to detect
 				// moved geometry.
-				this.cachedEndAxis = (AxisUV)value.getAxis().copy();
+				this.cachedEndAxis = value.getAxis().copy();
 			}
 		}
 
@@ -158,7 +158,7 @@ namespace com.renvonix.engineering
 			{
 				this.endPointHolder = value;
 				value.Owner = this;
-				this.cachedEndPt = (PointUV)value.getPoint().copy();
+				this.cachedEndPt = value.getPoint().copy();
 			}
 		}
 
@@ -233,7 +233,7 @@ namespace com.renvonix.engineering
 			{
 				this.startAxisHolder = value;
 				value.Owner = this;
-				this.cachedStartAxis = (AxisUV)value.getAxis().copy();
+				this.cachedStartAxis = value.getAxis().copy();
 			}
 		}
 
@@ -252,7 +252,7 @@ namespace com.renvonix.engineering
 			{
 				this.startPointHolder = value;
 				value.Owner = this;
-				this.cachedStartPt = (PointUV)value.getPoint().copy();
+				this.cachedStartPt = value.getPoint().copy();
 			}
 		}
 
@@ -658,10 +658,10 @@ namespace com.renvonix.engineering
 			// the new axes and points. The caches are refreshed last so that resetCachedData sees
 			// no change.
 			this.TextPoint = textPoint;
-			this.cachedStartAxis = (AxisUV)startAxis.copy();
-			this.cachedEndAxis = (AxisUV)endAxis.copy();
-			this.cachedStartPt = (PointUV)startPoint.copy();
-			this.cachedEndPt = (PointUV)endPoint.copy();
+			this.cachedStartAxis = startAxis.copy();
+			this.cachedEndAxis = endAxis.copy();
+			this.cachedStartPt = startPoint.copy();
+			this.cachedEndPt = endPoint.copy();
 		}
 
 		public override void fixQuadrantDirection()
@@ -685,10 +685,10 @@ namespace com.renvonix.engineering
 				if ((this.cachedStartAxis != null && !(this.cachedStartAxis.Equals(StartAxis))) || (this.cachedEndAxis != null && !(this.cachedEndAxis.Equals(EndAxis))) || (this.cachedStartPt != null && !this.cachedStartPt.Equals(tmpStartPt)) || (this.cachedEndPt != null && !this.cachedEndPt.Equals(tmpEndPt)))
 				{
 					updateTextPositionParameters();  //calculate new textPosition whenever axis or start and end point changes.
-					this.cachedStartAxis = (AxisUV)this.StartAxis.copy();
-					this.cachedEndAxis = (AxisUV)this.EndAxis.copy();
-					this.cachedStartPt = (PointUV)tmpStartPt.copy();
-					this.cachedEndPt = (PointUV)tmpEndPt.copy();
+					this.cachedStartAxis = this.StartAxis.copy();
+					this.cachedEndAxis = this.EndAxis.copy();
+					this.cachedStartPt = tmpStartPt.copy();
+					this.cachedEndPt = tmpEndPt.copy();
 				}
 			}
 			catch (Exception)

@@ -582,7 +582,7 @@ namespace com.renvonix.engineering
 		{
 			if (favoriteThreads != null)
 			{
-				((Map) favoriteThreads).clear();
+				favoriteThreads.clear();
 				favoriteThreads = new HashMap();
 			}
 		}
@@ -596,10 +596,10 @@ namespace com.renvonix.engineering
 		}
 		private void  clearWorkbook()
 		{
-			((Map) workbookMap).clear();
-			((Map) sizeMap).clear();
+			workbookMap.clear();
+			sizeMap.clear();
 			threadSeries.Clear();
-			((Map) favoritesMap).clear();
+			favoritesMap.clear();
 			clearFavorites();
 		}
 		private ADExcelThreadErros clearCachedfile()

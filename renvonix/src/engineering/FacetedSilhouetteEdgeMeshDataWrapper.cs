@@ -54,7 +54,7 @@ namespace com.renvonix.engineering {
           return new Pair(true, distA2 + distB1);
         }
         // A closed shape has no ends, so its bounding box corners are compared instead.
-        ExtentXYZ targetMeshExtentPoints = ((ITopologyObject)targetEdge).Extents;
+        ExtentXYZ targetMeshExtentPoints = targetEdge.Extents;
         double dist1 = targetMeshExtentPoints.lower.subtract(firstExtentPoint).Length;
         double dist2 = targetMeshExtentPoints.upper.subtract(secondExtentPoint).Length;
         return new Pair(true, dist1 + dist2);
@@ -69,12 +69,12 @@ namespace com.renvonix.engineering {
           // The wrapper's two points are turned into a box so that lower and upper corners are
           // compared consistently, whatever order the points were stored in.
           ExtentXYZ targetEdgeExtents = new ExtentXYZ(firstExtentPoint, secondExtentPoint);
-          ExtentXYZ extents = ((ITopologyObject)targetEdge).Extents;
+          ExtentXYZ extents = targetEdge.Extents;
           double lowerDist = targetEdgeExtents.lower.subtract(extents.lower).Length;
           double upperDist = targetEdgeExtents.upper.subtract(extents.upper).Length;
           return new Pair(false, lowerDist + upperDist);
         }
-        ExtentXYZ extents1 = ((ITopologyObject)targetEdge).Extents;
+        ExtentXYZ extents1 = targetEdge.Extents;
         double lowerCornerDist = extents1.lower.subtract(firstExtentPoint).Length;
         double upperCornerDist = extents1.upper.subtract(secondExtentPoint).Length;
         return new Pair(false, lowerCornerDist + upperCornerDist);

@@ -92,7 +92,7 @@ namespace com.renvonix.engineering
                     outException[0] = null;
                     // An error inside the factory arrives through outException instead of being
                     // thrown; it is logged and the import goes on with whatever session came back.
-                    importedSession = (IEngineeringSession)designFactory.newImportedSession(userContext, userProfile, remoteFile, rootSession, importFileOptions, outArg, outException, busyBodyKey);
+                    importedSession = designFactory.newImportedSession(userContext, userProfile, remoteFile, rootSession, importFileOptions, outArg, outException, busyBodyKey);
                     if (outException[0] != null)
                     {
                         ApplicationContext.logException(outException[0]);
@@ -114,7 +114,7 @@ namespace com.renvonix.engineering
                 {
                     // When drawingFactory is null, cgm, dwg and dxf files fall through to the
                     // unsupported-format exception.
-                    importedSession = (IEngineeringSession)drawingFactory.newImportedSession(userContext, userProfile, remoteFile, outArg, busyBodyKey);
+                    importedSession = drawingFactory.newImportedSession(userContext, userProfile, remoteFile, outArg, busyBodyKey);
 
                     //There is no cgm file type currently defined for id, but we need an id to make repo send us back the right datatype
                     if (fileExtension.ToUpper().Equals(("cgm").ToUpper()))// UPPER CASE:  EQUALS IGNORE CASE
@@ -127,7 +127,7 @@ namespace com.renvonix.engineering
                 else if (drawingFactory != null &&
                     ((fileExtension.ToUpper().Equals(("dwg").ToUpper())) || (fileExtension.ToUpper().Equals(("dxf").ToUpper()))))// UPPER CASE:  EQUALS IGNORE CASE
                 {
-                    importedSession = (IEngineeringSession)drawingFactory.newImportedSession(userContext, userProfile, remoteFile, outArg, importFileOptions, busyBodyKey);
+                    importedSession = drawingFactory.newImportedSession(userContext, userProfile, remoteFile, outArg, importFileOptions, busyBodyKey);
 
                     if (fileExtension.ToUpper().Equals(("dwg").ToUpper()))// UPPER CASE:  EQUALS IGNORE CASE
                     {
@@ -164,14 +164,14 @@ namespace com.renvonix.engineering
 
                         if (isRenvonixNativeDrawing(remoteFile, fileExtension))
                         {
-                            importedSession = (IEngineeringSession)drawingFactory.newImportedSession(userContext, userProfile, remoteFile, outArg, busyBodyKey);
+                            importedSession = drawingFactory.newImportedSession(userContext, userProfile, remoteFile, outArg, busyBodyKey);
                         }
                         else
                         {
                             outException[0] = null;
                             // Every non-drawing file in this branch, including the native STEP
                             // kind, goes through the design factory.
-                            importedSession = (IEngineeringSession)designFactory.newImportedSession(userContext, userProfile, remoteFile, rootSession, importFileOptions, outArg, outException, busyBodyKey);
+                            importedSession = designFactory.newImportedSession(userContext, userProfile, remoteFile, rootSession, importFileOptions, outArg, outException, busyBodyKey);
                             if (outException[0] != null)
                             {
                                 ApplicationContext.logException(outException[0]);
@@ -220,7 +220,7 @@ namespace com.renvonix.engineering
                         }
                     }                    
                     // so the error window won't show up at the end of the session
-                    ((IEngineeringSessionReplicated)importedSession).resetLoadingStatus();
+                    importedSession.resetLoadingStatus();
                 }
                 return importedSession;
             }
@@ -396,7 +396,7 @@ namespace com.renvonix.engineering
                 ForwardIterator iVersions = session.AllVersions.start();
                 while (!iVersions.atEnd())
                 {
-                    RepositoryVersionReference versionRef = ((RepositoryVersionReference)((InputIterator)iVersions).get());
+                    RepositoryVersionReference versionRef = ((RepositoryVersionReference)iVersions.get());
                     IEngineeringSession subSession = session.getSubSessionForVersion(versionRef);
 
                     if (subSession != null)
@@ -407,7 +407,7 @@ namespace com.renvonix.engineering
                     iVersions.advance();
                 }
 
-                ((IEngineeringSessionReplicated)session).updateAllVersions();
+                session.updateAllVersions();
 
             }
         }
