@@ -15,7 +15,6 @@ namespace com.renvonix.engineering
 		Success,
 		LibraryAlreadyLoaded,
 		ThreadNotFound,
-		// Added from ADExcelThreadErros.2.cs, which is left out of the build.
 		InternalParseException,
 		FileNotExist
 		
