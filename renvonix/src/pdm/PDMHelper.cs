@@ -447,12 +447,12 @@ namespace com.renvonix.pdm
                         // The project root path keeps every segment up to and including the one
                         // after "Projects". For "g/Current/Projects/P1/x", "Projects" is at index
                         // 2, so 4 segments are taken and the result is "g/Current/Projects/P1/".
-                        int temp = index_content + increment + increment; //first "increment" is for the positional index to length, second "increment" 
+                        int segmentCount = index_content + increment + increment; //first "increment" is for the positional index to length, second "increment" 
                         // When nothing follows "Projects", the length is one short of the count
                         // needed and the method returns null.
-                        if (refParts.Length >= temp)
+                        if (refParts.Length >= segmentCount)
                         {
-                            string[] taken = refParts.Take(temp).ToArray();
+                            string[] taken = refParts.Take(segmentCount).ToArray();
                             string delimiter = PDM_SERVER_PATH_DELIMITER.ToString();
                             string projRefPath = String.Join(delimiter, taken);
 
@@ -485,10 +485,10 @@ namespace com.renvonix.pdm
                         // Same counting as GetProjectReference: it keeps the segments through the
                         // one after "Libraries", e.g. "g/Current/Libraries/L1/" from a deeper
                         // path.
-                        int temp = index_content + increment + increment; //first "increment" is for the positional index to length, second "increment" 
-                        if (refParts.Length >= temp)
+                        int segmentCount = index_content + increment + increment; //first "increment" is for the positional index to length, second "increment" 
+                        if (refParts.Length >= segmentCount)
                         {
-                            string[] taken = refParts.Take(temp).ToArray();
+                            string[] taken = refParts.Take(segmentCount).ToArray();
                             string delimiter = PDM_SERVER_PATH_DELIMITER.ToString();
                             string projRefPath = String.Join(delimiter, taken);
 
@@ -521,10 +521,10 @@ namespace com.renvonix.pdm
                         // Keeps the segments through "Projects" itself, so "g/Current/Projects/P1"
                         // gives "g/Current/Projects/". Since the index was found in the array,
                         // this condition always holds.
-                        int temp = index_content + increment; //positional index to length conversion
-                        if (refParts.Length >= temp)
+                        int segmentCount = index_content + increment; //positional index to length conversion
+                        if (refParts.Length >= segmentCount)
                         {
-                            string[] taken = refParts.Take(temp).ToArray();
+                            string[] taken = refParts.Take(segmentCount).ToArray();
                             string delimiter = PDM_SERVER_PATH_DELIMITER.ToString();
                             string projRefPath = String.Join(delimiter, taken);
 
@@ -556,10 +556,10 @@ namespace com.renvonix.pdm
                         const int increment = 1;
                         // Keeps the segments through "Libraries" itself, so the result always ends
                         // with ".../Libraries/".
-                        int temp = index_content + increment; //positional index to length conversion
-                        if (refParts.Length >= temp)
+                        int segmentCount = index_content + increment; //positional index to length conversion
+                        if (refParts.Length >= segmentCount)
                         {
-                            string[] taken = refParts.Take(temp).ToArray();
+                            string[] taken = refParts.Take(segmentCount).ToArray();
                             string delimiter = PDM_SERVER_PATH_DELIMITER.ToString();
                             string projRefPath = String.Join(delimiter, taken);
 
