@@ -22,10 +22,10 @@ namespace com.renvonix.pdm {
         /// case. A null encoded name on this instance matches no other encoded name.
         /// </summary>
         public override bool Equals( object obj ) {
-            bool flag = obj is PropertyDefinitionThumbnail && encodedDefinitionName != null
+            bool sameEncodedName = obj is PropertyDefinitionThumbnail && encodedDefinitionName != null
                 && encodedDefinitionName.Equals( ((PropertyDefinitionThumbnail) obj).EncodedDefinitionName, StringComparison.OrdinalIgnoreCase );
 
-            return base.Equals( obj ) | flag;
+            return base.Equals( obj ) | sameEncodedName;
         }
 
         public int PropertyDefinitionId {
