@@ -936,18 +936,18 @@ namespace com.renvonix.repository
 				{
 					// Splits the identifier text at "Name" so a long identifier prints on two
 					// lines.
-					System.String P = itemReference.Substring(0, (colon) - (0));
-					int nX = P.IndexOf("Name");
-					if (nX >= 0)
+					System.String identifierText = itemReference.Substring(0, (colon) - (0));
+					int nameIndex = identifierText.IndexOf("Name");
+					if (nameIndex >= 0)
 					{
-						System.String X = P.Substring(nX);
-						P = P.Substring(0, (nX) - (0));
-						System.Console.WriteLine(P);
-						System.Console.WriteLine(prefix + "                " + X);
+						System.String namePart = identifierText.Substring(nameIndex);
+						identifierText = identifierText.Substring(0, (nameIndex) - (0));
+						System.Console.WriteLine(identifierText);
+						System.Console.WriteLine(prefix + "                " + namePart);
 					}
 					else
 					{
-						System.Console.WriteLine(P);
+						System.Console.WriteLine(identifierText);
 					}
 					System.String remainder = itemReference.Substring(colon);
 					System.Console.WriteLine(prefix + "                " + remainder);
@@ -992,8 +992,8 @@ namespace com.renvonix.repository
 			System.Collections.Generic.List<System.String> headers = new System.Collections.Generic.List<System.String>();
 			System.String header = prefix + "                               Location                                      Item Type              GUID                      ";
 			headers.Add(header);
-			System.String r2 = prefix + " ---------------------------------------------------------------------- ----------------- ------------------------------------";
-			headers.Add(r2);
+			System.String underline = prefix + " ---------------------------------------------------------------------- ----------------- ------------------------------------";
+			headers.Add(underline);
 			return headers;
 		}
 		
@@ -1003,8 +1003,8 @@ namespace com.renvonix.repository
 			{
 				prefix = "";
 			}
-			System.String X = "";	
-			X += prefix;
+			System.String row = "";	
+			row += prefix;
 			if (itemReference != null)
 			{
 				int colon = itemReference.IndexOf(":");
@@ -1016,33 +1016,33 @@ namespace com.renvonix.repository
 					{
 						name = identifier.name;
 					}
-					System.String L = name + remainder;
+					System.String location = name + remainder;
                     // References longer than 80 characters keep only their last 70. Shorter ones
                     // are padded to 70, so a reference of 71 to 80 characters is not truncated and
                     // widens the column.
-                    X = X + " " + (L.Length > 80 ? L.Substring(L.Length - 70) : L.PadLeft(70));
+                    row = row + " " + (location.Length > 80 ? location.Substring(location.Length - 70) : location.PadLeft(70));
 				}
 				else
 				{
-                    X += "                                                                      ";
+                    row += "                                                                      ";
                 }
 			}
 			else
 			{
-                X += "                                                                      ";
+                row += "                                                                      ";
             }
-			System.String T = ItemTypeToString(itemType);
-			T = (T.Length > 17)?T.Substring(0, 17):T.PadRight(17);
-			X = X + " " + T;
+			System.String itemTypeText = ItemTypeToString(itemType);
+			itemTypeText = (itemTypeText.Length > 17)?itemTypeText.Substring(0, 17):itemTypeText.PadRight(17);
+			row = row + " " + itemTypeText;
 			if (guid != null)
 			{
-				X = X + " " + ((object) guid).ToString().PadLeft(36);
+				row = row + " " + ((object) guid).ToString().PadLeft(36);
 			}
 			else
 			{
-				X = X + "                                 null";
+				row = row + "                                 null";
 			}
-			return X;
+			return row;
 		}
 
 		public static System.String ItemTypeToString(int target)
