@@ -963,17 +963,17 @@ namespace com.renvonix.engineering
                     // The jog figure is built around the origin along +U. It is rotated to the
                     // line direction and then translated to jogPlacementPoint.
                     transform1 = transform1.multiply(TransformUV.newTranslation(jogPlacementPoint));
-                    PointUV jun, jgn;
-                    FigureUV jog = getJogFigure(out jun, out jgn);
+                    PointUV jogStart, jogEnd;
+                    FigureUV jog = getJogFigure(out jogStart, out jogEnd);
                     jog.applyTransform(transform1);
-                    jun = transform1.transform(jun);
-                    jgn = transform1.transform(jgn);
+                    jogStart = transform1.transform(jogStart);
+                    jogEnd = transform1.transform(jogEnd);
                     figure.addFigure(firstArrowFigure);
                     figure.addFigure(jog);
 
                     if (jogPlacementParameter > min)
                     {
-                        dimensionLine1 = new LineUV(dimensionLine1StartPoint, jun);
+                        dimensionLine1 = new LineUV(dimensionLine1StartPoint, jogStart);
                     }
                     else
                     {
@@ -983,7 +983,7 @@ namespace com.renvonix.engineering
 
                     if (jogPlacementParameter < max)
                     {
-                        dimensionLineJogRemainder = new LineUV(dimensionLine1EndPoint, jgn);
+                        dimensionLineJogRemainder = new LineUV(dimensionLine1EndPoint, jogEnd);
                     }
                     else
                     {
@@ -1012,17 +1012,17 @@ namespace com.renvonix.engineering
 
                     TransformUV transform2 = TransformUV.newRotation(dimensionLine2StartPoint.findAngle(dimensionLine2EndPoint));
                     transform2 = transform2.multiply(TransformUV.newTranslation(jogPlacementPoint));
-                    PointUV jun, jgn;
-                    FigureUV jog = getJogFigure(out jun, out jgn);
+                    PointUV jogStart, jogEnd;
+                    FigureUV jog = getJogFigure(out jogStart, out jogEnd);
                     jog.applyTransform(transform2);
-                    jun = transform2.transform(jun);
-                    jgn = transform2.transform(jgn);
+                    jogStart = transform2.transform(jogStart);
+                    jogEnd = transform2.transform(jogEnd);
                     figure.addFigure(secondArrowFigure);
                     figure.addFigure(jog);
 
                     if (jogPlacementParameter > min)
                     {
-                        dimensionLine2 = new LineUV(dimensionLine2StartPoint, jun);
+                        dimensionLine2 = new LineUV(dimensionLine2StartPoint, jogStart);
                     }
                     else
                     {
@@ -1032,7 +1032,7 @@ namespace com.renvonix.engineering
 
                     if (jogPlacementParameter < max)
                     {
-                        dimensionLineJogRemainder = new LineUV(dimensionLine2EndPoint, jgn);
+                        dimensionLineJogRemainder = new LineUV(dimensionLine2EndPoint, jogEnd);
                     }
                     else
                     {
@@ -1112,15 +1112,15 @@ namespace com.renvonix.engineering
             // The short straight tails (0.15·horiz) at each end are where the dimension line
             // segments meet the jog. Their outer ends are returned as the jog start and end
             // points.
-            PointUV p41 = p3.subtract(new PointUV(0.15 * horiz, 0));
-            PointUV p42 = p4.add(new PointUV(0.15 * horiz, 0));
-            figure.addFigure(new LineUV(p41, p3));
+            PointUV tailStart = p3.subtract(new PointUV(0.15 * horiz, 0));
+            PointUV tailEnd = p4.add(new PointUV(0.15 * horiz, 0));
+            figure.addFigure(new LineUV(tailStart, p3));
             figure.addFigure(new LineUV(p3, p2));
             figure.addFigure(new LineUV(p2, p1));
             figure.addFigure(new LineUV(p1, p4));
-            figure.addFigure(new LineUV(p4, p42));
-            jogStartPoint = p41;
-            jogEndPoint = p42;
+            figure.addFigure(new LineUV(p4, tailEnd));
+            jogStartPoint = tailStart;
+            jogEndPoint = tailEnd;
             return figure;
         }
 
