@@ -1525,8 +1525,8 @@ public abstract class DimensionUV : IAssociativeEntity, ICachedData
     if (clipperSet != null && !clipperSet.isEmpty()) {
       ForwardIterator iterator = clipperSet.start();
       while (iterator.hasMoreElements()) {
-        ViewClipper vc0 = ((ViewClipper)iterator.nextElement());
-        transform = transform.multiply(vc0.OffsetTransform);
+        ViewClipper clipper = ((ViewClipper)iterator.nextElement());
+        transform = transform.multiply(clipper.OffsetTransform);
       }
     }
     return transform;
@@ -2362,12 +2362,12 @@ public abstract class DimensionUV : IAssociativeEntity, ICachedData
           percentForeshortenedEnd = temp;
           jogPlacementParameter *= -1;
         }
-        bool temp2 = suppressFirstDimLines;
-        bool temp3 = suppressFirstExtLines;
+        bool firstDimLines = suppressFirstDimLines;
+        bool firstExtLines = suppressFirstExtLines;
         suppressFirstDimLines = suppressSecondDimLines;
         suppressFirstExtLines = suppressSecondExtLines;
-        suppressSecondDimLines = temp2;
-        suppressSecondExtLines = temp3;
+        suppressSecondDimLines = firstDimLines;
+        suppressSecondExtLines = firstExtLines;
 
       }
       if (bMeaserementDirectionRelativeToStofStart) {//relative to the start of measurementAxis, direction is same as measurementAxis
