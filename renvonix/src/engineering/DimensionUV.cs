@@ -852,7 +852,7 @@ public abstract class DimensionUV : IAssociativeEntity, ICachedData
       foreach (KeyValuePair<DimensionSubFigureID, List<LineUV>> gapLinesPair in gappedLinesMap) {
         DimensionSubFigureID figureID = gapLinesPair.Key;
 
-        //simple hack for now... prevent arrow gap-generating lines from being fragmented
+        // Arrow gap-generating lines are skipped, so they are never fragmented.
         if (figureID == DimensionSubFigureID.Arrow1GapGeneratingLine || figureID == DimensionSubFigureID.Arrow2GapGeneratingLine)
           continue;
 
