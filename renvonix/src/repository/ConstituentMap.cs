@@ -102,11 +102,11 @@ namespace com.renvonix.repository
                 // with present constituency status to not loadable.
                 for (ForwardIterator it = nonNullRefs.start(); !it.atEnd();)
                 {
-                    RepositoryVersionReference ref_renamed = (RepositoryVersionReference)it.nextElement();
+                    RepositoryVersionReference reference = (RepositoryVersionReference)it.nextElement();
                     // This getter has a side effect: it rewrites these entries to
                     // STATUS_REPO_NOT_AVAILABLE, so the next call no longer reports them and
                     // Complete can become true.
-                    setStatus(ref_renamed, ConstituentMap.STATUS_REPO_NOT_AVAILABLE);
+                    setStatus(reference, ConstituentMap.STATUS_REPO_NOT_AVAILABLE);
                 }
 
                 return repositoryIdentifiers;
@@ -331,10 +331,10 @@ namespace com.renvonix.repository
                 // add the constituent objects..
                 for (ForwardIterator it = ((com.objectspace.jgl.Sequence)constituents).start(); !it.atEnd();)
                 {
-                    RepositoryVersionReference ref_renamed = (RepositoryVersionReference)it.nextElement();
+                    RepositoryVersionReference reference = (RepositoryVersionReference)it.nextElement();
 
                     // recursively grab all of the constituent refs and add them to the list of available objects.
-                    for (ForwardIterator it2 = getAllAvailableConstituents(ref_renamed).start(); !it2.atEnd();)
+                    for (ForwardIterator it2 = getAllAvailableConstituents(reference).start(); !it2.atEnd();)
                     {
                         Object otherRef = it2.nextElement();
                         if (!available.contains(otherRef))
@@ -485,16 +485,16 @@ namespace com.renvonix.repository
             for (ForwardIterator it = constituentMap.start(); !it.atEnd();)
             {
                 com.objectspace.jgl.Pair pair = (com.objectspace.jgl.Pair)it.nextElement();
-                RepositoryVersionReference ref_renamed = (RepositoryVersionReference)pair.first;
+                RepositoryVersionReference reference = (RepositoryVersionReference)pair.first;
                 if (pair.second is System.Int32)
                 {
                     if (((System.Int32)pair.second).Equals(STATUS_ITEM_NOT_YET_LOADED))
                     {
                         // This can throw RepositoryException. UnloadedRepositoryIdentifiers
                         // catches that case, but this method does not.
-                        if (ref_renamed.RepositoryIdentifier.Equals(repoID))
+                        if (reference.RepositoryIdentifier.Equals(repoID))
                         {
-                            unloadedReferences.add(ref_renamed);
+                            unloadedReferences.add(reference);
                         }
                     }
                 }
