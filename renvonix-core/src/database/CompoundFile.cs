@@ -79,7 +79,6 @@ namespace com.renvonix.database
             throw new com.renvonix.utils.ObsoleteException();
 		}
 		
-		//UPGRADE_NOTE: Synchronized keyword was removed from method 'close'. Lock expression was added. 'ms-help://MS.VSCC.2003/commoner/redir/redirect.htm?keyword="jlca1027"'
 		public  void  close()
 		{
 			// The lock on this instance replaces a per-method synchronized block. Every public
@@ -90,7 +89,6 @@ namespace com.renvonix.database
 			}
 		}
 		
-		//UPGRADE_NOTE: Synchronized keyword was removed from method 'createSubfile'. Lock expression was added. 'ms-help://MS.VSCC.2003/commoner/redir/redirect.htm?keyword="jlca1027"'
 		public  Subfile createSubfile(System.String name)
 		{
 			lock (this)
@@ -110,7 +108,6 @@ namespace com.renvonix.database
             throw new com.renvonix.utils.ObsoleteException();
 		}
 		
-		//UPGRADE_NOTE: Synchronized keyword was removed from method 'backup'. Lock expression was added. 'ms-help://MS.VSCC.2003/commoner/redir/redirect.htm?keyword="jlca1027"'
 		internal bool backup(IBackupArchive archive)
 		{
 			lock (this)
@@ -119,7 +116,6 @@ namespace com.renvonix.database
 			}
 		}
 		
-		//UPGRADE_NOTE: Synchronized keyword was removed from method 'beginTransaction'. Lock expression was added. 'ms-help://MS.VSCC.2003/commoner/redir/redirect.htm?keyword="jlca1027"'
 		internal void  beginTransaction()
 		{
 			lock (this)
@@ -133,7 +129,6 @@ namespace com.renvonix.database
             throw new com.renvonix.utils.ObsoleteException();
 		}
 		
-		//UPGRADE_NOTE: Synchronized keyword was removed from method 'endTransaction'. Lock expression was added. 'ms-help://MS.VSCC.2003/commoner/redir/redirect.htm?keyword="jlca1027"'
 		internal void  endTransaction()
 		{
 			lock (this)
@@ -142,7 +137,6 @@ namespace com.renvonix.database
 			}
 		}
 		
-		//UPGRADE_NOTE: Synchronized keyword was removed from method 'flush'. Lock expression was added. 'ms-help://MS.VSCC.2003/commoner/redir/redirect.htm?keyword="jlca1027"'
 		internal void  flush()
 		{
 			lock (this)
@@ -151,7 +145,6 @@ namespace com.renvonix.database
 			}
 		}
 		
-		//UPGRADE_NOTE: Synchronized keyword was removed from method 'length'. Lock expression was added. 'ms-help://MS.VSCC.2003/commoner/redir/redirect.htm?keyword="jlca1027"'
 		internal long length(Subfile subfile)
 		{
 			lock (this)
@@ -160,7 +153,6 @@ namespace com.renvonix.database
 			}
 		}
 		
-		//UPGRADE_NOTE: Synchronized keyword was removed from method 'read'. Lock expression was added. 'ms-help://MS.VSCC.2003/commoner/redir/redirect.htm?keyword="jlca1027"'
 		internal int read(Subfile subfile, long position, sbyte[] dataBuffer)
 		{
 			lock (this)
@@ -169,7 +161,6 @@ namespace com.renvonix.database
 			}
 		}
 		
-		//UPGRADE_NOTE: Synchronized keyword was removed from method 'write'. Lock expression was added. 'ms-help://MS.VSCC.2003/commoner/redir/redirect.htm?keyword="jlca1027"'
 		internal void  write(Subfile subfile, long position, sbyte[] dataBuffer)
 		{
 			lock (this)
@@ -332,7 +323,6 @@ namespace com.renvonix.database
 		{
 			internal BlockHeader header;
 			internal sbyte[] block;
-			//Unable to convert the initializer to a simplified property such as {get{}set{}}. 'ms-help://MS.VSCC.2003/commoner/redir/redirect.htm?keyword="jlca1005"'
 			internal bool Valid
 			{
 				get
@@ -340,7 +330,6 @@ namespace com.renvonix.database
                     throw new com.renvonix.utils.ObsoleteException();
                 }
 			}
-			//Unable to convert the initializer to a simplified property such as {get{}set{}}. 'ms-help://MS.VSCC.2003/commoner/redir/redirect.htm?keyword="jlca1005"'
 			internal BlockHeader Header
 			{
 				set

@@ -10,7 +10,6 @@ namespace com.renvonix.database
 		/// INDENT is the unit of nesting that dump adds for each level of the condition tree.
 		/// </summary>
 		protected internal const System.String INDENT="  ";
-		//UPGRADE_NOTE: Final was removed from the declaration of 'not '. 'ms-help://MS.VSCC.2003/commoner/redir/redirect.htm?keyword="jlca1003"'
 		protected internal  bool not;
 		
 		internal abstract Condition Parent

@@ -312,9 +312,7 @@ namespace com.renvonix.database
         /// </summary>
         private class DatabaseEntry
 		{
-			//UPGRADE_NOTE: Final was removed from the declaration of 'database '. 'ms-help://MS.VSCC.2003/commoner/redir/redirect.htm?keyword="jlca1003"'
 			internal Database database=null;
-			//UPGRADE_NOTE: Final was removed from the declaration of 'connectionSet '. 'ms-help://MS.VSCC.2003/commoner/redir/redirect.htm?keyword="jlca1003"'
 			internal HashSet connectionSet=new HashSet();
 			
 			internal DatabaseEntry(Database database)
