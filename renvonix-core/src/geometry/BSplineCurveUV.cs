@@ -188,7 +188,7 @@ namespace com.renvonix.geometry
 		{
 			get
 			{
-				Sequence arrays = new Array();
+				Sequence selfIntersections = new Array();
 				double firstSplitKnot = this.getFirstSplitKnot();
 				// With no such interior knot, a curve of degree below 3 is taken to have no
 				// self-intersections. Higher degrees fall back to splitting at each tenth of the
@@ -199,59 +199,59 @@ namespace com.renvonix.geometry
 					{
 						return this.getSimpleSelfIntersections();
 					}
-					return arrays;
+					return selfIntersections;
 				}
-				BSplineCurveUV bSplineCurveUV = this.splitLeftOfKnot(firstSplitKnot);
-				BSplineCurveUV bSplineCurveUV1 = this.splitRightOfKnot(firstSplitKnot);
-				arrays = this.getIntersectionsWithoutEndpoints(bSplineCurveUV, bSplineCurveUV1);
-				foreach (object obj in this.getOverlapsWithoutEndpoints(bSplineCurveUV, bSplineCurveUV1))
+				BSplineCurveUV leftPart = this.splitLeftOfKnot(firstSplitKnot);
+				BSplineCurveUV rightPart = this.splitRightOfKnot(firstSplitKnot);
+				selfIntersections = this.getIntersectionsWithoutEndpoints(leftPart, rightPart);
+				foreach (object overlap in this.getOverlapsWithoutEndpoints(leftPart, rightPart))
 				{
-					if (arrays.contains(obj))
+					if (selfIntersections.contains(overlap))
 					{
 						continue;
 					}
-					arrays.add(obj);
+					selfIntersections.add(overlap);
 				}
-				foreach (object selfIntersection in bSplineCurveUV1.SelfIntersections)
+				foreach (object selfIntersection in rightPart.SelfIntersections)
 				{
-					if (arrays.contains(selfIntersection))
+					if (selfIntersections.contains(selfIntersection))
 					{
 						continue;
 					}
-					arrays.add(selfIntersection);
+					selfIntersections.add(selfIntersection);
 				}
-				return arrays;
+				return selfIntersections;
 			}
 		}
 
 		private Sequence getSimpleSelfIntersections()
 		{
-			Array arrays = new Array();
-			double item = (this.knotVector[this.KnotVectorSize - 1] - this.knotVector[0]) / 10;
-			double knotVector = this.knotVector[0] + item;
-			while (knotVector < this.knotVector[this.KnotVectorSize - 1])
+			Array selfIntersections = new Array();
+			double step = (this.knotVector[this.KnotVectorSize - 1] - this.knotVector[0]) / 10;
+			double splitParam = this.knotVector[0] + step;
+			while (splitParam < this.knotVector[this.KnotVectorSize - 1])
 			{
-				BSplineCurveUV bSplineCurveUV = this.splitLeftOfKnot(knotVector);
-				BSplineCurveUV bSplineCurveUV1 = this.splitRightOfKnot(knotVector);
-				foreach (object intersectionsWithoutEndpoint in this.getIntersectionsWithoutEndpoints(bSplineCurveUV, bSplineCurveUV1))
+				BSplineCurveUV leftPart = this.splitLeftOfKnot(splitParam);
+				BSplineCurveUV rightPart = this.splitRightOfKnot(splitParam);
+				foreach (object intersection in this.getIntersectionsWithoutEndpoints(leftPart, rightPart))
 				{
-					if (arrays.contains(intersectionsWithoutEndpoint))
+					if (selfIntersections.contains(intersection))
 					{
 						continue;
 					}
-					arrays.add(intersectionsWithoutEndpoint);
+					selfIntersections.add(intersection);
 				}
-				foreach (object overlapsWithoutEndpoint in this.getOverlapsWithoutEndpoints(bSplineCurveUV, bSplineCurveUV1))
+				foreach (object overlap in this.getOverlapsWithoutEndpoints(leftPart, rightPart))
 				{
-					if (arrays.contains(overlapsWithoutEndpoint))
+					if (selfIntersections.contains(overlap))
 					{
 						continue;
 					}
-					arrays.add(overlapsWithoutEndpoint);
+					selfIntersections.add(overlap);
 				}
-				knotVector = knotVector + item;
+				splitParam = splitParam + step;
 			}
-			return arrays;
+			return selfIntersections;
 		}
 
 		/// <summary>
@@ -262,46 +262,46 @@ namespace com.renvonix.geometry
 		{
 			double epsilonForIntersectionTest = BSplineCurveUV.getEpsilonForIntersectionTest(left.Start, left.End);
 			epsilonForIntersectionTest = Math.Max(epsilonForIntersectionTest, BSplineCurveUV.getEpsilonForIntersectionTest(right.Start, right.End));
-			Array arrays = new Array();
+			Array intersections = new Array();
 			foreach (object intersection in left.getIntersections(right))
 			{
-				if (left.Start.equals((PointUV)intersection, epsilonForIntersectionTest) || left.End.equals((PointUV)intersection, epsilonForIntersectionTest) || right.Start.equals((PointUV)intersection, epsilonForIntersectionTest) || right.End.equals((PointUV)intersection, epsilonForIntersectionTest) || arrays.contains(intersection))
+				if (left.Start.equals((PointUV)intersection, epsilonForIntersectionTest) || left.End.equals((PointUV)intersection, epsilonForIntersectionTest) || right.Start.equals((PointUV)intersection, epsilonForIntersectionTest) || right.End.equals((PointUV)intersection, epsilonForIntersectionTest) || intersections.contains(intersection))
 				{
 					continue;
 				}
-				arrays.add(intersection);
+				intersections.add(intersection);
 			}
-			return arrays;
+			return intersections;
 		}
 
 		private Sequence getOverlapsWithoutEndpoints(BSplineCurveUV left, BSplineCurveUV right)
 		{
 			double epsilonForIntersectionTest = BSplineCurveUV.getEpsilonForIntersectionTest(left.Start, left.End);
 			epsilonForIntersectionTest = Math.Max(epsilonForIntersectionTest, BSplineCurveUV.getEpsilonForIntersectionTest(right.Start, right.End));
-			Array arrays = new Array();
+			Array overlaps = new Array();
 			foreach (object overlap in left.getOverlaps((FigureUV)right))
 			{
-				if (left.Start.equals((PointUV)overlap, epsilonForIntersectionTest) || left.End.equals((PointUV)overlap, epsilonForIntersectionTest) || right.Start.equals((PointUV)overlap, epsilonForIntersectionTest) || right.End.equals((PointUV)overlap, epsilonForIntersectionTest) || arrays.contains(overlap))
+				if (left.Start.equals((PointUV)overlap, epsilonForIntersectionTest) || left.End.equals((PointUV)overlap, epsilonForIntersectionTest) || right.Start.equals((PointUV)overlap, epsilonForIntersectionTest) || right.End.equals((PointUV)overlap, epsilonForIntersectionTest) || overlaps.contains(overlap))
 				{
 					continue;
 				}
-				arrays.add(overlap);
+				overlaps.add(overlap);
 			}
-			return arrays;
+			return overlaps;
 		}
 
 		private BSplineCurveUV splitRightOfKnot(double splitAtKnot)
 		{
-			BSplineCurveUV uV = (BSplineCurveUV)this.copy();
-			uV.split(splitAtKnot, false);
-			return uV;
+			BSplineCurveUV rightPart = (BSplineCurveUV)this.copy();
+			rightPart.split(splitAtKnot, false);
+			return rightPart;
 		}
 
 		private BSplineCurveUV splitLeftOfKnot(double splitAtKnot)
 		{
-			BSplineCurveUV uV = (BSplineCurveUV)this.copy();
-			uV.split(splitAtKnot, true);
-			return uV;
+			BSplineCurveUV leftPart = (BSplineCurveUV)this.copy();
+			leftPart.split(splitAtKnot, true);
+			return leftPart;
 		}
 
 		/// <summary>
@@ -311,16 +311,16 @@ namespace com.renvonix.geometry
 		/// </summary>
 		private double getFirstSplitKnot()
 		{
-			double num = this.knotVector[0];
+			double knot = this.knotVector[0];
 			for (int i = 0; i < this.KnotVectorSize; i++)
 			{
-				num = this.knotVector[i];
-				if (num != this.knotVector[0] && this.findMultiplicity(num) < this.degree)
+				knot = this.knotVector[i];
+				if (knot != this.knotVector[0] && this.findMultiplicity(knot) < this.degree)
 				{
 					break;
 				}
 			}
-			return num;
+			return knot;
 		}
 
 		public override PointUV Start => new PointUV(this.controlPoints[0], this.controlPoints[1]);
