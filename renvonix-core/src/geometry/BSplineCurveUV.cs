@@ -403,9 +403,9 @@ namespace com.renvonix.geometry
 				else
 				{
 					this.numControlPoints = value.Length / 2;
-					PointUV pointUV = new PointUV(value[0], value[1]);
-					PointUV pointUV1 = new PointUV(value[(this.numControlPoints - 1) * 2], value[(this.numControlPoints - 1) * 2 + 1]);
-					this.closed = pointUV.Equals(pointUV1);
+					PointUV firstPoint = new PointUV(value[0], value[1]);
+					PointUV lastPoint = new PointUV(value[(this.numControlPoints - 1) * 2], value[(this.numControlPoints - 1) * 2 + 1]);
+					this.closed = firstPoint.Equals(lastPoint);
 				}
 				this.resetCachedData();
 			}
@@ -433,17 +433,17 @@ namespace com.renvonix.geometry
 		{
 			get
 			{
-				double[] numArray = new double[this.numControlPoints];
+				double[] nodes = new double[this.numControlPoints];
 				for (int i = 0; i < this.numControlPoints; i++)
 				{
-					numArray[i] = 0;
+					nodes[i] = 0;
 					for (int j = 1; j <= this.degree; j++)
 					{
-						numArray[i] = numArray[i] + this.knotVector[i + j];
+						nodes[i] = nodes[i] + this.knotVector[i + j];
 					}
-					numArray[i] = numArray[i] / (double)this.degree;
+					nodes[i] = nodes[i] / (double)this.degree;
 				}
-				return numArray;
+				return nodes;
 			}
 		}
 
@@ -539,25 +539,25 @@ namespace com.renvonix.geometry
 		/// </summary>
 		public virtual double[] allBasisFunctionsAtParam(double param)
 		{
-			int num = this.findSpan(param);
-			double[] numArray = new double[this.degree + 1];
-			double[] numArray1 = new double[this.degree + 1];
-			double[] numArray2 = new double[this.degree + 1];
-			numArray[0] = 1;
+			int span = this.findSpan(param);
+			double[] basis = new double[this.degree + 1];
+			double[] left = new double[this.degree + 1];
+			double[] right = new double[this.degree + 1];
+			basis[0] = 1;
 			for (int i = 1; i <= this.degree; i++)
 			{
-				numArray1[i] = param - this.knotVector[num + 1 - i];
-				numArray2[i] = this.knotVector[num + i] - param;
-				double num1 = 0;
+				left[i] = param - this.knotVector[span + 1 - i];
+				right[i] = this.knotVector[span + i] - param;
+				double saved = 0;
 				for (int j = 0; j < i; j++)
 				{
-					double num2 = numArray[j] / (numArray2[j + 1] + numArray1[i - j]);
-					numArray[j] = num1 + numArray2[j + 1] * num2;
-					num1 = numArray1[i - j] * num2;
+					double temp = basis[j] / (right[j + 1] + left[i - j]);
+					basis[j] = saved + right[j + 1] * temp;
+					saved = left[i - j] * temp;
 				}
-				numArray[i] = num1;
+				basis[i] = saved;
 			}
-			return numArray;
+			return basis;
 		}
 
 		/// <summary>
@@ -622,47 +622,47 @@ namespace com.renvonix.geometry
 			{
 				return 0;
 			}
-			double[] numArray = new double[this.degree + 1];
+			double[] basis = new double[this.degree + 1];
 			for (int i = 0; i <= this.degree; i++)
 			{
 				if (param < this.knotVector[index + i] || param >= this.knotVector[index + i + 1])
 				{
-					numArray[i] = 0;
+					basis[i] = 0;
 				}
 				else
 				{
-					numArray[i] = 1;
+					basis[i] = 1;
 				}
 			}
-			double item = 0;
+			double saved = 0;
 			for (int j = 1; j <= this.degree; j++)
 			{
-				if (numArray[0] == 0)
+				if (basis[0] == 0)
 				{
-					item = 0;
+					saved = 0;
 				}
 				else
 				{
-					item = (param - this.knotVector[index]) * numArray[0] / (this.knotVector[index + j] - this.knotVector[index]);
+					saved = (param - this.knotVector[index]) * basis[0] / (this.knotVector[index + j] - this.knotVector[index]);
 				}
 				for (int k = 0; k < this.degree - j + 1; k++)
 				{
-					double item1 = this.knotVector[index + k + 1];
-					double item2 = this.knotVector[index + k + j + 1];
-					if (numArray[k + 1] == 0)
+					double left = this.knotVector[index + k + 1];
+					double right = this.knotVector[index + k + j + 1];
+					if (basis[k + 1] == 0)
 					{
-						numArray[k] = item;
-						item = 0;
+						basis[k] = saved;
+						saved = 0;
 					}
 					else
 					{
-						double item3 = numArray[k + 1] / (item2 - item1);
-						numArray[k] = item + (item2 - param) * item3;
-						item = (param - item1) * item3;
+						double temp = basis[k + 1] / (right - left);
+						basis[k] = saved + (right - param) * temp;
+						saved = (param - left) * temp;
 					}
 				}
 			}
-			return numArray[0];
+			return basis[0];
 		}
 
 		/// <summary>
@@ -670,10 +670,10 @@ namespace com.renvonix.geometry
 		/// </summary>
 		public override FigureUV copy()
 		{
-			double[] numArray = (double[])this.controlPoints.Clone();
-			double[] numArray1 = (double[])this.knotVector.Clone();
-			double[] numArray2 = (this.rational ? (double[])this.weights.Clone() : null);
-			return new BSplineCurveUV(this.degree, this.periodic, this.closed, this.numControlPoints, numArray, numArray2, numArray1);
+			double[] controlPointsCopy = (double[])this.controlPoints.Clone();
+			double[] knotVectorCopy = (double[])this.knotVector.Clone();
+			double[] weightsCopy = (this.rational ? (double[])this.weights.Clone() : null);
+			return new BSplineCurveUV(this.degree, this.periodic, this.closed, this.numControlPoints, controlPointsCopy, weightsCopy, knotVectorCopy);
 		}
 
 		/// <summary>
