@@ -681,24 +681,24 @@ namespace com.renvonix.geometry
 		/// </summary>
 		public BSplineCurveUV scaleAbout(PointUV center, double scaleFactor)
 		{
-			double[] item;
+			double[] knotVectorCopy;
 			double[] weights;
 			Sequence controlPointUVs = this.ControlPointUVs;
-			double[] u = new double[controlPointUVs.size() * 2];
-			int num = 0;
+			double[] scaledControlPoints = new double[controlPointUVs.size() * 2];
+			int index = 0;
 			ForwardIterator forwardIterator = controlPointUVs.start();
 			while (forwardIterator.hasMoreElements())
 			{
-				PointUV pointUV = (forwardIterator.get() as PointUV).scaleAbout(center, scaleFactor);
-				u[num] = pointUV.u;
-				num++;
-				u[num] = pointUV.v;
-				num++;
+				PointUV scaledPoint = (forwardIterator.get() as PointUV).scaleAbout(center, scaleFactor);
+				scaledControlPoints[index] = scaledPoint.u;
+				index++;
+				scaledControlPoints[index] = scaledPoint.v;
+				index++;
 				forwardIterator.advance();
 			}
-			item = (double[])this.knotVector.Clone();
+			knotVectorCopy = (double[])this.knotVector.Clone();
 			weights = (this.rational ? (double[])this.weights.Clone() : null);
-			return new BSplineCurveUV(this.degree, this.periodic, this.closed, this.numControlPoints, u, weights, item);
+			return new BSplineCurveUV(this.degree, this.periodic, this.closed, this.numControlPoints, scaledControlPoints, weights, knotVectorCopy);
 		}
 
 		public override object Clone()
@@ -762,19 +762,19 @@ namespace com.renvonix.geometry
 		{
 			try
 			{
-				double[][] numArray;
+				double[][] derivatives;
 				if (!this.rational)
 				{
-					numArray = BSplineHelper.evalNonRationalBsplineAtPar(parameter, numDerivatives, 2, this.numControlPoints, this.controlPoints, this.degree, this.knotVector);
+					derivatives = BSplineHelper.evalNonRationalBsplineAtPar(parameter, numDerivatives, 2, this.numControlPoints, this.controlPoints, this.degree, this.knotVector);
 				}
 				else
 				{
-					numArray = BSplineHelper.evalRationalBsplineAtPar(parameter, numDerivatives, 2, this.numControlPoints, this.controlPoints, this.degree, this.knotVector, this.weights);
+					derivatives = BSplineHelper.evalRationalBsplineAtPar(parameter, numDerivatives, 2, this.numControlPoints, this.controlPoints, this.degree, this.knotVector, this.weights);
 				}
 				for (int i = 0; i <= numDerivatives; i++)
 				{
-					results[2 * i] = numArray[i][0];
-					results[2 * i + 1] = numArray[i][1];
+					results[2 * i] = derivatives[i][0];
+					results[2 * i + 1] = derivatives[i][1];
 				}
 				return true;
 			}
@@ -1021,24 +1021,24 @@ namespace com.renvonix.geometry
 		/// </summary>
 		public virtual int[] findSpanAndMultiplicity(double param)
 		{
-			int[] numArray = new int[2];
-			int num = this.findSpan(param);
-			int num1 = 0;
-			for (int i = num; i >= 0 && this.knotVector[i] == param; i--)
+			int[] result = new int[2];
+			int span = this.findSpan(param);
+			int multiplicity = 0;
+			for (int i = span; i >= 0 && this.knotVector[i] == param; i--)
 			{
-				num1++;
+				multiplicity++;
 			}
-			for (int j = num + 1; j <= this.numControlPoints + this.degree && this.knotVector[j] == param; j++)
+			for (int j = span + 1; j <= this.numControlPoints + this.degree && this.knotVector[j] == param; j++)
 			{
-				num1++;
-				if (num < this.numControlPoints - 1)
+				multiplicity++;
+				if (span < this.numControlPoints - 1)
 				{
-					num++;
+					span++;
 				}
 			}
-			numArray[0] = num;
-			numArray[1] = num1;
-			return numArray;
+			result[0] = span;
+			result[1] = multiplicity;
+			return result;
 		}
 
 		public virtual int findMultiplicity(double param)
@@ -1057,27 +1057,27 @@ namespace com.renvonix.geometry
 			{
 				return this.numControlPoints - 1;
 			}
-			int num = this.degree;
-			int num1 = this.numControlPoints;
-			int num2 = (num + num1) / 2;
-			while (param < this.knotVector[num2] || param >= this.knotVector[num2 + 1])
+			int low = this.degree;
+			int high = this.numControlPoints;
+			int mid = (low + high) / 2;
+			while (param < this.knotVector[mid] || param >= this.knotVector[mid + 1])
 			{
-				if (param < this.knotVector[num2])
+				if (param < this.knotVector[mid])
 				{
-					num1 = num2;
+					high = mid;
 				}
 				else
 				{
-					num = num2;
+					low = mid;
 				}
-				int num3 = (num + num1) / 2;
-				if (num2 == num3)
+				int next = (low + high) / 2;
+				if (mid == next)
 				{
 					break;
 				}
-				num2 = num3;
+				mid = next;
 			}
-			return num2;
+			return mid;
 		}
 
 		public override double getLength()
@@ -1505,14 +1505,14 @@ namespace com.renvonix.geometry
 		/// </summary>
 		public override PointUV getParametricPoint(double param)
 		{
-			double item = this.knotVector[0];
-			double single = this.knotVector[this.numControlPoints + this.degree];
-			if (param >= item && param <= single)
+			double first = this.knotVector[0];
+			double last = this.knotVector[this.numControlPoints + this.degree];
+			if (param >= first && param <= last)
 			{
-				double[] numArray = new double[2];
-				if (this.evaluate(param, 0, false, numArray))
+				double[] point = new double[2];
+				if (this.evaluate(param, 0, false, point))
 				{
-					return new PointUV(numArray[0], numArray[1]);
+					return new PointUV(point[0], point[1]);
 				}
 			}
 			return null;
@@ -2341,26 +2341,26 @@ namespace com.renvonix.geometry
 		/// </summary>
 		private double[] computeKnotVector(int degree, int numControlPoints, double[] controlPoints, double[] weights)
 		{
-			double[] numArray = new double[numControlPoints + degree + 1];
+			double[] knots = new double[numControlPoints + degree + 1];
 			for (int i = 0; i <= degree; i++)
 			{
-				numArray[i] = 0;
+				knots[i] = 0;
 			}
 			for (int j = degree + 1; j < numControlPoints; j++)
 			{
-				numArray[j] = numArray[j - 1] + 1;
+				knots[j] = knots[j - 1] + 1;
 			}
 			for (int k = numControlPoints; k <= numControlPoints + degree; k++)
 			{
-				numArray[k] = (double)(numControlPoints - degree);
+				knots[k] = (double)(numControlPoints - degree);
 			}
-			return numArray;
+			return knots;
 		}
 
 		protected internal override PointUV getNearestPointOnFigure(PointUV dstPoint, bool isClosed, ExtentUV extents)
 		{
-			double num = this.parameterNearPoint(dstPoint);
-			return this.getParametricPoint(num);
+			double param = this.parameterNearPoint(dstPoint);
+			return this.getParametricPoint(param);
 		}
 
 		/// <summary>
