@@ -818,43 +818,43 @@ namespace com.renvonix.geometry
 			{
 				percentAlong = 0;
 			}
-			double item = -1;
+			double param = -1;
 			if (percentAlong == 0)
 			{
-				item = this.ParametricRange[0];
+				param = this.ParametricRange[0];
 				bIsAtTerminalPoint = true;
 			}
 			else if (percentAlong == 100)
 			{
-				item = this.ParametricRange[1];
+				param = this.ParametricRange[1];
 				bIsAtTerminalPoint = true;
 			}
 			else
 			{
 				double totalLength = this.TotalLength;
-				double item1 = 0;
-				double item2 = percentAlong / 100 * totalLength;
+				double lengthSoFar = 0;
+				double targetLength = percentAlong / 100 * totalLength;
 				for (int i = 0; i < this.lengthData.Length; i++)
 				{
-					double single = item1;
-					item1 = item1 + this.lengthData[i];
-					if (!(item2 > item1))
+					double segmentStartLength = lengthSoFar;
+					lengthSoFar = lengthSoFar + this.lengthData[i];
+					if (!(targetLength > lengthSoFar))
 					{
-						double item3 = (item2 - single) / this.lengthData[i];
+						double fraction = (targetLength - segmentStartLength) / this.lengthData[i];
 						float[] vertexDataInternal = this.VertexDataInternal;
 						// lengthData[i] is the length of mesh segment i, from vertex i to vertex i
 						// + 1. Vertices use a stride of 3, so the next vertex starts at i * 3 + 3.
-						int num = i * 3;
-						int num1 = num + 1;
-						int num2 = num + 3;
-						int item4 = num1 + 3;
-						PointUV pointUV = new PointUV((1 - item3) * vertexDataInternal[num] + item3 * vertexDataInternal[num2], (1 - item3) * vertexDataInternal[num1] + item3 * vertexDataInternal[item4]);
-						item = this.parameterNearPoint(pointUV);
+						int startUIndex = i * 3;
+						int startVIndex = startUIndex + 1;
+						int endUIndex = startUIndex + 3;
+						int endVIndex = startVIndex + 3;
+						PointUV meshPoint = new PointUV((1 - fraction) * vertexDataInternal[startUIndex] + fraction * vertexDataInternal[endUIndex], (1 - fraction) * vertexDataInternal[startVIndex] + fraction * vertexDataInternal[endVIndex]);
+						param = this.parameterNearPoint(meshPoint);
 						break;
 					}
 				}
 			}
-			if (item == -1)
+			if (param == -1)
 			{
 				paramAt = 0;
 				pointAt = null;
@@ -862,11 +862,11 @@ namespace com.renvonix.geometry
 				bIsAtTerminalPoint = null;
 				return false;
 			}
-			double[] numArray = new double[4];
-			this.evaluate(item, 1, false, numArray);
-			paramAt = item;
-			pointAt = new PointUV(numArray[0], numArray[1]);
-			tangentAt = (new VectorUV(numArray[2], numArray[3])).normalize();
+			double[] pointAndTangent = new double[4];
+			this.evaluate(param, 1, false, pointAndTangent);
+			paramAt = param;
+			pointAt = new PointUV(pointAndTangent[0], pointAndTangent[1]);
+			tangentAt = (new VectorUV(pointAndTangent[2], pointAndTangent[3])).normalize();
 			bool? nullable = bIsAtTerminalPoint;
 			bool flag = true;
 			if ((!nullable.GetValueOrDefault() ? false : nullable.HasValue == flag))
@@ -882,19 +882,19 @@ namespace com.renvonix.geometry
 				if (pointAt.distance(this.Start) < 0.000001)
 				{
 					bIsAtTerminalPoint = true;
-					item = parametricRange[0];
-					this.evaluate(item, 1, false, numArray);
-					pointAt = new PointUV(numArray[0], numArray[1]);
-					tangentAt = (new VectorUV(numArray[2], numArray[3])).normalize();
+					param = parametricRange[0];
+					this.evaluate(param, 1, false, pointAndTangent);
+					pointAt = new PointUV(pointAndTangent[0], pointAndTangent[1]);
+					tangentAt = (new VectorUV(pointAndTangent[2], pointAndTangent[3])).normalize();
 				}
 			}
 			else if (pointAt.distance(this.End) < 0.000001)
 			{
 				bIsAtTerminalPoint = true;
-				item = parametricRange[1];
-				this.evaluate(item, 1, false, numArray);
-				pointAt = new PointUV(numArray[0], numArray[1]);
-				tangentAt = (new VectorUV(numArray[2], numArray[3])).normalize();
+				param = parametricRange[1];
+				this.evaluate(param, 1, false, pointAndTangent);
+				pointAt = new PointUV(pointAndTangent[0], pointAndTangent[1]);
+				tangentAt = (new VectorUV(pointAndTangent[2], pointAndTangent[3])).normalize();
 			}
 			return true;
 		}
@@ -932,51 +932,51 @@ namespace com.renvonix.geometry
 				}
 				else if (paramAt > 0 && paramAt < 1)
 				{
-					double item = 0;
-					double item1 = paramAt * totalLength;
+					double lengthSoFar = 0;
+					double targetLength = paramAt * totalLength;
 					for (int i = 0; i < this.lengthData.Length; i++)
 					{
-						double single = item;
-						item = item + this.lengthData[i];
-						if (!(item1 > item))
+						double segmentStartLength = lengthSoFar;
+						lengthSoFar = lengthSoFar + this.lengthData[i];
+						if (!(targetLength > lengthSoFar))
 						{
-							double item2 = (item1 - single) / this.lengthData[i];
+							double fraction = (targetLength - segmentStartLength) / this.lengthData[i];
 							float[] vertexDataInternal = this.VertexDataInternal;
-							int num = i * 3;
-							int num1 = num + 1;
-							int num2 = num + 3;
-							int item3 = num1 + 3;
-							PointUV pointUV = new PointUV((1 - item2) * vertexDataInternal[num] + item2 * vertexDataInternal[num2], (1 - item2) * vertexDataInternal[num1] + item2 * vertexDataInternal[item3]);
-							paramAt = this.parameterNearPoint(pointUV);
+							int startUIndex = i * 3;
+							int startVIndex = startUIndex + 1;
+							int endUIndex = startUIndex + 3;
+							int endVIndex = startVIndex + 3;
+							PointUV meshPoint = new PointUV((1 - fraction) * vertexDataInternal[startUIndex] + fraction * vertexDataInternal[endUIndex], (1 - fraction) * vertexDataInternal[startVIndex] + fraction * vertexDataInternal[endVIndex]);
+							paramAt = this.parameterNearPoint(meshPoint);
 							break;
 						}
 					}
 				}
-				double[] numArray = new double[4];
-				this.evaluate(paramAt, 1, false, numArray);
-				pointAt = new PointUV(numArray[0], numArray[1]);
-				tangentAt = (new VectorUV(numArray[2], numArray[3])).normalize();
+				double[] pointAndTangent = new double[4];
+				this.evaluate(paramAt, 1, false, pointAndTangent);
+				pointAt = new PointUV(pointAndTangent[0], pointAndTangent[1]);
+				tangentAt = (new VectorUV(pointAndTangent[2], pointAndTangent[3])).normalize();
 			}
 			else if (paramAt < 0)
 			{
 				paramAt = this.ParametricRange[0];
-				double[] item4 = new double[4];
-				this.evaluate(paramAt, 1, false, item4);
-				pointAt = new PointUV(item4[0], item4[1]);
-				tangentAt = (new VectorUV(item4[2], item4[3])).normalize();
-				double item5 = distanceAlong;
-				pointAt = this.Start.asVector().add(tangentAt.scale(item5)).asPoint();
+				double[] pointAndTangent = new double[4];
+				this.evaluate(paramAt, 1, false, pointAndTangent);
+				pointAt = new PointUV(pointAndTangent[0], pointAndTangent[1]);
+				tangentAt = (new VectorUV(pointAndTangent[2], pointAndTangent[3])).normalize();
+				double overshoot = distanceAlong;
+				pointAt = this.Start.asVector().add(tangentAt.scale(overshoot)).asPoint();
 				bIsBeyondTerminalPoints = true;
 			}
 			else
 			{
 				paramAt = this.ParametricRange[1];
-				double[] numArray1 = new double[4];
-				this.evaluate(paramAt, 1, false, numArray1);
-				pointAt = new PointUV(numArray1[0], numArray1[1]);
-				tangentAt = (new VectorUV(numArray1[2], numArray1[3])).normalize();
-				double totalLength1 = distanceAlong - this.TotalLength;
-				pointAt = this.End.asVector().add(tangentAt.scale(totalLength1)).asPoint();
+				double[] pointAndTangent = new double[4];
+				this.evaluate(paramAt, 1, false, pointAndTangent);
+				pointAt = new PointUV(pointAndTangent[0], pointAndTangent[1]);
+				tangentAt = (new VectorUV(pointAndTangent[2], pointAndTangent[3])).normalize();
+				double overshoot = distanceAlong - this.TotalLength;
+				pointAt = this.End.asVector().add(tangentAt.scale(overshoot)).asPoint();
 				bIsBeyondTerminalPoints = true;
 			}
 			bool? nullable = bIsAtTerminalPoint;
@@ -995,10 +995,10 @@ namespace com.renvonix.geometry
 					bIsBeyondTerminalPoints = false;
 					bIsAtTerminalPoint = true;
 					paramAt = parametricRange[0];
-					double[] numArray2 = new double[4];
-					this.evaluate(paramAt, 1, false, numArray2);
-					pointAt = new PointUV(numArray2[0], numArray2[1]);
-					tangentAt = (new VectorUV(numArray2[2], numArray2[3])).normalize();
+					double[] pointAndTangent = new double[4];
+					this.evaluate(paramAt, 1, false, pointAndTangent);
+					pointAt = new PointUV(pointAndTangent[0], pointAndTangent[1]);
+					tangentAt = (new VectorUV(pointAndTangent[2], pointAndTangent[3])).normalize();
 				}
 			}
 			else if (pointAt.distance(this.End) < 0.000001)
@@ -1006,10 +1006,10 @@ namespace com.renvonix.geometry
 				bIsBeyondTerminalPoints = false;
 				bIsAtTerminalPoint = true;
 				paramAt = parametricRange[1];
-				double[] numArray3 = new double[4];
-				this.evaluate(paramAt, 1, false, numArray3);
-				pointAt = new PointUV(numArray3[0], numArray3[1]);
-				tangentAt = (new VectorUV(numArray3[2], numArray3[3])).normalize();
+				double[] pointAndTangent = new double[4];
+				this.evaluate(paramAt, 1, false, pointAndTangent);
+				pointAt = new PointUV(pointAndTangent[0], pointAndTangent[1]);
+				tangentAt = (new VectorUV(pointAndTangent[2], pointAndTangent[3])).normalize();
 			}
 			return true;
 		}
