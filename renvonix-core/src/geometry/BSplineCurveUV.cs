@@ -1097,106 +1097,106 @@ namespace com.renvonix.geometry
 		/// </summary>
 		public virtual Sequence getIntersections(FigureUV that, Sequence thisParams, Sequence thatParams)
 		{
-			Sequence arrays = new Array();
+			Sequence result = new Array();
 			Sequence intersections = base.getIntersections(that);
-			BSplineCurveUV bSplineCurveUV = BSplineCurveUV.convertToBSpline(that);
-			if (bSplineCurveUV == null)
+			BSplineCurveUV thatSpline = BSplineCurveUV.convertToBSpline(that);
+			if (thatSpline == null)
 			{
 				return intersections;
 			}
-			PointUV[] start = new PointUV[2];
-			PointUV[] end = new PointUV[2];
-			bool[] flag = new bool[2];
-			bool[] flag1 = new bool[2];
-			double[] item = new double[2];
-			double[] item1 = new double[2];
-			double[] item2 = new double[2];
-			double[] item3 = new double[2];
+			PointUV[] thatEnds = new PointUV[2];
+			PointUV[] thisEnds = new PointUV[2];
+			bool[] addThatEnds = new bool[2];
+			bool[] addThisEnds = new bool[2];
+			double[] thatStartParams = new double[2];
+			double[] thatEndParams = new double[2];
+			double[] thisStartParams = new double[2];
+			double[] thisEndParams = new double[2];
 			// Endpoint hits are found separately, because the refinement loop below converges
 			// poorly at curve ends. Matching rough points are removed so they are not reported
 			// twice.
-			if (that is LineUV || that is CircularArcUV || that is EllipticalArcUV || that is BSplineCurveUV && !bSplineCurveUV.isClosed())
+			if (that is LineUV || that is CircularArcUV || that is EllipticalArcUV || that is BSplineCurveUV && !thatSpline.isClosed())
 			{
-				BSplineCurveUV.processEndIntersections(intersections, that, this, true, start, flag, item, item1);
+				BSplineCurveUV.processEndIntersections(intersections, that, this, true, thatEnds, addThatEnds, thatStartParams, thatEndParams);
 			}
 			if (!this.isClosed())
 			{
-				BSplineCurveUV.processEndIntersections(intersections, bSplineCurveUV, this, false, end, flag1, item2, item3);
+				BSplineCurveUV.processEndIntersections(intersections, thatSpline, this, false, thisEnds, addThisEnds, thisStartParams, thisEndParams);
 			}
 			ForwardIterator forwardIterator = intersections.start();
 			while (!forwardIterator.atEnd())
 			{
-				PointUV pointUV = (PointUV)forwardIterator.nextElement();
-				BSplineCurveUV bSplineCurveUV1 = new BSplineCurveUV(this);
-				BSplineCurveUV bSplineCurveUV2 = new BSplineCurveUV(bSplineCurveUV);
+				PointUV estimate = (PointUV)forwardIterator.nextElement();
+				BSplineCurveUV thisCopy = new BSplineCurveUV(this);
+				BSplineCurveUV thatCopy = new BSplineCurveUV(thatSpline);
 				try
 				{
 					// The polygons start with 48 subdivisions per span. When no polygon crossing
 					// is found, 16 more are added, up to 10 retries. The point is then accepted
 					// only if both curves' parameters moved by no more than 0.001.
-					int num = 48;
-					int num1 = 0;
-					bool flag2 = false;
-					double single = bSplineCurveUV1.parameterNearPoint(pointUV);
-					double single1 = bSplineCurveUV2.parameterNearPoint(pointUV);
-					while (!flag2)
+					int numSplits = 48;
+					int retries = 0;
+					bool done = false;
+					double thisParam = thisCopy.parameterNearPoint(estimate);
+					double thatParam = thatCopy.parameterNearPoint(estimate);
+					while (!done)
 					{
-						PolyLineUV polyLineAtIntersection = bSplineCurveUV1.getPolyLineAtIntersection(pointUV, num);
-						PolyLineUV polyLineAtIntersection1 = bSplineCurveUV2.getPolyLineAtIntersection(pointUV, num);
-						Sequence intersections1 = polyLineAtIntersection.getIntersections(polyLineAtIntersection1);
+						PolyLineUV thisPolyLine = thisCopy.getPolyLineAtIntersection(estimate, numSplits);
+						PolyLineUV thatPolyLine = thatCopy.getPolyLineAtIntersection(estimate, numSplits);
+						Sequence polyLineIntersections = thisPolyLine.getIntersections(thatPolyLine);
 						// More crossings than half the subdivision count means the curves overlap
 						// along a stretch rather than cross. Such a point is dropped here and left
 						// to getOverlaps.
-						if (intersections1.size() > num / 2)
+						if (polyLineIntersections.size() > numSplits / 2)
 						{
-							flag2 = true;
+							done = true;
 						}
 						else
 						{
-							PointUV closestPoint = BSplineCurveUV.getClosestPoint(pointUV, intersections1);
+							PointUV closestPoint = BSplineCurveUV.getClosestPoint(estimate, polyLineIntersections);
 							if (closestPoint != null)
 							{
 								// Convergence is reached when the new crossing is within a squared
 								// distance of 1e-12 (a distance of 1e-6) of the previous estimate.
 								// Otherwise the crossing becomes the next estimate.
-								if ((pointUV.u - closestPoint.u) * (pointUV.u - closestPoint.u) + (pointUV.v - closestPoint.v) * (pointUV.v - closestPoint.v) < 0.000000000001)
+								if ((estimate.u - closestPoint.u) * (estimate.u - closestPoint.u) + (estimate.v - closestPoint.v) * (estimate.v - closestPoint.v) < 0.000000000001)
 								{
-									arrays.add(closestPoint);
+									result.add(closestPoint);
 									thisParams.add(this.parameterNearPoint(closestPoint));
-									thatParams.add(bSplineCurveUV.parameterNearPoint(closestPoint));
-									flag2 = true;
+									thatParams.add(thatSpline.parameterNearPoint(closestPoint));
+									done = true;
 								}
 								else
 								{
-									pointUV = closestPoint;
+									estimate = closestPoint;
 								}
 							}
 							else
 							{
-								bSplineCurveUV1 = new BSplineCurveUV(this);
-								bSplineCurveUV2 = new BSplineCurveUV(bSplineCurveUV);
-								double single2 = bSplineCurveUV1.parameterNearPoint(pointUV);
-								double single3 = bSplineCurveUV2.parameterNearPoint(pointUV);
-								if (num1 >= 10)
+								thisCopy = new BSplineCurveUV(this);
+								thatCopy = new BSplineCurveUV(thatSpline);
+								double newThisParam = thisCopy.parameterNearPoint(estimate);
+								double newThatParam = thatCopy.parameterNearPoint(estimate);
+								if (retries >= 10)
 								{
-									if (Math.Abs(single - single2) > 0.001 || Math.Abs(single1 - single3) > 0.001)
+									if (Math.Abs(thisParam - newThisParam) > 0.001 || Math.Abs(thatParam - newThatParam) > 0.001)
 									{
 										Console.Out.WriteLine("getIntersections:failure in converging to solution");
 									}
 									else
 									{
-										arrays.add(pointUV);
-										thisParams.add(single2);
-										thatParams.add(single3);
+										result.add(estimate);
+										thisParams.add(newThisParam);
+										thatParams.add(newThatParam);
 									}
-									flag2 = true;
+									done = true;
 								}
 								else
 								{
-									single = single2;
-									single1 = single3;
-									num = num + 16;
-									num1++;
+									thisParam = newThisParam;
+									thatParam = newThatParam;
+									numSplits = numSplits + 16;
+									retries++;
 								}
 							}
 						}
@@ -1209,31 +1209,31 @@ namespace com.renvonix.geometry
 			}
 			// Endpoint intersections are appended after the refined ones, in the order:
 			// that-start, that-end, this-start, this-end.
-			if (flag[0])
+			if (addThatEnds[0])
 			{
-				arrays.add(start[0]);
-				thisParams.add(item[0]);
-				thatParams.add(item[1]);
+				result.add(thatEnds[0]);
+				thisParams.add(thatStartParams[0]);
+				thatParams.add(thatStartParams[1]);
 			}
-			if (flag[1])
+			if (addThatEnds[1])
 			{
-				arrays.add(start[1]);
-				thisParams.add(item1[0]);
-				thatParams.add(item1[1]);
+				result.add(thatEnds[1]);
+				thisParams.add(thatEndParams[0]);
+				thatParams.add(thatEndParams[1]);
 			}
-			if (flag1[0])
+			if (addThisEnds[0])
 			{
-				arrays.add(end[0]);
-				thisParams.add(item2[0]);
-				thatParams.add(item2[1]);
+				result.add(thisEnds[0]);
+				thisParams.add(thisStartParams[0]);
+				thatParams.add(thisStartParams[1]);
 			}
-			if (flag1[1])
+			if (addThisEnds[1])
 			{
-				arrays.add(end[1]);
-				thisParams.add(item3[0]);
-				thatParams.add(item3[1]);
+				result.add(thisEnds[1]);
+				thisParams.add(thisEndParams[0]);
+				thatParams.add(thisEndParams[1]);
 			}
-			return arrays;
+			return result;
 		}
 
 		public virtual Sequence getOverlaps(FigureUV that)
