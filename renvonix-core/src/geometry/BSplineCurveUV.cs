@@ -1238,77 +1238,77 @@ namespace com.renvonix.geometry
 
 		public virtual Sequence getOverlaps(FigureUV that)
 		{
-			Sequence arrays = new Array();
+			Sequence overlaps = new Array();
 			foreach (object slopingOverlapPoint in this.getSlopingOverlapPoints(that))
 			{
-				if (arrays.contains(slopingOverlapPoint))
+				if (overlaps.contains(slopingOverlapPoint))
 				{
 					continue;
 				}
-				arrays.add(slopingOverlapPoint);
+				overlaps.add(slopingOverlapPoint);
 			}
 			foreach (object perpendicularOverlapPoint in this.getPerpendicularOverlapPoints(that))
 			{
-				if (arrays.contains(perpendicularOverlapPoint))
+				if (overlaps.contains(perpendicularOverlapPoint))
 				{
 					continue;
 				}
-				arrays.add(perpendicularOverlapPoint);
+				overlaps.add(perpendicularOverlapPoint);
 			}
-			return arrays;
+			return overlaps;
 		}
 
 		private Sequence getSlopingOverlapPoints(FigureUV that)
 		{
-			Sequence arrays = new Array();
+			Sequence result = new Array();
 			Sequence intersections = base.getIntersections(that);
-			BSplineCurveUV bSplineCurveUV = BSplineCurveUV.convertToBSpline(that);
-			if (bSplineCurveUV == null)
+			BSplineCurveUV thatSpline = BSplineCurveUV.convertToBSpline(that);
+			if (thatSpline == null)
 			{
-				return arrays;
+				return result;
 			}
 			ForwardIterator forwardIterator = intersections.start();
 			while (!forwardIterator.atEnd())
 			{
-				PointUV pointUV = (PointUV)forwardIterator.nextElement();
-				BSplineCurveUV bSplineCurveUV1 = new BSplineCurveUV(this);
-				BSplineCurveUV bSplineCurveUV2 = new BSplineCurveUV(bSplineCurveUV);
+				PointUV estimate = (PointUV)forwardIterator.nextElement();
+				BSplineCurveUV thisCopy = new BSplineCurveUV(this);
+				BSplineCurveUV thatCopy = new BSplineCurveUV(thatSpline);
 				try
 				{
-					int num = 48;
-					bool flag = false;
-					bSplineCurveUV1.parameterNearPoint(pointUV);
-					bSplineCurveUV2.parameterNearPoint(pointUV);
-					while (!flag)
+					int numSplits = 48;
+					bool done = false;
+					thisCopy.parameterNearPoint(estimate);
+					thatCopy.parameterNearPoint(estimate);
+					while (!done)
 					{
-						PolyLineUV polyLineAtIntersection = bSplineCurveUV1.getPolyLineAtIntersection(pointUV, num);
-						PolyLineUV polyLineAtIntersection1 = bSplineCurveUV2.getPolyLineAtIntersection(pointUV, num);
-						Sequence intersections1 = polyLineAtIntersection.getIntersections(polyLineAtIntersection1);
-						if (intersections1.size() > num / 2)
+						PolyLineUV thisPolyLine = thisCopy.getPolyLineAtIntersection(estimate, numSplits);
+						PolyLineUV thatPolyLine = thatCopy.getPolyLineAtIntersection(estimate, numSplits);
+						Sequence polyLineIntersections = thisPolyLine.getIntersections(thatPolyLine);
+						if (polyLineIntersections.size() > numSplits / 2)
 						{
 							// For an overlap, the middle crossing of the refined polygons is
 							// reported as one point that stands for the whole overlap.
-							arrays.add(intersections1.at(intersections1.size() / 2));
-							flag = true;
+							result.add(polyLineIntersections.at(polyLineIntersections.size() / 2));
+							done = true;
 						}
 						else
 						{
-							PointUV closestPoint = BSplineCurveUV.getClosestPoint(pointUV, intersections1);
+							PointUV closestPoint = BSplineCurveUV.getClosestPoint(estimate, polyLineIntersections);
 							if (closestPoint != null)
 							{
-								if ((pointUV.u - closestPoint.u) * (pointUV.u - closestPoint.u) + (pointUV.v - closestPoint.v) * (pointUV.v - closestPoint.v) < 0.000000000001)
+								if ((estimate.u - closestPoint.u) * (estimate.u - closestPoint.u) + (estimate.v - closestPoint.v) * (estimate.v - closestPoint.v) < 0.000000000001)
 								{
-									arrays.add(closestPoint);
-									flag = true;
+									result.add(closestPoint);
+									done = true;
 								}
 								else
 								{
-									pointUV = closestPoint;
+									estimate = closestPoint;
 								}
 							}
 							else
 							{
-								flag = true;
+								done = true;
 							}
 						}
 					}
@@ -1318,50 +1318,50 @@ namespace com.renvonix.geometry
 					Console.Out.WriteLine(string.Concat("failure during computing an intersection on bspline cv. ", exception.Message));
 				}
 			}
-			return arrays;
+			return result;
 		}
 
 		private Sequence getPerpendicularOverlapPoints(FigureUV that)
 		{
-			Sequence arrays = new Array();
-			BSplineCurveUV bSplineCurveUV = BSplineCurveUV.convertToBSpline(that);
-			if (bSplineCurveUV == null)
+			Sequence result = new Array();
+			BSplineCurveUV thatSpline = BSplineCurveUV.convertToBSpline(that);
+			if (thatSpline == null)
 			{
-				return arrays;
+				return result;
 			}
-			ForwardIterator forwardIterator = BSplineCurveUV.getOverlaps(this, bSplineCurveUV).start();
+			ForwardIterator forwardIterator = BSplineCurveUV.getOverlaps(this, thatSpline).start();
 			while (!forwardIterator.atEnd())
 			{
-				PointUV pointUV = (PointUV)forwardIterator.nextElement();
-				BSplineCurveUV bSplineCurveUV1 = new BSplineCurveUV(this);
-				BSplineCurveUV bSplineCurveUV2 = new BSplineCurveUV(bSplineCurveUV);
+				PointUV estimate = (PointUV)forwardIterator.nextElement();
+				BSplineCurveUV thisCopy = new BSplineCurveUV(this);
+				BSplineCurveUV thatCopy = new BSplineCurveUV(thatSpline);
 				try
 				{
-					int num = 48;
-					bool flag = false;
-					bSplineCurveUV1.parameterNearPoint(pointUV);
-					bSplineCurveUV2.parameterNearPoint(pointUV);
-					while (!flag)
+					int numSplits = 48;
+					bool done = false;
+					thisCopy.parameterNearPoint(estimate);
+					thatCopy.parameterNearPoint(estimate);
+					while (!done)
 					{
-						PolyLineUV polyLineAtIntersection = bSplineCurveUV1.getPolyLineAtIntersection(pointUV, num);
-						PolyLineUV polyLineAtIntersection1 = bSplineCurveUV2.getPolyLineAtIntersection(pointUV, num);
-						Sequence overlaps = BSplineCurveUV.getOverlaps(polyLineAtIntersection, polyLineAtIntersection1);
-						PointUV closestPoint = BSplineCurveUV.getClosestPoint(pointUV, overlaps);
+						PolyLineUV thisPolyLine = thisCopy.getPolyLineAtIntersection(estimate, numSplits);
+						PolyLineUV thatPolyLine = thatCopy.getPolyLineAtIntersection(estimate, numSplits);
+						Sequence polyLineOverlaps = BSplineCurveUV.getOverlaps(thisPolyLine, thatPolyLine);
+						PointUV closestPoint = BSplineCurveUV.getClosestPoint(estimate, polyLineOverlaps);
 						if (closestPoint != null)
 						{
-							if ((pointUV.u - closestPoint.u) * (pointUV.u - closestPoint.u) + (pointUV.v - closestPoint.v) * (pointUV.v - closestPoint.v) < 0.000000000001)
+							if ((estimate.u - closestPoint.u) * (estimate.u - closestPoint.u) + (estimate.v - closestPoint.v) * (estimate.v - closestPoint.v) < 0.000000000001)
 							{
-								arrays.add(closestPoint);
-								flag = true;
+								result.add(closestPoint);
+								done = true;
 							}
 							else
 							{
-								pointUV = closestPoint;
+								estimate = closestPoint;
 							}
 						}
 						else
 						{
-							flag = true;
+							done = true;
 						}
 					}
 				}
@@ -1370,33 +1370,33 @@ namespace com.renvonix.geometry
 					Console.Out.WriteLine(string.Concat("failure during computing an intersection on bspline cv. ", exception.Message));
 				}
 			}
-			return arrays;
+			return result;
 		}
 
 		private static Sequence getOverlaps(BSplineCurveUV left, BSplineCurveUV right)
 		{
-			Sequence arrays = new Array();
-			Sequence arrays1 = new Array();
-			BSplineCurveUV.analyzeIntersections(left, right, new Array(), arrays1);
-			ForwardIterator forwardIterator = arrays1.start();
+			Sequence points = new Array();
+			Sequence overlapCollections = new Array();
+			BSplineCurveUV.analyzeIntersections(left, right, new Array(), overlapCollections);
+			ForwardIterator forwardIterator = overlapCollections.start();
 			while (!forwardIterator.atEnd())
 			{
-				Copying.copy(((PointCollectionUV)forwardIterator.nextElement()).Points, arrays);
+				Copying.copy(((PointCollectionUV)forwardIterator.nextElement()).Points, points);
 			}
-			return arrays;
+			return points;
 		}
 
 		private static Sequence getOverlaps(PolyLineUV thisPolyLine, PolyLineUV thatPolyLine)
 		{
-			Sequence arrays = new Array();
-			Sequence arrays1 = new Array();
-			BSplineCurveUV.analyzeIntersections(thisPolyLine, thatPolyLine, new Array(), arrays1);
-			ForwardIterator forwardIterator = arrays1.start();
+			Sequence points = new Array();
+			Sequence overlapCollections = new Array();
+			BSplineCurveUV.analyzeIntersections(thisPolyLine, thatPolyLine, new Array(), overlapCollections);
+			ForwardIterator forwardIterator = overlapCollections.start();
 			while (!forwardIterator.atEnd())
 			{
-				Copying.copy(((PointCollectionUV)forwardIterator.nextElement()).Points, arrays);
+				Copying.copy(((PointCollectionUV)forwardIterator.nextElement()).Points, points);
 			}
-			return arrays;
+			return points;
 		}
 
 		/// <summary>
@@ -1405,19 +1405,19 @@ namespace com.renvonix.geometry
 		private static PointUV getClosestPoint(PointUV point, Sequence points)
 		{
 			double minDistance = 1.7976931348623157E+308;
-			PointUV pointUV = null;
+			PointUV closest = null;
 			foreach (PointUV candidate in points)
 			{
-				VectorUV vectorUV = new VectorUV(candidate, point);
-				double lengthSquared = vectorUV.LengthSquared;
+				VectorUV offset = new VectorUV(candidate, point);
+				double lengthSquared = offset.LengthSquared;
 				if (lengthSquared >= minDistance)
 				{
 					continue;
 				}
 				minDistance = lengthSquared;
-				pointUV = candidate;
+				closest = candidate;
 			}
-			return pointUV;
+			return closest;
 		}
 
 		/// <summary>
@@ -1480,24 +1480,24 @@ namespace com.renvonix.geometry
 		/// </summary>
 		private static BSplineCurveUV convertToBSpline(FigureUV that)
 		{
-			BSplineCurveUV lineUV = null;
+			BSplineCurveUV spline = null;
 			if (that is LineUV)
 			{
-				lineUV = FigureBSplineTransformer.convertToBSpline((LineUV)that);
+				spline = FigureBSplineTransformer.convertToBSpline((LineUV)that);
 			}
 			else if (that is CircularFigureUV)
 			{
-				lineUV = FigureBSplineTransformer.convertToBSpline((CircularFigureUV)that);
+				spline = FigureBSplineTransformer.convertToBSpline((CircularFigureUV)that);
 			}
 			else if (that is EllipticalFigureUV)
 			{
-				lineUV = FigureBSplineTransformer.convertToBSpline((EllipticalFigureUV)that);
+				spline = FigureBSplineTransformer.convertToBSpline((EllipticalFigureUV)that);
 			}
 			else if (that is BSplineCurveUV)
 			{
-				lineUV = (BSplineCurveUV)that;
+				spline = (BSplineCurveUV)that;
 			}
-			return lineUV;
+			return spline;
 		}
 
 		/// <summary>
