@@ -1427,51 +1427,51 @@ namespace com.renvonix.geometry
 		/// </summary>
 		private PolyLineUV getPolyLineAtIntersection(PointUV intersectionPoint, int numSplits)
 		{
-			double num = this.parameterNearPoint(intersectionPoint);
-			int num1 = this.findSpanAndMultiplicity(num)[0];
-			int controlPolygonSize = num1;
-			int controlPolygonSize1 = num1;
-			double item = (double)this.ControlPolygonSize;
-			double item1 = (double)this.Degree;
-			double controlPolygonSize2 = item + item1 - 1;
-			if ((double)num1 > item1)
+			double param = this.parameterNearPoint(intersectionPoint);
+			int span = this.findSpanAndMultiplicity(param)[0];
+			int firstSpan = span;
+			int lastSpan = span;
+			double polygonSize = (double)this.ControlPolygonSize;
+			double curveDegree = (double)this.Degree;
+			double controlPolygonSize2 = polygonSize + curveDegree - 1;
+			if ((double)span > curveDegree)
 			{
-				controlPolygonSize = num1 - 1;
+				firstSpan = span - 1;
 			}
-			if ((double)num1 < controlPolygonSize2 - item1)
+			if ((double)span < controlPolygonSize2 - curveDegree)
 			{
-				controlPolygonSize1 = num1 + 1;
+				lastSpan = span + 1;
 			}
-			int num2 = controlPolygonSize1 - controlPolygonSize + 1;
-			double[] numArray = new double[numSplits * num2];
-			int num3 = 0;
+			int spanCount = lastSpan - firstSpan + 1;
+			double[] newKnots = new double[numSplits * spanCount];
+			int newKnotCount = 0;
 			double[] knotVector = this.KnotVector;
-			for (int i = controlPolygonSize; i <= controlPolygonSize1; i++)
+			for (int i = firstSpan; i <= lastSpan; i++)
 			{
-				double item2 = (knotVector[i + 1] - knotVector[i]) / (double)numSplits;
+				double step = (knotVector[i + 1] - knotVector[i]) / (double)numSplits;
 				// Spans shorter than 1e-10 in parameter, such as repeated knots, get no new knots.
-				if (item2 > 0.0000000001)
+				if (step > 0.0000000001)
 				{
 					for (int j = 1; j < numSplits; j++)
 					{
-						double item3 = knotVector[i];
-						numArray[num3++] = item3 + (double)j * item2;
+						double spanStart = knotVector[i];
+						newKnots[newKnotCount++] = spanStart + (double)j * step;
 					}
 				}
 			}
-			if (num3 > 0)
+			if (newKnotCount > 0)
 			{
-				this.insertKnots(num3, numArray);
+				this.insertKnots(newKnotCount, newKnots);
 			}
 			double[] controlPoints = this.ControlPoints;
-			PolyLineUV polyLineUV = new PolyLineUV();
-			Sequence arrays = new Array();
-			for (int k = controlPolygonSize - (int)item1; k <= controlPolygonSize + num2 - 1 + num3; k++)
+			PolyLineUV polyLine = new PolyLineUV();
+			Sequence points = new Array();
+			for (int k = firstSpan - (int)curveDegree; k <= firstSpan + spanCount - 1 + newKnotCount; k++)
 			{
-				arrays.add(new PointUV(controlPoints[2 * k], controlPoints[2 * k + 1]));
+				points.add(new PointUV(controlPoints[2 * k], controlPoints[2 * k + 1]));
 			}
-			polyLineUV.addPoints(arrays);
-			return polyLineUV;
+			polyLine.addPoints(points);
+			return polyLine;
 		}
 
 		/// <summary>
