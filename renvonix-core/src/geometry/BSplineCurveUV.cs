@@ -1538,97 +1538,97 @@ namespace com.renvonix.geometry
 		/// </summary>
 		public virtual void insertKnots(int numKnots, double[] knots)
 		{
-			int num = 0;
-			int num1 = 0;
-			int num2 = 0;
-			int num3 = 0;
-			int num4 = this.numControlPoints + this.degree;
-			double[] numArray = new double[num4 + 1 + numKnots];
-			double[] numArray1 = new double[2 * (this.numControlPoints + numKnots)];
-			double[] numArray2 = (this.rational ? new double[this.numControlPoints + numKnots] : null);
+			int newPoint = 0;
+			int sourcePoint = 0;
+			int newOffset = 0;
+			int sourceOffset = 0;
+			int lastKnotIndex = this.numControlPoints + this.degree;
+			double[] newKnots = new double[lastKnotIndex + 1 + numKnots];
+			double[] newControl = new double[2 * (this.numControlPoints + numKnots)];
+			double[] newWeights = (this.rational ? new double[this.numControlPoints + numKnots] : null);
 			// The spans of the first and last new knot bound the range of control points that
 			// change. Control points below that range are copied unchanged, and so are the ones
 			// above it, shifted up by numKnots.
-			int num5 = this.findSpan(knots[0]);
-			int num6 = this.findSpan(knots[numKnots - 1]);
-			num6++;
-			for (int i = 0; i <= num5 - this.degree; i++)
+			int firstSpan = this.findSpan(knots[0]);
+			int endSpan = this.findSpan(knots[numKnots - 1]);
+			endSpan++;
+			for (int i = 0; i <= firstSpan - this.degree; i++)
 			{
-				numArray1[2 * i] = this.controlPoints[2 * i];
-				numArray1[2 * i + 1] = this.controlPoints[2 * i + 1];
+				newControl[2 * i] = this.controlPoints[2 * i];
+				newControl[2 * i + 1] = this.controlPoints[2 * i + 1];
 				if (this.rational)
 				{
-					numArray2[i] = this.weights[i];
+					newWeights[i] = this.weights[i];
 				}
 			}
-			for (int j = num6 - 1; j <= this.numControlPoints - 1; j++)
+			for (int j = endSpan - 1; j <= this.numControlPoints - 1; j++)
 			{
-				num = j + numKnots;
-				num2 = 2 * num;
-				num3 = 2 * j;
-				numArray1[num2] = this.controlPoints[num3];
-				numArray1[num2 + 1] = this.controlPoints[num3 + 1];
+				newPoint = j + numKnots;
+				newOffset = 2 * newPoint;
+				sourceOffset = 2 * j;
+				newControl[newOffset] = this.controlPoints[sourceOffset];
+				newControl[newOffset + 1] = this.controlPoints[sourceOffset + 1];
 				if (this.rational)
 				{
-					numArray2[num] = this.weights[j];
+					newWeights[newPoint] = this.weights[j];
 				}
 			}
-			for (int k = 0; k <= num5; k++)
+			for (int k = 0; k <= firstSpan; k++)
 			{
-				numArray[k] = this.knotVector[k];
+				newKnots[k] = this.knotVector[k];
 			}
-			for (int l = num6 + this.degree; l <= num4; l++)
+			for (int l = endSpan + this.degree; l <= lastKnotIndex; l++)
 			{
-				numArray[l + numKnots] = this.knotVector[l];
+				newKnots[l + numKnots] = this.knotVector[l];
 			}
-			int oldKnotIndex = num6 + this.degree - 1;
-			int num7 = num6 + this.degree + numKnots - 1;
+			int oldKnotIndex = endSpan + this.degree - 1;
+			int newKnotIndex = endSpan + this.degree + numKnots - 1;
 			// The new knots are merged from the highest down to the lowest. This lets each new
 			// point be written into a slot whose previous contents have already been read.
-			for (int num8 = numKnots - 1; num8 >= 0; num8--)
+			for (int knotIndex = numKnots - 1; knotIndex >= 0; knotIndex--)
 			{
-				while (knots[num8] <= this.knotVector[oldKnotIndex] && oldKnotIndex > num5)
+				while (knots[knotIndex] <= this.knotVector[oldKnotIndex] && oldKnotIndex > firstSpan)
 				{
-					num = num7 - this.degree - 1;
-					num1 = oldKnotIndex - this.degree - 1;
-					num2 = 2 * num;
-					num3 = 2 * num1;
-					numArray1[num2] = this.controlPoints[num3];
-					numArray1[num2 + 1] = this.controlPoints[num3 + 1];
+					newPoint = newKnotIndex - this.degree - 1;
+					sourcePoint = oldKnotIndex - this.degree - 1;
+					newOffset = 2 * newPoint;
+					sourceOffset = 2 * sourcePoint;
+					newControl[newOffset] = this.controlPoints[sourceOffset];
+					newControl[newOffset + 1] = this.controlPoints[sourceOffset + 1];
 					if (this.rational)
 					{
-						numArray2[num] = this.weights[num1];
+						newWeights[newPoint] = this.weights[sourcePoint];
 					}
-					numArray[num7] = this.knotVector[oldKnotIndex];
-					num7--;
+					newKnots[newKnotIndex] = this.knotVector[oldKnotIndex];
+					newKnotIndex--;
 					oldKnotIndex--;
 				}
-				num = num7 - this.degree - 1;
-				num1 = num7 - this.degree;
-				num2 = 2 * num;
-				num3 = 2 * num1;
-				numArray1[num2] = numArray1[num3];
-				numArray1[num2 + 1] = numArray1[num3 + 1];
+				newPoint = newKnotIndex - this.degree - 1;
+				sourcePoint = newKnotIndex - this.degree;
+				newOffset = 2 * newPoint;
+				sourceOffset = 2 * sourcePoint;
+				newControl[newOffset] = newControl[sourceOffset];
+				newControl[newOffset + 1] = newControl[sourceOffset + 1];
 				if (this.rational)
 				{
-					numArray2[num] = numArray2[num1];
+					newWeights[newPoint] = newWeights[sourcePoint];
 				}
 				for (int m = 1; m <= this.degree; m++)
 				{
-					num = num7 - this.degree + m;
-					double item = numArray[num7 + m] - knots[num8];
+					newPoint = newKnotIndex - this.degree + m;
+					double alpha = newKnots[newKnotIndex + m] - knots[knotIndex];
 					// A zero numerator means the new knot equals an existing knot. The
 					// neighbouring point is copied, so the division below never has a zero
 					// denominator.
-					if (item == 0)
+					if (alpha == 0)
 					{
-						num2 = 2 * (num - 1);
-						num3 = 2 * num;
-						numArray1[num2] = numArray1[num3];
-						numArray1[num2 + 1] = numArray1[num3 + 1];
+						newOffset = 2 * (newPoint - 1);
+						sourceOffset = 2 * newPoint;
+						newControl[newOffset] = newControl[sourceOffset];
+						newControl[newOffset + 1] = newControl[sourceOffset + 1];
 						if (this.rational)
 						{
-							numArray2[num - 1] = numArray2[num];
+							newWeights[newPoint - 1] = newWeights[newPoint];
 						}
 					}
 					else
@@ -1636,31 +1636,31 @@ namespace com.renvonix.geometry
 						// For a rational curve the blending is done on weight-multiplied points,
 						// then the result is divided by the new weight, so stored control points
 						// stay unweighted.
-						double single = (this.rational ? numArray2[num - 1] : 1);
-						double single1 = (this.rational ? numArray2[num] : 1);
-						item = item / (numArray[num7 + m] - this.knotVector[oldKnotIndex - this.degree + m]);
-						num2 = 2 * (num - 1);
-						num3 = 2 * num;
-						numArray1[num2] = item * numArray1[num2] * single + (1 - item) * numArray1[num3] * single1;
-						numArray1[num2 + 1] = item * numArray1[num2 + 1] * single + (1 - item) * numArray1[num3 + 1] * single1;
+						double weight1 = (this.rational ? newWeights[newPoint - 1] : 1);
+						double weight2 = (this.rational ? newWeights[newPoint] : 1);
+						alpha = alpha / (newKnots[newKnotIndex + m] - this.knotVector[oldKnotIndex - this.degree + m]);
+						newOffset = 2 * (newPoint - 1);
+						sourceOffset = 2 * newPoint;
+						newControl[newOffset] = alpha * newControl[newOffset] * weight1 + (1 - alpha) * newControl[sourceOffset] * weight2;
+						newControl[newOffset + 1] = alpha * newControl[newOffset + 1] * weight1 + (1 - alpha) * newControl[sourceOffset + 1] * weight2;
 						if (this.rational)
 						{
-							numArray2[num - 1] = item * numArray2[num - 1] + (1 - item) * numArray2[num];
-							int single2 = 2 * (num - 1);
-							numArray1[single2] = numArray1[single2] / numArray2[num - 1];
-							numArray1[single2 + 1] = numArray1[single2 + 1] / numArray2[num - 1];
+							newWeights[newPoint - 1] = alpha * newWeights[newPoint - 1] + (1 - alpha) * newWeights[newPoint];
+							int blendedOffset = 2 * (newPoint - 1);
+							newControl[blendedOffset] = newControl[blendedOffset] / newWeights[newPoint - 1];
+							newControl[blendedOffset + 1] = newControl[blendedOffset + 1] / newWeights[newPoint - 1];
 						}
 					}
 				}
-				numArray[num7] = knots[num8];
-				num7--;
+				newKnots[newKnotIndex] = knots[knotIndex];
+				newKnotIndex--;
 			}
 			this.numControlPoints += numKnots;
-			this.controlPoints = numArray1;
-			this.knotVector = numArray;
+			this.controlPoints = newControl;
+			this.knotVector = newKnots;
 			if (this.rational)
 			{
-				this.weights = numArray2;
+				this.weights = newWeights;
 			}
 		}
 
