@@ -1674,35 +1674,35 @@ namespace com.renvonix.geometry
 			{
 				return false;
 			}
-			BSplineCurveUV bSplineCurveUV = (BSplineCurveUV)figure;
-			if (this.numControlPoints != bSplineCurveUV.numControlPoints)
+			BSplineCurveUV other = (BSplineCurveUV)figure;
+			if (this.numControlPoints != other.numControlPoints)
 			{
 				return false;
 			}
 			Sequence controlPointUVs = this.ControlPointUVs;
-			Sequence sequence = bSplineCurveUV.ControlPointUVs;
-			int num = controlPointUVs.size();
-			int num1 = 0;
-			int num2 = num - 1;
-			bool flag = true;
-			bool flag1 = true;
-			while (num1 < num)
+			Sequence otherPoints = other.ControlPointUVs;
+			int count = controlPointUVs.size();
+			int forwardIndex = 0;
+			int backwardIndex = count - 1;
+			bool sameOrder = true;
+			bool reverseOrder = true;
+			while (forwardIndex < count)
 			{
-				PointUV item = (PointUV)controlPointUVs.at(num1);
-				PointUV pointUV = (PointUV)sequence.at(num1);
-				PointUV item1 = (PointUV)sequence.at(num2);
-				if (!item.Equals(pointUV))
+				PointUV thisPoint = (PointUV)controlPointUVs.at(forwardIndex);
+				PointUV forwardPoint = (PointUV)otherPoints.at(forwardIndex);
+				PointUV backwardPoint = (PointUV)otherPoints.at(backwardIndex);
+				if (!thisPoint.Equals(forwardPoint))
 				{
-					flag = false;
+					sameOrder = false;
 				}
-				if (!item.Equals(item1))
+				if (!thisPoint.Equals(backwardPoint))
 				{
-					flag1 = false;
+					reverseOrder = false;
 				}
-				num1++;
-				num2--;
+				forwardIndex++;
+				backwardIndex--;
 			}
-			return flag | flag1;
+			return sameOrder | reverseOrder;
 		}
 
 		public override FigureXYZ mapToFigureXYZ(PlaneXYZ figurePlane)
@@ -1736,21 +1736,21 @@ namespace com.renvonix.geometry
 		/// </summary>
 		public override void modifyFigure(PointUV referencePoint)
 		{
-			Sequence arrays = new Array();
+			Sequence movedPoints = new Array();
 			Sequence controlPointUVs = this.ControlPointUVs;
 			for (int i = 0; i < this.numControlPoints; i++)
 			{
-				PointUV pointUV = (PointUV)controlPointUVs.at(i);
-				VectorUV vectorUV = new VectorUV((PointUV)controlPointUVs.front(), pointUV);
-				arrays.add(referencePoint.offset(vectorUV));
+				PointUV controlPoint = (PointUV)controlPointUVs.at(i);
+				VectorUV offset = new VectorUV((PointUV)controlPointUVs.front(), controlPoint);
+				movedPoints.add(referencePoint.offset(offset));
 			}
-			double[] item = new double[2 * this.numControlPoints];
+			double[] newControlPoints = new double[2 * this.numControlPoints];
 			for (int j = 0; j < this.numControlPoints; j++)
 			{
-				item[2 * j] = ((PointUV)arrays.at(j)).u;
-				item[2 * j + 1] = ((PointUV)arrays.at(j)).v;
+				newControlPoints[2 * j] = ((PointUV)movedPoints.at(j)).u;
+				newControlPoints[2 * j + 1] = ((PointUV)movedPoints.at(j)).v;
 			}
-			this.modifyBSplineCurve(this.degree, this.periodic, this.closed, this.numControlPoints, item, this.weights, this.knotVector);
+			this.modifyBSplineCurve(this.degree, this.periodic, this.closed, this.numControlPoints, newControlPoints, this.weights, this.knotVector);
 		}
 
 		/// <summary>
@@ -1761,41 +1761,41 @@ namespace com.renvonix.geometry
 		/// </summary>
 		public virtual void movePoint(double param, PointUV toPt)
 		{
-			double[] numArray = new double[2];
-			this.evaluate(param, 0, false, numArray);
-			VectorUV vectorUV = new VectorUV(new PointUV(numArray[0], numArray[1]), toPt);
-			double length = vectorUV.Length;
+			double[] curvePoint = new double[2];
+			this.evaluate(param, 0, false, curvePoint);
+			VectorUV move = new VectorUV(new PointUV(curvePoint[0], curvePoint[1]), toPt);
+			double length = move.Length;
 			if (length <= 0.000001)
 			{
 				return;
 			}
-			vectorUV = vectorUV.normalize();
+			move = move.normalize();
 			double[] nodes = this.Nodes;
-			double item = Math.Abs(param - nodes[0]);
-			int num = 0;
+			double nearestDistance = Math.Abs(param - nodes[0]);
+			int nearestIndex = 0;
 			for (int i = 1; i < this.numControlPoints; i++)
 			{
-				double item1 = Math.Abs(param - nodes[i]);
-				if (item1 < item)
+				double distance = Math.Abs(param - nodes[i]);
+				if (distance < nearestDistance)
 				{
-					item = item1;
-					num = i;
+					nearestDistance = distance;
+					nearestIndex = i;
 				}
 			}
-			double item2 = length / this.basisFunctionAtParam(num, param);
-			double item3 = 1;
+			double controlMove = length / this.basisFunctionAtParam(nearestIndex, param);
+			double weight = 1;
 			if (this.rational)
 			{
-				item3 = this.weights[num];
+				weight = this.weights[nearestIndex];
 			}
-			int single = 2 * num;
-			this.controlPoints[single] = this.controlPoints[single] * item3 + item2 * vectorUV.u;
+			int uIndex = 2 * nearestIndex;
+			this.controlPoints[uIndex] = this.controlPoints[uIndex] * weight + controlMove * move.u;
 			if (this.rational)
 			{
-				this.weights[num] = item3 + item2;
+				this.weights[nearestIndex] = weight + controlMove;
 			}
-			int single1 = 2 * num + 1;
-			this.controlPoints[single1] = this.controlPoints[single1] * item3 + item2 * vectorUV.v;
+			int vIndex = 2 * nearestIndex + 1;
+			this.controlPoints[vIndex] = this.controlPoints[vIndex] * weight + controlMove * move.v;
 			this.resetCachedData();
 		}
 
@@ -2121,35 +2121,35 @@ namespace com.renvonix.geometry
 		public virtual int removeRedundantKnots()
 		{
 			int num;
-			int num1 = 0;
-			double knotVector = this.knotVector[0];
-			int num2 = 1;
+			int numRemoved = 0;
+			double knot = this.knotVector[0];
+			int multiplicity = 1;
 			for (int i = 1; i < this.KnotVectorSize; i = num + 1)
 			{
-				double item = this.knotVector[i];
-				if (knotVector != item)
+				double nextKnot = this.knotVector[i];
+				if (knot != nextKnot)
 				{
-					int num3 = this.removeKnots(knotVector, num2);
-					if (num3 <= 0)
+					int removed = this.removeKnots(knot, multiplicity);
+					if (removed <= 0)
 					{
-						knotVector = item;
-						num2 = 1;
+						knot = nextKnot;
+						multiplicity = 1;
 					}
 					else
 					{
-						num1 += num3;
+						numRemoved += removed;
 						i = 1;
-						knotVector = this.knotVector[0];
-						num2 = 1;
+						knot = this.knotVector[0];
+						multiplicity = 1;
 					}
 				}
 				else
 				{
-					num2++;
+					multiplicity++;
 				}
 				num = i;
 			}
-			return num1;
+			return numRemoved;
 		}
 
 		/// <summary>
@@ -2160,30 +2160,30 @@ namespace com.renvonix.geometry
 		/// </summary>
 		public override void reverse()
 		{
-			double[] numArray = new double[2 * this.numControlPoints];
-			double[] numArray1 = (this.rational ? new double[this.numControlPoints] : null);
-			double[] numArray2 = new double[this.numControlPoints + this.degree + 1];
-			double item = this.knotVector[this.numControlPoints + this.degree] - this.knotVector[0];
-			int num = this.numControlPoints - 1;
+			double[] newControl = new double[2 * this.numControlPoints];
+			double[] newWeights = (this.rational ? new double[this.numControlPoints] : null);
+			double[] newKnots = new double[this.numControlPoints + this.degree + 1];
+			double range = this.knotVector[this.numControlPoints + this.degree] - this.knotVector[0];
+			int sourceIndex = this.numControlPoints - 1;
 			for (int i = 0; i < this.numControlPoints; i++)
 			{
-				numArray[2 * i] = this.controlPoints[2 * num];
-				numArray[2 * i + 1] = this.controlPoints[2 * num + 1];
+				newControl[2 * i] = this.controlPoints[2 * sourceIndex];
+				newControl[2 * i + 1] = this.controlPoints[2 * sourceIndex + 1];
 				if (this.rational)
 				{
-					numArray1[i] = this.weights[num];
+					newWeights[i] = this.weights[sourceIndex];
 				}
-				num--;
+				sourceIndex--;
 			}
-			num = this.numControlPoints + this.degree;
+			sourceIndex = this.numControlPoints + this.degree;
 			for (int j = 0; j <= this.numControlPoints + this.degree; j++)
 			{
-				numArray2[j] = item - this.knotVector[num];
-				num--;
+				newKnots[j] = range - this.knotVector[sourceIndex];
+				sourceIndex--;
 			}
-			this.knotVector = numArray2;
-			this.controlPoints = numArray;
-			this.weights = numArray1;
+			this.knotVector = newKnots;
+			this.controlPoints = newControl;
+			this.weights = newWeights;
 			this.resetCachedData();
 			this.lengthData = null;
 		}
