@@ -1829,103 +1829,103 @@ namespace com.renvonix.geometry
 			{
 				return this.knotVector[this.numControlPoints + this.degree];
 			}
-			double item = this.knotVector[this.degree];
-			double item1 = 1.7976931348623157E+308;
-			double[] numArray = new double[2];
+			double param = this.knotVector[this.degree];
+			double bestDistanceSquared = 1.7976931348623157E+308;
+			double[] samplePoint = new double[2];
 			for (int i = this.degree; i <= this.numControlPoints - 1; i++)
 			{
-				double item2 = (this.knotVector[i + 1] - this.knotVector[i]) / 10;
+				double step = (this.knotVector[i + 1] - this.knotVector[i]) / 10;
 				// Every span after the first starts at j = 1, because its j = 0 sample is the
 				// previous span's j = 10 sample.
 				for (int j = (i == this.degree ? 0 : 1); j <= 10; j++)
 				{
-					double item3 = this.knotVector[i] + (double)j * item2;
-					if (this.evaluate(item3, 0, false, numArray))
+					double sampleParam = this.knotVector[i] + (double)j * step;
+					if (this.evaluate(sampleParam, 0, false, samplePoint))
 					{
-						double single = (point.u - numArray[0]) * (point.u - numArray[0]) + (point.v - numArray[1]) * (point.v - numArray[1]);
-						if (single < item1)
+						double distanceSquared = (point.u - samplePoint[0]) * (point.u - samplePoint[0]) + (point.v - samplePoint[1]) * (point.v - samplePoint[1]);
+						if (distanceSquared < bestDistanceSquared)
 						{
-							item = item3;
-							item1 = single;
+							param = sampleParam;
+							bestDistanceSquared = distanceSquared;
 						}
 					}
 				}
 			}
-			int num = 0;
-			double[] numArray1 = new double[6];
-			double[] numArray2 = new double[2];
+			int iterations = 0;
+			double[] derivatives = new double[6];
+			double[] difference = new double[2];
 			// Newton needs the second derivative. For degree 1 it is zero, so only the first
 			// derivative is evaluated, and slots 4 and 5 are cleared below.
-			if (!this.evaluate(item, (this.degree >= 2 ? 2 : 1), false, numArray1))
+			if (!this.evaluate(param, (this.degree >= 2 ? 2 : 1), false, derivatives))
 			{
 				string str = "Failed to evaluate bspline at parameter = ";
-				object[] objArray = new object[] { item };
+				object[] objArray = new object[] { param };
 				throw new Exception(string.Concat(str, string.Concat(objArray)));
 			}
 			if (this.degree < 2)
 			{
-				numArray1[4] = 0;
-				numArray1[5] = 0;
+				derivatives[4] = 0;
+				derivatives[5] = 0;
 			}
 			do
 			{
-				numArray2[0] = numArray1[0] - point.u;
-				numArray2[1] = numArray1[1] - point.v;
-				double single1 = Math.Sqrt(numArray2[0] * numArray2[0] + numArray2[1] * numArray2[1]);
-				if (single1 <= 0.000001)
+				difference[0] = derivatives[0] - point.u;
+				difference[1] = derivatives[1] - point.v;
+				double distance = Math.Sqrt(difference[0] * difference[0] + difference[1] * difference[1]);
+				if (distance <= 0.000001)
 				{
-					return item;
+					return param;
 				}
-				double single2 = Math.Sqrt(numArray1[2] * numArray1[2] + numArray1[3] * numArray1[3]);
-				double single3 = numArray1[2] * numArray2[0] + numArray1[3] * numArray2[1];
-				if (Math.Abs(single3) / (single2 * single1) < -1.7976931348623157E+308)
+				double speed = Math.Sqrt(derivatives[2] * derivatives[2] + derivatives[3] * derivatives[3]);
+				double newtonNumerator = derivatives[2] * difference[0] + derivatives[3] * difference[1];
+				if (Math.Abs(newtonNumerator) / (speed * distance) < -1.7976931348623157E+308)
 				{
-					return item;
+					return param;
 				}
 				// Newton step on f(t) = C'(t)·(C(t) - P), with f'(t) = C''(t)·(C(t) - P) +
 				// |C'(t)|^2.
-				double item4 = numArray1[4] * numArray2[0] + numArray1[5] * numArray2[1] + single2 * single2;
-				double item5 = item - single3 / item4;
+				double newtonDenominator = derivatives[4] * difference[0] + derivatives[5] * difference[1] + speed * speed;
+				double nextParam = param - newtonNumerator / newtonDenominator;
 				// On a closed curve a step past either end wraps to the other end by the
 				// overshoot. On an open curve the step is clamped to the range.
 				if (this.closed)
 				{
-					if (item5 >= this.knotVector[0])
+					if (nextParam >= this.knotVector[0])
 					{
-						if (item5 > this.knotVector[this.numControlPoints + this.degree])
+						if (nextParam > this.knotVector[this.numControlPoints + this.degree])
 						{
-							item5 = this.knotVector[0] + (item5 - this.knotVector[this.numControlPoints + this.degree]);
+							nextParam = this.knotVector[0] + (nextParam - this.knotVector[this.numControlPoints + this.degree]);
 						}
 					}
 					else
 					{
-						item5 = this.knotVector[this.numControlPoints + this.degree] - (this.knotVector[0] - item5);
+						nextParam = this.knotVector[this.numControlPoints + this.degree] - (this.knotVector[0] - nextParam);
 					}
 				}
-				else if (item5 < this.knotVector[0])
+				else if (nextParam < this.knotVector[0])
 				{
-					item5 = this.knotVector[0];
+					nextParam = this.knotVector[0];
 				}
-				else if (item5 > this.knotVector[this.numControlPoints + this.degree])
+				else if (nextParam > this.knotVector[this.numControlPoints + this.degree])
 				{
-					item5 = this.knotVector[this.numControlPoints + this.degree];
+					nextParam = this.knotVector[this.numControlPoints + this.degree];
 				}
 				// The step size is measured as a distance along the curve (parameter change times
 				// speed), with the same 1e-6 tolerance as the point distance.
-				if (Math.Abs(item5 - item) * single2 <= 0.000001)
+				if (Math.Abs(nextParam - param) * speed <= 0.000001)
 				{
-					return item;
+					return param;
 				}
-				item = item5;
-				if (!this.evaluate(item, (this.degree >= 2 ? 2 : 1), false, numArray1))
+				param = nextParam;
+				if (!this.evaluate(param, (this.degree >= 2 ? 2 : 1), false, derivatives))
 				{
 					string str1 = "Failed to evaluate bspline at parameter = ";
-					object[] objArray1 = new object[] { item };
+					object[] objArray1 = new object[] { param };
 					throw new Exception(string.Concat(str1, string.Concat(objArray1)));
 				}
-				num++;
+				iterations++;
 			}
-			while (num <= 100);
+			while (iterations <= 100);
 			throw new Exception("Solution failed to converge");
 		}
 
