@@ -1941,163 +1941,163 @@ namespace com.renvonix.geometry
 			{
 				return 0;
 			}
-			int[] numArray = this.findSpanAndMultiplicity(knotParam);
-			int num = numArray[1];
-			if (num == 0)
+			int[] spanAndMultiplicity = this.findSpanAndMultiplicity(knotParam);
+			int multiplicity = spanAndMultiplicity[1];
+			if (multiplicity == 0)
 			{
 				return 0;
 			}
-			int num1 = numArray[0];
-			double single = 1E-06;
-			int numControlPoints = this.numControlPoints + this.degree;
-			int num2 = this.degree + 1;
-			double[] numArray1 = new double[2 * (numRemovals + num2)];
-			double[] numArray2 = (this.rational ? new double[numRemovals + num2] : null);
-			int num3 = (2 * num1 - num - this.degree) / 2;
-			int num4 = num1 - num;
-			int num5 = num1 - this.degree;
-			int num6 = 0;
-			while (num6 < numRemovals)
+			int span = spanAndMultiplicity[0];
+			double tolerance = 1E-06;
+			int lastKnotIndex = this.numControlPoints + this.degree;
+			int order = this.degree + 1;
+			double[] tempPoints = new double[2 * (numRemovals + order)];
+			double[] tempWeights = (this.rational ? new double[numRemovals + order] : null);
+			int firstOut = (2 * span - multiplicity - this.degree) / 2;
+			int last = span - multiplicity;
+			int first = span - this.degree;
+			int removed = 0;
+			while (removed < numRemovals)
 			{
-				int num7 = num5 - 1;
-				numArray1[0] = this.controlPoints[2 * num7];
-				numArray1[1] = this.controlPoints[2 * num7 + 1];
-				numArray1[2 * (num4 + 1 - num7)] = this.controlPoints[2 * (num4 + 1)];
-				numArray1[2 * (num4 + 1 - num7) + 1] = this.controlPoints[2 * (num4 + 1) + 1];
+				int offset = first - 1;
+				tempPoints[0] = this.controlPoints[2 * offset];
+				tempPoints[1] = this.controlPoints[2 * offset + 1];
+				tempPoints[2 * (last + 1 - offset)] = this.controlPoints[2 * (last + 1)];
+				tempPoints[2 * (last + 1 - offset) + 1] = this.controlPoints[2 * (last + 1) + 1];
 				if (this.rational)
 				{
-					numArray2[0] = this.weights[num7];
-					numArray2[num4 + 1 - num7] = this.weights[num4 + 1];
+					tempWeights[0] = this.weights[offset];
+					tempWeights[last + 1 - offset] = this.weights[last + 1];
 				}
-				int num8 = num5;
-				int num9 = num4;
-				int num10 = 1;
-				int num11 = num4 - num7;
-				bool flag = false;
+				int leftIndex = first;
+				int rightIndex = last;
+				int leftTemp = 1;
+				int rightTemp = last - offset;
+				bool removable = false;
 				// New control points are solved for from both ends of the affected range at once,
 				// meeting in the middle. The check below then compares the two solutions where
 				// they meet.
-				while (num9 - num8 > num6)
+				while (rightIndex - leftIndex > removed)
 				{
-					double knotParam1 = (knotParam - this.knotVector[num8]) / (this.knotVector[num8 + num2 + num6] - this.knotVector[num8]);
-					double item = (knotParam - this.knotVector[num9 - num6]) / (this.knotVector[num9 + num2] - this.knotVector[num9 - num6]);
-					double item1 = (this.rational ? this.weights[num8] : 1);
-					double item2 = (this.rational ? numArray2[num10 - 1] : 1);
-					numArray1[2 * num10] = (item1 * this.controlPoints[2 * num8] - (1 - knotParam1) * item2 * numArray1[2 * (num10 - 1)]) / knotParam1;
-					numArray1[2 * num10 + 1] = (item1 * this.controlPoints[2 * num8 + 1] - (1 - knotParam1) * item2 * numArray1[2 * (num10 - 1) + 1]) / knotParam1;
+					double leftAlpha = (knotParam - this.knotVector[leftIndex]) / (this.knotVector[leftIndex + order + removed] - this.knotVector[leftIndex]);
+					double rightAlpha = (knotParam - this.knotVector[rightIndex - removed]) / (this.knotVector[rightIndex + order] - this.knotVector[rightIndex - removed]);
+					double weight1 = (this.rational ? this.weights[leftIndex] : 1);
+					double weight2 = (this.rational ? tempWeights[leftTemp - 1] : 1);
+					tempPoints[2 * leftTemp] = (weight1 * this.controlPoints[2 * leftIndex] - (1 - leftAlpha) * weight2 * tempPoints[2 * (leftTemp - 1)]) / leftAlpha;
+					tempPoints[2 * leftTemp + 1] = (weight1 * this.controlPoints[2 * leftIndex + 1] - (1 - leftAlpha) * weight2 * tempPoints[2 * (leftTemp - 1) + 1]) / leftAlpha;
 					if (this.rational)
 					{
-						numArray2[num10] = (item1 - (1 - knotParam1) * item2) / knotParam1;
-						numArray1[2 * num10] = numArray1[2 * num10] / numArray2[num10];
-						numArray1[2 * num10 + 1] = numArray1[2 * num10 + 1] / numArray2[num10];
+						tempWeights[leftTemp] = (weight1 - (1 - leftAlpha) * weight2) / leftAlpha;
+						tempPoints[2 * leftTemp] = tempPoints[2 * leftTemp] / tempWeights[leftTemp];
+						tempPoints[2 * leftTemp + 1] = tempPoints[2 * leftTemp + 1] / tempWeights[leftTemp];
 					}
-					item1 = (this.rational ? this.weights[num9] : 1);
-					item2 = (this.rational ? numArray2[num11 + 1] : 1);
-					numArray1[2 * num11] = (item1 * this.controlPoints[2 * num9] - item * item2 * numArray1[2 * (num11 + 1)]) / (1 - item);
-					numArray1[2 * num11 + 1] = (item1 * this.controlPoints[2 * num9 + 1] - item * item2 * numArray1[2 * (num11 + 1) + 1]) / (1 - item);
+					weight1 = (this.rational ? this.weights[rightIndex] : 1);
+					weight2 = (this.rational ? tempWeights[rightTemp + 1] : 1);
+					tempPoints[2 * rightTemp] = (weight1 * this.controlPoints[2 * rightIndex] - rightAlpha * weight2 * tempPoints[2 * (rightTemp + 1)]) / (1 - rightAlpha);
+					tempPoints[2 * rightTemp + 1] = (weight1 * this.controlPoints[2 * rightIndex + 1] - rightAlpha * weight2 * tempPoints[2 * (rightTemp + 1) + 1]) / (1 - rightAlpha);
 					if (this.rational)
 					{
-						numArray2[num11] = (item1 - item * item2) / (1 - item);
-						numArray1[2 * num11] = numArray1[2 * num11] / numArray2[num11];
-						numArray1[2 * num11 + 1] = numArray1[2 * num11 + 1] / numArray2[num11];
+						tempWeights[rightTemp] = (weight1 - rightAlpha * weight2) / (1 - rightAlpha);
+						tempPoints[2 * rightTemp] = tempPoints[2 * rightTemp] / tempWeights[rightTemp];
+						tempPoints[2 * rightTemp + 1] = tempPoints[2 * rightTemp + 1] / tempWeights[rightTemp];
 					}
-					num8++;
-					num10++;
-					num9--;
-					num11--;
+					leftIndex++;
+					leftTemp++;
+					rightIndex--;
+					rightTemp--;
 				}
-				if (num9 - num8 >= num6)
+				if (rightIndex - leftIndex >= removed)
 				{
-					double item3 = (knotParam - this.knotVector[num8]) / (this.knotVector[num8 + num2 + num6] - this.knotVector[num8]);
-					double item4 = (this.rational ? numArray2[num10 + num6 + 1] : 1);
-					double item5 = (this.rational ? numArray2[num10 - 1] : 1);
-					double single1 = item3 * item4 * numArray1[2 * (num10 + num6 + 1)] + (1 - item3) * item5 * numArray1[2 * (num10 - 1)];
-					double single2 = item3 * item4 * numArray1[2 * (num10 + num6 + 1) + 1] + (1 - item3) * item5 * numArray1[2 * (num10 - 1) + 1];
-					double item6 = (this.rational ? item3 * item4 + (1 - item3) * item5 : 1);
+					double alpha = (knotParam - this.knotVector[leftIndex]) / (this.knotVector[leftIndex + order + removed] - this.knotVector[leftIndex]);
+					double weight1 = (this.rational ? tempWeights[leftTemp + removed + 1] : 1);
+					double weight2 = (this.rational ? tempWeights[leftTemp - 1] : 1);
+					double blendedU = alpha * weight1 * tempPoints[2 * (leftTemp + removed + 1)] + (1 - alpha) * weight2 * tempPoints[2 * (leftTemp - 1)];
+					double blendedV = alpha * weight1 * tempPoints[2 * (leftTemp + removed + 1) + 1] + (1 - alpha) * weight2 * tempPoints[2 * (leftTemp - 1) + 1];
+					double blendedWeight = (this.rational ? alpha * weight1 + (1 - alpha) * weight2 : 1);
 					if (this.rational)
 					{
-						single1 = single1 / item6;
-						single2 = single2 / item6;
+						blendedU = blendedU / blendedWeight;
+						blendedV = blendedV / blendedWeight;
 					}
-					if (BSplineCurveUV.weightedDistanceSquare(this.controlPoints[2 * num8], this.controlPoints[2 * num8 + 1], (this.rational ? this.weights[num8] : 1), single1, single2, item6) <= single * single)
+					if (BSplineCurveUV.weightedDistanceSquare(this.controlPoints[2 * leftIndex], this.controlPoints[2 * leftIndex + 1], (this.rational ? this.weights[leftIndex] : 1), blendedU, blendedV, blendedWeight) <= tolerance * tolerance)
 					{
-						flag = true;
+						removable = true;
 					}
 				}
-				else if (BSplineCurveUV.weightedDistanceSquare(numArray1[2 * (num10 - 1)], numArray1[2 * (num10 - 1) + 1], (this.rational ? numArray2[num10 - 1] : 1), numArray1[2 * (num11 + 1)], numArray1[2 * (num11 + 1) + 1], (this.rational ? numArray2[num11 + 1] : 1)) <= single * single)
+				else if (BSplineCurveUV.weightedDistanceSquare(tempPoints[2 * (leftTemp - 1)], tempPoints[2 * (leftTemp - 1) + 1], (this.rational ? tempWeights[leftTemp - 1] : 1), tempPoints[2 * (rightTemp + 1)], tempPoints[2 * (rightTemp + 1) + 1], (this.rational ? tempWeights[rightTemp + 1] : 1)) <= tolerance * tolerance)
 				{
-					flag = true;
+					removable = true;
 				}
 				// The first copy that cannot be removed within tolerance stops the loop. Copies
 				// already removed stay removed.
-				if (!flag)
+				if (!removable)
 				{
 					break;
 				}
-				num8 = num5;
-				num9 = num4;
-				for (; num9 - num8 > num6; num8++)
+				leftIndex = first;
+				rightIndex = last;
+				for (; rightIndex - leftIndex > removed; leftIndex++)
 				{
-					this.controlPoints[2 * num8] = numArray1[2 * (num8 - num7)];
-					this.controlPoints[2 * num8 + 1] = numArray1[2 * (num8 - num7) + 1];
-					this.controlPoints[2 * num9] = numArray1[2 * (num9 - num7)];
-					this.controlPoints[2 * num9 + 1] = numArray1[2 * (num9 - num7) + 1];
+					this.controlPoints[2 * leftIndex] = tempPoints[2 * (leftIndex - offset)];
+					this.controlPoints[2 * leftIndex + 1] = tempPoints[2 * (leftIndex - offset) + 1];
+					this.controlPoints[2 * rightIndex] = tempPoints[2 * (rightIndex - offset)];
+					this.controlPoints[2 * rightIndex + 1] = tempPoints[2 * (rightIndex - offset) + 1];
 					if (this.rational)
 					{
-						this.weights[num8] = numArray2[num8 - num7];
-						this.weights[num9] = numArray2[num9 - num7];
+						this.weights[leftIndex] = tempWeights[leftIndex - offset];
+						this.weights[rightIndex] = tempWeights[rightIndex - offset];
 					}
-					num9--;
+					rightIndex--;
 				}
-				num5--;
-				num4++;
-				num6++;
+				first--;
+				last++;
+				removed++;
 			}
-			if (num6 == 0)
+			if (removed == 0)
 			{
-				return num6;
+				return removed;
 			}
 			// The knot vector keeps its length. Only the first KnotVectorSize entries are
 			// meaningful after the numControlPoints update below.
-			for (int i = num1 + 1; i <= numControlPoints; i++)
+			for (int i = span + 1; i <= lastKnotIndex; i++)
 			{
-				this.knotVector[i - num6] = this.knotVector[i];
+				this.knotVector[i - removed] = this.knotVector[i];
 			}
-			int num12 = num3;
-			int num13 = num12;
-			for (int j = 1; j < num6; j++)
+			int writeIndex = firstOut;
+			int lastRemovedIndex = writeIndex;
+			for (int j = 1; j < removed; j++)
 			{
 				if (j % 2 != 1)
 				{
-					num12--;
+					writeIndex--;
 				}
 				else
 				{
-					num13++;
+					lastRemovedIndex++;
 				}
 			}
-			for (int k = num13 + 1; k < this.numControlPoints; k++)
+			for (int k = lastRemovedIndex + 1; k < this.numControlPoints; k++)
 			{
-				this.controlPoints[2 * num12] = this.controlPoints[2 * k];
-				this.controlPoints[2 * num12 + 1] = this.controlPoints[2 * k + 1];
+				this.controlPoints[2 * writeIndex] = this.controlPoints[2 * k];
+				this.controlPoints[2 * writeIndex + 1] = this.controlPoints[2 * k + 1];
 				if (this.rational)
 				{
-					this.weights[num12] = this.weights[k];
+					this.weights[writeIndex] = this.weights[k];
 				}
-				num12++;
+				writeIndex++;
 			}
 			// The control point array, and for a rational curve the weights array, are reallocated
 			// to their new size so that ControlPoints.Length / 2 and Weights.Length still match
 			// numControlPoints.
-			this.numControlPoints -= num6;
-			if (num6 > 0)
+			this.numControlPoints -= removed;
+			if (removed > 0)
 			{
-				double[] controlPoints = (double[])this.controlPoints.Clone();
+				double[] oldControlPoints = (double[])this.controlPoints.Clone();
 				this.controlPoints = new double[2 * this.numControlPoints];
 				for (int l = 0; l < this.numControlPoints; l++)
 				{
-					this.controlPoints[2 * l] = controlPoints[2 * l];
-					this.controlPoints[2 * l + 1] = controlPoints[2 * l + 1];
+					this.controlPoints[2 * l] = oldControlPoints[2 * l];
+					this.controlPoints[2 * l + 1] = oldControlPoints[2 * l + 1];
 				}
 				if (this.rational)
 				{
@@ -2110,7 +2110,7 @@ namespace com.renvonix.geometry
 				}
 			}
 			this.resetCachedData();
-			return num6;
+			return removed;
 		}
 
 		/// <summary>
