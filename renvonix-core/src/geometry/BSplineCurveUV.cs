@@ -2205,86 +2205,86 @@ namespace com.renvonix.geometry
 		/// </summary>
 		public virtual bool split(double param, bool keepLeft)
 		{
-			int[] numArray = this.findSpanAndMultiplicity(param);
-			int num = numArray[0];
-			int num1 = numArray[1];
-			if (num1 >= this.degree)
+			int[] spanAndMultiplicity = this.findSpanAndMultiplicity(param);
+			int span = spanAndMultiplicity[0];
+			int multiplicity = spanAndMultiplicity[1];
+			if (multiplicity >= this.degree)
 			{
 				return false;
 			}
-			int num2 = this.degree - num1;
-			double[] numArray1 = new double[num2];
-			for (int i = 0; i < num2; i++)
+			int numInsertions = this.degree - multiplicity;
+			double[] knots = new double[numInsertions];
+			for (int i = 0; i < numInsertions; i++)
 			{
-				numArray1[i] = param;
+				knots[i] = param;
 			}
-			this.insertKnots(num2, numArray1);
+			this.insertKnots(numInsertions, knots);
 			// After insertion, num indexes the control point lying at param, which becomes the
 			// last point of the left piece and the first point of the right piece.
-			num = num - num1;
-			int num3 = 0;
+			span = span - multiplicity;
+			int rightIndex = 0;
 			if (keepLeft)
 			{
-				int num4 = 0;
-				double[] controlPoints = new double[2 * (num + 1)];
-				double[] numArray2 = (this.rational ? new double[num + 1] : null);
-				double[] numArray3 = new double[num + 1 + this.degree + 1];
-				int num5 = 0;
-				int num6 = 0;
-				while (num5 <= num)
+				int writeIndex = 0;
+				double[] newControl = new double[2 * (span + 1)];
+				double[] newWeights = (this.rational ? new double[span + 1] : null);
+				double[] newKnots = new double[span + 1 + this.degree + 1];
+				int readIndex = 0;
+				int clampIndex = 0;
+				while (readIndex <= span)
 				{
-					numArray3[num5] = this.knotVector[num5];
-					controlPoints[2 * num4] = this.controlPoints[2 * num5];
-					controlPoints[2 * num4 + 1] = this.controlPoints[2 * num5 + 1];
+					newKnots[readIndex] = this.knotVector[readIndex];
+					newControl[2 * writeIndex] = this.controlPoints[2 * readIndex];
+					newControl[2 * writeIndex + 1] = this.controlPoints[2 * readIndex + 1];
 					if (this.rational)
 					{
-						numArray2[num4] = this.weights[num5];
+						newWeights[writeIndex] = this.weights[readIndex];
 					}
-					num5++;
-					num4++;
+					readIndex++;
+					writeIndex++;
 				}
-				this.numControlPoints = num + 1;
-				this.controlPoints = controlPoints;
+				this.numControlPoints = span + 1;
+				this.controlPoints = newControl;
 				// The left piece ends with degree + 1 copies of param, so it is clamped at its new
 				// end.
-				while (num6 <= this.degree)
+				while (clampIndex <= this.degree)
 				{
-					numArray3[num + num6 + 1] = param;
-					num6++;
+					newKnots[span + clampIndex + 1] = param;
+					clampIndex++;
 				}
-				this.knotVector = numArray3;
-				this.weights = numArray2;
+				this.knotVector = newKnots;
+				this.weights = newWeights;
 				// A split piece is always open.
 				this.closed = false;
 			}
 			else
 			{
-				int num7 = 0;
-				double[] numArray4 = new double[2 * (this.numControlPoints - num)];
-				double[] numArray5 = (this.rational ? new double[this.numControlPoints - num] : null);
-				double[] numArray6 = new double[this.numControlPoints + this.degree + 1 - (num + 1) + 1];
+				int copiedCount = 0;
+				double[] newControl = new double[2 * (this.numControlPoints - span)];
+				double[] newWeights = (this.rational ? new double[this.numControlPoints - span] : null);
+				double[] newKnots = new double[this.numControlPoints + this.degree + 1 - (span + 1) + 1];
 				// The right piece starts with degree + 1 copies of param, so it is clamped at its
 				// new start.
 				for (int j = 0; j <= this.degree; j++)
 				{
-					numArray6[j] = param;
+					newKnots[j] = param;
 				}
-				while (num3 < this.numControlPoints - num)
+				while (rightIndex < this.numControlPoints - span)
 				{
-					numArray4[2 * num3] = this.controlPoints[2 * (num3 + num)];
-					numArray4[2 * num3 + 1] = this.controlPoints[2 * (num3 + num) + 1];
+					newControl[2 * rightIndex] = this.controlPoints[2 * (rightIndex + span)];
+					newControl[2 * rightIndex + 1] = this.controlPoints[2 * (rightIndex + span) + 1];
 					if (this.rational)
 					{
-						numArray5[num3] = this.weights[num3 + num];
+						newWeights[rightIndex] = this.weights[rightIndex + span];
 					}
-					numArray6[this.degree + 1 + num3] = this.knotVector[num3 + num + this.degree + 1];
-					num3++;
-					num7++;
+					newKnots[this.degree + 1 + rightIndex] = this.knotVector[rightIndex + span + this.degree + 1];
+					rightIndex++;
+					copiedCount++;
 				}
-				this.numControlPoints -= num;
-				this.controlPoints = numArray4;
-				this.knotVector = numArray6;
-				this.weights = numArray5;
+				this.numControlPoints -= span;
+				this.controlPoints = newControl;
+				this.knotVector = newKnots;
+				this.weights = newWeights;
 				this.closed = false;
 			}
 			this.resetCachedData();
@@ -2298,39 +2298,39 @@ namespace com.renvonix.geometry
 		/// </summary>
 		public override void generateMeshData()
 		{
-			BSplineCurveUV bSplineCurveUV = (BSplineCurveUV)this.copy();
-			int controlPolygonSize = this.numControlPoints - this.degree;
+			BSplineCurveUV refined = (BSplineCurveUV)this.copy();
+			int spanCount = this.numControlPoints - this.degree;
 			// Sized for getSegmentCount() knots per span, one more than are inserted.
-			double[] numArray = new double[this.getSegmentCount() * controlPolygonSize];
-			int num = 0;
+			double[] newKnots = new double[this.getSegmentCount() * spanCount];
+			int newKnotCount = 0;
 			for (int i = this.degree; i <= this.numControlPoints - 1; i++)
 			{
-				double item = this.knotVector[i + 1] - this.knotVector[i];
+				double spanLength = this.knotVector[i + 1] - this.knotVector[i];
 				int segmentCount = this.getSegmentCount();
-				double single = item / (double)segmentCount;
-				if (item > 0)
+				double step = spanLength / (double)segmentCount;
+				if (spanLength > 0)
 				{
 					for (int j = 1; j < segmentCount; j++)
 					{
-						numArray[num++] = this.knotVector[i] + (double)j * single;
+						newKnots[newKnotCount++] = this.knotVector[i] + (double)j * step;
 					}
 				}
 			}
-			bSplineCurveUV.insertKnots(num, numArray);
-			int controlPolygonSize1 = bSplineCurveUV.ControlPolygonSize;
-			double[] controlPoints = bSplineCurveUV.ControlPoints;
-			float[] single1 = new float[controlPolygonSize1 * 3];
-			int num1 = 0;
-			int num2 = 0;
-			while (num1 < controlPolygonSize1)
+			refined.insertKnots(newKnotCount, newKnots);
+			int refinedSize = refined.ControlPolygonSize;
+			double[] controlPoints = refined.ControlPoints;
+			float[] vertexData = new float[refinedSize * 3];
+			int pointIndex = 0;
+			int vertexIndex = 0;
+			while (pointIndex < refinedSize)
 			{
-				single1[num2++] = (float)controlPoints[2 * num1];
-				single1[num2++] = (float)controlPoints[2 * num1 + 1];
-				single1[num2++] = 0;
-				num1++;
+				vertexData[vertexIndex++] = (float)controlPoints[2 * pointIndex];
+				vertexData[vertexIndex++] = (float)controlPoints[2 * pointIndex + 1];
+				vertexData[vertexIndex++] = 0;
+				pointIndex++;
 			}
-			this.buildSingleFaceMesh(single1);
-			bSplineCurveUV = null;
+			this.buildSingleFaceMesh(vertexData);
+			refined = null;
 			controlPoints = null;
 		}
 
@@ -2371,44 +2371,44 @@ namespace com.renvonix.geometry
 		/// </summary>
 		private static void processEndIntersections(Sequence approxIntersections, FigureUV figure1, BSplineCurveUV figure2, bool checkFigure1Ends, PointUV[] endPoints, bool[] addEnds, double[] startParams, double[] endParams)
 		{
-			double item = 0.0000000000999;
-			double item1 = 0.000001;
+			double hitToleranceSquared = 0.0000000000999;
+			double nearToleranceSquared = 0.000001;
 			addEnds[0] = addEnds[1] = false;
-			BSplineCurveUV uV = null;
+			BSplineCurveUV spline = null;
 			if (checkFigure1Ends)
 			{
 				endPoints[0] = figure1.Start;
 				endPoints[1] = figure1.End;
-				uV = figure2;
+				spline = figure2;
 			}
 			else
 			{
 				endPoints[0] = figure2.Start;
 				endPoints[1] = figure2.End;
-				uV = (BSplineCurveUV)figure1;
+				spline = (BSplineCurveUV)figure1;
 			}
 			for (int i = 0; i < 2; i++)
 			{
-				double single = 0;
+				double param = 0;
 				try
 				{
-					single = uV.parameterNearPoint(endPoints[i]);
+					param = spline.parameterNearPoint(endPoints[i]);
 				}
 				catch (Exception exception)
 				{
 					continue;
 				}
-				double[] numArray = new double[2];
-				uV.evaluate(single, 0, false, numArray);
-				VectorUV vectorUV = new VectorUV(endPoints[i].u - numArray[0], endPoints[i].v - numArray[1]);
-				if (vectorUV.LengthSquared > item)
+				double[] curvePoint = new double[2];
+				spline.evaluate(param, 0, false, curvePoint);
+				VectorUV gap = new VectorUV(endPoints[i].u - curvePoint[0], endPoints[i].v - curvePoint[1]);
+				if (gap.LengthSquared > hitToleranceSquared)
 				{
 					continue;
 				}
 				foreach (PointUV approxIntersection in approxIntersections)
 				{
-					VectorUV vectorUV1 = new VectorUV(endPoints[i], approxIntersection);
-					if (vectorUV1.LengthSquared > item1)
+					VectorUV offset = new VectorUV(endPoints[i], approxIntersection);
+					if (offset.LengthSquared > nearToleranceSquared)
 					{
 						continue;
 					}
@@ -2418,14 +2418,14 @@ namespace com.renvonix.geometry
 				if (i == 0)
 				{
 					addEnds[0] = true;
-					startParams[0] = (checkFigure1Ends ? single : figure2.ParametricRange[0]);
-					startParams[1] = (checkFigure1Ends ? figure1.ParametricRange[0] : single);
+					startParams[0] = (checkFigure1Ends ? param : figure2.ParametricRange[0]);
+					startParams[1] = (checkFigure1Ends ? figure1.ParametricRange[0] : param);
 				}
 				else
 				{
 					addEnds[1] = true;
-					endParams[0] = (checkFigure1Ends ? single : figure2.ParametricRange[1]);
-					endParams[1] = (checkFigure1Ends ? figure1.ParametricRange[1] : single);
+					endParams[0] = (checkFigure1Ends ? param : figure2.ParametricRange[1]);
+					endParams[1] = (checkFigure1Ends ? figure1.ParametricRange[1] : param);
 				}
 			}
 		}
