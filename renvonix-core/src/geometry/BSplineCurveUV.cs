@@ -152,12 +152,12 @@ namespace com.renvonix.geometry
 		{
 			get
 			{
-				Sequence arrays = new Array();
+				Sequence figures = new Array();
 				if (this.closed)
 				{
-					arrays.add(this);
+					figures.add(this);
 				}
-				return arrays;
+				return figures;
 			}
 		}
 
@@ -165,12 +165,12 @@ namespace com.renvonix.geometry
 		{
 			get
 			{
-				Sequence arrays = new Array();
+				Sequence figures = new Array();
 				if (!this.closed)
 				{
-					arrays.add(this);
+					figures.add(this);
 				}
-				return arrays;
+				return figures;
 			}
 		}
 
@@ -342,10 +342,10 @@ namespace com.renvonix.geometry
 		{
 			get
 			{
-				Array arrays = new Array();
-				arrays.add(this.Start);
-				arrays.add(this.End);
-				return arrays;
+				Array endPoints = new Array();
+				endPoints.add(this.Start);
+				endPoints.add(this.End);
+				return endPoints;
 			}
 		}
 
@@ -415,12 +415,12 @@ namespace com.renvonix.geometry
 		{
 			get
 			{
-				Array arrays = new Array();
+				Array points = new Array();
 				for (int i = 0; i < this.numControlPoints; i++)
 				{
-					arrays.add(new PointUV(this.controlPoints[i * 2], this.controlPoints[i * 2 + 1]));
+					points.add(new PointUV(this.controlPoints[i * 2], this.controlPoints[i * 2 + 1]));
 				}
-				return arrays;
+				return points;
 			}
 		}
 
@@ -1858,9 +1858,9 @@ namespace com.renvonix.geometry
 			// derivative is evaluated, and slots 4 and 5 are cleared below.
 			if (!this.evaluate(param, (this.degree >= 2 ? 2 : 1), false, derivatives))
 			{
-				string str = "Failed to evaluate bspline at parameter = ";
-				object[] objArray = new object[] { param };
-				throw new Exception(string.Concat(str, string.Concat(objArray)));
+				string messagePrefix = "Failed to evaluate bspline at parameter = ";
+				object[] messageParts = new object[] { param };
+				throw new Exception(string.Concat(messagePrefix, string.Concat(messageParts)));
 			}
 			if (this.degree < 2)
 			{
@@ -1919,9 +1919,9 @@ namespace com.renvonix.geometry
 				param = nextParam;
 				if (!this.evaluate(param, (this.degree >= 2 ? 2 : 1), false, derivatives))
 				{
-					string str1 = "Failed to evaluate bspline at parameter = ";
-					object[] objArray1 = new object[] { param };
-					throw new Exception(string.Concat(str1, string.Concat(objArray1)));
+					string messagePrefix = "Failed to evaluate bspline at parameter = ";
+					object[] messageParts = new object[] { param };
+					throw new Exception(string.Concat(messagePrefix, string.Concat(messageParts)));
 				}
 				iterations++;
 			}
