@@ -285,19 +285,19 @@ namespace com.renvonix.geometry
 				);
 
 			// Transform control points back to elliptical figure coord system
-			System.Double[] qi = resultArc.ControlPoints;
-			for (System.Int32 iq = 0; iq < resultArc.ControlPolygonSize; iq++)
+			System.Double[] controlPoints = resultArc.ControlPoints;
+			for (System.Int32 pointIndex = 0; pointIndex < resultArc.ControlPolygonSize; pointIndex++)
 			{
-				System.Double x = qi[2 * iq];
-				System.Double y = qi[2 * iq + 1];
+				System.Double x = controlPoints[2 * pointIndex];
+				System.Double y = controlPoints[2 * pointIndex + 1];
 
 				// This rotates back by the same angle and adds the centre, undoing the projection
 				// above. The control point array is modified in place before it is written back.
-				qi[2 * iq    ] = c.u + x * cs - y * sn;
-				qi[2 * iq + 1] = c.v + x * sn + y * cs;
+				controlPoints[2 * pointIndex    ] = c.u + x * cs - y * sn;
+				controlPoints[2 * pointIndex + 1] = c.v + x * sn + y * cs;
 			}
 
-			resultArc.ControlPoints = qi;
+			resultArc.ControlPoints = controlPoints;
 			return resultArc;
 		}
 
