@@ -334,8 +334,8 @@ namespace com.renvonix.geometry
         {
             // get the intersection points for the line with the extent
 
-            PointUV i1 = null;
-            PointUV i2 = null;
+            PointUV firstHit = null;
+            PointUV secondHit = null;
 
             LineUV[] sides = targetExtent.Sides;
 
@@ -343,21 +343,21 @@ namespace com.renvonix.geometry
             // only if it lies within the extent to 1e-6.
             for (int i = 0; i < 4; i++)
             {
-                PointUV i3 = findIntersection(sides[i]);
+                PointUV hit = findIntersection(sides[i]);
 
-                if ((i3 != null) && (targetExtent.includes(i3, 0.000001)))
+                if ((hit != null) && (targetExtent.includes(hit, 0.000001)))
                 {
-                    if (i1 == null)
+                    if (firstHit == null)
                     {
-                        i1 = i3;
+                        firstHit = hit;
                     }
                     else
                     {
                         // A line through a corner hits two sides at the same point, so repeats are
                         // skipped to get a real second point.
-                        if (!i3.Equals(i1))
+                        if (!hit.Equals(firstHit))
                         {
-                            i2 = i3;
+                            secondHit = hit;
                             break;
                         }
                     }
@@ -366,7 +366,7 @@ namespace com.renvonix.geometry
 
             // The line is treated as infinite here, so null means it misses the extent or just
             // touches one point, not that it lies wholly inside.
-            if ((i1 == null) || (i2 == null))
+            if ((firstHit == null) || (secondHit == null))
             {
                 // no bounding required
 
@@ -374,18 +374,18 @@ namespace com.renvonix.geometry
             }
 
             VectorUV dir1 = new VectorUV(Start, End);
-            VectorUV dir2 = new VectorUV(i1, i2);
+            VectorUV dir2 = new VectorUV(firstHit, secondHit);
 
             double dot = dir1.dotProduct(dir2);
 
             // The endpoints are ordered to run in the same direction as this line.
             if (dot > 0.0)
             {
-                return new LineUV(i1, i2);
+                return new LineUV(firstHit, secondHit);
             }
             else
             {
-                return new LineUV(i2, i1);
+                return new LineUV(secondHit, firstHit);
             }
         }
 
