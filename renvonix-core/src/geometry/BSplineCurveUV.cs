@@ -2219,7 +2219,7 @@ namespace com.renvonix.geometry
 				knots[i] = param;
 			}
 			this.insertKnots(numInsertions, knots);
-			// After insertion, num indexes the control point lying at param, which becomes the
+			// After insertion, span indexes the control point lying at param, which becomes the
 			// last point of the left piece and the first point of the right piece.
 			span = span - multiplicity;
 			int rightIndex = 0;
