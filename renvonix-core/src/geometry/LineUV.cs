@@ -936,14 +936,14 @@ namespace com.renvonix.geometry
         /// <returns>True if this is parallel to that; false, otherwise.</returns>
         public virtual bool isParallel(LineUV that)
         {
-            double a, thisSlope, thatSlope;
+            double slopeDifference, thisSlope, thatSlope;
             thisSlope = Slope;
             thatSlope = that.Slope;
-            a = Math.Abs(thisSlope - thatSlope);
+            slopeDifference = Math.Abs(thisSlope - thatSlope);
 
             // The slopes are compared, not the directions, so steep lines with very different
             // large slopes count as not parallel.
-            return a < 1e-6;
+            return slopeDifference < 1e-6;
         }
 
         /// <summary>This method tests if this line segment is perpendicular to that.</summary>
