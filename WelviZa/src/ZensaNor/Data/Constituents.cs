@@ -1,325 +1,90 @@
+using ITHit.WebDAV.Server;
+using ITHit.WebDAV.Server.Paging;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ITHit.WebDAV.Server;
 
 namespace ZensaNor.Data
 {
-    /// <summary>
-    /// Represents a Part Constituent (Defining Reference)
-    /// </summary>
-    public class Constituent : IHierarchyItemAsync
+    public class Constituents : PDMCollection
     {
-        /// <summary>
-        /// item is the referencing part and constituent is the file it refers to. guid identifies
-        /// the defining reference between them. path sets both Path and the initial RelativePath.
-        /// </summary>
-        public Constituent(PDMContext context, PDMFile item, PDMFile constituent, string guid, string path, string itemName)
+        public static string CONSTITUENTS_NAME = ".constituents";
+        public static string CONSTITUENTS_PATH = ".system/.data/.constituents";
+        private string TargetItem { get; set; }
+        private long RvrVersion {get;set;}
+        public Constituents(PDMContext context, string target = null, long rvrVersion = 0) : base(context, CONSTITUENTS_NAME, CONSTITUENTS_PATH)
         {
-            Context = context;
-            Item = item;
-            ConstituentItem = constituent;
-            Guid = guid;
-            Path = path;
-            Name = itemName;
-            RelativePath = path;
+            this.TargetItem = target;
+            this.RvrVersion = rvrVersion;
         }
 
-        protected PDMContext Context { get; set; }
-
         /// <summary>
-        /// Fetches the source file in the Vault for this constituent
+        /// Paging, ordering and property arguments are ignored; the full recursive list is always
+        /// returned in one page.
         /// </summary>
-        public PDMFile Item { get; private set; }
-
-        /// <summary>
-        /// Fetches the constituent file in the Vault for this constituent
-        /// </summary>
-        public PDMFile ConstituentItem { get; private set; }
-
-        /// <summary>
-        /// Globally Unique Identifier
-        /// </summary>
-        public String Guid { get; private set; }
-
-        /// <summary>
-        /// Path of the media resource on disk.
-        /// </summary>
-        public string Path { get; set; }
-
-        /// <summary>
-        /// Reported to clients as the ConstituentName property.
-        /// </summary>
-        public string Name { get; private set; }
-
-        /// <summary>
-        /// Starts equal to Path. It is settable on its own, so the reported RelativePath can differ
-        /// from the resource path.
-        /// </summary>
-        public string RelativePath { get; set; }
-
-        /// <summary>
-        /// Always returns the same Metadata properties, whatever names or allprop request. The two
-        /// version-based properties are added only when the files report a version.
-        /// </summary>
-        public virtual async Task<IEnumerable<PropertyValue>> GetPropertiesAsync(IList<PropertyName> names, bool allprop)
+        public async override Task<PageResults> GetChildrenAsync(IList<PropertyName> propNames, long? offset, long? nResults, IList<OrderProperty> orderProps)
         {
-            var itemId = Item.ItemId;
+            return await this.getConstituentsRecursive();
+        }
 
-            IList<PropertyValue> requestedPropVals = new List<PropertyValue>();
-            requestedPropVals.Add(new PropertyValue(new PropertyName("ItemId", "Metadata"), EncodeUtil.EncodeUrlPart(itemId.ToString())));
-            requestedPropVals.Add(new PropertyValue(new PropertyName("ConstituentId", "Metadata"), EncodeUtil.EncodeUrlPart(ConstituentItem.ItemId.ToString())));
-            requestedPropVals.Add(new PropertyValue(new PropertyName("ConstituentReference", "Metadata"), Guid.ToString()));
-            requestedPropVals.Add(new PropertyValue(new PropertyName("ConstituentName", "Metadata"), Name.ToString()));
-            requestedPropVals.Add(new PropertyValue(new PropertyName("RelativePath", "Metadata"), RelativePath));
-
-            // get constituent item version and add a property value for original reference
-            IList<PropertyName> props = new List<PropertyName>();
-            // Only the Version property in the PartProperties namespace is asked for. The same
-            // list is reused for both files below.
-            props.Add(new PropertyName("Version", "PartProperties"));
-            // OriginalReference comes from the constituent file's own version.
-            IEnumerable<PropertyValue> cProps = await ConstituentItem.GetPropertiesAsync(props, false);
-            // If no version comes back, OriginalReference is left out rather than sent empty. If
-            // several values return, only the first is used.
-            if (cProps != null && cProps.Count() > 0)
+        /// <summary>
+        /// Non-recursive variant that returns only the direct constituents of TargetItem, with no
+        /// revision filter.
+        /// </summary>
+        private async Task<PageResults> getConstituents()
+        {
+            IList<Constituent> children = new List<Constituent>();
+            string folder = CONSTITUENTS_PATH + '/';
+            string command = Context.DBContext.GetAllConstituents(); //Constituents for the selected item
+            if (TargetItem != null)
             {
-                var propStr = cProps.First().Value;
-                requestedPropVals.Add(new PropertyValue(new PropertyName("OriginalReference", "Metadata"), propStr));
+                children = await Context.ExecuteConstituentsAsync<Constituent>(folder, command, new object[] { "@ItemId", TargetItem });
             }
-
-            // get current item version and add a property value for the current item reference
-            IEnumerable<PropertyValue> iProps = await Item.GetPropertiesAsync(props, false);
-            // ItemReference is the referencing file's current version. It follows the same rule:
-            // omitted when absent, first value only.
-            if (iProps != null && iProps.Count() > 0)
+            foreach (Constituent constituent in children)
             {
-                var propStr = iProps.First().Value;
-                requestedPropVals.Add(new PropertyValue(new PropertyName("ItemReference", "Metadata"), propStr));
+                string relativePath = await Context.calculateItemPathAsync(constituent.ConstituentItem.ItemId);
+                constituent.RelativePath = relativePath;
             }
-
-            return requestedPropVals;
+            var page = new PageResults(children, await Context.ExecuteScalarAsync<long>(Context.DBContext.GetAllConstituentsCount()));
+            return page;
         }
 
         /// <summary>
-        /// Item last modification date and time.
+        /// Walks the constituent tree from TargetItem at RvrVersion. Each level joins on the
+        /// child's ConstituentRvrVersion, so a sub-assembly is expanded at the revision its parent
+        /// references rather than its latest one.
         /// </summary>
-        public DateTime Modified {get; private set;}
-
-        /// <summary>
-        /// Item creation date and time.
-        /// </summary>
-        public DateTime Created { get; private set; }
-
-        /// <summary>
-        /// A single property is never resolved by name for a constituent; callers always get null.
-        /// </summary>
-        public virtual async Task<PDMProperty?> GetPropertyWithNameAsync(string propertyName)
+        private async Task<PageResults> getConstituentsRecursive()
         {
-            return null;
-        }
-
-        /// <summary>
-        /// Property names are not provided for this item.
-        /// </summary>
-        /// <returns>Always null.</returns>
-        public async Task<IEnumerable<PropertyName>> GetPropertyNamesAsync()
-        {
-            return null;
-        }
-
-        /// <summary>
-        /// Copying is not supported for this item; the request is ignored.
-        /// </summary>
-        /// <param name="destFolder">Folder to copy item to.</param>
-        /// <param name="destName">New item name.</param>
-        /// <param name="deep">True - copy folder with its' content recursively, False - copy folder only.</param>
-        /// <param name="multistatus">Exception to optionally throw and return detailed information to the client.
-        /// This exception is thrown at the end of Server.Execute(ITHit.WebDAV.Server.IHttpContext context) method.</param>
-        public async Task CopyToAsync(IItemCollectionAsync destFolder, string destName, Boolean deep, MultistatusException multistatus)
-        {
-        }
-
-        /// <summary>
-        /// Moving is not supported for this item; the request is ignored.
-        /// </summary>
-        /// <param name="destFolder">Destination folder.</param>
-        /// <param name="destName">New item name.</param>
-        /// <param name="multistatus">Exception to optionally throw and return detailed information to the client.
-        /// This exception is thrown at the end of Server.Execute(ITHit.WebDAV.Server.IHttpContext context) method.</param>
-        public async Task MoveToAsync(IItemCollectionAsync destFolder, string destName, MultistatusException multistatus)
-        {
-        }
-
-        /// <summary>
-        /// Property updates are not supported for this item; the request is ignored.
-        /// </summary>
-        /// <param name="setProps">Array of properties to be set.</param>
-        /// <param name="delProps">Array of properties to be deleted.</param>
-        /// <param name="multistatus">Exception to optionally throw and return detailed information to the client.
-        /// This exception is thrown at the end of Server.Execute(ITHit.WebDAV.Server.IHttpContext context) method.</param>
-        public async Task UpdatePropertiesAsync(IList<PropertyValue> setProps, IList<PropertyName> delProps, MultistatusException multistatus)
-        {
-        }
-
-        internal async Task DeleteThisItemAsync()
-        {
-        }
-
-        /// <summary>
-        /// Deleting is not supported for this item; the request is ignored.
-        /// </summary>
-        public async Task DeleteAsync(MultistatusException multistatus)
-        {
-        }
-    }
-
-    /// <summary>
-    /// Represents a Where Used Owner folder
-    /// </summary>
-    public class ConstituentOwner : IHierarchyItemAsync
-    {
-        /// <summary>
-        /// itemId is reported as ItemId. ownerItem supplies OwnerId and OwnerReference. path sets
-        /// both Path and the initial RelativePath.
-        /// </summary>
-        public ConstituentOwner(PDMContext context, long itemId, PDMFile ownerItem, string path, string itemName)
-        {
-            Context = context;
-            ItemId = itemId;
-            OwnerItem = ownerItem;
-            Path = path;
-            Name = itemName;
-            RelativePath = path;
-        }
-
-        protected PDMContext Context { get; set; }
-
-        /// <summary>
-        /// Gets the Vault Identifier for the where used item.
-        /// </summary>
-        public long ItemId {get; private set; }
-
-        /// <summary>
-        /// Fetches the item for this owner.
-        /// </summary>
-        public PDMFile OwnerItem { get; private set; }
-
-        /// <summary>
-        /// Path of the folder on disk.
-        /// </summary>
-        public string Path { get; set; }
-
-        /// <summary>
-        /// Gets the base file name of the current owner object.
-        /// </summary>
-        public string Name { get; private set; }
-
-        /// <summary>
-        /// Starts equal to Path and is reported as the RelativePath property.
-        /// </summary>
-        public string RelativePath { get; set; }
-
-        /// <summary>
-        /// Always returns a fixed set, whatever names or allprop request: ItemId, OwnerId,
-        /// OwnerName and RelativePath. OwnerReference is added only when the owner reports a
-        /// version.
-        /// </summary>
-        public virtual async Task<IEnumerable<PropertyValue>> GetPropertiesAsync(IList<PropertyName> names, bool allprop)
-        {
-            IList<PropertyValue> requestedPropVals = new List<PropertyValue>();
-            requestedPropVals.Add(new PropertyValue(new PropertyName("ItemId", "Metadata"), EncodeUtil.EncodeUrlPart(ItemId.ToString())));
-            requestedPropVals.Add(new PropertyValue(new PropertyName("OwnerId", "Metadata"), EncodeUtil.EncodeUrlPart(OwnerItem.ItemId.ToString())));
-            requestedPropVals.Add(new PropertyValue(new PropertyName("OwnerName", "Metadata"), Name.ToString()));
-            requestedPropVals.Add(new PropertyValue(new PropertyName("RelativePath", "Metadata"), RelativePath));
-
-            // get owner item version and add a property value for original reference
-            IList<PropertyName> props = new List<PropertyName>();
-            // Only the owner's Version from the PartProperties namespace is fetched.
-            props.Add(new PropertyName("Version", "PartProperties"));
-            IEnumerable<PropertyValue> iProps = await OwnerItem.GetPropertiesAsync(props, false);
-            // With no version the OwnerReference property is omitted entirely. If several values
-            // return, only the first is used.
-            if (iProps != null && iProps.Count() > 0)
+            IList<Constituent> children = new List<Constituent>();
+            string folder = CONSTITUENTS_PATH + '/';
+            // command to get all constituents recursively for given item
+            string command = "WITH ITM AS\r\n                                                                (\r\n                                                                SELECT Constituents.ItemId, Constituents.ItemRvrVersion, ConstituentId, Constituents.ConstituentRvrVersion,\r\n                                                                        Item.ParentItemId, Guid, ItemDefinition.ItemCategoryId , Date() as Created, Date() as Modified, Item.Name, Item.FileAttributes\r\n\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\tfrom Constituents\r\n                                                                INNER JOIN Item ON Constituents.ConstituentId = Item.ItemId \r\n                                                                INNER JOIN ItemDefinition ON Item.ItemDefinitionId = ItemDefinition.ItemDefinitionId \r\n                                                                WHERE Constituents.ItemId = @ItemId AND ItemRvrVersion = @RvrVersion\r\n                                                                UNION ALL\r\n                                                                SELECT c.ItemId, c.ItemRvrVersion, c.ConstituentId, c.ConstituentRvrVersion, \r\n                                                                        i.ParentItemId, c.Guid, ItemDefinition.ItemCategoryId , Date() as Created, Date() as Modified, i.Name, i.FileAttributes\r\n\t\t\t\t\t\t\t\t\t\t\t\t\t\t\t\tfrom Constituents c\r\n                                                                INNER JOIN Item i ON c.ConstituentId = i.ItemId \r\n                                                                INNER JOIN ItemDefinition ON i.ItemDefinitionId = ItemDefinition.ItemDefinitionId \r\n                                                                INNER JOIN ITM ON c.ItemId = ITM.ConstituentId AND c.ItemRvrVersion = ITM.ConstituentRvrVersion\r\n                                                                )\r\n                                                                select * from ITM";
+            // With no target item no query runs and the page holds no children.
+            if (TargetItem != null)
             {
-                var propStr = iProps.First().Value;
-                requestedPropVals.Add(new PropertyValue(new PropertyName("OwnerReference", "Metadata"), propStr));
+                long target = await Context.ExecuteScalarAsync<long>("Select RvrVersion from Item where ItemId = @ItemId", new object[] { "@ItemId", TargetItem });
+                // A requested revision higher than the item's current RvrVersion is lowered to it,
+                // so the query never asks for a revision that does not exist yet. The clamp also
+                // writes back to the property, so later calls on this instance keep the lowered
+                // value.
+                if(this.RvrVersion > target) { this.RvrVersion = target; };
+                // Parameters are passed as name/value pairs in one flat array, so the order must
+                // stay name, value, name, value.
+                children = await Context.ExecuteConstituentsAsync<Constituent>(folder, command, new object[] { "@ItemId", TargetItem, "@RvrVersion", this.RvrVersion });
             }
-
-            return requestedPropVals;
-        }      
-
-        /// <summary>
-        /// Item last modification date and time.
-        /// </summary>
-        public DateTime Modified { get; private set; }
-
-        /// <summary>
-        /// Item creation date and time.
-        /// </summary>
-        public DateTime Created { get; private set; }
-
-        /// <summary>
-        /// A single property is never resolved by name for an owner; the result is always null.
-        /// </summary>
-        public virtual async Task<PDMProperty?> GetPropertyWithNameAsync(string propertyName)
-        {
-            return null;
+            // Each constituent's path is resolved with one extra query per row, so cost grows with
+            // the size of the tree.
+            foreach (Constituent constituent in children)
+            {
+                string relativePath = await Context.calculateItemPathAsync(constituent.ConstituentItem.ItemId);
+                constituent.RelativePath = relativePath;
+            }
+            // The total is the number of constituents returned for this item.
+            var page = new PageResults(children, children.Count);
+            return page;
         }
 
-        /// <summary>
-        /// Property names are not provided for this item.
-        /// </summary>
-        /// <returns>Always null.</returns>
-        public async Task<IEnumerable<PropertyName>> GetPropertyNamesAsync()
-        {
-            return null;
-        }
-
-        /// <summary>
-        /// Copying is not supported for this item; the request is ignored.
-        /// </summary>
-        /// <param name="destFolder">Folder to copy item to.</param>
-        /// <param name="destName">New item name.</param>
-        /// <param name="deep">True - copy folder with its' content recursively, False - copy folder only.</param>
-        /// <param name="multistatus">Exception to optionally throw and return detailed information to the client.
-        /// This exception is thrown at the end of Server.Execute(ITHit.WebDAV.Server.IHttpContext context) method.</param>
-        public async Task CopyToAsync(IItemCollectionAsync destFolder, string destName, Boolean deep, MultistatusException multistatus)
-        {
-        }
-
-        /// <summary>
-        /// Moving is not supported for this item; the request is ignored.
-        /// </summary>
-        /// <param name="destFolder">Destination folder.</param>
-        /// <param name="destName">New item name.</param>
-        /// <param name="multistatus">Exception to optionally throw and return detailed information to the client.
-        /// This exception is thrown at the end of Server.Execute(ITHit.WebDAV.Server.IHttpContext context) method.</param>
-        public async Task MoveToAsync(IItemCollectionAsync destFolder, string destName, MultistatusException multistatus)
-        {
-        }
-
-        /// <summary>
-        /// Property updates are not supported for this item; the request is ignored.
-        /// </summary>
-        /// <param name="setProps">Array of properties to be set.</param>
-        /// <param name="delProps">Array of properties to be deleted.</param>
-        /// <param name="multistatus">Exception to optionally throw and return detailed information to the client.
-        /// This exception is thrown at the end of Server.Execute(ITHit.WebDAV.Server.IHttpContext context) method.</param>
-        public async Task UpdatePropertiesAsync(IList<PropertyValue> setProps, IList<PropertyName> delProps, MultistatusException multistatus)
-        {
-        }
-
-        internal async Task DeleteThisItemAsync()
-        {
-        }
-
-        /// <summary>
-        /// Deleting is not supported for this item; the request is ignored.
-        /// </summary>
-        public async Task DeleteAsync(MultistatusException multistatus)
-        {
-        }
     }
 }
