@@ -125,6 +125,15 @@ namespace Core.Tests
 		}
 
 		[Fact]
+		public void Mirror_MovesWithAppliedTransform()
+		{
+			MirrorFigureUV mirror = new MirrorFigureUV(new AxisUV(new PointUV(0, 0), new VectorUV(1, 0)), new LineUV(new PointUV(0, 1), new PointUV(2, 1)));
+			Near(new PointUV(0, -1), mirror.Start);
+			mirror.applyTransform(TransformUV.newTranslation(0, 5));
+			Near(new PointUV(0, 4), mirror.Start);
+		}
+
+		[Fact]
 		public void Intersections_FiguresLinesHatchAndClipping()
 		{
 			LineUV first = new LineUV(new PointUV(0, 0), new PointUV(2, 2));

@@ -179,8 +179,10 @@ namespace com.renvonix.geometry
 		
 		public override void  applyTransform(TransformUV transform)
 		{
-			// The axis and the source are left unchanged. Only the cache is cleared, so the mirror
-			// is rebuilt from the same inputs.
+			// The axis and the source are both moved, and the cache is cleared, so the mirror is
+			// rebuilt from the moved inputs.
+			axis = transform.transform(axis);
+			sourceFigure.applyTransform(transform);
 			resetCachedData();
 		}
 		
