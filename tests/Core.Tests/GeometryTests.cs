@@ -134,6 +134,17 @@ namespace Core.Tests
 		}
 
 		[Fact]
+		public void SketchFigures_CircleIsClosedNotOpened()
+		{
+			CircleUV circle = new CircleUV(new PointUV(0, 0), 1);
+			SketchFiguresVisitorUV visitor = new SketchFiguresVisitorUV(seq(circle));
+			Sequence closed = visitor.getParameterizedClosedFigures(false);
+			Assert.Equal(1, closed.size());
+			Assert.Same(circle, closed.front());
+			Assert.True(visitor.getParameterizedOpenedFigures(false).isEmpty());
+		}
+
+		[Fact]
 		public void Intersections_FiguresLinesHatchAndClipping()
 		{
 			LineUV first = new LineUV(new PointUV(0, 0), new PointUV(2, 2));

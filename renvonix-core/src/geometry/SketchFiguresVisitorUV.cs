@@ -337,11 +337,11 @@ namespace com.renvonix.geometry
 		{
 			get
 			{
-				if (openedChains == null)
+				if (closedChains == null)
 				{
 					processChainedFigures();
 				}
-				return openedChains;
+				return closedChains;
 			}
 		}
 
@@ -398,11 +398,11 @@ namespace com.renvonix.geometry
 		{
 			get
 			{
-				if (closedChains == null)
+				if (openedChains == null)
 				{
 					processChainedFigures();
 				}
-				return closedChains;
+				return openedChains;
 			}
 		}
 
@@ -411,7 +411,12 @@ namespace com.renvonix.geometry
 			get
 			{
 				Sequence result = new Array();
-				ForwardIterator enumeration = OpenedChains.start();
+				Sequence openedChains = OpenedChains;
+				if (openedChains == null)
+				{
+					return result;
+				}
+				ForwardIterator enumeration = openedChains.start();
 				while (!enumeration.atEnd())
 				{
 					Sequence chainFigures = new Array();
