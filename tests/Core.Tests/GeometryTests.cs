@@ -145,6 +145,14 @@ namespace Core.Tests
 		}
 
 		[Fact]
+		public void EllipticalArcXYZ_SweepWrapsPastZero()
+		{
+			// Start just below the major axis, end just above it: a short counter-clockwise arc.
+			EllipticalArcXYZ arc = new EllipticalArcXYZ(PointXYZ.ORIGIN_XYZ, new PointXYZ(2, 0, 0), new PointXYZ(0, 1, 0), new PointXYZ(2 * Math.Cos(0.3), -Math.Sin(0.3), 0), new PointXYZ(2 * Math.Cos(0.3), Math.Sin(0.3), 0), true);
+			Near(new PointXYZ(2, 0, 0), arc.getParametricPoint(0.5));
+		}
+
+		[Fact]
 		public void Intersections_FiguresLinesHatchAndClipping()
 		{
 			LineUV first = new LineUV(new PointUV(0, 0), new PointUV(2, 2));

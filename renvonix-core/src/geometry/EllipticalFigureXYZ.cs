@@ -268,9 +268,9 @@ namespace com.renvonix.geometry
 				PointUV center = getBasePlane().mapXYZtoUV(Center);
 				
 				AngleUV angleStart = center.findAngle(start);
-				// The sweep is the end angle minus the start angle, with no wrapping. It can come
-				// out negative, and in that case the points are traced clockwise.
-				double angleTotal = center.findAngle(end).Radians - angleStart.Radians;
+				// The sweep is the arc's included angle, wrapped in its direction of travel. It is
+				// negative for a clockwise arc, and then the points are traced clockwise.
+				double angleTotal = ((EllipticalArcXYZ)this).IncludedAngle.Radians;
 				angle = angleStart.Radians + (angleTotal * param);
 			}
 			
