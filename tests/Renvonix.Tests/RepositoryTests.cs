@@ -5,6 +5,7 @@ using com.objectspace.jgl;
 using com.renvonix.admin;
 using com.renvonix.drawing;
 using com.renvonix.engineering;
+using com.renvonix.executive.locale;
 using com.renvonix.geometry;
 using com.renvonix.pdm;
 using com.renvonix.repository;
@@ -252,6 +253,26 @@ namespace Renvonix.Tests
 			Assert.False(adapter.MayUseBoms);
 			Assert.Equal(0, adapter.PhotoRenderAccess);
 			Assert.True(adapter.ShowAdvertisements);
+		}
+
+		// The default user keeps its token through its XML wrapper under a language whose name for it differs.
+		[Fact]
+		public void DefaultUserSurvivesItsXmlWrapperInAnotherLanguage()
+		{
+			IResourceEditor previous = Localizer.ResourceEditor;
+			Mock<IResourceEditor> editor = new Mock<IResourceEditor>();
+			editor.Setup(e => e.getResourceObject("DOM_DEFAULT_USER")).Returns("Standardbenutzer");
+			Localizer.ResourceEditor = editor.Object;
+			try
+			{
+				BoundUser restored = new BoundUser().toXmlWrapper().toWrappedObject();
+				Assert.True(restored.DefaultUser);
+				Assert.Equal(new BoundUser(), restored);
+			}
+			finally
+			{
+				Localizer.ResourceEditor = previous;
+			}
 		}
 
 		// The version string and preview image come from the file's PROP_DATA stream.

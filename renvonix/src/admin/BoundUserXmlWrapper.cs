@@ -35,12 +35,12 @@ namespace com.renvonix.admin
 		private string serverAlias;
 		
 		/// <summary>
-		/// UserName here is the display name, so for the default user the localized text is stored,
-		/// not DEFAULT_USER_TOKEN.
+		/// UserName here is the non-localized name, so for the default user DEFAULT_USER_TOKEN is
+		/// stored, not the localized text.
 		/// </summary>
 		public BoundUserXmlWrapper(BoundUser boundUser)
 		{
-			userName = boundUser.UserName;
+			userName = boundUser.NonLocalizedUserName;
 			serverAlias = boundUser.serverAlias;
 		}
 		
