@@ -81,6 +81,19 @@ namespace Renvonix.Tests
 			Assert.Equal(id.ToString(), RepositoryIdentifier.fromStream(new MemoryStream(stream.ToArray())).ToString());
 		}
 
+		// A reference without a guid equals the same reference with one, so it finds its map entry.
+		[Fact]
+		public void ReferenceWithoutGuidFindsTheEntryOfTheSameReferenceWithOne()
+		{
+			string item = new RepositoryIdentifier(new Guid(), "Vault", "", RepositoryIdentifier.TYPE_REPO_PDM).ToString() + ":/a/part.AD_PRT";
+			RepositoryReference withGuid = new RepositoryReference(item, new Guid(), 0, RepositoryReference.TYPE_PART);
+			RepositoryReference withoutGuid = new RepositoryReference(item, null, 0, RepositoryReference.TYPE_PART);
+			HashMap map = new HashMap();
+			map.put(withGuid, "path");
+			Assert.Equal(withGuid, withoutGuid);
+			Assert.Equal("path", map.get(withoutGuid));
+		}
+
 		[Fact]
 		public void BadReferenceStringsAreRefused()
 		{

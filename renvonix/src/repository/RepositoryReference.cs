@@ -765,7 +765,8 @@ namespace com.renvonix.repository
 		
 		/// <summary>
 		/// Two non-null guids decide equality alone. Otherwise the reference string and the item
-		/// type must both match. GetHashCode follows the same split.
+		/// type must both match. No field takes part in every comparison, so GetHashCode is the
+		/// same for all references.
 		/// </summary>
 		public  override bool Equals(System.Object that)
 		{
@@ -793,11 +794,7 @@ namespace com.renvonix.repository
 		
 		public override int GetHashCode()
 		{
-			if (TemporaryReference || guid == null)
-			{
-				return (itemReference + itemType).GetHashCode();
-			}
-			return guid.GetHashCode();
+			return 0;
 		}
 		
 		/// <summary> Renames this item with the specified name.  Does not save to the repository.</summary>
