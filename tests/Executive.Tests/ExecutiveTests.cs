@@ -141,6 +141,13 @@ namespace Executive.Tests
             Assert.Equal("inner text", new com.renvonix.executive.locale.LException(new Exception("inner text")).Message);
         }
 
+        // A lone apostrophe and a doubled one ('') each come out as one apostrophe.
+        [Fact]
+        public void FormattedMessageShowsOneApostrophe()
+        {
+            Assert.Equal("it's 3, it's 4", com.renvonix.executive.locale.Localizer.formatMessage("it's {0}, it''s {1}", new object[] { 3, 4 }));
+        }
+
         [Fact]
         public void CachedImageListGivesAnIconForAnImageAlreadyTakenAsBitmap()
         {

@@ -97,7 +97,7 @@ namespace com.renvonix.executive.locale
         {
             String message = Localizer.getDefaultString(this);
             // With no arguments the text is returned unformatted, so braces and quotes appear
-            // literally; with arguments, quotes are doubled first.
+            // literally; with arguments, a doubled quote ('') becomes one.
             if (positionalArguments.Length > 0)
             {
                 message = Localizer.formatMessage(message, positionalArguments);

@@ -79,8 +79,8 @@ namespace com.renvonix.executive.locale
 
         public static string formatMessage(string message, object[] positionalArguments)
         {
-            // Each single quote is doubled before String.Format, so a message such as "it's {0}"
-            // keeps its apostrophe in the output.
+            // A doubled single quote ('') is written once and a lone one is kept, as String.Format
+            // gives quotes no meaning, so "it's {0}" and "it''s {0}" both show one apostrophe.
             StringBuilder protectedMessage = new StringBuilder();
             char[] chars = new char[message.Length];
             // The char array is sized from message.Length, so a null message throws here rather
@@ -90,7 +90,7 @@ namespace com.renvonix.executive.locale
             {
                 char thisChar = chars[position];
                 protectedMessage.Append(thisChar);
-                if (thisChar == '\'') protectedMessage.Append(thisChar);
+                if (thisChar == '\'' && position + 1 < chars.Length && chars[position + 1] == '\'') position++;
             }
 
             return String.Format(protectedMessage.ToString(), positionalArguments);
