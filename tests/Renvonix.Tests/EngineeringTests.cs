@@ -284,6 +284,24 @@ namespace Renvonix.Tests
 			Assert.Equal(24f, annotation.getFont().Size);
 		}
 
+		// An angular dimension between parallel axes has no center, so its text sits between its
+		// witness points; a moved copy that recalculates its text point does the same.
+		[Fact]
+		public void AngularDimensionOnParallelAxesCopiesWithItsTextPoint()
+		{
+			DimensionStyle style = new DimensionStyle(null, "test");
+			EntityHeaderProperties header = new EntityHeaderProperties(1, null);
+			UnitOptions units = new UnitOptions();
+			units.initialize(new com.renvonix.utils.Profile(), style);
+			MeasurementFactory factory = new MeasurementFactory(new AngleDelimiterSet(DelimiterSet.RADIANS_STRING));
+			DimensionAnnotation annotation = new DimensionAnnotation(style, units, header, new Measurement(0, factory.newFormat()), new TextBundle(new FontDescription()));
+			AngularDimensionUV dimension = new AngularDimensionUV(style, annotation, header, 0,
+				new AxisUV(new PointUV(0, 0), new PointUV(10, 0)), new AxisUV(new PointUV(0, 5), new PointUV(10, 5)),
+				new PointUV(5, 0), new PointUV(5, 5), new PointUV(20, 2));
+			AngularDimensionUV copy = (AngularDimensionUV)dimension.copyTransform(TransformUV.newTranslation(10, 0), style, annotation, true);
+			Assert.Equal(new PointUV(15, 2.5), copy.TextPoint);
+		}
+
 		// A plane measured against a crossing axis gives the angle between them, whichever
 		// way the axis points.
 		[Fact]

@@ -491,17 +491,18 @@ namespace com.renvonix.engineering
 
 			// Recalculating places the text at the source's text angle and arc radius around the
 			// transformed center. This keeps its relative position instead of the transformed text
-			// point.
+			// point. Parallel axes have no center, so the transformed text point is kept, as
+			// alignTextPointThroughPoint keeps it.
 			if (recalculateTextPoint)
 			{
 				PointUV centerPt = AxisUV.findIntersection(transformedStartAxis, transformedEndAxis);
 				if (centerPt != null)
 				{
 					centerPt = getClippedCenterPoint(centerPt);
+					PointUV textPt = centerPt.getRadialPoint(textPositionAngle, dimensionArcRadius);
+					dim.textPoint = textPt;
+					dim.calculateArcRadius(centerPt, textPt);
 				}
-				PointUV textPt = centerPt.getRadialPoint(textPositionAngle, dimensionArcRadius);
-				dim.textPoint = textPt;
-				dim.calculateArcRadius(centerPt, textPt);
 			}
 
 			// Gap and foreshortening states are copied after the dimension is built, because they
