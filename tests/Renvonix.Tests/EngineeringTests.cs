@@ -249,6 +249,18 @@ namespace Renvonix.Tests
 			Assert.Null(note.getVisibleAnnotationFigure());
 		}
 
+		// An arrow head drawn in 3D keeps the strokes of its 2D shape apart: the oblique head is
+		// its slanted tail and its short line, with nothing joining them.
+		[Fact]
+		public void ArrowHeadIn3DKeepsItsStrokesApart()
+		{
+			ArrowHead oblique = new ArrowHead(1, 1, ArrowHead.OBLIQUE);
+			CompositeFigureXYZ head = (CompositeFigureXYZ)oblique.getFigure(new PointXYZ(10, 0, 0), new PointXYZ(20, 0, 0), 2);
+			Assert.Equal(2, head.Figures.size());
+			Assert.Equal(Math.Sqrt(2) * 2, ((LineXYZ)head.Figures.front()).Length, 4);
+			Assert.Equal(1, ((LineXYZ)head.Figures.back()).Length, 4);
+		}
+
 		// A text moved by a transform gives its box at the new place.
 		[Fact]
 		public void TextExtentsFollowItsTransform()

@@ -197,11 +197,15 @@ namespace com.renvonix.engineering
 			int cnt = 0;
 			for (int i=0; i<fArr.Length; i++) {
 				points[cnt++] = plane.mapUVtoXYZ(new PointUV(fArr[i++], fArr[i++]));
+			}
 
-				// Consecutive mapped vertices are joined into separate line segments, so a vertex
-				// list that should be disconnected still comes out as one connected chain.
-				if (cnt >= 2)
-					compFig.addFigure(new LineXYZ(points[cnt-2], points[cnt-1]));
+			// Each face record is a vertex count followed by that many vertex indices, one record
+			// per stroke; the vertices of a record are joined by line segments, so separate
+			// strokes stay apart as in the 2D figure.
+			int[] faces = uvFigure.FaceData.get();
+			for (int f = 0; faces[f] > 0; f += faces[f] + 1) {
+				for (int j = f + 2; j <= f + faces[f]; j++)
+					compFig.addFigure(new LineXYZ(points[faces[j-1]], points[faces[j]]));
 			}
 
 			return compFig;
