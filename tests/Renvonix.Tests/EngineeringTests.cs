@@ -403,7 +403,7 @@ namespace Renvonix.Tests
 		}
 
 		// Rules of the units: a negative first segment makes the later ones negative too; unit
-		// names map to their unit ids, unknown ones to none.
+		// names map to their unit ids, unknown ones to none; the label shown for a unit names it.
 		[Fact]
 		public void UnitRules()
 		{
@@ -412,6 +412,10 @@ namespace Renvonix.Tests
 			Assert.Equal(DelimiterSet.INCHES, DelimiterSet.getInternalUnitIndex(DelimiterSet.STANDARD_INCHES_STRING));
 			Assert.Equal(DelimiterSet.KILOGRAMS, DelimiterSet.getInternalUnitIndex(DelimiterSet.KILOGRAMS_STRING));
 			Assert.Equal(DelimiterSet.INVALID_UNITS, DelimiterSet.getInternalUnitIndex("parsec"));
+			foreach (int unit in new[] { DelimiterSet.DECIMETERS, DelimiterSet.DEKAMETERS, DelimiterSet.HECTOMETERS })
+			{
+				Assert.Equal(unit, DelimiterSet.getInternalUnitIndex(DelimiterSet.getUnitString(unit)));
+			}
 		}
 
 		// Rules of the custom property keys ("id~type~name"): a non-vault id makes a user property,

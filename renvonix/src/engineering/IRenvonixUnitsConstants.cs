@@ -141,12 +141,8 @@ namespace com.renvonix.engineering{
 		public static readonly String MILS_STRING = LString.getLocalizedString( Nls.DOM_MILS );
 		public static readonly String MICROMETERS_STRING = LString.getLocalizedString( Nls.DOM_MICROMETER );
 		public static readonly String DECIMETERS_STRING = LString.getLocalizedString( Nls.DOM_DECIMETERS );
-		/// <summary>
-		/// DEKAMETERS_STRING reads the decimeters resource and HECTOMETERS_STRING the dekameters
-		/// resource, so these labels do not each come from their own unit's key.
-		/// </summary>
-		public static readonly String DEKAMETERS_STRING = LString.getLocalizedString( Nls.DOM_DECIMETERS );//Yup - identical to DECIMETERS
-		public static readonly String HECTOMETERS_STRING = LString.getLocalizedString( Nls.DOM_DEKAMETERS );//Yup - identical to DEKAMETERS
+		public static readonly String DEKAMETERS_STRING = LString.getLocalizedString( Nls.DOM_DEKAMETERS );
+		public static readonly String HECTOMETERS_STRING = LString.getLocalizedString( Nls.DOM_HECTOMETERS_2 );
 		public static readonly String KILOMETERS_STRING = LString.getLocalizedString( Nls.DOM_KILOMETERS );
 		public static readonly String NANOMETERS_STRING = LString.getLocalizedString( Nls.DOM_NANOMETERS );
 		public static readonly String NAUTICALMILES_STRING = LString.getLocalizedString( Nls.DOM_NAUTICAL_MILES );

@@ -15,6 +15,7 @@ namespace com.renvonix.engineering
 		public const string DOM_FURLONGS = "DOM_FURLONGS";
 		public const string DOM_GRADES = "DOM_GRADES";
 		public const string DOM_GRAMS_1 = "DOM_GRAMS_1";
+		public const string DOM_HECTOMETERS_2 = "DOM_HECTOMETERS_2";
 		public const string DOM_INCHES = "DOM_INCHES";
 		public const string DOM_KG = "DOM_KG";
 		public const string DOM_KILOMETERS = "DOM_KILOMETERS";
