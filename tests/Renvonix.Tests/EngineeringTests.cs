@@ -93,6 +93,24 @@ namespace Renvonix.Tests
 			}
 		}
 
+		/// <summary>Sets and reads override flags as the annotation's own setters do.</summary>
+		private sealed class DatumTarget : DatumTargetAnnotation
+		{
+			public DatumTarget(AnnotationOptions options) : base(options, new EntityHeaderProperties(1, null))
+			{
+			}
+
+			public void overrideSetting(int flag)
+			{
+				setOverrideFlags(flag);
+			}
+
+			public AnnotationOptions optionsFor(int flag)
+			{
+				return getAnnotationOptions(flag);
+			}
+		}
+
 		private readonly IResourceEditor previousEditor = Localizer.ResourceEditor;
 		private readonly System.Globalization.CultureInfo previousCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
 
@@ -247,6 +265,18 @@ namespace Renvonix.Tests
 			note.Visible = false;
 			Assert.Null(note.TextObjects);
 			Assert.Null(note.getVisibleAnnotationFigure());
+		}
+
+		// Overriding a datum target's color overrides neither its arrowhead nor its point size.
+		[Fact]
+		public void DatumTargetColorOverrideLeavesItsOtherSettings()
+		{
+			AnnotationOptions defaults = new AnnotationOptions();
+			DatumTarget target = new DatumTarget(defaults);
+			target.overrideSetting(DatumTargetAnnotation.OVERRIDE_DATUM_TARGET_COLOR);
+			Assert.NotSame(defaults, target.optionsFor(DatumTargetAnnotation.OVERRIDE_DATUM_TARGET_COLOR));
+			Assert.Same(defaults, target.optionsFor(DatumTargetAnnotation.OVERRIDE_DATUM_TARGET_DRAW_ARROWHEAD));
+			Assert.Same(defaults, target.optionsFor(DatumTargetAnnotation.OVERRIDE_DATUM_TARGET_POINT_SIZE));
 		}
 
 		// An arrow head drawn in 3D keeps the strokes of its 2D shape apart: the oblique head is

@@ -33,7 +33,7 @@ namespace com.renvonix.engineering
 
 		public const int OVERRIDE_DATUM_TARGET_POINT_SIZE = 33554432;
 
-		public const int OVERRIDE_DATUM_TARGET_COLOR = 50331648;
+		public const int OVERRIDE_DATUM_TARGET_COLOR = 67108864;
 
 		private const double SIZE = 3.5;
 
