@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using com.objectspace.jgl;
 using com.renvonix.crypt;
 using com.renvonix.utils;
@@ -238,6 +239,17 @@ namespace Core.Tests
             Assert.Equal("Hello there", RichTextHelper.getTextFromRTF(rtf));
             Assert.Equal("Hello World\r\nSecond line", RtfToPlainText.decode(@"{\rtf1\ansi\deff0{\fonttbl{\f0 Arial;}}{\*\generator Some Writer;}\f0\fs20 Hello \b World\b0\par Second line}"));
             Assert.Equal("", RtfToPlainText.decode(@"{\rtf1}"));
+        }
+
+        [Fact]
+        public void RtfToHtmlLeavesBinaryDataAtTheClosingBrace()
+        {
+            string html = null;
+            Thread parse = new Thread(() => html = new RtfToHTML().encode(@"{\rtf1 {\bin abc}def}")) { IsBackground = true };
+            parse.Start();
+
+            Assert.True(parse.Join(5000));
+            Assert.Matches(">abc</FONT>.*>def</FONT>", html);
         }
 
         [Fact]

@@ -194,10 +194,11 @@ namespace com.renvonix.utils
 					throw new StackUnderflowException();
 				}
 
-				// Binary mode is left only when a brace ends the group, so everything up to that
-				// brace is printed as text.
-				if (currentFormat.mode == BIN_MODE)
+				// Binary mode is left only when a brace ends the group, so text up to a brace or
+				// backslash is printed; the brace or backslash itself goes to the switch below.
+				if (currentFormat.mode == BIN_MODE && "{}\\".IndexOf(buffer[position]) < 0)
 				{
+					position++;
 					printString();
 					continue;
 				}
