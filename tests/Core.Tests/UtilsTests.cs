@@ -253,6 +253,17 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void RtfToMetafileLeavesBinaryDataAtTheClosingBrace()
+        {
+            Sequence lines = null;
+            Thread parse = new Thread(() => lines = new RtfToMetafile().getLines(@"{\rtf1 {\bin abc}def}")) { IsBackground = true };
+            parse.Start();
+
+            Assert.True(parse.Join(5000));
+            Assert.Equal(new[] { "abc", "def" }, ((RtfToMetafile.Line) lines.at(0)).TextRuns.Cast<RtfToMetafile.TextRun>().Select(run => run.Text).ToArray());
+        }
+
+        [Fact]
         public void StringSearchConsortMatchesWildcards()
         {
             StringSearchConsort search = new StringSearchConsort();

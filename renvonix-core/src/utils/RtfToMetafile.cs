@@ -418,10 +418,11 @@ namespace com.renvonix.utils
 					throw new StackUnderflowException();
 				}
 
-				// In BIN_MODE each character is sent straight to printString without keyword or
-				// brace handling.
-				if (currentFormat.mode == BIN_MODE)
+				// In BIN_MODE text is sent straight to printString; a brace or backslash goes to the
+				// switch below, so the closing brace ends the group.
+				if (currentFormat.mode == BIN_MODE && "{}\\".IndexOf(buffer[position]) < 0)
 				{
+					position++;
 					printString();
 					continue;
 				}
