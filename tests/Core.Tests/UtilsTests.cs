@@ -220,6 +220,15 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void CsvParserKeepsALastRowWithoutLineEnd()
+        {
+            Sequence rows = new CSVParser(new MemoryStream(Encoding.ASCII.GetBytes("a,b\n1,2"))).parse();
+
+            Assert.Equal(2, rows.size());
+            Assert.Equal(new object[] { "1", "2" }, ((Sequence) rows.at(1)).Cast<object>().ToArray());
+        }
+
+        [Fact]
         public void StringUtilAndTimeFormatterGiveTheExpectedText()
         {
             Assert.Equal("a+b+c", StringUtil.replace("a-b-c", "-", "+"));

@@ -166,6 +166,15 @@ namespace com.renvonix.utils
                         rowInQuoteStringBuilder.Append(currentChar);
                     }
                 }
+                // A last line without a line end is added as if one followed it.
+                if (rowInQuoteStringBuilder.Length != 0)
+                {
+                    rowSequence.add(new string(rowInQuoteStringBuilder.ToString().ToCharArray()));
+                }
+                if (rowSequence.size() > 0)
+                {
+                    returnSequence.add(rowSequence);
+                }
             }
             catch (IOException)
             {
