@@ -209,6 +209,19 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void EncryptorsAgreeOnASharedValue()
+        {
+            // 37 generates the whole group modulo the prime 2^61 - 1.
+            decimal modulus = 2305843009213693951m, generator = 37m;
+            Encryptor first = new Encryptor(), second = new Encryptor();
+
+            decimal shared = first.doKeyAgreementWithRespectToCaller(modulus, second.doKeyAgreementWithRespectToCaller(modulus, generator));
+
+            Assert.NotEqual(1m, shared);
+            Assert.Equal(shared, second.doKeyAgreementWithRespectToCaller(modulus, first.doKeyAgreementWithRespectToCaller(modulus, generator)));
+        }
+
+        [Fact]
         public void CsvParserReadsQuotedFieldsAndRows()
         {
             CSVParser parser = new CSVParser(new MemoryStream(Encoding.ASCII.GetBytes("a,\"b,c\",\"d\"\"e\"\n1,,3\r\n")));

@@ -17,6 +17,7 @@ namespace com.renvonix.utils
 
         public Encryptor()
         {
+            myKeyAgreementX = random.Next(1, int.MaxValue);
         }
 
         /// <summary>Returns the key agreement values of this Encryptor. The key array is 3 elements long; the order of the keys is
@@ -34,11 +35,11 @@ namespace com.renvonix.utils
         /// <param name="callerKeyAgreementBase">Callers public Key Agreement Base.</param>
         public decimal doKeyAgreementWithRespectToCaller(decimal callerModulus, decimal callerKeyAgreementBase)
         {
-            System.Double temp1 = System.Convert.ToDouble(callerKeyAgreementBase);
-            System.Double temp2 = System.Convert.ToDouble(myKeyAgreementX);
-            System.Double temp3 = System.Convert.ToDouble(callerModulus);
-            System.Double temp4 = System.Math.Pow(temp1, temp2) % temp3;
-            decimal d = System.Convert.ToDecimal(temp4);
+            System.Numerics.BigInteger temp1 = new System.Numerics.BigInteger(callerKeyAgreementBase);
+            System.Numerics.BigInteger temp2 = new System.Numerics.BigInteger(myKeyAgreementX);
+            System.Numerics.BigInteger temp3 = new System.Numerics.BigInteger(callerModulus);
+            System.Numerics.BigInteger temp4 = System.Numerics.BigInteger.ModPow(temp1, temp2, temp3);
+            decimal d = (decimal) temp4;
             return d;
         }
 
