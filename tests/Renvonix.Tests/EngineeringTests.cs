@@ -463,6 +463,18 @@ namespace Renvonix.Tests
 			Assert.Null(CustomItemProperties.makeCustomProperty("Weight"));
 		}
 
+		// A child hatch with an offset of its own gives that offset to the merged hatch.
+		[Fact]
+		public void MergedHatchTakesChildsOwnOffset()
+		{
+			Hatch parent = new Hatch(null, new PointUV(1, 1), null, 1, 0, 0, 1, 0);
+			Hatch child = new Hatch(null, null, 1, 0, 0, 1, 0);
+			child.setFigureOffset(new PointUV(5, 5), false);
+			Hatch merged = Hatch.mergeHatches(parent, child);
+			Assert.Equal(new PointUV(5, 5), merged.getFigureOffset());
+			Assert.False(merged.OffsetInherited);
+		}
+
 		private static IBlockPrimitive primitive(FigureUV figure)
 		{
 			Mock<IBlockPrimitive> primitive = new Mock<IBlockPrimitive>();

@@ -19,11 +19,7 @@ namespace com.renvonix.engineering
 
         public static int USER_DEFINED_HATCH_ON_SKETCH = 2;
 
-        /// <summary>
-        /// Value 0 means every bit test on the offset succeeds and setting it changes nothing, so
-        /// OffsetInherited always reads true.
-        /// </summary>
-        public const int OFFSET_BIT_MASK = 0;
+        public const int OFFSET_BIT_MASK = 64;
 
         public const int PATTERN_BIT_MASK = 1;
 
@@ -38,10 +34,10 @@ namespace com.renvonix.engineering
         public const int TWEAK_BIT_MASK = 32;
 
         /// <summary>
-        /// Sum of the pattern, scale, angle, color, weight and tweak bits; the default state, with
-        /// every setting inherited.
+        /// Sum of the pattern, scale, angle, color, weight, tweak and offset bits; the default state,
+        /// with every setting inherited.
         /// </summary>
-        public const int ALL_INHERITANCE_BITS_MASK = 63;
+        public const int ALL_INHERITANCE_BITS_MASK = 127;
 
         private CompositeFigureUV figure;
 
@@ -49,7 +45,7 @@ namespace com.renvonix.engineering
 
         private HatchPattern hatchPattern;
 
-        private int inheritanceBits = 63;
+        private int inheritanceBits = 127;
 
         /// <summary>
         /// Boundary primitives; when non-empty the hatch is user-defined and the figure is built
@@ -83,7 +79,7 @@ namespace com.renvonix.engineering
         /// Constructors without inheritance bits mark every setting inherited.
         /// </summary>
         public Hatch(CompositeFigureUV figure, PointUV figureOffset, HatchPattern hatchPattern, double hatchingScale, double hatchingAngle, int hatchingColor, int hatchingWeight, double tweakDistance)
-            : this(figure, figureOffset, hatchPattern, hatchingScale, hatchingAngle, hatchingColor, hatchingWeight, tweakDistance, 63)
+            : this(figure, figureOffset, hatchPattern, hatchingScale, hatchingAngle, hatchingColor, hatchingWeight, tweakDistance, 127)
         {
         }
 
@@ -188,11 +184,11 @@ namespace com.renvonix.engineering
         {
             set
             {
-                setInheritanceBit(0, value);
+                setInheritanceBit(64, value);
             }
             get
             {
-                return getInheritanceValue(0);
+                return getInheritanceValue(64);
             }
         }
 
@@ -290,7 +286,7 @@ namespace com.renvonix.engineering
 
 
         /// <summary>
-        /// True sets all six bits, false clears them all; the flags have no getter form here, use
+        /// True sets all seven bits, false clears them all; the flags have no getter form here, use
         /// InheritanceFlags.
         /// </summary>
         public virtual bool AllInheritanceFlags
@@ -299,7 +295,7 @@ namespace com.renvonix.engineering
             {
                 if (value)
                 {
-                    inheritanceBits = 63;
+                    inheritanceBits = 127;
                 }
                 else
                 {
@@ -370,9 +366,7 @@ namespace com.renvonix.engineering
                 if (!mergeParentInheritanceFlags)
                 {
                     hatch.AngleInherited = childHatch.AngleInherited;
-                    // Takes the child's angle flag, not its offset flag; the offset bit has value
-                    // 0, so the result reads as inherited either way.
-                    hatch.OffsetInherited = childHatch.AngleInherited;
+                    hatch.OffsetInherited = childHatch.OffsetInherited;
                     hatch.PatternInherited = childHatch.PatternInherited;
                     hatch.ScaleInherited = childHatch.ScaleInherited;
                     hatch.ColorInherited = childHatch.ColorInherited;
@@ -434,7 +428,7 @@ namespace com.renvonix.engineering
         public virtual void setFigureOffset(PointUV figureOffset, bool isInherited)
         {
             this.figureOffset = figureOffset;
-            setInheritanceBit(0, isInherited);
+            setInheritanceBit(64, isInherited);
         }
 
         public virtual HatchPattern getHatchPattern()
