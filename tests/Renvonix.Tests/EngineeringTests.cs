@@ -475,6 +475,17 @@ namespace Renvonix.Tests
 			Assert.False(merged.OffsetInherited);
 		}
 
+		// A measurement written without units is written with them when asked next.
+		[Fact]
+		public void MeasurementStringFollowsTheRequestedUnits()
+		{
+			MeasurementFactory factory = new MeasurementFactory(new DistanceDelimiterSet(DelimiterSet.MILLIMETERS_STRING));
+			factory.setCurrentFormat(DelimiterSet.MILLIMETERS, 0, 2);
+			Measurement measurement = new Measurement(30, factory.newFormat());
+			Assert.Equal("30.00", measurement.getLineString(false));
+			Assert.Equal("30.00 mm", measurement.getDisplayString(true));
+		}
+
 		private static IBlockPrimitive primitive(FigureUV figure)
 		{
 			Mock<IBlockPrimitive> primitive = new Mock<IBlockPrimitive>();

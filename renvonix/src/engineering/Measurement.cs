@@ -73,12 +73,8 @@ namespace com.renvonix.engineering
 		{
 			get
 			{
-				// The cached lineString is reused even when it was built with other unit or
-				// tolerance options.
-				if ( lineString == null )
-				{
-					buildLineStringWithoutUnits();
-				}
+				// The cached lineString is reused only when it was built without units.
+				buildLineStringWithoutUnits();
 
 				String editString = lineString;
 				String prefixString = format.PrefixString;
@@ -354,10 +350,7 @@ namespace com.renvonix.engineering
         /// <returns>   The edit string. </returns>
         public virtual String getEditString( bool showUnits )
 		{
-			if ( lineString == null )
-			{
-				buildLineString( showUnits );
-			}
+			buildLineString( showUnits );
 
 			String editString = lineString;
 			String prefixString = format.PrefixString;
@@ -412,12 +405,8 @@ namespace com.renvonix.engineering
         /// <returns>   The line string. </returns>
         public virtual String getLineString( bool showUnits, bool hasTolerance, bool overrideDecimalSeparator, String overridenDecimalString )
 		{
-			// Formatting options only take effect when the cache is empty. After that the cached
-			// string is returned whatever the arguments are.
-			if ( lineString == null )
-			{
-				buildLineString( showUnits, hasTolerance, overrideDecimalSeparator, overridenDecimalString );
-			}
+			// The cached string is returned only when it was built with these same options.
+			buildLineString( showUnits, hasTolerance, overrideDecimalSeparator, overridenDecimalString );
 			return lineString;
 		}
 
@@ -430,10 +419,7 @@ namespace com.renvonix.engineering
         /// <returns>   The measurement string. </returns>
         public virtual String getMeasurementString( bool showUnits )
 		{
-			if ( lineString == null )
-			{
-				buildLineString( showUnits, false );
-			}
+			buildLineString( showUnits, false );
 			return lineString;
 		}
         /// <summary>   Resets the line string. </summary>
@@ -500,6 +486,13 @@ namespace com.renvonix.engineering
         /// <param name="overridenDecimalSeparator">    The overriden decimal separator. </param>
         private void buildLineString( bool showUnits, bool hasTolerance, bool overrideDecimalSeparator, String overridenDecimalSeparator )
 		{
+			// A string cached with the same options is kept.
+			String options = showUnits + "," + hasTolerance + "," + overrideDecimalSeparator + "," + overridenDecimalSeparator;
+			if ( lineString != null && options.Equals( lineStringOptions ) )
+			{
+				return;
+			}
+
 			// A parameter's value replaces the stored value every time the string is rebuilt.
 			if ( parameter != null )
 			{
@@ -514,12 +507,18 @@ namespace com.renvonix.engineering
 			bool primaryEqualsFTandSecondaryINCH = primaryUnits == null || secondaryUnits == null ? false : format.PrimaryUnitString.Equals( "'" ) && format.SecondaryUnitString.Equals( "\"" );
 			int units = isEnglishMode( format.Units ) ? 1 : 0;
 			lineString = FormattedStringBuilder.getFormattedString( format, units, !primaryEqualsFTandSecondaryINCH && !format.AngularUnits && !showUnits, hasTolerance, doubleValue, overrideDecimalSeparator, overridenDecimalSeparator );
+			lineStringOptions = options;
         }
         /// <summary>   Builds a line string without units. </summary>
         ///
         /// <remarks>   C10 6/21/2023. </remarks>
         private void buildLineStringWithoutUnits()
 		{
+			if ( lineString != null && WITHOUT_UNITS_OPTIONS.Equals( lineStringOptions ) )
+			{
+				return;
+			}
+
 			if ( parameter != null )
 			{
 				doubleValue = parameter.DoubleValue;
@@ -534,6 +533,7 @@ namespace com.renvonix.engineering
 
 			int units = isEnglishMode( format.Units ) ? 1 : 0;
 			lineString = FormattedStringBuilder.getFormattedString( format, units, true, true, doubleValue, false, (String)null );
+			lineStringOptions = WITHOUT_UNITS_OPTIONS;
         }
 
         /// <summary>   Query if 'distanceUnit' is english mode. </summary>
@@ -642,6 +642,12 @@ namespace com.renvonix.engineering
 		/// </summary>
 		[NonSerialized]
 		private String displayableEquation = null;
+		/// <summary>
+		/// The options lineString was built with; a request with other options builds it again.
+		/// </summary>
+		[NonSerialized]
+		private String lineStringOptions = null;
+		private const String WITHOUT_UNITS_OPTIONS = "without units";
 
         /// <summary>
         /// Separate bit flags, so they can be combined with a bitwise OR.
