@@ -486,6 +486,16 @@ namespace Renvonix.Tests
 			Assert.Equal("30.00 mm", measurement.getDisplayString(true));
 		}
 
+		// A metal's resistivity in ohm-cm shows in ohm-m with its digits kept, and reads back.
+		[Fact]
+		public void ResistivityKeepsItsDigitsInOhmMetres()
+		{
+			MaterialPropertyDefinition definitions = MaterialPropertyDefinition.Singleton;
+			string ohmMetres = definitions.getPropertyValue("Resistivity", "0.0000017", RenvonixLibrarySystemUnits.English, RenvonixLibrarySystemUnits.Metric);
+			Assert.Equal(1.7e-8, double.Parse(ohmMetres), 15);
+			Assert.Equal(1.7e-6, double.Parse(definitions.getPropertyValue("Resistivity", ohmMetres, RenvonixLibrarySystemUnits.SI_MPa, RenvonixLibrarySystemUnits.English)), 15);
+		}
+
 		private static IBlockPrimitive primitive(FigureUV figure)
 		{
 			Mock<IBlockPrimitive> primitive = new Mock<IBlockPrimitive>();

@@ -215,9 +215,9 @@ namespace com.renvonix.engineering
 		{
 			if (value != 0)
 			{
-				// Up to eight decimals with trailing zeros dropped, e.g. 0.2835985200 shows as
-				// "0.28359852".
-				return string.Format("{0:0.########}", value);
+				// General format: up to 15 significant digits, e.g. 0.2835985200 shows as
+				// "0.28359852", and a resistivity of 1.7e-8 as "1.7E-08".
+				return string.Format("{0:G}", value);
 			}
 			return "";
 		}
