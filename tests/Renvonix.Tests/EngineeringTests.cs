@@ -163,7 +163,7 @@ namespace Renvonix.Tests
 			factory.setCurrentFormat(DelimiterSet.INCHES, 1, 2);
 			Assert.Equal("1 1/2", new Measurement(38.1, factory.newFormat()).getLineString(false));
 			factory.setCurrentFormat(DelimiterSet.MILLIMETERS, 2, 2);
-			Assert.Equal("1.2 ×10³", new Measurement(1200, factory.newFormat()).getLineString(false));
+			Assert.Equal("1.20 ×10³", new Measurement(1200, factory.newFormat()).getLineString(false));
 
 			factory.setCurrentFormat(DelimiterSet.MILLIMETERS, 0, 2);
 			Assert.Equal("50.8+6", MeasurementParser.convertToModelUnits("2" + inch + "+2*3", mm, factory.newFormat()));

@@ -85,7 +85,7 @@ namespace com.renvonix.engineering
 
 			bool hasExponent = false;
 
-			string numberString = numberInScientificFormat(Value, format, out hasExponent);
+			string numberString = numberInScientificFormat(Value, format, precision, out hasExponent);
 			// Values between 0.01 and 100 in magnitude get no exponent, so only they can lose a
 			// leading zero.
 			var hasExponentMissing = !showScientificFormat(Value);
@@ -223,11 +223,11 @@ namespace com.renvonix.engineering
 		}
 
 		/// <summary>
-		/// Builds sign, mantissa and superscript exponent; hasExponent is set only when the
-		/// exponent is at least 2 in magnitude.
+		/// Builds sign, mantissa and superscript exponent, to the given trailing precision;
+		/// hasExponent is set only when the exponent is at least 2 in magnitude.
 		/// </summary>
 		private string numberInScientificFormat(double value, MeasurementSegmentFormat format,
-			out bool hasExponent)
+			int trailingPrecision, out bool hasExponent)
 		{
 			hasExponent = false;
 			if (value == 0)
@@ -239,7 +239,6 @@ namespace com.renvonix.engineering
 				return value.ToString();
 
 
-			int trailingPrecision = format.TrailingPrecision;
 			int signOfValue = System.Math.Sign(value);
 			double absoluteValue = System.Math.Abs(value);
 			int exponent = 0;
@@ -280,7 +279,12 @@ namespace com.renvonix.engineering
 				mantissa = absoluteValue;
 			}
 
-			var precision = calculatePrecisionForValue(mantissa, exponent, format.TrailingPrecision);
+			var precision = calculatePrecisionForValue(mantissa, exponent, trailingPrecision);
+			// Unless status 2 drops them, trailing zeros pad the mantissa to the precision.
+			if (format.TrailingZerosStatus != 2)
+			{
+				precision = Math.Max(precision, trailingPrecision);
+			}
 
 			string formatString = "f" + precision;
 			string exponentLabel = string.Empty;
