@@ -23,6 +23,7 @@ namespace Server.Tests
         public int Port { get; }
         public HttpClient Client { get; }
         public string SafeId { get; }
+        public IServiceProvider Services => host.Services;
 
         public ServerFixture()
         {

@@ -5,10 +5,16 @@ using System.Net.Http;
 using System.Net.WebSockets;
 using System.Text;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using ICSharpCode.SharpZipLib.Zip;
+using ITHit.WebDAV.Server;
+using ITHit.WebDAV.Server.Paging;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.DependencyInjection;
 using Xunit;
+using ZensaNor;
 
 namespace Server.Tests
 {
@@ -215,6 +221,23 @@ namespace Server.Tests
             string category = "<d:propertyupdate xmlns:d=\"DAV:\" xmlns:m=\"Metadata\"><d:set><d:prop><m:ItemCategoryName>Annulled</m:ItemCategoryName></d:prop></d:set></d:propertyupdate>";
             await s.SendAsync("PROPPATCH", s.Url(".system/.metadata/.itemcategories"), category);
             Assert.Contains("Annulled", await (await s.SendAsync("PROPFIND", s.Url(".system/.metadata/.itemcategories"), null, ("Depth", "1"))).Content.ReadAsStringAsync());
+        }
+
+        [Fact]
+        public async Task Metadata_LevelRefusesOrderedPagedListingWith501()
+        {
+            await s.SendAsync("MKCOL", s.Url(".system/.metadata/.templates/T23/"));
+            string template = await (await s.SendAsync("PROPFIND", s.Url(".system/.metadata/.templates/T23"), null, ("Depth", "0"))).Content.ReadAsStringAsync();
+            string templateId = Regex.Match(template, @"TemplateId[^>]*>(\d+)<").Groups[1].Value;
+            await s.SendAsync("PROPPATCH", s.Url(".system/.metadata/.templates/T23"), "<d:propertyupdate xmlns:d=\"DAV:\" xmlns:m=\"Metadata\"><d:set><d:prop><m:LevelName>L23</m:LevelName><m:TemplateId>" + templateId + "</m:TemplateId><m:ItemDefinitionId>31</m:ItemDefinitionId></d:prop></d:set></d:propertyupdate>");
+
+            using IServiceScope scope = s.Services.CreateScope();
+            scope.ServiceProvider.GetRequiredService<IHttpContextAccessor>().HttpContext = new DefaultHttpContext { Request = { Path = "/" + s.Url("") } };
+            var context = (PDMContext)scope.ServiceProvider.GetRequiredService<ContextCoreAsync<IHierarchyItemAsync>>();
+            var level = (PDMLevel)await context.GetHierarchyItemAsync(s.Url(".system/.metadata/.templates/T23/L23"));
+            Assert.Empty((await level.GetChildrenAsync(new PropertyName[0], 0, 10, null)).Page);
+            DavException refused = await Assert.ThrowsAsync<DavException>(() => level.GetChildrenAsync(new PropertyName[0], 0, 10, new[] { new OrderProperty() }));
+            Assert.Equal(501, refused.Code.Code);
         }
 
         // Check-in, purge and move cases of PDMContext and PDMItem.

@@ -74,8 +74,7 @@ namespace ZensaNor
             IList<IHierarchyItemAsync> itemList = null;
 
             // Properties are loaded only when a request asks for no ordering or no paging. When it
-            // asks for both, itemList stays null and the Count on the line after this block
-            // throws.
+            // asks for both, it gets 501, as for templates and revisions.
             if (orderProps == null || orderProps.Count() == 0  || !nResults.HasValue || !offset.HasValue)
             {
                 string sql = Context.DBContext.GetPDMPropertyByLevelID();
@@ -85,6 +84,8 @@ namespace ZensaNor
                 });
                 itemList = resultList;
             }
+            else
+                throw new DavException(PDMErrors.ZENSANOR_E_NOT_IMPLEMENTED.ToString(), DavStatus.NOT_IMPLEMENTED);
             // The total equals the number of rows returned, because this query is never paged.
             return new PageResults(itemList, itemList.Count);
         }
