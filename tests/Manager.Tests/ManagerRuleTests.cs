@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using BriroNo.com.renvonix.pdm;
 using Xunit;
@@ -42,6 +43,33 @@ namespace Manager.Tests
                 Assert.Contains("0b7c/.system/.data/.uploads/", entries);
                 Assert.DoesNotContain("0b7c/Root/Tmp/scratch.txt", entries);
                 Assert.DoesNotContain("0b7c/.system/.data/.uploads/chunk", entries);
+            }
+        }
+
+        [Fact]
+        public void BackupCleanupLeavesTheArchivesOfASafeWhoseNameContinuesThisOne()
+        {
+            string saved = ServerUtility.BackupLocation;
+            string location = Path.Combine(m.Root, "retention");
+            Directory.CreateDirectory(location);
+            string own = Path.Combine(location, "Backup_Sales_2024-03-05-02-30-PM.AD_PDM_BKP");
+            string other = Path.Combine(location, "Backup_Sales_East_2024-03-05-02-30-PM.AD_PDM_BKP");
+            File.WriteAllText(own, "");
+            File.WriteAllText(other, "");
+            try
+            {
+                ServerUtility.GetSystemConfigFile().Directory.Create();
+                ServerUtility.BackupLocation = location;
+                Type timerType = typeof(Scheduler).GetNestedType("BackupTimer", BindingFlags.NonPublic);
+                object timer = Activator.CreateInstance(timerType, Scheduler.Singleton, Guid.NewGuid(), new BackupPolicy(), 1000.0);
+                timerType.GetField("safeInfo", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(timer, new PdmSafeInfo { Name = "Sales" });
+                Call(timer, "processRetentionPolicy");
+                Assert.False(File.Exists(own));
+                Assert.True(File.Exists(other));
+            }
+            finally
+            {
+                ServerUtility.BackupLocation = saved;
             }
         }
 

@@ -117,13 +117,15 @@ namespace BriroNo.com.renvonix.pdm
                     if (!backupLocationInfo.Exists)
                         return;
 
-                    // Matches only this vault's archives, for example "Backup_Sales_*.AD_PDM_BKP"
-                    // for a vault named Sales.
+                    // Matches this vault's archives, for example "Backup_Sales_*.AD_PDM_BKP"
+                    // for a vault named Sales, and those of a vault named "Sales_East", whose
+                    // names hold a further separator after the prefix and are left out below.
                     String searchPattern = ServerConstants.BACKUP_FOLDER_NAME_PREFIX_STR +
                         safeInfo.Name + ServerConstants.BACKUP_FOLDER_SEPARATOR_STR + "*" + 
                         ServerConstants.BACKUP_FILE_EXTENSION;
 
                     FileInfo[] backupFiles = backupLocationInfo.GetFiles(searchPattern);
+                    backupFiles = backupFiles.Where(x => !Path.GetFileNameWithoutExtension(x.Name).Substring(searchPattern.IndexOf('*')).Contains(ServerConstants.BACKUP_FOLDER_SEPARATOR_STR)).ToArray();
 
                     // Latest in date first
                     backupFiles = backupFiles.OrderByDescending(x => x.LastWriteTime).ToArray();
