@@ -264,7 +264,6 @@ namespace com.renvonix.geometry
 			else
 			{
 				PointUV start = getBasePlane().mapXYZtoUV(getStart());
-				PointUV end = getBasePlane().mapXYZtoUV(getEnd());
 				PointUV center = getBasePlane().mapXYZtoUV(Center);
 				
 				AngleUV angleStart = center.findAngle(start);
