@@ -126,6 +126,18 @@ namespace Renvonix.Tests
 			Assert.Equal(20, map.getTotalSizeInBytes(null));
 		}
 
+		// An item's extended name is its name with the extension and mangle of its type, which
+		// the reference manipulator strips back off.
+		[Fact]
+		public void ItemExtendedNameCarriesTheExtensionOfItsType()
+		{
+			Profile properties = new Profile();
+			properties.setValue("secureObjectType", 0x04);
+			ItemThumbnail item = new ItemThumbnail("sheet", null, null, 1, properties, false, null, 0, 0);
+			Assert.Equal("sheet.drw~~##", item.ExtendedName);
+			Assert.Equal("sheet", ItemReferenceManipulator.getItemReference(item.ExtendedName));
+		}
+
 		// A folder is packed into one file, verified and restored.
 		[Fact]
 		public void SingleFilePackageRestoresTheFolder()

@@ -143,7 +143,7 @@ namespace com.renvonix.repository{
 		{
 			get
 			{
-				return name + ItemType.ToString();
+				return name + ItemReferenceManipulator.getExtension(properties);
             }
 		}
 		public virtual Profile Profile
