@@ -163,6 +163,22 @@ namespace Renvonix.Tests
 			Assert.Equal(SFC_HELPER_RESULT.SFC_RESTORE_OVERWRITE_ERROR, SingleFileContainerHelper.RestoreAD_PKG(package, target, false, out rootFile, out errorInfo));
 		}
 
+		// A file that cannot be written on restore (a folder stands at its path) fails the restore.
+		[Fact]
+		public void PackageRestoreReportsAFileItCouldNotWrite()
+		{
+			DirectoryInfo source = work.CreateSubdirectory("source");
+			File.WriteAllText(Path.Combine(source.FullName, "top.AD_ASM"), "assembly");
+			FileInfo package = new FileInfo(Path.Combine(work.FullName, "top.AD_PKG"));
+			Assert.Equal(SFC_HELPER_RESULT.SFC_OK, SingleFileContainerHelper.CreateAD_PKG(source, package, Path.Combine(source.FullName, "top.AD_ASM"), false));
+
+			DirectoryInfo target = work.CreateSubdirectory("restored");
+			target.CreateSubdirectory("top.AD_ASM");
+			string rootFile;
+			SingleFileContainerHelper.RestoreErrorInfo errorInfo;
+			Assert.Equal(SFC_HELPER_RESULT.SFC_RESTORE_ITEM_ERROR, SingleFileContainerHelper.RestoreAD_PKG(package, target, false, out rootFile, out errorInfo));
+		}
+
 		[Fact]
 		public void PackageWithoutManifestIsRefused()
 		{

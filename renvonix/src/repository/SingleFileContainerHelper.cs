@@ -235,9 +235,8 @@ namespace com.renvonix.repository
                                         FileStream streamWriter = null;
                                         try
                                         {
-                                            // A failure while writing one file is only logged. The
-                                            // loop moves on to the next entry and the result stays
-                                            // unchanged.
+                                            // A failure while writing one file is logged and sets
+                                            // the result. The loop moves on to the next entry.
                                             streamWriter = File.Create (restoreLocation + directoryName + fileName);
                                             int size = 2048;
                                             byte[] data = new byte[2048];
@@ -257,6 +256,7 @@ namespace com.renvonix.repository
                                         catch (Exception)
                                         {
                                             Console.WriteLine ("!!! --- Exception restoring file in Single File Container!");
+                                            result = SFC_HELPER_RESULT.SFC_RESTORE_ITEM_ERROR;
                                         }
                                         finally
                                         {
