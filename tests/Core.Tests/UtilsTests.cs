@@ -294,6 +294,7 @@ namespace Core.Tests
             Assert.True(search.isPatternMatched("abc", "?*"));
             Assert.True(search.isPatternMatched("axb", "a*b"));
             Assert.False(search.isPatternMatched("a", "a*b"));
+            Assert.True(search.isPatternMatched("abcb", "*b??"));
         }
 
         [Fact]

@@ -167,9 +167,13 @@ namespace com.renvonix.utils
 					if (previousType == PATTERN_WILD)
 					{
 						int index;
-						string targetSubString = target.Substring(normIndex - 1, (target.Length) - (normIndex - 1));
+						// Every later ? and literal character needs one target character, so the
+						// search stops that many characters short of the end.
+						int needed = source.Substring(card.Index + ((NormalCard) card).Length).Replace("*", "").Length;
+						string targetSubString = target.Substring(normIndex - 1, System.Math.Max(0, (target.Length) - (normIndex - 1) - needed));
 						// The last occurrence is used so a * takes as much of the target as it
-						// can; for "*b" against "abab", normIndex ends at 4.
+						// can while leaving room for the later cards; for "*b" against "abab",
+						// normIndex ends at 4, and for "*b?" against "abb" at 2.
 						if ((index = targetSubString.LastIndexOf(((NormalCard) card).Pattern)) != - 1)
 						{
 							normIndex += index + ((NormalCard) card).Length - 1;
