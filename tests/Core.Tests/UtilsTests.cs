@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -283,6 +284,51 @@ namespace Core.Tests
 
             Assert.True(parse.Join(5000));
             Assert.Equal(new[] { "abc", "def" }, ((RtfToMetafile.Line) lines.at(0)).TextRuns.Cast<RtfToMetafile.TextRun>().Select(run => run.Text).ToArray());
+        }
+
+        private class OpenFiles : IAuditable
+        {
+            public Sequence getAuditItems(Auditor auditor)
+            {
+                return new com.objectspace.jgl.adapters.ObjectArray(new object[] { auditor.newAuditItem("Open files", new User("tester"), 3, true) });
+            }
+        }
+
+        private class NameAndAmount : UnaryFunction
+        {
+            public object execute(object value)
+            {
+                return ((AuditItem) value).name + " = " + ((AuditItem) value).amount;
+            }
+        }
+
+        [Fact]
+        public void AuditorMovesMonitoredItemsToTheTextLogWhenTheDayChanges()
+        {
+            string file = Path.Combine(CoreTestEnvironment.Root, "rotate-audit.dat");
+            ApplicationContext.initializeClass(new ProblemReporter("rotate.log"), false);
+            try
+            {
+                Auditor auditor = new Auditor();
+                auditor.start(file);
+                auditor.registerAuditable(new OpenFiles());
+                auditor.logToFile(new NameAndAmount());
+                // The log was opened yesterday.
+                object day = typeof(Auditor).GetField("currentCalendar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(auditor);
+                DateTime yesterday = DateTime.Now.AddDays(-1);
+                SupportClass.CalendarManager.manager.Set((System.Globalization.Calendar) day, yesterday.Year, yesterday.Month - 1, yesterday.Day, 0, 0, 0);
+
+                auditor.update(ApplicationContext.Singleton.Clock15, null);
+
+                string logFile = Path.Combine(ApplicationContext.HomeDirectoryPath, "RenvonixAudit" + DateTime.Now.ToString("yyyyMMdd") + ".log");
+                using (StreamReader reader = new StreamReader(new FileStream(logFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                    Assert.Contains("Open files = 3", reader.ReadToEnd());
+                auditor.terminate();
+            }
+            finally
+            {
+                ApplicationContext.terminate();
+            }
         }
 
         [Fact]

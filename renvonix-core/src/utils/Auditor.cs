@@ -193,6 +193,8 @@ namespace com.renvonix.utils{
 		
 		StreamWriter printWriter = null;
 		UnaryFunction formatter = null;
+		// The day of the open text log; update rotates the log when the clock's day differs.
+		System.Globalization.GregorianCalendar currentCalendar = new System.Globalization.GregorianCalendar();
 		System.IntPtr pBuffer;
 		int bufferSize = 0;
 		
@@ -250,7 +252,6 @@ namespace com.renvonix.utils{
 		// ----------------------
 		public  void  update(ExtendedObservable observable, System.Object argument)
 		{
-			System.Globalization.GregorianCalendar currentCalendar = new System.Globalization.GregorianCalendar();
 			if (!isTerminated)
 			{
 				try
@@ -277,7 +278,7 @@ namespace com.renvonix.utils{
 								// the record file.
 								formatter = null;
 							}
-							currentCalendar = calendar;
+							SupportClass.CalendarManager.manager.Set(currentCalendar, DateTime.Now.Year, DateTime.Now.Month - 1, DateTime.Now.Day, 0, 0, 0);
 						}
 					}
 					update();
@@ -510,6 +511,7 @@ namespace com.renvonix.utils{
 					if (formatter != null)
 					{
 						printWriter = new System.IO.StreamWriter(LogFileName, true, Encoding.Default);
+						SupportClass.CalendarManager.manager.Set(currentCalendar, DateTime.Now.Year, DateTime.Now.Month - 1, DateTime.Now.Day, 0, 0, 0);
 						this.formatter = formatter;
 					}
 				}
