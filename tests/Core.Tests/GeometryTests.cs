@@ -268,6 +268,23 @@ namespace Core.Tests
 		}
 
 		[Fact]
+		public void PitchCircle_EndPointsFollowPatternArcs()
+		{
+			CenterLineBundle bundle = new CenterLineBundle(CenterLineBundle.CENTER_MARKS_LINES, AngleUV.ZERO, 0.5, 0.1, 0.2, 1.0);
+			PitchCircleDiameterUV pitchCircle = new PitchCircleDiameterUV(new CircularArcUV(new PointUV(0, 0), new PointUV(10, 0), new PointUV(0, 10)), bundle, 1.0, new HashMap());
+			HashSet points = new HashSet(false);
+			points.add(new PointUV(10 * Math.Sqrt(0.5), 10 * Math.Sqrt(0.5)));
+			pitchCircle.updatePatternPointsData(points, 1);
+			Sequence figures = pitchCircle.Figures;
+			PointUV start = ((FigureUV)figures.front()).Start;
+			PointUV end = ((FigureUV)figures.back()).End;
+			Near(start, (PointUV)pitchCircle.getEndPoints().front());
+			Near(end, (PointUV)pitchCircle.getEndPoints().back());
+			Assert.Equal(0, pitchCircle.getEndPointIndicator(start, null));
+			Assert.Equal(1, pitchCircle.getEndPointIndicator(end, null));
+		}
+
+		[Fact]
 		public void Decorations_TextGlyphOutlines()
 		{
 			TextFigureUV text = new TextFigureUV();

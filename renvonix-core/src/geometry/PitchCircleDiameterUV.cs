@@ -56,8 +56,8 @@ namespace com.renvonix.geometry
       /// </returns>
       public override int getEndPointIndicator(PointUV endPoint, Sequence clipperSet)
       {
-         // The start and end points are set only when the figure is built without pattern points;
-         // after a build with points they keep their earlier values.
+         // The start and end points are those of the figure as last built: the locator's, or with
+         // pattern points the start of the first drawn arc and the end of the last.
          if (endPoint.Equals(pcdStartPt.getClippedPoint(clipperSet, false)))
          {
             return 0;
@@ -234,6 +234,11 @@ namespace com.renvonix.geometry
             {
                var start = locatorOrigin.getRadialPoint(locatorOriginToFigureUVStart.add((AngleUV)patternCenterLineStartAndStopAngles.at(index)), locatorRadius);
                var end = locatorOrigin.getRadialPoint(locatorOriginToFigureUVStart.add((AngleUV)patternCenterLineStartAndStopAngles.at(index + 1)), locatorRadius);
+               if (index == 0)
+               {
+                  pcdStartPt = start;
+               }
+               pcdEndPt = end;
                addFigure(new CircularArcUV(locatorOrigin, start, end, true));
             }
          }
@@ -261,8 +266,8 @@ namespace com.renvonix.geometry
 
       public string debugDumpString()
       {
-         // This throws if the figure has not yet been built without pattern points, because the
-         // start and end points are then null.
+         // This throws if the figure has not yet been built, because the start and end points are
+         // then null.
          var startPointString = String.Format("({0, 8:F2}, {1, 8:F2})", pcdStartPt.u, pcdStartPt.v);
          var endPointString = String.Format("({0, 8:F2}, {1, 8:F2})", pcdEndPt.u, pcdEndPt.v);
          var representation = pcdRepresentationId == CONTINUOUS ? " CONTINUOUS  " : pcdRepresentationId == BREAK_AT_CENTER ? "BRK_AT_CENTER " : "BREAK_AT_GEOM ";
