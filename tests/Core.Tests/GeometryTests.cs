@@ -145,6 +145,25 @@ namespace Core.Tests
 		}
 
 		[Fact]
+		public void SketchFigures_ChainClosesOnlyWhenItsFreeEndsMeet()
+		{
+			// A lone line, alone or beside a circle, is open.
+			SketchFiguresVisitorUV alone = new SketchFiguresVisitorUV(seq(new LineUV(new PointUV(0, 0), new PointUV(1, 0))));
+			Assert.True(alone.getParameterizedClosedFigures(false).isEmpty());
+			Assert.Equal(1, alone.getParameterizedOpenedFigures(false).size());
+			SketchFiguresVisitorUV besideCircle = new SketchFiguresVisitorUV(seq(new LineUV(new PointUV(0, 0), new PointUV(1, 0)), new CircleUV(new PointUV(5, 5), 1)));
+			Assert.Equal(1, besideCircle.getParameterizedClosedFigures(false).size());
+			Assert.Equal(1, besideCircle.getParameterizedOpenedFigures(false).size());
+			// Chains grown from the seed's end: an L is open, a triangle is closed.
+			SketchFiguresVisitorUV corner = new SketchFiguresVisitorUV(seq(new LineUV(new PointUV(0, 0), new PointUV(1, 0)), new LineUV(new PointUV(1, 0), new PointUV(1, 1))));
+			Assert.True(corner.getParameterizedClosedFigures(false).isEmpty());
+			Assert.Equal(1, corner.getParameterizedOpenedFigures(false).size());
+			SketchFiguresVisitorUV triangle = new SketchFiguresVisitorUV(seq(new LineUV(new PointUV(0, 0), new PointUV(1, 0)), new LineUV(new PointUV(1, 0), new PointUV(0, 1)), new LineUV(new PointUV(0, 1), new PointUV(0, 0))));
+			Assert.Equal(1, triangle.getParameterizedClosedFigures(false).size());
+			Assert.True(triangle.getParameterizedOpenedFigures(false).isEmpty());
+		}
+
+		[Fact]
 		public void EllipticalArcXYZ_SweepWrapsPastZero()
 		{
 			// Start just below the major axis, end just above it: a short counter-clockwise arc.

@@ -237,9 +237,10 @@ namespace com.renvonix.geometry
 				FigureUV next = getPool().Next;
 				ChainElement chainElement = null;
 				ChainElement element = new ChainElement(next);
-				// Circles and ellipses have no open ends to join, and a figure left alone in the
-				// pool has nothing to join with, so either becomes a one-figure chain.
-				if (next is CircleUV || next is EllipseUV || getPool().size() == 0)
+				// Circles and ellipses have no open ends to join, and a closed figure left alone in
+				// the pool has nothing to join with, so either becomes a one-figure chain; a lone
+				// open figure goes on below and ends as an opened chain.
+				if (next is CircleUV || next is EllipseUV || (getPool().size() == 0 && next.Start.distance(next.End) < 1E-06))
 				{
 					return new SignletonChain(element);
 				}
@@ -247,7 +248,8 @@ namespace com.renvonix.geometry
 				Sequence figures = getPool().Figures;
 				PointUV firstStart = element.Start;
 				PointUV firstEnd = element.End;
-				PointUV connectPoint = null;
+				PointUV connectPoint = firstStart;
+				PointUV freeEnd = firstEnd;
 				chainElements.add(element);
 				bool appendToTail = false;
 				bool searchingFirstLink = true;
@@ -271,6 +273,7 @@ namespace com.renvonix.geometry
 						if (connectionCode == 2)
 						{
 							connectPoint = firstEnd;
+							freeEnd = firstStart;
 							appendToTail = true;
 						}
 						else
@@ -320,10 +323,10 @@ namespace com.renvonix.geometry
 				}
 				FigureUV firstFigure = ((ChainElement)chainElements.front()).Figure;
 				FigureUV lastFigure = ((ChainElement)chainElements.back()).Figure;
-				// The chain counts as closed when the first figure's end touches the last figure,
-				// in either orientation of the last figure.
-				connectionCode = getConnectionCode(firstFigure.End, lastFigure);
-				if (connectionCode != 0)
+				// The chain counts as closed when the seed's free end meets the last figure's free
+				// end; a lone figure, whose connect point is still its start, when its ends meet.
+				connectionCode = getConnectionCode(freeEnd, lastFigure);
+				if (freeEnd.distance(connectPoint) < 1E-06)
 				{
 					((ChainElement)chainElements.front()).addHead(lastFigure, connectionCode);
 					((ChainElement)chainElements.back()).addTail(firstFigure, 2);
