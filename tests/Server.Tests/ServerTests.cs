@@ -240,6 +240,24 @@ namespace Server.Tests
             Assert.Equal(501, refused.Code.Code);
         }
 
+        private PDMContext NewContext(IServiceScope scope)
+        {
+            scope.ServiceProvider.GetRequiredService<IHttpContextAccessor>().HttpContext = new DefaultHttpContext { Request = { Path = "/" + s.Url("") } };
+            return (PDMContext)scope.ServiceProvider.GetRequiredService<ContextCoreAsync<IHierarchyItemAsync>>();
+        }
+
+        [Fact]
+        public async Task Metadata_ItemDefinitionTakesFewerSortOrdersThanProperties()
+        {
+            string update = "<d:propertyupdate xmlns:d=\"DAV:\" xmlns:m=\"Metadata\" xmlns:p=\"PartProperties\"><d:set><d:prop><p:number>n</p:number><p:description>d</p:description><m:PropertySortOrder>40</m:PropertySortOrder></d:prop></d:set></d:propertyupdate>";
+            Assert.Contains(" 200 ", await (await s.SendAsync("PROPPATCH", s.Url(".system/.metadata/.itemdefs/Custom%20Symbol"), update)).Content.ReadAsStringAsync());
+
+            using IServiceScope scope = s.Services.CreateScope();
+            string sortOrder = "SELECT PropertySortOrder FROM ItemDefPropertyDef WHERE ItemDefinitionId = 37 AND PropertyDefinitionId = @PropertyId";
+            Assert.Equal(40, await NewContext(scope).ExecuteScalarAsync<long>(sortOrder, "@PropertyId", 4));
+            Assert.Equal(3, await NewContext(scope).ExecuteScalarAsync<long>(sortOrder, "@PropertyId", 3));
+        }
+
         // Check-in, purge and move cases of PDMContext and PDMItem.
 
         [Fact]

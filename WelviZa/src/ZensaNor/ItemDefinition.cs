@@ -216,10 +216,9 @@ namespace ZensaNor
                                                                     "@ItemDefinitionId", ItemDefinitionId,
                                                                     "@DefColname", columnName,
                                                                     "@PropertyDefinitionId", defPropertyId);
-                                // Sort orders are matched to properties by the same index i, so a
-                                // PropertySortOrder list shorter than the property list throws an
-                                // index error.
-                                if (lstPropSortOrder.Count > 0)
+                                // Sort orders are matched to properties by the same index i; a
+                                // property past the end of the PropertySortOrder list keeps its own.
+                                if (i < lstPropSortOrder.Count)
                                 {
                                     // update the prop sort order
                                     string sortQuery = "UPDATE ItemDefPropertyDef SET PropertySortOrder = @sortOrder WHERE ItemDefPropertyDef.ItemDefinitionId = @ItemDefinitionId \r\n" +
@@ -236,7 +235,7 @@ namespace ZensaNor
                                 string sqlInsertQuery = string.Format("INSERT INTO ItemDefPropertyDef(ItemDefinitionId, PropertyDefinitionId, {0})" +
                                                         " VALUES (@ItemDefinitionId, @PropertyId, @ColumnData)", columnName);
                                 await Context.ExecuteNonQueryAsync(sqlInsertQuery, "@ItemDefinitionId", ItemDefinitionId, "@PropertyId", defPropertyId, "@ColumnData", lstItemDefPropDef[i].second);
-                                if (lstPropSortOrder.Count > 0)
+                                if (i < lstPropSortOrder.Count)
                                 {
                                     // update the prop sort order
                                     string sortQuery = "UPDATE ItemDefPropertyDef SET PropertySortOrder = @sortOrder WHERE ItemDefPropertyDef.ItemDefinitionId = @ItemDefinitionId \r\n" +
