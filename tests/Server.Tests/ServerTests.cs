@@ -258,6 +258,14 @@ namespace Server.Tests
             Assert.Equal(3, await NewContext(scope).ExecuteScalarAsync<long>(sortOrder, "@PropertyId", 3));
         }
 
+        [Fact]
+        public async Task Item_DisplayNameFailureReachesTheCaller()
+        {
+            using IServiceScope scope = s.Services.CreateScope();
+            var folder = (PDMFolder)await NewContext(scope).GetHierarchyItemAsync(s.Url("Current/Projects"));
+            await Assert.ThrowsAsync<DavException>(() => folder.setItemDisplayName(null, "shown", folder.ItemId));
+        }
+
         // Check-in, purge and move cases of PDMContext and PDMItem.
 
         [Fact]

@@ -197,10 +197,9 @@ namespace ZensaNor
 
 
         /// <summary>
-        /// This is async void, so callers cannot await it, and the DavException thrown on failure
-        /// cannot reach them.
+        /// Callers await the returned task, so the DavException thrown on failure reaches them.
         /// </summary>
-        public async void setItemDisplayName(string itemPath, string propVal, long itemId)
+        public async Task setItemDisplayName(string itemPath, string propVal, long itemId)
         {
             try
             {
