@@ -266,6 +266,16 @@ namespace Server.Tests
             await Assert.ThrowsAsync<DavException>(() => folder.setItemDisplayName(null, "shown", folder.ItemId));
         }
 
+        [Fact]
+        public async Task CreateItems_ReportsNoInstanceForAnItemThatWasNotCreated()
+        {
+            HttpResponseMessage locked = await s.SendAsync("LOCK", s.Url(".system/.data/.iteminstances"), LockBody, ("Timeout", "Second-600"));
+            string token = string.Join("", locked.Headers.GetValues("Lock-Token"));
+            string created = await Command("PdmCreateItemsCommand", "{\"Key\":\"/" + s.Url(".system/.data/.iteminstances") + "\",\"Value\":[\"Bolt_37\"]}");
+            await s.SendAsync("UNLOCK", s.Url(".system/.data/.iteminstances"), null, ("Lock-Token", token));
+            Assert.Equal("[{\"Item1\":\"Bolt_37\",\"Item2\":null}]", created);
+        }
+
         // Check-in, purge and move cases of PDMContext and PDMItem.
 
         [Fact]

@@ -354,9 +354,9 @@ namespace ZensaNor.Data
                     }
                     catch (DavException)
                     {
-                        // A failed creation still reports the name that was attempted, but the
+                        // A failed creation reports no instance name for the item, and the
                         // name is not added to the list of taken names.
-                        result.Add(new Tuple<string, string>(item, newInstanceName));
+                        result.Add(new Tuple<string, string>(item, null));
                     }
                 }
             }
