@@ -298,6 +298,18 @@ namespace Server.Tests
         }
 
         [Fact]
+        public async Task Instructions_MoveOntoALockedFolder_ReportsTheFailure()
+        {
+            foreach (string folder in new[] { "I40/", "I40/src/", "I40/dst/", "I40/dst/src/" })
+                await s.SendAsync("MKCOL", s.Url("Current/Projects/" + folder));
+            Assert.Equal(HttpStatusCode.OK, (await s.SendAsync("LOCK", s.Url("Current/Projects/I40/dst/src/"), LockBody, ("Timeout", "Second-600"))).StatusCode);
+            string move = "[{\"Instruction\":2,\"ItemPath\":[\"/" + s.Url("Current/Projects/I40/src/") + "\"],\"TargetItemPath\":[\"/" + s.Url("Current/Projects/I40/dst/src") + "\"]}]";
+            string result = await Command("PdmBulkUploadCommand", move, ("ClientName", "tests"));
+            Assert.Contains("\"Success\":false", result);
+            Assert.Contains("ZENSANOR_E_ITEM_LOCKED_EXCEPTION", result);
+        }
+
+        [Fact]
         public async Task Purge_OneFileOfADeletedFolder_KeepsItsSibling()
         {
             await s.SendAsync("MKCOL", s.Url("Current/Projects/PG/"));

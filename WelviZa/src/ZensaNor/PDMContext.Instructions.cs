@@ -616,6 +616,7 @@ namespace ZensaNor
 
                     string lockToken = "";
                     PDMFolder folder = null;
+                    int failureCount = multistatus.InnerExceptions.Count;
                     if (nextItem is PDMFile || nextItem is PDMFolder)
                     {
 
@@ -639,7 +640,8 @@ namespace ZensaNor
                         {
                             case PdmServerInstructionCode.Delete:
                                 await nextItem.DeleteAsync( multistatus);
-                                deletedItems.Add(itemPathWithoutSafeId);
+                                if (multistatus.InnerExceptions.Count == failureCount)
+                                    deletedItems.Add(itemPathWithoutSafeId);
                                 break;
                             case PdmServerInstructionCode.CopyTo:
                                 await nextItem.CopyToAsync(folder, lockToken, false, multistatus);
@@ -650,6 +652,18 @@ namespace ZensaNor
                         }
                     }
                     lockToken = null;
+                }
+                // Items that failed are listed under their error, as the validation does.
+                foreach (KeyValuePair<string, DavException> failure in multistatus.InnerExceptions)
+                {
+                    result.Success = false;
+                    IList<string> failedPathList;
+                    if (!result.Failed.TryGetValue(failure.Value.Message, out failedPathList))
+                    {
+                        failedPathList = new List<string>();
+                        result.Failed.Add(failure.Value.Message, failedPathList);
+                    }
+                    failedPathList.Add(failure.Key);
                 }
               
             }
