@@ -332,6 +332,14 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void RtfToMetafileKeepsEachLineOnce()
+        {
+            Sequence lines = new RtfToMetafile().getLines(@"{\rtf1 {\b a}b\par c}");
+
+            Assert.Equal(new[] { "ab", "c" }, lines.Cast<RtfToMetafile.Line>().Select(line => string.Concat(line.TextRuns.Cast<RtfToMetafile.TextRun>().Select(run => run.Text))).ToArray());
+        }
+
+        [Fact]
         public void StringSearchConsortMatchesWildcards()
         {
             StringSearchConsort search = new StringSearchConsort();

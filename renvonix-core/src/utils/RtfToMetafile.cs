@@ -616,12 +616,16 @@ namespace com.renvonix.utils
 		private void  popState()
 		{
 			// The text collected so far is flushed into a line at every closing brace, so a
-			// group's text is kept even when no \par follows it.
+			// group's text is kept even when no \par follows it. The line stays current, so text
+			// after the brace joins it; a line already flushed is not added again.
 			if (!currentLine.Empty)
 			{
 				int width = currentLine.Width;
 				maxWidth = System.Math.Max(maxWidth, width);
-				lines.add(currentLine);
+				if (!lines.contains(currentLine))
+				{
+					lines.add(currentLine);
+				}
 			}
 			if (currentFormat == null)
 			{
@@ -1415,7 +1419,10 @@ namespace com.renvonix.utils
 			// \sa and \sb values stay set until they are changed, so they carry over to every
 			// later paragraph.
 			currentLine.spaceAfter = this.spaceAfterField;
-			lines.add(currentLine);
+			if (!lines.contains(currentLine))
+			{
+				lines.add(currentLine);
+			}
 			currentLine = new Line();
 			currentLine.spaceBefore = this.spaceBeforeField;
 		}
