@@ -332,6 +332,14 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void RtfToHtmlWritesTheFaceOfTheChosenFont()
+        {
+            string face = FontFamily.GenericSerif.Name;
+
+            Assert.Contains("FACE=\"" + face + "\"", new RtfToHTML().encode(@"{\rtf1{\fonttbl{\f0 " + face + @";}}\f0 x}", Color.Empty, false));
+        }
+
+        [Fact]
         public void RtfToMetafileKeepsEachLineOnce()
         {
             Sequence lines = new RtfToMetafile().getLines(@"{\rtf1 {\b a}b\par c}");

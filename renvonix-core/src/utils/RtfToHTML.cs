@@ -599,7 +599,7 @@ namespace com.renvonix.utils
 				if (o != null)
 				{
 					Font f = (Font)o;
-					currentFont = SupportClass.Font(currentFont.Style, currentFont.Italic, currentFont.Underline, currentFont.Strikeout, currentFont.Size, currentFont.Unit, f.FontFamily.ToString());
+					currentFont = SupportClass.Font(currentFont.Style, currentFont.Italic, currentFont.Underline, currentFont.Strikeout, currentFont.Size, currentFont.Unit, f.FontFamily.Name);
 				}
 			}
 
@@ -621,7 +621,7 @@ namespace com.renvonix.utils
 			previousFont = currentFont;
 			// Subscript and superscript use about two thirds of the current size; fontNoSuperSub
 			// restores the saved font.
-			currentFont = SupportClass.Font(FontStyle.Regular, false, false, false, currentFont.Size * .665F, currentFont.Unit, currentFont.FontFamily.ToString());
+			currentFont = SupportClass.Font(FontStyle.Regular, false, false, false, currentFont.Size * .665F, currentFont.Unit, currentFont.FontFamily.Name);
 		}
 		private void fontSuper(long param, bool useParam)
 		{
@@ -630,7 +630,7 @@ namespace com.renvonix.utils
 			// Half the em height is passed as a raise offset, but fontOffsetUp ignores its
 			// arguments.
 			fontOffsetUp((long)(currentFont.FontFamily.GetEmHeight(FontStyle.Regular) * 0.5), true);
-			currentFont = SupportClass.Font(FontStyle.Regular, false, false, false, currentFont.Size * .665F, currentFont.Unit, currentFont.FontFamily.ToString());
+			currentFont = SupportClass.Font(FontStyle.Regular, false, false, false, currentFont.Size * .665F, currentFont.Unit, currentFont.FontFamily.Name);
 		}
    
 		private void fontNoSuperSub(long param, bool useParam)

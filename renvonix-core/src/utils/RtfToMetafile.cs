@@ -1012,7 +1012,7 @@ namespace com.renvonix.utils
 			// The full-size font is remembered so that \nosupersub can restore it.
 			this.previousFont = currentFormat.font;
 			currentFormat.font = SupportClass.Font(FontStyle.Regular, false, false, false,
-				currentFormat.font.Size * 0.665F, currentFormat.font.Unit, currentFormat.font.FontFamily.ToString());
+				currentFormat.font.Size * 0.665F, currentFormat.font.Unit, currentFormat.font.FontFamily.Name);
 
 			this.fontOffsetDown(1,false);
 		}
@@ -1023,7 +1023,7 @@ namespace com.renvonix.utils
 
 			this.previousFont = currentFormat.font;
 			currentFormat.font = SupportClass.Font(FontStyle.Regular, false, false, false,
-				currentFormat.font.Size * 0.665F, currentFormat.font.Unit, currentFormat.font.FontFamily.ToString());
+				currentFormat.font.Size * 0.665F, currentFormat.font.Unit, currentFormat.font.FontFamily.Name);
 
 			this.fontOffsetUp(1,false);
 		}
