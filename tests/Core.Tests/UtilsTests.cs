@@ -348,6 +348,15 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void RtfToMetafileEndsSubscriptWithItsGroup()
+        {
+            RtfToMetafile.TextRun[] runs = ((RtfToMetafile.Line) new RtfToMetafile().getLines(@"{\rtf1 a{\sub b}c}").at(0)).TextRuns.Cast<RtfToMetafile.TextRun>().ToArray();
+
+            Assert.Equal(new[] { "a", "b", "c" }, runs.Select(run => run.Text).ToArray());
+            Assert.Equal(runs[0].Font.Size, runs[2].Font.Size);
+        }
+
+        [Fact]
         public void StringSearchConsortMatchesWildcards()
         {
             StringSearchConsort search = new StringSearchConsort();

@@ -938,8 +938,7 @@ namespace com.renvonix.utils
 
 		private void plain(long param, bool useParam)
 		{
-			// \plain also cancels sub- and superscript; this goes through fontNoSuperSub, which
-			// pushes a new format state.
+			// \plain also cancels sub- and superscript; this goes through fontNoSuperSub.
 			lang(defLang, false);
 			fontNoSuperSub(0, false);
 
@@ -1042,9 +1041,7 @@ namespace com.renvonix.utils
 
 		private void fontOffsetUp(long param, bool useParam)
 		{
-			// Every offset change pushes a new format state, so the offset lasts until the
-			// enclosing group's '}' pops it.
-			this.pushState();
+			// The offset is set on the group's own format state, so the group's '}' ends it.
 			if (param == 0 )
 			{
 				this.currentFormat.verticalOffset = 0;
@@ -1059,7 +1056,6 @@ namespace com.renvonix.utils
 
 		private void fontOffsetDown(long param, bool useParam)
 		{
-			this.pushState();
 			// Sub offset is 0.25 times the font size when there is no parameter; it is stored as a
 			// negative value.
 			this.fontOffset = (int)(useParam ? param * RtfToMetafile.POINTS_TO_HIMETRIC/2 : this.currentFormat.font.Size *0.25);
