@@ -332,6 +332,16 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void RtfToHtmlRestoresTheFormatWhenAGroupCloses()
+        {
+            string html = new RtfToHTML().encode(@"{\rtf1{\colortbl;\red255\green0\blue0;}a{\b\cf1 b}c}", Color.Empty, false);
+
+            Match before = Regex.Match(html, "^(<FONT[^>]*>)a</FONT>"), after = Regex.Match(html, "</B>(<FONT[^>]*>)c</FONT>$");
+            Assert.True(before.Success && after.Success, html);
+            Assert.Equal(before.Groups[1].Value, after.Groups[1].Value);
+        }
+
+        [Fact]
         public void RtfToHtmlWritesTheFaceOfTheChosenFont()
         {
             string face = FontFamily.GenericSerif.Name;

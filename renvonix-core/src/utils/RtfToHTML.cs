@@ -16,6 +16,7 @@ namespace com.renvonix.utils
 			internal Font font;
 			internal Color foregroundColor;
 			internal Color backgroundColor;
+			internal long flags;
 			internal int mode;
 			
 			internal StackedFormat()
@@ -34,6 +35,7 @@ namespace com.renvonix.utils
 				mode = prototype.mode;
 				foregroundColor = prototype.foregroundColor;
 				backgroundColor = prototype.backgroundColor;
+				flags = prototype.flags;
 			}
 
 			public virtual object Clone()
@@ -274,11 +276,16 @@ namespace com.renvonix.utils
 		
 
 		/// <summary>
-		/// The current format goes onto the stack and the group continues with a copy, so changes
-		/// made inside the group are undone when it closes.
+		/// The current format, with the current font, colours and open tags, goes onto the stack
+		/// and the group continues with a copy, so changes made inside the group are undone when
+		/// it closes.
 		/// </summary>
 		private void pushState()
 		{
+			currentFormat.font = currentFont;
+			currentFormat.foregroundColor = currentColor;
+			currentFormat.backgroundColor = currentBackColor;
+			currentFormat.flags = formatFlags;
 			formatStack.pushFront(currentFormat);
 			currentFormat = new StackedFormat(currentFormat);
 			groupCount++;
@@ -286,7 +293,9 @@ namespace com.renvonix.utils
 
 		/// <summary>
 		/// Every branch restores the outer format. The font table branch also reapplies the default
-		/// font, and the font definition branch stores the font being defined under its id.
+		/// font, and the font definition branch stores the font being defined under its id. The
+		/// default branch, which closes groups of text, also brings back the outer font and colours
+		/// and closes or reopens the tags the group changed.
 		/// </summary>
 		private void popState()
 		{
@@ -334,6 +343,16 @@ namespace com.renvonix.utils
 			default:
 				currentFormat = (StackedFormat)formatStack.popFront();
 				groupCount--;
+				currentFont = currentFormat.font;
+				currentColor = currentFormat.foregroundColor;
+				currentBackColor = currentFormat.backgroundColor;
+				// A tag the group opened is closed, and one it closed is opened again.
+				long changed = formatFlags ^ currentFormat.flags;
+				if ((changed & CENTER) != 0) center(0, getFlag(CENTER));
+				if ((changed & STRIKETHROUGH) != 0) strikeout(0, getFlag(STRIKETHROUGH));
+				if ((changed & UNDERLINE) != 0) underline(0, getFlag(UNDERLINE));
+				if ((changed & ITALICS) != 0) italic(0, getFlag(ITALICS));
+				if ((changed & BOLD) != 0) bold(0, getFlag(BOLD));
 				break;
 			}
 		}
