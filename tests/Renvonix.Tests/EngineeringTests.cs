@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using com.objectspace.jgl;
+using com.renvonix.constraint;
 using com.renvonix.design;
 using com.renvonix.engineering;
 using com.renvonix.executive.locale;
@@ -430,6 +431,30 @@ namespace Renvonix.Tests
 			Assert.Equal(2, result.size());
 			LineUV first = (LineUV)result.front(), second = (LineUV)result.back();
 			Assert.Equal(first.End, second.Start);
+		}
+
+		// Of three circles, only the first two with an equal radius: the picked circles are
+		// partly equal.
+		[Fact]
+		public void EqualStatusOfPartlyEqualCirclesIsSome()
+		{
+			IReferenceCircleUV[] references = { new Mock<IReferenceCircleUV>().Object, new Mock<IReferenceCircleUV>().Object, new Mock<IReferenceCircleUV>().Object };
+			Mock<IConstraintUV> equalRadius = new Mock<IConstraintUV>();
+			equalRadius.Setup(c => c.Type).Returns(12);
+			equalRadius.Setup(c => c.matches(references[0], references[1])).Returns(true);
+			Sequence circles = new Array();
+			foreach (IReferenceCircleUV reference in references)
+			{
+				Mock<IBlockPrimitive> circle = new Mock<IBlockPrimitive>();
+				circle.Setup(p => p.Figure).Returns(new CircleUV(PointUV.ORIGIN_UV, 1));
+				circle.Setup(p => p.PrimaryReferenceFigure).Returns(reference);
+				circles.add(circle.Object);
+			}
+			BlockConstraintsStateConsort consort = new BlockConstraintsStateConsort(null);
+			consort.add("circles", new Array(1, equalRadius.Object));
+			consort.setFigures(circles);
+			// 512 asks for the equal status.
+			Assert.Equal(BlockConstraintsStateConsort.NOT_ALL_HAVE_SUCH_CONSTRAINT, consort.getConstraintStatus(512));
 		}
 
 		// Rules of the units: a negative first segment makes the later ones negative too; unit

@@ -124,13 +124,14 @@ namespace com.renvonix.engineering
                                 }
                             }
                             // All is reported only when every adjacent pair reports All. Some is
-                            // reported only when a pair itself reports Some. Any other mix falls
-                            // to None. Example: 3 pairs with 3 matches give All.
+                            // reported when at least one pair reports All or Some. Only when no
+                            // pair does is it None. Example: 3 pairs with 3 matches give All, and
+                            // 2 pairs with 1 match give Some.
                             if (total == matches)
                             {
                                 result = ALL_HAVE_SUCH_CONSTRAINT;
                             }
-                            else if (partialMatches > 0)
+                            else if (matches > 0 || partialMatches > 0)
                             {
                                 result = NOT_ALL_HAVE_SUCH_CONSTRAINT;
                             }
