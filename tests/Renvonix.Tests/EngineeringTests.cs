@@ -457,6 +457,14 @@ namespace Renvonix.Tests
 			Assert.Equal(BlockConstraintsStateConsort.NOT_ALL_HAVE_SUCH_CONSTRAINT, consort.getConstraintStatus(512));
 		}
 
+		// Each import file type has a code of its own, so the type set says which format is meant.
+		[Fact]
+		public void ImportFileTypesHaveCodesOfTheirOwn()
+		{
+			int[] codes = typeof(ImportFileOperationOptions).GetFields().Where(f => f.IsLiteral && f.Name.EndsWith("_FILE_TYPE")).Select(f => (int)f.GetValue(null)).ToArray();
+			Assert.Equal(codes.Length, codes.Distinct().Count());
+		}
+
 		// Rules of the units: a negative first segment makes the later ones negative too; unit
 		// names map to their unit ids, unknown ones to none; the label shown for a unit names it.
 		[Fact]

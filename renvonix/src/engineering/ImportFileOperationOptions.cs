@@ -12,10 +12,9 @@ namespace com.renvonix.engineering
         public const int DWG_FILE_TYPE = 4;
         public const int DXF_FILE_TYPE = 5;
         /// <summary>
-        /// CGM shares the value 5 with DXF, so a file type of 5 does not say which of the two
-        /// formats was meant.
+        /// CGM takes the next free code after AP242, so it is told apart from DXF.
         /// </summary>
-        public const int CGM_FILE_TYPE = 5;
+        public const int CGM_FILE_TYPE = 11;
         public const int NATIVE_RENVONIX_STEP_FILE_TYPE = 6;
         public const int IMAGE_FILE_TYPE = 7;
         public const int OPEN_NURBS_FILE_TYPE = 8;
