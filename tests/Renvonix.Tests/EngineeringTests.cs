@@ -519,6 +519,16 @@ namespace Renvonix.Tests
 			Assert.Equal("30.00 mm", measurement.getDisplayString(true));
 		}
 
+		// A copied line format keeps its prefix, suffix and national standard.
+		[Fact]
+		public void LineFormatCopyKeepsItsAffixesAndStandard()
+		{
+			MeasurementLineFormat copy = new MeasurementLineFormat(1, "R", " TYP").copy();
+			Assert.Equal(1, copy.NationalStandard);
+			Assert.Equal("R", copy.PrefixString);
+			Assert.Equal(" TYP", copy.SuffixString);
+		}
+
 		// A metal's resistivity in ohm-cm shows in ohm-m with its digits kept, and reads back.
 		[Fact]
 		public void ResistivityKeepsItsDigitsInOhmMetres()

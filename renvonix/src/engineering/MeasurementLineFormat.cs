@@ -138,9 +138,8 @@ namespace com.renvonix.engineering
 
 		public virtual MeasurementLineFormat copy()
 		{
-			MeasurementLineFormat fmt = new MeasurementLineFormat();
-			// The clone is shallow, so both formats share the same segment objects. Prefix, suffix
-			// and national standard are not copied.
+			MeasurementLineFormat fmt = new MeasurementLineFormat(nationalStandard, prefixString, suffixString);
+			// The clone is shallow, so both formats share the same segment objects.
 			fmt.segmentFormats = SegmentFormats;
 			fmt.parenthesis = parenthesis;
 			return fmt;
