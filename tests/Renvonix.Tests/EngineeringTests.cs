@@ -327,6 +327,21 @@ namespace Renvonix.Tests
 			Assert.Equal(24f, annotation.getFont().Size);
 		}
 
+		// A limit dimension whose value is overridden by text shows the limits of its measured value.
+		[Fact]
+		public void LimitDimensionWithTextOverrideShowsMeasuredLimits()
+		{
+			DimensionStyle style = new DimensionStyle(null, "test") { toleranceType = DimensionStyle.SPLIT_LIMIT };
+			MeasurementFactory factory = new MeasurementFactory(new DistanceDelimiterSet(DelimiterSet.MILLIMETERS_STRING));
+			factory.setCurrentFormat(DelimiterSet.MILLIMETERS, 0, 2);
+			Measurement measurement = new Measurement(50, factory.newFormat(), Tolerance.newTolerance(0.2, 0.1, DimensionStyle.SPLIT_LIMIT, "", "", "", "", 0, null))
+				{ IsDimValueOverridden = true, OverrideString = "TYP" };
+			DimensionAnnotation annotation = new DimensionAnnotation(style, null, new EntityHeaderProperties(1, null), measurement, new TextBundle(new FontDescription()));
+			Sequence texts = annotation.TextObjects;
+			Assert.Contains("50.20", ((Text)texts.at(0)).String);
+			Assert.Contains("49.90", ((Text)texts.at(1)).String);
+		}
+
 		// An angular dimension between parallel axes has no center, so its text sits between its
 		// witness points; a moved copy that recalculates its text point does the same.
 		[Fact]

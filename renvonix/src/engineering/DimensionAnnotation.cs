@@ -1719,11 +1719,11 @@ namespace com.renvonix.engineering
 				double toleranceAdjustmentValue = toleranceValue / measurementFormat.ConversionFactor;
 				// An overridden value is parsed from the override string as display units and
 				// divided back to physical units so the limits follow the overridden figure.
-				// double.Parse uses the current culture and throws on text that is not a number,
-				// so a non-numeric override fails here.
+				// An override that does not read as a number in the current culture leaves the
+				// limits on the measured value.
 				double measurementValueForLimitTolerance =
-					measurement.IsDimValueOverridden
-						? double.Parse (measurement.OverrideString) / measurementFormat.PhysicalToDisplayUnitConversionFactor
+					measurement.IsDimValueOverridden && double.TryParse (measurement.OverrideString, out double overrideValue)
+						? overrideValue / measurementFormat.PhysicalToDisplayUnitConversionFactor
 						: measurement.Value;
 
 				// The upper limit is value plus tolerance and the lower limit is value minus
