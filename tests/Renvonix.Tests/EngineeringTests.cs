@@ -342,6 +342,21 @@ namespace Renvonix.Tests
 			Assert.Contains("49.90", ((Text)texts.at(1)).String);
 		}
 
+		// A legacy limit annotation whose value is overridden by text draws the limits of its
+		// measured value.
+		[Fact]
+		public void LegacyLimitAnnotationWithTextOverrideDrawsMeasuredLimits()
+		{
+			MeasurementFactory factory = new MeasurementFactory(new DistanceDelimiterSet(DelimiterSet.MILLIMETERS_STRING));
+			factory.setCurrentFormat(DelimiterSet.MILLIMETERS, 0, 2);
+			Measurement measurement = new Measurement(50, factory.newFormat(), Tolerance.newTolerance(0.2, 0.1, DimensionStyle.SPLIT_LIMIT, "", "", "", "", 0, null))
+				{ IsDimValueOverridden = true, OverrideString = "TYP" };
+			LegacyLimitToleranceAnnotation annotation = new LegacyLimitToleranceAnnotation(new DimensionOptions(), new EntityHeaderProperties(1, null), measurement, new TextBundle(new FontDescription()));
+			Sequence texts = annotation.TextObjects;
+			Assert.Contains("50.20", ((Text)texts.at(0)).String);
+			Assert.Contains("49.90", ((Text)texts.at(1)).String);
+		}
+
 		// An angular dimension between parallel axes has no center, so its text sits between its
 		// witness points; a moved copy that recalculates its text point does the same.
 		[Fact]

@@ -34,10 +34,10 @@ namespace com.renvonix.engineering
                 Measurement primaryMeasurement = PrimaryMeasurement;
                 var format = primaryMeasurement.Format; // The MeasurementFormat we'll use, along with the tolerance value being adjusted to the visible units displayed.
                 // Tolerances are divided by the conversion factor so they are in the same units as
-                // the value. When the value is overridden, the override string must parse as a
-                // number, or double.Parse throws.
+                // the value. When the value is overridden by a string that does not parse as a
+                // number, the measured value is used.
                 double numericalTolerance = primaryMeasurement.Tolerance.ToleranceLower / (format.ConversionFactor);
-                var displayedValue = primaryMeasurement.IsDimValueOverridden ? double.Parse(primaryMeasurement.OverrideString) / format.PhysicalToDisplayUnitConversionFactor : primaryMeasurement.Value;
+                var displayedValue = primaryMeasurement.IsDimValueOverridden && double.TryParse(primaryMeasurement.OverrideString, out double overrideValue) ? overrideValue / format.PhysicalToDisplayUnitConversionFactor : primaryMeasurement.Value;
                 Measurement value = new Measurement(displayedValue - numericalTolerance, format, -1);
                 var showUnits = ShowDimensionUnits;
                 string str = RichTextHelper.simpleMakeRichText(value.getLineString(showUnits), 2, getFont());
@@ -53,7 +53,7 @@ namespace com.renvonix.engineering
                 Measurement primaryMeasurement = PrimaryMeasurement;
                 var format = primaryMeasurement.Format; // The MeasurementFormat we'll use, along with the tolerance value being adjusted to the visible units displayed.
                 double numericalTolerance = primaryMeasurement.Tolerance.ToleranceUpper / (format.ConversionFactor);
-                var displayedValue = primaryMeasurement.IsDimValueOverridden ? double.Parse(primaryMeasurement.OverrideString) / format.PhysicalToDisplayUnitConversionFactor : primaryMeasurement.Value;
+                var displayedValue = primaryMeasurement.IsDimValueOverridden && double.TryParse(primaryMeasurement.OverrideString, out double overrideValue) ? overrideValue / format.PhysicalToDisplayUnitConversionFactor : primaryMeasurement.Value;
                 Measurement value = new Measurement(displayedValue + numericalTolerance, format, -1);
                 var showUnits = ShowDimensionUnits;
                 string str = RichTextHelper.simpleMakeRichText(value.getLineString(showUnits), 2, getFont());
