@@ -495,6 +495,23 @@ namespace Renvonix.Tests
 			Assert.Equal(codes.Length, codes.Distinct().Count());
 		}
 
+		// A layer named like an existing one but styled otherwise is added under a new name, even
+		// when another layer has its style.
+		[Fact]
+		public void LayerNamedLikeAnotherButStyledOtherwiseIsAdded()
+		{
+			LinePattern continuous = new LineManager().getPatternById("CONTINUOUS");
+			EntityLayerManager manager = new EntityLayerManager();
+			EntityLayer defaultLayer = (EntityLayer)manager.EntityLayers.front();
+			manager.addLayer(new EntityLayer(1, defaultLayer.Color + 1, "Walls", 1, "", true, false, false, defaultLayer.Weight, continuous));
+			EntityLayer walls = new EntityLayer(2, defaultLayer.Color, "Walls", 1, "", true, false, false, defaultLayer.Weight, continuous);
+			HashSet toAdd = new HashSet(), added = new HashSet();
+			toAdd.add(walls);
+			manager.addLayers(toAdd, added, new HashMap(), true);
+			Assert.Equal(1, added.size());
+			Assert.Equal("Walls2", walls.Name);
+		}
+
 		// Rules of the units: a negative first segment makes the later ones negative too; unit
 		// names map to their unit ids, unknown ones to none; the label shown for a unit names it.
 		[Fact]

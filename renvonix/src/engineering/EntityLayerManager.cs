@@ -164,13 +164,12 @@ namespace com.renvonix.engineering {
         if (checkForDuplicates) {
           duplicateLayer = getLayerByName(layer.Name);
           if (duplicateLayer != null) {
-            // Once the name matches, any existing layer with the same deletable and locked flags
-            // and the same LineStyle suppresses the add. It does not have to be the layer with
-            // that name.
+            // Once the name matches, an existing layer of that name with the same deletable and
+            // locked flags and the same LineStyle suppresses the add.
             IEnumerator j = existingLayers.elements();
             while (j.MoveNext()) {
               EntityLayer existingLayer = (EntityLayer)j.Current;
-              if (existingLayer.IsDeletable == layer.IsDeletable && existingLayer.IsLocked == layer.IsLocked && existingLayer.LineStyle.Equals(layer.LineStyle)) {
+              if (existingLayer.Name.Equals(layer.Name) && existingLayer.IsDeletable == layer.IsDeletable && existingLayer.IsLocked == layer.IsLocked && existingLayer.LineStyle.Equals(layer.LineStyle)) {
                 shouldAdd = false;
                 break;
               }
