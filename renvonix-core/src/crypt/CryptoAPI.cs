@@ -184,7 +184,7 @@ namespace com.renvonix.crypt
 
         [return: MarshalAs(UnmanagedType.Bool)]
         [DllImport("Advapi32", SetLastError = true)]
-        public static extern bool CryptReleaseContext(long hProv, int dwFlags);
+        public static extern bool CryptReleaseContext(int hProv, int dwFlags);
 
         [return: MarshalAs(UnmanagedType.Bool)]
         [DllImport("Advapi32", SetLastError = true)]
