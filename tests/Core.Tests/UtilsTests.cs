@@ -332,6 +332,32 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void AuditorCutsALongNonAsciiMessageToWholeCharactersThatFitTheRecord()
+        {
+            string file = Path.Combine(CoreTestEnvironment.Root, "non-ascii-audit.dat");
+            File.Delete(file);
+            ApplicationContext.initializeClass(new ProblemReporter("non-ascii.log"), false);
+            try
+            {
+                Auditor auditor = new Auditor();
+                auditor.start(file);
+                // 250 three-byte characters; the message field holds 200 bytes.
+                auditor.addDiscreteItem("Note", new User("tester"), true, new string('\u20AC', 250));
+                auditor.addDiscreteItem("Next", new User("tester"), true, "after");
+
+                Sequence items = auditor.NewItems;
+                Assert.Equal(2, items.size());
+                Assert.Equal(new string('\u20AC', 66), ((AuditItem) items.at(0)).message);
+                Assert.Equal("after", ((AuditItem) items.at(1)).message);
+                auditor.terminate();
+            }
+            finally
+            {
+                ApplicationContext.terminate();
+            }
+        }
+
+        [Fact]
         public void RtfToHtmlRestoresTheFormatWhenAGroupCloses()
         {
             string html = new RtfToHTML().encode(@"{\rtf1{\colortbl;\red255\green0\blue0;}a{\b\cf1 b}c}", Color.Empty, false);

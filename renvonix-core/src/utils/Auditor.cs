@@ -791,8 +791,7 @@ namespace com.renvonix.utils{
 		private void  serializeItem(AuditItem item)
 		{
 			next = 0;
-			// Truncation counts characters, but the buffer holds UTF-8 bytes, so non-ASCII text
-			// can take up to three bytes per character.
+			// Each field is cut to its limit in UTF-8 bytes, so the record fits SIZEOF.
 			writeString(truncate(item.name, MAX_NAME_LENGTH));
 			writeLong(((!(item.dateTime.HasValue))?0: item.dateTime.Value.Ticks));
 			writeString(truncate((item.instanceID == null) ? "" : item.instanceID.ToString(), MAX_GROUP_LENGTH));
@@ -803,15 +802,15 @@ namespace com.renvonix.utils{
 		}
 		
 		/// <summary>
-		/// Takes the first maxLength characters; strings at or under the limit are returned
-		/// unchanged.
+		/// Takes the longest start of whole characters whose UTF-8 form fits in maxLength bytes;
+		/// strings at or under the limit are returned unchanged.
 		/// </summary>
 		private System.String truncate(System.String str, int maxLength)
 		{
-			if (str.Length <= maxLength)
-				return str;
-			else
-				return str.Substring(0, (maxLength) - (0));
+			int length = System.Math.Min(str.Length, maxLength);
+			while (System.Text.Encoding.UTF8.GetByteCount(str.Substring(0, length)) > maxLength || (length > 0 && length < str.Length && System.Char.IsHighSurrogate(str[length - 1])))
+				length--;
+			return str.Substring(0, length);
 		}
 		
 		private void  writeByte(int byteValue)
