@@ -267,6 +267,24 @@ namespace Server.Tests
         }
 
         [Fact]
+        public async Task Item_SearchFilterListsEveryItemBelowTheFolderWithItsPath()
+        {
+            await s.SendAsync("MKCOL", s.Url("Current/Projects/SF/"));
+            await s.SendAsync("MKCOL", s.Url("Current/Projects/SF/sub/"));
+            await s.SendAsync("PUT", s.Url("Current/Projects/SF/sub/f.txt"), "f");
+
+            using IServiceScope scope = s.Services.CreateScope();
+            PDMContext context = NewContext(scope);
+            var folder = (PDMFolder)await context.GetHierarchyItemAsync(s.Url("Current/Projects/SF"));
+            var paths = new System.Collections.Generic.List<string>();
+            using (var reader = await context.ExecuteReaderAsync(System.Data.CommandBehavior.Default, context.DBContext.GetItemBySearchfilter(), "@Parent", folder.ItemId))
+                while (reader.Read())
+                    paths.Add(reader.GetString(reader.GetOrdinal("RelativePath")));
+            paths.Sort(StringComparer.Ordinal);
+            Assert.Equal(new[] { "sub", "sub/f.txt" }, paths);
+        }
+
+        [Fact]
         public async Task CreateItems_ReportsNoInstanceForAnItemThatWasNotCreated()
         {
             HttpResponseMessage locked = await s.SendAsync("LOCK", s.Url(".system/.data/.iteminstances"), LockBody, ("Timeout", "Second-600"));

@@ -913,13 +913,12 @@ namespace WelviZa.Database
         }
 
         /// <summary>
-        /// This text is a bare WITH with no SELECT after it, so the caller must add the final
-        /// SELECT. It uses RelativePath = ... aliasing and Concat, a form SQLite does not accept as
-        /// written.
+        /// Returns every item below @Parent, at every depth, with its slash path relative to
+        /// @Parent as RelativePath.
         /// </summary>
         public string GetItemBySearchfilter()
         {
-            return @"                                                    ;WITH Hierarchy 
+            return @"                                                    WITH RECURSIVE Hierarchy 
                                                     AS (
                                                     SELECT 
                                                           ItemId 
@@ -929,7 +928,7 @@ namespace WelviZa.Database
                                                         , Created 
                                                         , Modified 
                                                         , FileAttributes 
-                                                        , RelativePath = Cast(Name as nvarchar)
+                                                        , Cast(Name as nvarchar) AS RelativePath
                                                         , ItemGuid
                                                     FROM Item 
                                                     Where ParentItemId = @Parent 
@@ -942,11 +941,12 @@ namespace WelviZa.Database
                                                         , Child.Created 
                                                         , Child.Modified 
                                                         , Child.FileAttributes 
-                                                        , RelativePath = Cast(Concat(RelativePath, '/',  Child.Name) as nvarchar) 
+                                                        , Cast(Parent.RelativePath || '/' || Child.Name as nvarchar) AS RelativePath 
                                                         , Child.ItemGuid
                                                     FROM Item Child 
                                                     Join Hierarchy Parent ON Child.ParentItemId = Parent.ItemId
-                                                    )";
+                                                    )
+                                                    SELECT * FROM Hierarchy";
         }
 
         /// <summary>
