@@ -179,6 +179,21 @@ namespace Renvonix.Tests
 			Assert.Equal(SFC_HELPER_RESULT.SFC_RESTORE_ITEM_ERROR, SingleFileContainerHelper.RestoreAD_PKG(package, target, false, out rootFile, out errorInfo));
 		}
 
+		// Packing into a folder that does not exist fails, and the source folder is kept.
+		[Fact]
+		public void FailedPackageKeepsTheSourceFolder()
+		{
+			DirectoryInfo source = work.CreateSubdirectory("source");
+			File.WriteAllText(Path.Combine(source.FullName, "top.AD_ASM"), "assembly");
+			FileInfo package = new FileInfo(Path.Combine(work.FullName, "missing", "top.AD_PKG"));
+
+			Assert.Equal(SFC_HELPER_RESULT.SFC_COMPRESSING_ERROR, SingleFileContainerHelper.CreateAD_PKG(source, package, Path.Combine(source.FullName, "top.AD_ASM"), true));
+			Assert.True(File.Exists(Path.Combine(source.FullName, "top.AD_ASM")));
+
+			SingleFileContainerHelper.CompressFolderContents(source, package, true);
+			Assert.True(File.Exists(Path.Combine(source.FullName, "top.AD_ASM")));
+		}
+
 		[Fact]
 		public void PackageWithoutManifestIsRefused()
 		{

@@ -15,7 +15,7 @@ namespace com.renvonix.repository
 
         /// <summary>
         /// Public entry point for packing. The source folder is deleted afterwards when
-        /// deleteSourceFolder is set.
+        /// deleteSourceFolder is set and packing succeeded.
         /// </summary>
         public static SFC_HELPER_RESULT CreateAD_PKG(DirectoryInfo sourceDirectory, FileInfo targetArchiveFile, String rootFileSaveLocation, Boolean deleteSourceFolder)
         {
@@ -26,7 +26,7 @@ namespace com.renvonix.repository
         /// Packs every file under sourceDirectory into targetArchiveFile, then writes the manifest
         /// and adds it as the last entry. The return value holds the last failure seen. An error
         /// while closing the archive or deleting the source folder replaces an earlier result,
-        /// including a successful one.
+        /// including a successful one. The source folder is deleted only when packing succeeded.
         /// </summary>
         private static SFC_HELPER_RESULT CompressFolderContentsWithSFCManifest(DirectoryInfo sourceDirectory, FileInfo targetArchiveFile, String rootFileSaveLocation, Boolean deleteSourceFolder)
         {
@@ -99,9 +99,9 @@ namespace com.renvonix.repository
                     result = SFC_HELPER_RESULT.SFC_UNKNOWN_ERROR;
                 }
 
-                // Deletion runs even when compression failed, so the source files are lost in that
-                // case as well.
-                if (deleteSourceFolder)
+                // Deletion runs only when compression succeeded, so a failed package does not
+                // lose the source files.
+                if (deleteSourceFolder && result == SFC_HELPER_RESULT.SFC_OK)
                 {
                     // delete the source directory and everything in it (except the target archive file)
                     try
@@ -382,14 +382,14 @@ namespace com.renvonix.repository
 
         /// <summary>
         /// Compress the full contents of a folder, including sub folders, into a Single File Container with the specified opath and filename
-        /// Also deletes the source folder after it completes if requested!
+        /// Also deletes the source folder after it completes successfully if requested!
         /// </summary>
         /// <param name="sourceDirectory"></param>
         /// <param name="targetArchiveFile"></param>
         /// <param name="deleteSourceFolder"></param>
         public static void CompressFolderContents(DirectoryInfo sourceDirectory, FileInfo targetArchiveFile, Boolean deleteSourceFolder)
         {
-
+            Boolean packed = false;
             try
             {
                 Package package = Package.Open (targetArchiveFile.FullName, FileMode.OpenOrCreate, FileAccess.ReadWrite);
@@ -412,11 +412,12 @@ namespace com.renvonix.repository
                     }
                 }
                 package.Close ();
+                packed = true;
             }
             catch (Exception) { }
             finally
             {
-                if (deleteSourceFolder)
+                if (deleteSourceFolder && packed)
                 {
                     // delete the source directory and everything in it (except the target archive file)
                     try
