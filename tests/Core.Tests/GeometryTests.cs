@@ -287,6 +287,22 @@ namespace Core.Tests
 		}
 
 		[Fact]
+		public void CircularArray_TransformMovesSourceCenterAndSeed()
+		{
+			CircularArrayFigureUV pattern = new CircularArrayFigureUV(new LineUV(new PointUV(1, 0), new PointUV(2, 0)), new PointUV(1, 0), new PointUV(0, 0), new PointUV(1, 0), AngleUV.fromDegrees(90), 2);
+			pattern.applyTransform(TransformUV.newTranslation(5, 0));
+			Near(new PointUV(5, 0), pattern.PatternCenter);
+			Near(new PointUV(6, 0), pattern.PatternSeed);
+			// Rebuilt from its source, the pattern stays where it was moved to.
+			pattern.SourceFigure = pattern.SourceFigure;
+			Near(new PointUV(6, 0), ((FigureUV)((CompositeFigureUV)pattern.CircularArrayedFigure).Figures.front()).Start);
+			Near(new PointUV(5, 2), ((FigureUV)((CompositeFigureUV)pattern.CircularArrayedFigure).Figures.back()).End);
+			// Mirrored across the u axis, the second copy turns the other way.
+			pattern.applyTransform(new TransformUV(1, 0, 0, -1, 0, 0));
+			Near(new PointUV(5, -2), ((FigureUV)((CompositeFigureUV)pattern.CircularArrayedFigure).Figures.back()).End);
+		}
+
+		[Fact]
 		public void PitchCircle_EndPointsFollowPatternArcs()
 		{
 			CenterLineBundle bundle = new CenterLineBundle(CenterLineBundle.CENTER_MARKS_LINES, AngleUV.ZERO, 0.5, 0.1, 0.2, 1.0);

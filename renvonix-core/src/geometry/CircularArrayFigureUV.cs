@@ -150,13 +150,16 @@ public sealed class CircularArrayFigureUV : ComplexFigureUV
 
 
 	/// <summary>
-	/// The transform is applied to the built pattern, which is kept in the cache; only the base
-	/// cached data is cleared.
+	/// The transform is applied to a copy of the source and to its origin, the center and the
+	/// seed, and the pattern is rebuilt from them; a mirroring transform, told by the sign of the
+	/// determinant, turns the copies the other way.
 	/// </summary>
 	public override void applyTransform(TransformUV transform)
 	{
-		resetCachedData();
-		CircularArrayedFigure.applyTransform(transform);
+		FigureUV transformedSource = sourceFigure.copy();
+		transformedSource.applyTransform(transform);
+		AngleUV transformedAngle = (transform.m00 * transform.m11 - transform.m01 * transform.m10) > 0 ? includedAngle : includedAngle.reverse();
+		modifyCircularArray(transformedSource, transform.transform(sourceOrigin), transform.transform(patternCenter), transform.transform(patternSeed), transformedAngle, numberCopies);
 	}
 
 	public override FigureUV copy()
