@@ -345,6 +345,14 @@ namespace Core.Tests
 		}
 
 		[Fact]
+		public void Grid_ClosestPointIsMeasuredFromTheOrigin()
+		{
+			GridUV grid = new GridUV(new PointUV(10, 10), 1, 1, 4, 2);
+			Near(new PointUV(9, 11), grid.findClosestGridPoint(new PointUV(9.2, 10.9)));
+			Near(new PointUV(10, 10), grid.findClosestGridPoint(new PointUV(10.3, 9.8)));
+		}
+
+		[Fact]
 		public void Calculator_IntersectionsOffsetsAndExpressions()
 		{
 			CalculatorUV calculator = CalculatorUV.Singleton;

@@ -332,18 +332,17 @@ namespace com.renvonix.geometry
 			// with spacing 1 and a distance of 2.6, (2.6 + 0.5) / 1 truncates to 3.
 			int uCount = (int) ((Math.Abs(pickPoint.u - origin.u) + adjustedUSpacing / 2) / adjustedUSpacing);
 			int vCount = (int) ((Math.Abs(pickPoint.v - origin.v) + adjustedVSpacing / 2) / adjustedVSpacing);
-			// The sign is taken from the pick coordinate itself, not from its offset to the
-			// origin. The result is a multiple of the spacing and does not include the origin
-			// offset.
-			if (pickPoint.u < 0)
+			// The sign is taken from the pick point's offset to the origin, and the counted
+			// spacings are stepped off from the origin.
+			if (pickPoint.u < origin.u)
 			{
 				uCount = - uCount;
 			}
-			if (pickPoint.v < 0)
+			if (pickPoint.v < origin.v)
 			{
 				vCount = - vCount;
 			}
-			return new PointUV(uCount * adjustedUSpacing, vCount * adjustedVSpacing);
+			return new PointUV(origin.u + uCount * adjustedUSpacing, origin.v + vCount * adjustedVSpacing);
 		}
 
 		public virtual PointXYZ findClosestGridPoint(PointXYZ pickPoint)
