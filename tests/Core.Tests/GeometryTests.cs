@@ -164,6 +164,28 @@ namespace Core.Tests
 		}
 
 		[Fact]
+		public void SketchFigures_ChainsGrownFromTheSeedsStartListEveryFigure()
+		{
+			// A lone line lists itself only.
+			SketchFiguresVisitorUV alone = new SketchFiguresVisitorUV(seq(new LineUV(new PointUV(0, 0), new PointUV(1, 0))));
+			Assert.Equal(1, ((Sequence)alone.getParameterizedOpenedFigures(false).front()).size());
+			// An L grown from the seed's start lists both lines, the second one run away from the seed.
+			SketchFiguresVisitorUV corner = new SketchFiguresVisitorUV(seq(new LineUV(new PointUV(0, 0), new PointUV(1, 0)), new LineUV(new PointUV(0, 1), new PointUV(0, 0))));
+			Sequence opened = (Sequence)corner.getParameterizedOpenedFigures(false).front();
+			Assert.Equal(2, opened.size());
+			Near(new PointUV(0, 0), ((FigureUV)opened.at(1)).Start);
+			Near(new PointUV(0, 1), ((FigureUV)opened.at(1)).End);
+			// A triangle grown from the seed's start lists its other two lines in the order walked.
+			SketchFiguresVisitorUV triangle = new SketchFiguresVisitorUV(seq(new LineUV(new PointUV(0, 0), new PointUV(1, 0)), new LineUV(new PointUV(0, 1), new PointUV(0, 0)), new LineUV(new PointUV(1, 0), new PointUV(0, 1))));
+			Sequence closed = (Sequence)triangle.getParameterizedClosedFigures(false).front();
+			for (int i = 0; i < closed.size(); i++)
+				Assert.NotNull(closed.at(i));
+			Near(new PointUV(0, 0), ((FigureUV)closed.at(1)).Start);
+			Near(new PointUV(0, 1), ((FigureUV)closed.at(2)).Start);
+			Near(new PointUV(1, 0), ((FigureUV)closed.at(2)).End);
+		}
+
+		[Fact]
 		public void EllipticalArcXYZ_SweepWrapsPastZero()
 		{
 			// Start just below the major axis, end just above it: a short counter-clockwise arc.

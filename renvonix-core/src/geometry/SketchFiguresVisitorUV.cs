@@ -287,14 +287,9 @@ namespace com.renvonix.geometry
 					connectionCode = getConnectionCode(connectPoint, candidate);
 					if (connectionCode != 0)
 					{
-						if (appendToTail)
-						{
-							((ChainElement)chainElements.back()).addTail(candidate, connectionCode);
-						}
-						else
-						{
-							((ChainElement)chainElements.back()).addHead(candidate, connectionCode);
-						}
+						// The candidate comes next after the last figure taken, whichever end of it
+						// the candidate meets, so it is linked as that figure's tail.
+						((ChainElement)chainElements.back()).addTail(candidate, connectionCode);
 						// A candidate met at its end point is walked backwards, so the next free
 						// point is its start; met at its start, the next free point is its end.
 						if (connectionCode == 2)
@@ -434,6 +429,11 @@ namespace com.renvonix.geometry
 								chainFigures.add(chainElement.Figure);
 							}
 							FigureUV tail = chainElement.Tail;
+							// The last figure of an opened chain has nothing after it.
+							if (tail == null)
+							{
+								continue;
+							}
 							if (chainElement.TailCode == 2)
 							{
 								tail.reverse();
