@@ -186,6 +186,23 @@ namespace Core.Tests
 		}
 
 		[Fact]
+		public void SketchFigures_RepeatedCallsKeepTheFiguresTheWayTheyRun()
+		{
+			LineUV backwards = new LineUV(new PointUV(0, 0), new PointUV(0, 1));
+			SketchFiguresVisitorUV triangle = new SketchFiguresVisitorUV(seq(new LineUV(new PointUV(0, 0), new PointUV(1, 0)), new LineUV(new PointUV(1, 0), new PointUV(0, 1)), backwards));
+			triangle.getParameterizedClosedFigures(false);
+			Sequence closed = (Sequence)triangle.getParameterizedClosedFigures(false).front();
+			Near(new PointUV(0, 1), ((FigureUV)closed.at(2)).Start);
+			Near(new PointUV(0, 0), backwards.Start);
+			LineUV reversed = new LineUV(new PointUV(0, 1), new PointUV(1, 0));
+			SketchFiguresVisitorUV corner = new SketchFiguresVisitorUV(seq(new LineUV(new PointUV(0, 0), new PointUV(1, 0)), reversed));
+			corner.getParameterizedOpenedFigures(false);
+			Sequence opened = (Sequence)corner.getParameterizedOpenedFigures(false).front();
+			Near(new PointUV(1, 0), ((FigureUV)opened.at(1)).Start);
+			Near(new PointUV(0, 1), reversed.Start);
+		}
+
+		[Fact]
 		public void EllipticalArcXYZ_SweepWrapsPastZero()
 		{
 			// Start just below the major axis, end just above it: a short counter-clockwise arc.

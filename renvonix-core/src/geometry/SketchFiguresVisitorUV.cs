@@ -374,11 +374,12 @@ namespace com.renvonix.geometry
 									chainFigures.add(chainElement.Figure);
 								}
 								FigureUV tail = chainElement.Tail;
-								// Code 2 means this tail was joined at its end, so it is reversed
-								// in place to run the same way as the chain; the figure object
-								// itself changes.
+								// Code 2 means this tail was joined at its end, so a reversed copy
+								// of it runs the same way as the chain; the figure itself is left
+								// as it is, and every call gives the same result.
 								if (chainElement.TailCode == 2)
 								{
+									tail = tail.copy();
 									tail.reverse();
 								}
 								chainFigures.add(tail);
@@ -436,6 +437,7 @@ namespace com.renvonix.geometry
 							}
 							if (chainElement.TailCode == 2)
 							{
+								tail = tail.copy();
 								tail.reverse();
 							}
 							chainFigures.add(tail);
