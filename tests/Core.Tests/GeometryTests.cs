@@ -389,6 +389,10 @@ namespace Core.Tests
 			GridUV grid = new GridUV(new PointUV(10, 10), 1, 1, 4, 2);
 			Near(new PointUV(9, 11), grid.findClosestGridPoint(new PointUV(9.2, 10.9)));
 			Near(new PointUV(10, 10), grid.findClosestGridPoint(new PointUV(10.3, 9.8)));
+			PointXYZ spacePoint = new GridUV(new PointUV(10, 10), 1, 1, 1, 4, 2).findClosestGridPoint(new PointXYZ(9.2, 10.9, 0.2));
+			Assert.Equal(9, spacePoint.x, 6);
+			Assert.Equal(11, spacePoint.y, 6);
+			Assert.Equal(0, spacePoint.z, 6);
 		}
 
 		[Fact]

@@ -351,11 +351,11 @@ namespace com.renvonix.geometry
 			int yCount = (int) ((Math.Abs(pickPoint.y - origin.v) + AdjustedDisplayedVSpacing / 2) / AdjustedDisplayedVSpacing);
 			// The z count is measured from 0, because the grid origin has no w component.
 			int zCount = (int) ((Math.Abs(pickPoint.z) + AdjustedDisplayedWSpacing / 2) / AdjustedDisplayedWSpacing);
-			if (pickPoint.x < 0)
+			if (pickPoint.x < origin.u)
 			{
 				xCount = - xCount;
 			}
-			if (pickPoint.y < 0)
+			if (pickPoint.y < origin.v)
 			{
 				yCount = - yCount;
 			}
@@ -363,7 +363,7 @@ namespace com.renvonix.geometry
 			{
 				zCount = - zCount;
 			}
-			return new PointXYZ(xCount * AdjustedDisplayedUSpacing, yCount * AdjustedDisplayedVSpacing, zCount * AdjustedDisplayedWSpacing);
+			return new PointXYZ(origin.u + xCount * AdjustedDisplayedUSpacing, origin.v + yCount * AdjustedDisplayedVSpacing, zCount * AdjustedDisplayedWSpacing);
 		}
 
 		public virtual double getScaleFactor()
