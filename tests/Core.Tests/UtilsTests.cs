@@ -376,6 +376,14 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void RtfToHtmlSkipsAHexFallbackAfterAUnicodeEscape()
+        {
+            string html = new RtfToHTML().encode(@"{\rtf1 a\u8217\'92b}", Color.Empty, false);
+
+            Assert.Equal("a&#8217;b", Regex.Replace(html, "<[^>]*>", ""));
+        }
+
+        [Fact]
         public void RtfToMetafileKeepsEachLineOnce()
         {
             Sequence lines = new RtfToMetafile().getLines(@"{\rtf1 {\b a}b\par c}");

@@ -967,10 +967,14 @@ namespace com.renvonix.utils
 			renderString("}");
 		}		
 
+		/// <summary>
+		/// Skips the \uc fallback characters after the \uN; a \'hh escape counts as one character.
+		/// </summary>
 		private void unicode(long param, bool useParam)
 		{
 			renderString ("&#" + param + ";");
-			position += (int)unicodeStepInternal;
+			for (long i = 0; i < unicodeStepInternal && position < bufferLength; i++)
+				position += (buffer[position] == '\\' && position + 1 < bufferLength && buffer[position + 1] == '\'') ? 4 : 1;
 		}
 
 		/// <summary>
