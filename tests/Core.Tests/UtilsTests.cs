@@ -384,6 +384,14 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void RtfToHtmlTakesANegativeUnicodeEscapeAbove32767()
+        {
+            string html = new RtfToHTML().encode(@"{\rtf1 a\u-3?b}", Color.Empty, false);
+
+            Assert.Equal("a&#65533;b", Regex.Replace(html, "<[^>]*>", ""));
+        }
+
+        [Fact]
         public void RtfToMetafileKeepsEachLineOnce()
         {
             Sequence lines = new RtfToMetafile().getLines(@"{\rtf1 {\b a}b\par c}");

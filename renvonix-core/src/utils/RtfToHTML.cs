@@ -968,11 +968,12 @@ namespace com.renvonix.utils
 		}		
 
 		/// <summary>
-		/// Skips the \uc fallback characters after the \uN; a \'hh escape counts as one character.
+		/// A negative N stands for N + 65536. Skips the \uc fallback characters after the \uN; a
+		/// \'hh escape counts as one character.
 		/// </summary>
 		private void unicode(long param, bool useParam)
 		{
-			renderString ("&#" + param + ";");
+			renderString ("&#" + (param < 0 ? param + 65536 : param) + ";");
 			for (long i = 0; i < unicodeStepInternal && position < bufferLength; i++)
 				position += (buffer[position] == '\\' && position + 1 < bufferLength && buffer[position + 1] == '\'') ? 4 : 1;
 		}
