@@ -409,6 +409,20 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void RtfToMetafileLeavesTheTransformOfAPixelSurfaceAsItWas()
+        {
+            using (Bitmap bitmap = new Bitmap(100, 100))
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            {
+                new RtfToMetafile().rtfToGraphics(@"{\rtf1 a{\b b}c\par d}", graphics);
+                Assert.True(graphics.Transform.IsIdentity, string.Join(",", graphics.Transform.Elements));
+
+                new RtfToMetafile().rtfToGraphics(@"{\rtf1 a}", graphics, 1.0F, new Point(), Color.Empty, true);
+                Assert.True(graphics.Transform.IsIdentity, string.Join(",", graphics.Transform.Elements));
+            }
+        }
+
+        [Fact]
         public void StringSearchConsortMatchesWildcards()
         {
             StringSearchConsort search = new StringSearchConsort();

@@ -2232,13 +2232,16 @@ namespace com.renvonix.utils
 					graphics.DrawString(text,currentFont, brush,new PointF((float) x,(float) (y + format.verticalOffset)));
 				}
 
-				if (Enclosing_Instance.flipTextRequired)
+				// Reverses the rotation and scale set above, only on the millimetre path that set
+				// them.
+				if (graphics.PageUnit == GraphicsUnit.Millimeter)
 				{
-					graphics.RotateTransform(180);
+					if (Enclosing_Instance.flipTextRequired)
+					{
+						graphics.RotateTransform(180);
+					}
+					graphics.ScaleTransform(CONVERSION_FACTOR,CONVERSION_FACTOR);
 				}
-				// Reverses the scale set above; this runs on every path, including the one that
-				// did not scale.
-				graphics.ScaleTransform(CONVERSION_FACTOR,CONVERSION_FACTOR);
 			}
 			internal virtual void  calculateABCValues(System.Drawing.Graphics graphics, System.String text)
 			{
