@@ -423,6 +423,27 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void RtfToMetafileMovesOnlyTheTabbedLineToTheNextHalfInchStop()
+        {
+            // On a surface not in millimetres the runs are drawn at their hundredths of a
+            // millimetre as pixels, so a half-inch stop is at column 1270.
+            Func<string, int[]> leftEdges = rtf =>
+            {
+                using (Bitmap bitmap = new Bitmap(1400, 1000))
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                {
+                    new RtfToMetafile().rtfToGraphics(rtf, graphics);
+                    Func<int, int, int> leftEdge = (top, bottom) => Enumerable.Range(0, bitmap.Width).First(x => Enumerable.Range(top, bottom - top).Any(y => bitmap.GetPixel(x, y).A != 0));
+                    return new[] { leftEdge(0, 500), leftEdge(500, 1000) };
+                }
+            };
+            int[] plain = leftEdges(@"{\rtf1 a\par c}"), tabbed = leftEdges(@"{\rtf1 a\par\tab c}");
+
+            Assert.Equal(plain[0], tabbed[0]);
+            Assert.InRange(tabbed[1] - plain[1], 1260, 1280);
+        }
+
+        [Fact]
         public void StringSearchConsortMatchesWildcards()
         {
             StringSearchConsort search = new StringSearchConsort();

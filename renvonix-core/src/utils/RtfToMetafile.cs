@@ -1529,10 +1529,9 @@ namespace com.renvonix.utils
 
 		private void  tab(long param, bool useParam)
 		{
-			int tabDistance = (int) (graphics.DpiX * 0.5f);
-			// Moves location.X to the next half-inch stop by DpiX; for example, at 96 DPI with X
-			// at 100, the stop is 144.
-			location.X = (location.X / tabDistance + 1) * tabDistance;
+			// Moves the current line on to the next half-inch stop. Half an inch is 36 points, and
+			// a point is rtfToMetafileZoom in the units of the line widths (1270 at zoom 1).
+			currentLine.tab((int) (36 * rtfToMetafileZoom));
 		}
 
 		private void  backWhack(long param, bool useParam)
@@ -1899,6 +1898,18 @@ namespace com.renvonix.utils
 			internal int spaceBefore;
 
 			private com.objectspace.jgl.DList textRuns = new com.objectspace.jgl.DList();
+			private int tabGap;
+
+			/// <summary>
+			/// Moves the end of the line on to the next multiple of tabDistance; the gap goes before
+			/// the next run.
+			/// </summary>
+			internal virtual void tab(int tabDistance)
+			{
+				int stop = (width / tabDistance + 1) * tabDistance;
+				tabGap += stop - width;
+				width = stop;
+			}
   
 			internal virtual void  draw(System.Drawing.Graphics graphics, int x, int y)
 			{
@@ -1925,6 +1936,7 @@ namespace com.renvonix.utils
                         currentLocation -= textRun.leading;
                     }
 
+                    currentLocation += textRun.tabGap;
                     textRun.draw(graphics, currentLocation, currentYLocation);
 
                     // Attempt to adjust the end draw location point for negative components
@@ -1944,13 +1956,15 @@ namespace com.renvonix.utils
 				// Right-to-left runs merge with the front run and left-to-right runs with the back
 				// run, so a run only joins text it sits next to in display order.
 				TextRun last = textRuns.isEmpty()?null:textRun.format.rightToLeft?(TextRun)textRuns.front():(TextRun) textRuns.back();
-				if (last != null && textRun.format.Equals(last.format))
+				if (last != null && tabGap == 0 && textRun.format.Equals(last.format))
 				{
 					last.text = (last.text + textRun.text);
 					last.calculateWidth();
 				}
 				else
 				{
+					textRun.tabGap = tabGap;
+					tabGap = 0;
 					if (textRun.format.rightToLeft)
 					{
 						com.objectspace.jgl.DListIterator it = textRuns.end();
@@ -2007,6 +2021,7 @@ namespace com.renvonix.utils
 			internal int trailing;
 			internal int[] characterWidths;
 			internal int lineSpacing;
+			internal int tabGap;	// space a tab leaves before the run
             internal float CONVERSION_FACTOR;
 
 			internal TextRun(RtfToMetafile enclosingInstance, String text, Format format)
