@@ -376,11 +376,12 @@ namespace Core.Tests
         }
 
         [Fact]
-        public void RtfToHtmlSkipsAHexFallbackAfterAUnicodeEscape()
+        public void RtfConvertersSkipAHexFallbackAfterAUnicodeEscape()
         {
             string html = new RtfToHTML().encode(@"{\rtf1 a\u8217\'92b}", Color.Empty, false);
 
             Assert.Equal("a&#8217;b", Regex.Replace(html, "<[^>]*>", ""));
+            Assert.Equal("a\u2019b", string.Concat(((RtfToMetafile.Line) new RtfToMetafile().getLines(@"{\rtf1 a\u8217\'92b}").at(0)).TextRuns.Cast<RtfToMetafile.TextRun>().Select(run => run.Text)));
         }
 
         [Fact]

@@ -1552,7 +1552,8 @@ namespace com.renvonix.utils
 		private void  unicode(long param, bool useParam)
 		{
 			saveTextRun(((char) param).ToString());
-			position += (int) unicodeStepField;
+			for (long i = 0; i < unicodeStepField && position < bufferLength; i++)
+				position += (buffer[position] == '\\' && position + 1 < bufferLength && buffer[position + 1] == '\'') ? 4 : 1;
 		}
 
 		private int getHexValue(char ch)
